@@ -1,0 +1,40 @@
+namespace App
+{
+    /// <summary>
+    /// Root service locator; each member exposes one app subsystem.
+    /// </summary>
+    public interface IAppServices
+    {
+        /// <summary>
+        /// IsOnline is settable, unlike most other members.
+        /// </summary>
+        bool IsOnline { get; set; }
+        void Initialize();
+        void Shutdown();
+        void Restart();
+        ITelemetrySink Storage { get; }
+        IPlayerProfile2 Profile { get; }
+        ILogger Logger { get; }
+        IEnergyState PlayerState { get; }
+        IErrorReporter Errors { get; }
+        INavigationService Navigation { get; }
+        IUserSession Session { get; }
+        IAnimationController Animations { get; }
+        IStorageProvider Persistence { get; }
+        IPropertyRaiser PropertyNotifier { get; }
+        IZoneLoaderFactory ZoneLoaders { get; }
+        ILocalNotifications Notifications { get; }
+        IAnalyticsTracker Analytics { get; }
+        IMessageBus Messages { get; }
+        IDeviceInfo DeviceInfo { get; }
+        MapPinControllerBase Theme { get; set; }
+        bool IsReady { get; }
+        ChatServiceBase Rewards { get; }
+        ShooterGameHandler Social { get; }
+        IPlatformUserProvider PlatformUser { get; }
+        ISkuCatalog Catalog { get; }
+        bool IsDebug { get; }
+        IRepositoryFactory Ads { get; }
+        SkinManager Tutorial { get; }
+    }
+}

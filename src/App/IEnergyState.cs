@@ -1,0 +1,34 @@
+using System;
+using System.Threading.Tasks;
+
+namespace App
+{
+    /// <summary>
+    /// State contract with playback-style controls and timing.
+    /// </summary>
+    public interface IEnergyState
+    {
+        bool IsMuted { get; set; }
+        double Volume { get; }
+        double Pitch { get; }
+        double Speed { get; }
+        DateTime StartedAt { get; }
+        DateTime EndedAt { get; }
+        bool IsPaused { get; }
+        bool IsRunning { get; }
+        string Status { get; }
+        bool IsComplete { get; }
+        void Start();
+        /// <summary>
+        /// force is passed through to stop.
+        /// </summary>
+        void Stop(bool force);
+        void Pause();
+        bool IsLoading { get; }
+        void Resume();
+        Task PlayAsync();
+        int Index { get; }
+        int Count { get; }
+        bool IsEnabled { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace App
+{
+    /// <summary>
+    /// Exposes the overlay that popups are added to.
+    /// </summary>
+    public interface IPopupHost
+    {
+        OverlayHost PopupContainer { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace App
+{
+    /// <summary>
+    /// Single check called before continuing a step.
+    /// </summary>
+    public interface IReadinessGate
+    {
+        bool CanProceed();
+    }
+}

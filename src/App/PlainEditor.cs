@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace App
+{
+    /// <summary>
+    /// Defines visual representation of a multi line text editor.
+    /// </summary>
+    public class PlainEditor : Editor
+	{
+		public PlainEditor()
+		{
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using Android.App;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using Firebase.Messaging;
+
+namespace App
+{
+    /// <summary>
+    /// Not exported, so only the system's Firebase messaging event reaches this service, never
+    /// other apps.
+    /// </summary>
+    [Service(Exported = false)]
+    [IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]
+    public class PushMessageService : FirebaseMessagingService
+    {
+        public override void OnNewToken(string token)
+        {
+            AppContext.Services.PushRegistration.OnNewTokenReceived(token);
+        }
+
+        public override void OnMessageReceived(RemoteMessage message)
+        {
+            try
+            {
+                string title, body;
+
+                // A message carrying OverlayView only opens that screen; its notification text and
+                // other data are not passed on.
+                if (message.Data.TryGetValue("OverlayView", out var overlayViewPath))
+                {
+                    AppContext.GameState.Overlay.ShowView(null, overlayViewPath, null);
+                    return;
+                }
+
+                // A data-only message has no notification part, so this can be null; the catch
+                // below then drops the message.
+                var notification = message.GetNotification();
+                title = notification.Title;
+                body = notification.Body;
+
+                var messageData = new Dictionary<string, string>(message.Data);
+
+                // Keys sent in the data payload win over the notification's own title and body.
+                if (!messageData.ContainsKey("Title"))
+                    messageData["Title"] = title;
+                if (!messageData.ContainsKey("Body"))
+                    messageData["Body"] = body;
+
+                // Handed to a background task so this callback returns without waiting for
+                // navigation.
+                AppContext.Services.BackgroundTasks.LongRun(() => AppContext.Services.Navigator.RecievedPushNotification(messageData), "Data");
+            }
+            catch (Exception)
+            {
+                if (Debugger.IsAttached) Debugger.Break();
+            }
+        }
+    }
+}

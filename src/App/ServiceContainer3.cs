@@ -1,0 +1,394 @@
+using Android.App;
+using Android.Content;
+using Android.Locations;
+using Android.Views.InputMethods;
+using Zennorio.Droid.Blue;
+
+namespace App;
+
+/// <summary>
+///     Stellt die platformabhängigen Dienste bereit.
+/// </summary>
+internal class ServiceContainer3 : IAppServices
+{
+    private readonly MainActivity _mainActivity;
+    private Context _context;
+    private LocationManager _locationManager;
+    private bool _isOnline;
+    /// <summary>
+    /// This field is static, so one tracker is shared by all containers and survives when a
+    /// container is recreated.
+    /// </summary>
+    private static IEnergyState _playerState;
+    private ITelemetrySink _storage;
+    private IPlayerProfile2 _profile;
+    private ILogger _logger;
+    private IErrorReporter _errors;
+    private INavigationService _navigation;
+    private IUserSession _session;
+    private IAnimationController _animations;
+    private IStorageProvider _persistence;
+    private IPropertyRaiser _propertyNotifier;
+    private IZoneLoaderFactory _zoneLoaders;
+    private ILocalNotifications _notifications;
+    private IMessageBus _messages;
+    private IDeviceInfo _deviceInfo;
+    private SkinManager _tutorial;
+    private MapPinControllerBase _theme;
+    private ChatServiceBase _rewards;
+    private ShooterGameHandler _social;
+    private PlatformUserStateProvider _platformUser;
+    private BillingManager _catalog;
+    private IRepositoryFactory _ads;
+    /// <summary>
+    /// Default zone used until Initialize supplies one.
+    /// </summary>
+    private int _myZone = 2;
+
+    public ServiceContainer3(MainActivity mainActivity)
+    {
+        _mainActivity = mainActivity;
+    }
+
+    public void Initialize(Context context,
+        LocationManager locationManager,
+        int myZone)
+    {
+        _context = context;
+        _locationManager = locationManager;
+        _myZone = myZone;
+        // Persistence is only set here, so Profile and Errors have no storage before
+        // Initialize(Context, …) has run.
+        _persistence = new AppStorage(Application.Context);
+    }
+
+    public void ShutdownServices()
+    {
+        if (_playerState != null)
+        {
+            _playerState.Pause();
+        }
+
+        // Accessing Storage creates the reporter if it does not exist yet, just so it can be
+        // flushed.
+        Storage.Flush();
+    }
+
+    public bool IsOnline
+    {
+        get => _isOnline;
+        set => _isOnline = value;
+    }
+
+    /// <summary>
+    /// Resumes an existing tracker; otherwise the PlayerState getter creates and resumes one, so
+    /// Resume is never called twice on a new tracker.
+    /// </summary>
+    public void Initialize()
+    {
+        if (_playerState != null)
+        {
+            _playerState.Resume();
+            return;
+        }
+
+        _ = PlayerState;
+    }
+
+    public void Shutdown()
+    {
+        // Calling Shutdown before any tracker exists creates one and resumes it before pausing it.
+        PlayerState.Pause();
+    }
+
+    /// <summary>
+    /// Lazy getters call one another, so creation order follows dependencies; for example, Storage
+    /// builds Session, then DeviceInfo, then Logger, then Ads.
+    /// </summary>
+    public IEnergyState PlayerState
+    {
+        get
+        {
+            if (_playerState == null)
+            {
+                // _locationManager is passed as it is at this moment, so if this runs before
+                // Initialize(Context, …) the tracker receives null.
+                _playerState = new LocationTracker(_locationManager, _mainActivity);
+                _playerState.Resume();
+            }
+
+            return _playerState;
+        }
+    }
+
+    public ITelemetrySink Storage
+    {
+        get
+        {
+            if (_storage == null)
+            {
+                _storage = new AnalyticsReporter(Session, DeviceInfo, _mainActivity);
+            }
+
+            return _storage;
+        }
+    }
+
+    public IPlayerProfile2 Profile
+    {
+        get
+        {
+            if (_profile == null)
+            {
+                _profile = new GameSession(Persistence);
+            }
+
+            return _profile;
+        }
+    }
+
+    public ILogger Logger
+    {
+        get
+        {
+            if (_logger == null)
+            {
+                _logger = new MainThreadChecker(Ads);
+            }
+
+            return _logger;
+        }
+    }
+
+    public IErrorReporter Errors
+    {
+        get
+        {
+            if (_errors == null)
+            {
+                _errors = new RouteService(Storage, Persistence, Ads);
+            }
+
+            return _errors;
+        }
+    }
+
+    public INavigationService Navigation
+    {
+        get
+        {
+            if (_navigation == null)
+            {
+                var navigationManager = new NavigationManager();
+                navigationManager.Initialize(Storage, ApiClientBase.CurrentHost);
+                _navigation = navigationManager;
+            }
+
+            return _navigation;
+        }
+    }
+
+    public IUserSession Session
+    {
+        get
+        {
+            if (_session == null)
+            {
+                _session = new DeviceInfoProvider(_myZone, _mainActivity);
+            }
+
+            return _session;
+        }
+    }
+
+    public IAnimationController Animations
+    {
+        get
+        {
+            if (_animations == null)
+            {
+                var audioPlayer = new AudioPlayer();
+                // The volumes are read once when the player is created; later changes to the
+                // settings are not picked up here.
+                audioPlayer.Initialize(_context, Profile.Settings.MusicVolume, Profile.Settings.SoundVolume);
+                _animations = audioPlayer;
+            }
+
+            return _animations;
+        }
+    }
+
+    public IStorageProvider Persistence => _persistence;
+
+    public IPropertyRaiser PropertyNotifier
+    {
+        get
+        {
+            if (_propertyNotifier == null)
+            {
+                _propertyNotifier = new MainThreadInvoker();
+            }
+
+            return _propertyNotifier;
+        }
+    }
+
+    public IZoneLoaderFactory ZoneLoaders
+    {
+        get
+        {
+            if (_zoneLoaders == null)
+            {
+                _zoneLoaders = new ZoneNotifierFactory();
+            }
+
+            return _zoneLoaders;
+        }
+    }
+
+    public ILocalNotifications Notifications
+    {
+        get
+        {
+            if (_notifications == null)
+            {
+                _notifications = new PushService(_mainActivity);
+            }
+
+            return _notifications;
+        }
+    }
+
+    public IMessageBus Messages
+    {
+        get
+        {
+            if (_messages == null)
+            {
+                _messages = new ServerResponseHandler();
+            }
+
+            return _messages;
+        }
+    }
+
+    public IDeviceInfo DeviceInfo
+    {
+        get
+        {
+            if (_deviceInfo == null)
+            {
+                _deviceInfo = new PlatformDeviceInfo(Logger);
+            }
+
+            return _deviceInfo;
+        }
+    }
+
+    public SkinManager Tutorial
+    {
+        get
+        {
+            if (_tutorial == null)
+            {
+                _tutorial = new SkinManager();
+            }
+
+            return _tutorial;
+        }
+    }
+
+    public MapPinControllerBase Theme
+    {
+        get => _theme;
+        set => _theme = value;
+    }
+
+    /// <summary>
+    /// Ready only after Theme has been assigned from outside.
+    /// </summary>
+    public bool IsReady => Theme != null;
+
+    public ChatServiceBase Rewards
+    {
+        get
+        {
+            if (_rewards == null)
+            {
+                _rewards = new ChatHubClient(Session);
+            }
+
+            return _rewards;
+        }
+    }
+
+    public ShooterGameHandler Social
+    {
+        get
+        {
+            if (_social == null)
+            {
+                _social = new ShooterGameClient(Session, PlayerState);
+            }
+
+            return _social;
+        }
+    }
+
+    public IPlatformUserProvider PlatformUser
+    {
+        get
+        {
+            if (_platformUser == null)
+            {
+                _platformUser = new PlatformUserStateProvider();
+            }
+
+            return _platformUser;
+        }
+    }
+
+    public ISkuCatalog Catalog
+    {
+        get
+        {
+            if (_catalog == null)
+            {
+                _catalog = new BillingManager(_mainActivity);
+            }
+
+            return _catalog;
+        }
+    }
+
+    /// <summary>
+    /// This is true only once Catalog has been accessed.
+    /// </summary>
+    public bool IsDebug => _catalog != null;
+
+    public IRepositoryFactory Ads
+    {
+        get
+        {
+            if (_ads == null)
+            {
+                _ads = new CacheFactory();
+            }
+
+            return _ads;
+        }
+    }
+
+    public void Restart()
+    {
+        var inputManager =
+                _mainActivity.GetSystemService(Context.InputMethodService) as InputMethodManager;
+
+        if (inputManager != null)
+        {
+            // A null window token is passed when no view has focus.
+            inputManager.HideSoftInputFromWindow(_mainActivity.CurrentFocus?.WindowToken,
+                HideSoftInputFlags.None);
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Threading.Tasks;
+
+namespace App
+{
+  public class SettingsLoader : IRemoteApi
+  {
+    public string Endpoint { get; set; }
+
+    public async Task SubmitAsync(string data)
+    {
+      await Task.Delay(0);
+    }
+
+    /// <summary>
+    /// Sets Endpoint to the saved culture name, else the device culture name, else "Error".
+    /// </summary>
+    public async Task MakeSureThisLanguageFlows()
+    {
+      try
+      {
+        if (!AppContext.Services.MapSettings.IsLoaded)
+        {
+          await AppContext.Services.MapSettings.LoadAsync();
+        }
+
+        string strLanguage = AppContext.Services.MapSettings.Current.SelectedCulture;
+
+        // Returning here skips the device-culture fallback; an empty saved culture falls through
+        // to it instead.
+        if (!string.IsNullOrEmpty(strLanguage))
+        {
+          Endpoint = strLanguage;
+
+          return;
+        }
+      }
+      catch (Exception ex)
+      {
+        if (System.Diagnostics.Debugger.IsAttached)
+          System.Diagnostics.Debugger.Break();
+
+        // Making Endpoint non-empty means the fallback below is skipped once loading settings has
+        // failed.
+        Endpoint = "Error";
+      }
+
+      // Also skipped when Endpoint already held a value from an earlier call, so a stale value
+      // survives an empty saved culture.
+      if (string.IsNullOrEmpty(Endpoint))
+      {
+        try
+        {
+          var culture = System.Globalization.CultureInfo.CurrentCulture;
+
+          Endpoint = culture.Name;
+        }
+        catch (Exception ex)
+        {
+          if (System.Diagnostics.Debugger.IsAttached)
+            System.Diagnostics.Debugger.Break();
+
+          Endpoint = "Error";
+        }
+      }
+    }
+
+
+    public async Task<string> FetchAsync(string key)
+    {
+      await Task.Delay(0);
+
+      return null;
+    }
+
+    public void Apply(ModeHolder modeHolder)
+    {
+    }
+
+    public async Task UpdateAsync(string strFeature, string LocationJSON)
+    {
+      await Task.Delay(0);
+    }
+  }
+}
