@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Zennorio.Client.Enums;
-using Zennorio.Client.Interfaces.Svc;
 using Zennorio.Client.Models.Svc;
 using System;
 using System.Collections.Concurrent;

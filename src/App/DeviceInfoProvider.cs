@@ -106,7 +106,7 @@ namespace App
                 }
                 catch (Exception exception)
                 {
-                    TraceWriter.WriteTrace(ProgramTraceType.Exception, StringTable.GetString(1164867) + exception.Message);
+                    TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, StringTable.GetString(1164867) + exception.Message);
                     if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                     return false;
                 }
@@ -125,7 +125,7 @@ namespace App
                 }
                 catch (Exception exception)
                 {
-                    TraceWriter.WriteTrace(ProgramTraceType.Exception, StringTable.GetString(1164887) + exception.Message);
+                    TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, StringTable.GetString(1164887) + exception.Message);
                     if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                     return false;
                 }
@@ -142,7 +142,7 @@ namespace App
                 }
                 catch (Exception exception)
                 {
-                    TraceWriter.WriteTrace(ProgramTraceType.Exception, StringTable.GetString(1164923) + exception.Message);
+                    TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, StringTable.GetString(1164923) + exception.Message);
                     if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                     return StringTable.GetString(1164943);
                 }

@@ -432,7 +432,7 @@ namespace App
             }
             catch (Exception e)
             {
-                TraceWriter.WriteTrace(ProgramTraceType.Error, StringTable.GetString(24357) + e.Message);
+                TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, StringTable.GetString(24357) + e.Message);
                 if (Debugger.IsAttached) { Debugger.Break(); }
             }
         }
@@ -445,7 +445,7 @@ namespace App
             }
             catch (Exception e)
             {
-                TraceWriter.WriteTrace(ProgramTraceType.Error, StringTable.GetString(24393) + e.Message);
+                TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, StringTable.GetString(24393) + e.Message);
                 if (Debugger.IsAttached) { Debugger.Break(); }
             }
         }

@@ -330,7 +330,7 @@ namespace App
 
         private void RunStartupChecks2()
         {
-            TraceWriter.WriteTrace(ProgramTraceType.Debug, StringTable.GetString(30451) + this.authState.LoginSuccess.ToString());
+            TraceWriter.WriteTrace(ProgramTraceType.Diagnostics, StringTable.GetString(30451) + this.authState.LoginSuccess.ToString());
             // Post-login steps run only when login succeeded. The trace lines around them always
             // run.
             if (this.authState.LoginSuccess)

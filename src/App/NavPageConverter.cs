@@ -27,7 +27,7 @@ namespace App
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(ProgramTraceType.Exception, StringTable.GetString(1178312) + ex.Message);
+                TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, StringTable.GetString(1178312) + ex.Message);
 
                 // Stops here only when a debugger is attached; otherwise the trace line is the
                 // only sign of the bad name.

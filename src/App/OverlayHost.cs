@@ -156,7 +156,7 @@ public class OverlayHost : AbsoluteLayout, IDisposable
 		}
 		catch (Exception ex)
 		{
-			TraceWriter.WriteTrace(global::Zennorio.Client.Enums.ProgramTraceType.Exception, StringTable.GetString(27736) + ex.Message);
+			TraceWriter.WriteTrace(global::Zennorio.Client.Enums.ProgramTraceType.UnexpectedProgramException, StringTable.GetString(27736) + ex.Message);
 			if (Debugger.IsAttached)
 			{
 				Debugger.Break();

@@ -46,7 +46,7 @@ namespace App
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(ProgramTraceType.Exception, "ProfileChooser.px StackTrace=3 " + ex.Message);
+                TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, "ProfileChooser.px StackTrace=3 " + ex.Message);
                 if (Debugger.IsAttached)
                 {
                     Debugger.Break();

@@ -151,7 +151,7 @@ namespace App
                 {
                     TraceWriter.WriteTrace(ProgramTraceType.OtherServiceRequest, StringTable.GetString(1084666));
                     int statusCount = response.ResponseStatuses.Count();
-                    TraceWriter.WriteTrace(ProgramTraceType.ServiceFailure, string.Concat(StringTable.GetString(1084681), statusCount.ToString(), StringTable.GetString(1084686)));
+                    TraceWriter.WriteTrace(ProgramTraceType.ServiceError, string.Concat(StringTable.GetString(1084681), statusCount.ToString(), StringTable.GetString(1084686)));
                     // The flag is set even when the service reported failure without it, so
                     // callers only need to check AuthorizationFailed.
                     response.AuthorizationFailed = true;
@@ -217,7 +217,7 @@ namespace App
                         {
                             TraceWriter.WriteTrace(ProgramTraceType.OtherServiceRequest, StringTable.GetString(1084522));
                             int statusCount = response.ResponseStatuses.Count();
-                            TraceWriter.WriteTrace(ProgramTraceType.ServiceFailure, string.Concat(StringTable.GetString(1084537), statusCount.ToString(), StringTable.GetString(1084542)));
+                            TraceWriter.WriteTrace(ProgramTraceType.ServiceError, string.Concat(StringTable.GetString(1084537), statusCount.ToString(), StringTable.GetString(1084542)));
                             response.AuthorizationFailed = true;
                             StoreLocation(0d, 0d);
                         }

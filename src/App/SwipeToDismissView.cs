@@ -593,7 +593,7 @@ namespace App
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(ProgramTraceType.Error, StringTable.GetString(21334) + ex.Message);
+                TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, StringTable.GetString(21334) + ex.Message);
                 if (Debugger.IsAttached)
                 {
                     Debugger.Break();

@@ -6,8 +6,6 @@ using Newtonsoft.Json;
 using Zennorio.Client;
 using Zennorio.Client.Enums;
 using Xamarin.Forms;
-using Zennorio.Client.Infrastructure.Entities;
-using Zennorio.Client.SubModels;
 
 namespace App
 {

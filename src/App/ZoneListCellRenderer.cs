@@ -243,7 +243,7 @@ namespace App
                 // GetHashCode is logged so separate Zone instances with the same name can be told
                 // apart in the trace.
                 string content = z.ZoneName + StringTable.GetString(21902) + z.GetHashCode().ToString();
-                TraceWriter.WriteTrace(ProgramTraceType.Info, content);
+                TraceWriter.WriteTrace(ProgramTraceType.Diagnostics, content);
 
                 // Pinned toggles: a pinned zone is unpinned by id, and any other state loads the
                 // zone as a favourite.

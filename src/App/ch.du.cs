@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Zennorio.Client.Models.Optional;
 using Xamarin.Forms;
 
 namespace App;

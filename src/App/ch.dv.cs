@@ -1,7 +1,6 @@
 using System;
 using Zennorio.Client.Enums;
 using Zennorio.Client.Events;
-using Zennorio.Client.Models.Optional;
 using Zennorio.Client.Models.Svc;
 using Xamarin.Forms;
 

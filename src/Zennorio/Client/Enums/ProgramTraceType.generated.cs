@@ -2,7 +2,7 @@ namespace Zennorio.Client.Enums
 {
     /// <summary>
     /// Values are sequential from 0 and in alphabetical order by name, so inserting a member shifts
-    /// every later value.
+    /// every later value. The kinds from 24 on were added after the list and follow it.
     /// </summary>
     public enum ProgramTraceType
     {
@@ -30,5 +30,10 @@ namespace Zennorio.Client.Enums
         Timer = 21,
         UnexpectedProgramException = 22,
         ZoneHistoryList = 23,
+        BugCatcher = 24,
+        ErrorsAndCrashes = 25,
+        HandledRecoverable = 26,
+        JsonError = 27,
+        PopupPageError = 28,
     }
 }

@@ -23,7 +23,7 @@ namespace Zennorio.Client.Enums
             {
                 // Null, empty or unknown names land here and are reported rather than thrown to
                 // the caller.
-                TraceWriter.WriteTrace(ProgramTraceType.Debugging, "WalkthroughConverter.WalkthroughFamilyS2E Exception: " + ex.Message);
+                TraceWriter.WriteTrace(ProgramTraceType.Diagnostics, "WalkthroughConverter.WalkthroughFamilyS2E Exception: " + ex.Message);
                 if (Debugger.IsAttached)
                 {
                     // Only stops when a debugger is attached; release runs just return None.
@@ -49,7 +49,7 @@ namespace Zennorio.Client.Enums
             }
             catch (Exception ex)
             {
-                TraceWriter.WriteTrace(ProgramTraceType.Debugging, "WalkthroughConverter.WalkthroughS2E Exception: " + ex.Message);
+                TraceWriter.WriteTrace(ProgramTraceType.Diagnostics, "WalkthroughConverter.WalkthroughS2E Exception: " + ex.Message);
                 if (Debugger.IsAttached)
                 {
                     Debugger.Break();

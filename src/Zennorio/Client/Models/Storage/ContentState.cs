@@ -1,5 +1,4 @@
 using Zennorio.Client.Enums;
-using Zennorio.Client.Helpers;
 using Zennorio.Client.Resources;
 using Zennorio.Client.Models.Svc;
 namespace Zennorio.Client.Models.Storage

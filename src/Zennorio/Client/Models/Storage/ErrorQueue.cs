@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Zennorio.Client.Enums;
-using Zennorio.Client.Helpers;
 using Zennorio.Client.Resources;
 
 namespace Zennorio.Client.Models.Storage

@@ -1,5 +1,4 @@
 using Zennorio.Client.Enums;
-using Zennorio.Client.Helpers;
 using Zennorio.Client.Resources;
 namespace Zennorio.Client.Models.Storage
 {

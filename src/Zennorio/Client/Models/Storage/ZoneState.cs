@@ -2,9 +2,7 @@ using System;
 
 using Newtonsoft.Json;
 using Zennorio.Client.Models.Interfaces;
-using Zennorio.Client.Modules.SharedInterfaces;
 using Zennorio.Client.Enums;
-using Zennorio.Client.Helpers;
 using Zennorio.Client.Resources;
 namespace Zennorio.Client.Models.Storage
 {

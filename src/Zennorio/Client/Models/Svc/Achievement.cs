@@ -1,7 +1,6 @@
 using System;
 using Zennorio.Client.Models.Svc;
 using System.Globalization;
-using Zennorio.Client.Helpers;
 using Zennorio.Client.Enums;
 using Zennorio.Client.Resources;
 using App;

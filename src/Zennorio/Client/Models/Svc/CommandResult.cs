@@ -32,7 +32,7 @@ namespace Zennorio.Client.Models.Svc
                 }
                 catch (Exception exc)
                 {
-                    TraceWriter.WriteTrace(ProgramTraceType.Error, "provider type." + exc.Message);
+                    TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, "provider type." + exc.Message);
                     if (Debugger.IsAttached)
                     {
                         Debugger.Break();
@@ -64,7 +64,7 @@ namespace Zennorio.Client.Models.Svc
                 }
                 catch (Exception exc)
                 {
-                    TraceWriter.WriteTrace(ProgramTraceType.Error, "force OK/Cancel" + exc.Message);
+                    TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, "force OK/Cancel" + exc.Message);
                     if (Debugger.IsAttached)
                     {
                         Debugger.Break();

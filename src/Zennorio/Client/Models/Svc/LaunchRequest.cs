@@ -1,4 +1,3 @@
-using Zennorio.Client.Engines;
 
 namespace Zennorio.Client.Models.Svc
 {
