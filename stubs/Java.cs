@@ -7,6 +7,9 @@ namespace Java.Lang
     /// <summary>Base of every Java-side object; here a plain disposable managed object.</summary>
     public class Object : IDisposable
     {
+        /// <summary>A Java object handed back as a string (e.g. a task's result): its text.</summary>
+        public static explicit operator string(Object value) => value?.ToString();
+
         public void Dispose()
         {
             Dispose(true);
@@ -16,6 +19,24 @@ namespace Java.Lang
         protected virtual void Dispose(bool disposing)
         {
         }
+    }
+
+    /// <summary>Readable character text (java.lang.CharSequence).</summary>
+    public interface ICharSequence
+    {
+    }
+
+    /// <summary>A Java string: wraps a .NET string.</summary>
+    public sealed class String : Object, ICharSequence
+    {
+        private readonly string value;
+
+        public String(string value)
+        {
+            this.value = value;
+        }
+
+        public override string ToString() => value;
     }
 }
 

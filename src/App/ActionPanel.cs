@@ -72,7 +72,7 @@ namespace App
 
     private void OnActionClicked()
     {
-      AppContext.Services.Navigator.NavigateToAction();
+      AppContext.Services.Navigation.ResumeNavigation();
     }
   }
 }

@@ -1,7 +1,7 @@
 using Zennorio.Client;
 using System;
 using Xamarin.Forms;
-using static Zennorio.Client.Enums;
+using Zennorio.Client.Enums;
 
 namespace App
 {
@@ -156,18 +156,18 @@ namespace App
             // The poll action is created once per panel and reused by every start press.
             // HandleDismiss and Dispose cancel it. Dispose also drops the reference, so
             // HandleStart or HandleDismiss after Dispose would dereference null.
-            pollAction = AppContext.Services.Scheduler.Create(1, 0, StringTable.GetString(25120));
+            pollAction = AppContext.Services.PropertyNotifier.CreateAction(1, 0, StringTable.GetString(25120));
         }
 
         void UpdateStatus()
         {
-            if (AppContext.Services.MapDefaults.IsRunning)
+            if (AppContext.Services.PlayerState.IsRunning)
             {
                 statusLabel.Text = SettingsStore.Instance.SettingText533.ToUpper();
                 detailLabel.Text = string.Empty;
                 startButton.IsVisible = false;
             }
-            else if (AppContext.Services.MapDefaults.IsPaused)
+            else if (AppContext.Services.PlayerState.IsPaused)
             {
                 statusLabel.Text = SettingsStore.Instance.Setting44Value.ToUpper();
                 detailLabel.Text = SettingsStore.Instance.SettingValue71.ToUpper();
@@ -186,7 +186,7 @@ namespace App
             // press cannot start the activity twice while the first call is in progress.
             messageLabel.IsVisible = true;
             startButton.IsVisible = false;
-            AppContext.Services.MapDefaults.Start();
+            AppContext.Services.PlayerState.Start();
             // The counter is reset before scheduling, so a second press of start gets a fresh set
             // of polls instead of ending at once.
             pollCount = 0;
@@ -201,7 +201,7 @@ namespace App
             // the first. With pollCount reset to 0 in HandleStart, the ticks that return early see
             // pollCount 0 through 4, so the sixth tick always reaches the teardown below even if
             // the activity never started.
-            if (!AppContext.Services.MapDefaults.IsRunning && pollCount < 5)
+            if (!AppContext.Services.PlayerState.IsRunning && pollCount < 5)
             {
                 pollCount++;
                 return;
@@ -210,7 +210,7 @@ namespace App
             messageLabel.IsVisible = false;
             // The start button comes back only when the activity did not reach the running state,
             // so the user can try again after the polls run out.
-            startButton.IsVisible = !AppContext.Services.MapDefaults.IsRunning;
+            startButton.IsVisible = !AppContext.Services.PlayerState.IsRunning;
             // Cancelling here stops the repeat. Both exits above pass through UpdateStatus first,
             // so the labels always reflect the last observed state.
             pollAction.Cancel();
@@ -219,7 +219,7 @@ namespace App
         public void HandleDismiss()
         {
             pollAction.Cancel();
-            AppContext.Services.Navigator.Close();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         public void Dispose()

@@ -15,10 +15,10 @@ namespace App
             // Stays set for the whole sequence and is cleared only after Refresh. An exception in
             // any awaited step leaves it set.
             isBusy = true;
-            checkLabel.Text = SettingsStore.Strings.Setting55Text2.ToUpper();
+            checkLabel.Text = SettingsStore.Instance.Setting55Text2.ToUpper();
             checkLabel.BackgroundColor = SkinColorPalette.GetSkinColor(SkinColors.Alert1);
             bodyLabel.HorizontalTextAlignment = TextAlignment.Center;
-            bodyLabel.Text = SettingsStore.Strings.Value10.ToUpper();
+            bodyLabel.Text = SettingsStore.Instance.Value10.ToUpper();
             // Starting from scale 0 makes the following ScaleTo grow the panel from nothing to
             // full size.
             contentGrid.Scale = 0.0;
@@ -47,7 +47,7 @@ namespace App
             await Task.Delay(250);
             ApplyFactionTheme();
             pendingText = StringTable.GetString(31033);
-            await Reveal();
+            await RevealDescriptionTextAsync();
             contentGrid.IsVisible = true;
             await contentGrid.ScaleTo(1.0, 250u);
             await checkLabel.FadeTo(0.5, 250u);
@@ -57,10 +57,10 @@ namespace App
             await checkLabel.FadeTo(0.5, 250u);
             await checkLabel.FadeTo(1.00, 250u);
             await backgroundImage2.FadeTo(1.00, 250u);
-            await Collapse();
+            await RevealBodyTextAsync();
             await checkLabel.FadeTo(0.0, 250u);
             await Task.Delay(2000);
-            await Dismiss();
+            await HideDetails();
             Refresh();
             isBusy = false;
         }

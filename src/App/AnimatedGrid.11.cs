@@ -16,7 +16,7 @@ namespace App
 				{
 					// Every fx here is paired with fy in the finally block, so it is undone even
 					// when the reveal throws.
-					AppContext.Services.Connectivity.fx();
+					AppContext.Services.Animations.Rise();
 					pageCount = 0;
 					int length = lastError.Length;
 					DateTime utcNow = DateTime.UtcNow;
@@ -50,7 +50,7 @@ namespace App
 			}
 			finally
 			{
-				AppContext.Services.Connectivity.fy();
+				AppContext.Services.Animations.Glow();
 			}
 		}
 
@@ -84,7 +84,7 @@ namespace App
 			{
 				try
 				{
-					AppContext.Services.Connectivity.fx();
+					AppContext.Services.Animations.Rise();
 					retryCount = 0;
 					int length = pendingText.Length;
 					DateTime utcNow = DateTime.UtcNow;
@@ -117,7 +117,7 @@ namespace App
 			}
 			finally
 			{
-				AppContext.Services.Connectivity.fy();
+				AppContext.Services.Animations.Glow();
 			}
 		}
 

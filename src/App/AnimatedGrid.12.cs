@@ -8,12 +8,12 @@ namespace App
 {
     internal partial class AnimatedGrid : Xamarin.Forms.Grid
     {
-        public async System.Threading.Tasks.Task Xc  (sd.Kb first, sd.Tb second, ImageEnum image)
+        public async System.Threading.Tasks.Task Xc  (ImageEnum image)
         {
             // Fade fully out before swapping, so the image change is never visible.
             await backdrop.FadeTo(0,250);
 
-            backdrop.j = image;
+            backdrop.ImageKind = image;
             // Default duration is 250 ms, matching the fade-out.
             await backdrop.FadeTo(1);
         }

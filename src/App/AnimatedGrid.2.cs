@@ -254,15 +254,15 @@ namespace App
             this.isBusy = true;
 
             // isBusy is set before the pause so taps are ignored until ShowLoadingState runs.
-            SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.PauseAsync), new System.Action(this.ShowLoadingState));
+            SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.AnimateInAlertPopup), new System.Action(this.ShowLoadingState));
         }
 
         private void ApplyAnimationSettings()
         {
             // The checkbox state is written to preferences and saved right away, so it lasts
             // beyond this screen.
-            AppContext.Services.MapSettings.Preferences.DisableAnimations = this.infoIcon.IsChecked;
-            AppContext.Services.MapSettings.SavePreferences();
+            AppContext.Services.Profile.Settings.DisableAnimations = this.infoIcon.IsChecked;
+            AppContext.Services.Profile.ClearFormations();
         }
 
         private void ShowOverlayMessage()
@@ -308,7 +308,7 @@ namespace App
             // that task ends.
             this.faction.ResetReferral();
 
-            SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.SettleAsync), new System.Action(this.ResetReferralForm));
+            SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.FadeOutThenIn), new System.Action(this.ResetReferralForm));
         }
 
         private void UpdatePanelVisibility()
@@ -362,7 +362,7 @@ namespace App
             // before the reset animation starts.
             this.BuildLayout2();
 
-            SafeTaskRunner.RunSafelyWithFallback(new Func<Task>(this.ResetFormAsync), new Func<Task>(this.ShowStepOneAsync));
+            SafeTaskRunner.RunSafelyWithFallback(new Func<Task>(this.AnimateInPart2), new Func<Task>(this.PositionIn));
         }
 
         private void OnTapped(object wa)
@@ -416,30 +416,30 @@ namespace App
             switch (totalTimes - 1)
             {
                 case 0:
-                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.ShowStepTwoAsync), new System.Action(this.AnimateStepOne));
+                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.ShowAsync), new System.Action(this.AnimateStepOne));
                     return;
 
                 case 1:
-                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.ClearFormAsync), new System.Action(this.SlideStepOneToTwo));
+                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.SettleRightPaneAsync), new System.Action(this.SlideStepOneToTwo));
                     return;
 
                 case 2:
-                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.ShowStepThreeAsync), new System.Action(this.ShowArtLeaders));
+                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.SettleTopPaneAsync), new System.Action(this.ShowArtLeaders));
                     return;
 
                 case 3:
-                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.ShowStepFourAsync), new System.Action(this.SlideStepTwoToThree));
+                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.SettleBottomPaneAsync), new System.Action(this.SlideStepTwoToThree));
                     return;
 
                 case 4:
-                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.ShowStepFiveAsync), new System.Action(this.SlideStepThreeToFour));
+                    SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.FirstRunThenClear), new System.Action(this.SlideStepThreeToFour));
                     return;
 
                 case 5:
                     // The last step uses the fallback form instead of a callback, so
-                    // ShowStepSixAsync runs as the alternative task rather than as a completion
-                    // action.
-                    SafeTaskRunner.RunSafelyWithFallback(new Func<Task>(this.ShowFooterAsync), new Func<Task>(this.ShowStepSixAsync));
+                    // RestartAfterDelayAsync runs as the alternative task rather than as a
+                    // completion action.
+                    SafeTaskRunner.RunSafelyWithFallback(new Func<Task>(this.RunReadyCheck), new Func<Task>(this.RestartAfterDelayAsync));
                     return;
             }
             // An out-of-range step only stops an attached debugger. In a normal run nothing

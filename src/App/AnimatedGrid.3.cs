@@ -24,19 +24,19 @@ namespace App
                 case 0:
                     // Each case passes an async animation and a callback that SafeTaskRunner runs
                     // after it, so the order of visual steps is fixed per stage.
-                    SafeTaskRunner.RunSafelyWithCallback(this.ShowCloseAsync, this.ReverseStepOneToTwo);
+                    SafeTaskRunner.RunSafelyWithCallback(this.SecondRunThenClear, this.ReverseStepOneToTwo);
                     return;
                 case 1:
-                    SafeTaskRunner.RunSafelyWithCallback(this.ReverseStepOneAsync, this.ReverseStepTwo);
+                    SafeTaskRunner.RunSafelyWithCallback(this.FourthRunThenClear, this.ReverseStepTwo);
                     return;
                 case 2:
-                    SafeTaskRunner.RunSafelyWithCallback(this.ReverseStepTwoAsync, this.ShowWelcomeBadge);
+                    SafeTaskRunner.RunSafelyWithCallback(this.RunWelcomeTogether, this.ShowWelcomeBadge);
                     return;
                 case 3:
-                    SafeTaskRunner.RunSafelyWithCallback(this.ReverseStepThreeAsync, this.ReverseStepThree);
+                    SafeTaskRunner.RunSafelyWithCallback(this.FifthRunThenClear, this.ReverseStepThree);
                     return;
                 case 4:
-                    SafeTaskRunner.RunSafelyWithCallback(this.ReverseStepFourAsync, this.ReverseStepFour);
+                    SafeTaskRunner.RunSafelyWithCallback(this.SixthRunThenClear, this.ReverseStepFour);
                     return;
                 case 5:
                     SafeTaskRunner.RunSafelyWithCallback(this.ShowAsync, this.ResetBusy);
@@ -340,7 +340,7 @@ namespace App
             switch (this.stepIndex)
             {
                 case 0:
-                    SafeTaskRunner.RunSafelyWithCallback(this.ShowBannerAsync, this.OffsetLeftPane);
+                    SafeTaskRunner.RunSafelyWithCallback(this.SlideOutTertiary, this.OffsetLeftPane);
                     this.firstSlotLabel.TranslationX = -App2.LayoutScale;
                     this.secondSlotLabel.TranslationX = -App2.LayoutScale;
                     this.bottomPane.TranslationX = -App2.LayoutScale;

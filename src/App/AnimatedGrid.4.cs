@@ -14,7 +14,7 @@ namespace App
                 actionGrid.IsVisible = true;
                 // Actions are shown before the async fade starts; HidePanel runs as the callback
                 // and is what clears isBusy, so the flag stays set for the whole transition.
-                SafeTaskRunner.RunSafelyWithCallback(ShowActionsAsync, HidePanel);
+                SafeTaskRunner.RunSafelyWithCallback(AnimateOutAlertPopup, HidePanel);
             }
             else
             {
@@ -26,14 +26,14 @@ namespace App
                     messageLabel.IsVisible = true;
                     // The message is made visible first so the async fade has something to
                     // animate; RestoreMessageOpacity then pins opacity at 1.
-                    SafeTaskRunner.RunSafelyWithCallback(ShowMessageAsync, RestoreMessageOpacity);
+                    SafeTaskRunner.RunSafelyWithCallback(FadeInMessage, RestoreMessageOpacity);
                 }
             }
         }
 
         /// <summary>
-        /// Completion callback for ShowActionsAsync: leaves only the action grid visible and fully
-        /// opaque, then releases isBusy.
+        /// Completion callback for AnimateOutAlertPopup: leaves only the action grid visible and
+        /// fully opaque, then releases isBusy.
         /// </summary>
         void HidePanel()
         {
@@ -62,7 +62,7 @@ namespace App
 
         void ShowLoadingState()
         {
-            gpu.IsVisible = false;
+            primaryButton.IsVisible = false;
             secondaryButton.IsVisible = false;
             errorOverlay.IsVisible = false;
             // contentStack is the only view here guarded for null, so it may not exist when this

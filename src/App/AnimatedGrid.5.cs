@@ -14,7 +14,7 @@ namespace App
 		{
 			Task[] obj = new Task[2]
 			{
-				SlideOutPanelAsync(firstLabel, firstSlotLabel),
+				SlideOutAsync(firstLabel, firstSlotLabel),
 				banner.FadeTo(1.0, 250u, null)
 			};
 			Task[] tasks = obj;
@@ -49,9 +49,9 @@ namespace App
 			UpdateLayout();
 			Task[] obj = new Task[3]
 			{
-				SlideOutPanelAsync(fifthSlotLabel, null),
+				SlideOutAsync(fifthSlotLabel, null),
 				footer.FadeTo(0.0, 250u, null),
-				ShowResult()
+				RevealBodyTextAsync()
 			};
 			Task[] tasks = obj;
 			await Task.WhenAll(tasks);
@@ -88,7 +88,7 @@ namespace App
 		private async Task SettleLeftPaneAsync()
 		{
 			SlideOutPanel(firstLabel, null);
-			await ShowResult();
+			await RevealBodyTextAsync();
 			isStepping = false;
 		}
 
@@ -103,8 +103,8 @@ namespace App
 		{
 			Task[] obj = new Task[2]
 			{
-				SlideOutPanelAsync(firstSlotLabel, secondSlotLabel),
-				LoadImageAsync(ImageEnum.IMG_ART_LEADERS)
+				SlideOutAsync(firstSlotLabel, secondSlotLabel),
+				Xc(ImageEnum.IMG_ART_LEADERS)
 			};
 			Task[] tasks = obj;
 			await Task.WhenAll(tasks);
@@ -120,7 +120,7 @@ namespace App
 
 		private async Task SettleTopPaneAsync()
 		{
-			await SlideOutPanelAsync(secondSlotLabel, bottomPane);
+			await SlideOutAsync(secondSlotLabel, bottomPane);
 			isStepping = false;
 		}
 
@@ -131,7 +131,7 @@ namespace App
 
 		private async Task SettleBottomPaneAsync()
 		{
-			await SlideOutPanelAsync(bottomPane, extraPane);
+			await SlideOutAsync(bottomPane, extraPane);
 			isStepping = false;
 		}
 
@@ -142,7 +142,7 @@ namespace App
 
 		private async Task SettleExtraPaneAsync()
 		{
-			await SlideOutPanelAsync(extraPane, fifthSlotLabel);
+			await SlideOutAsync(extraPane, fifthSlotLabel);
 			isStepping = false;
 		}
 
@@ -153,7 +153,7 @@ namespace App
 
 		private async Task CollapseAsync()
 		{
-			await SlideOutPanelAsync(fifthSlotLabel, null);
+			await SlideOutAsync(fifthSlotLabel, null);
 			isStepping = false;
 		}
 
@@ -164,7 +164,7 @@ namespace App
 
 		private async Task RestoreAsync()
 		{
-			await SlideOutPanelAsync(secondSlotLabel, bottomPane);
+			await SlideOutAsync(secondSlotLabel, bottomPane);
 			SlideOutPanel(footer, null);
 			isStepping = false;
 		}

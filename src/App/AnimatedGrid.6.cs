@@ -13,28 +13,28 @@ namespace App
         /// </summary>
         private async Task FirstRunThenClear()
         {
-            await this.SlideOutPanelAsync(this.extraPane, this.fifthSlotLabel);
+            await SlideOutAsync(this.extraPane, this.fifthSlotLabel);
 
             this.isStepping = false;
         }
 
         private async Task SecondRunThenClear()
         {
-            await this.SlideInPanelAsync(this.firstLabel, this.firstSlotLabel);
+            await SlideInAsync(this.firstLabel, this.firstSlotLabel);
 
             this.isStepping = false;
         }
 
         private async Task ThirdRunThenClear()
         {
-            await this.AnimateIn();
+            await this.AnimateInPart2();
 
             this.isStepping = false;
         }
 
         private async Task FourthRunThenClear()
         {
-            await this.SlideInPanelAsync(this.firstSlotLabel, this.secondSlotLabel);
+            await SlideInAsync(this.firstSlotLabel, this.secondSlotLabel);
 
             this.isStepping = false;
         }
@@ -46,22 +46,22 @@ namespace App
         private async Task RunWelcomeTogether()
         {
             await Task.WhenAll(
-                this.SlideInPanelAsync(this.secondSlotLabel, this.bottomPane),
-                this.LoadImageAsync(ImageEnum.IMG_ART_WELCOME));
+                SlideInAsync(this.secondSlotLabel, this.bottomPane),
+                this.Xc(ImageEnum.IMG_ART_WELCOME));
 
             this.isStepping = false;
         }
 
         private async Task FifthRunThenClear()
         {
-            await this.SlideInPanelAsync(this.bottomPane, this.extraPane);
+            await SlideInAsync(this.bottomPane, this.extraPane);
 
             this.isStepping = false;
         }
 
         private async Task SixthRunThenClear()
         {
-            await this.SlideInPanelAsync(this.extraPane, this.fifthSlotLabel);
+            await SlideInAsync(this.extraPane, this.fifthSlotLabel);
 
             this.isStepping = false;
         }
@@ -100,9 +100,9 @@ namespace App
 
         private async Task FadeInAndReveal()
         {
-            // Collapse is awaited first, so the cancel button or footer appears only after it
-            // completes.
-            await this.Collapse();
+            // The body text reveal is awaited first, so the cancel button or footer appears only
+            // after it completes.
+            await this.RevealBodyTextAsync();
 
             if (this.faction.FactionIsLocked)
             {

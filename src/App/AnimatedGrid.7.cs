@@ -42,7 +42,7 @@ namespace App
 
             {
                 this.optionsGrid.IsVisible = true;
-                await this.SlideOutPanelAsync(null, this.firstLabel);
+                await SlideOutAsync(null, this.firstLabel);
                 this.footer.IsVisible = true;
                 await ViewExtensions.FadeTo(this.footer, 1, 250);
             }
@@ -151,7 +151,7 @@ namespace App
 
         async Task RunFadeOut()
         {
-            await this.FadeOut();
+            await this.RevealSequence();
         }
     }
 }

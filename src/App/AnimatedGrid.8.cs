@@ -27,7 +27,7 @@ namespace App
         {
             // Opacity is set straight to 0 with no animation before the result is shown.
             footer.Opacity = 0d;
-            await ShowResult();
+            await RevealBodyTextAsync();
         }
 
         private async Task SlideOutTertiary()

@@ -10,7 +10,7 @@ namespace App
 {
     internal partial class AnimatedGrid : Grid
     {
-        public async Task ShowStatusMessage()
+        public async Task HideDetails()
         {
             try
             {

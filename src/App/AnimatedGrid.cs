@@ -122,7 +122,7 @@ namespace App
             IsVisible = true;
 
             // Navigation is registered on every show, including repeat shows.
-            global::App.AppContext.Services.Navigator.Navigate
+            global::App.AppContext.Services.Navigation.NavigateWithResult
                 (
                 NavPages.WelcomeOne,
                 this,

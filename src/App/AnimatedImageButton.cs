@@ -75,7 +75,7 @@ namespace App
             this.IsRotating = true;
             StartSpin();
     
-            AppContext.Services.ObjectTracker.i((object) this);
+            AppContext.Services.Logger.Track((object) this);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace App
 
         ~AnimatedImageButton()
         {
-            AppContext.Services.ObjectTracker.j((object) this);
+            AppContext.Services.Logger.Release((object) this);
         }
 
         internal void StartSpin()
@@ -119,9 +119,9 @@ namespace App
         private void OnTapped()
         {
             if (IsButtonEnabled)
-                AppContext.Services.cn.ResetPose();
+                AppContext.Services.Animations.ResetPose();
             else
-                AppContext.Services.cn.FadeIn();
+                AppContext.Services.Animations.FadeIn();
             ((VisualElement) pressImage).Opacity = 1.0;
             // If the fade and spin task fails, the fallback still hides the highlight after the
             // same 200 ms, so the press image never stays fully opaque.

@@ -59,11 +59,11 @@ namespace App
             {
                 if (this.IsEnabled)
                 {
-                    AppContext.Services.Connectivity.ResetPose();
+                    AppContext.Services.Animations.ResetPose();
                 }
                 else
                 {
-                    AppContext.Services.Connectivity.FadeIn();
+                    AppContext.Services.Animations.FadeIn();
                 }
             }
             // Started without awaiting, so the click action runs before the fade finishes.

@@ -131,7 +131,7 @@ namespace App
 
         ~ApiClientBase()
         {
-            global::App.AppContext.Services.ObjectTracker.j(this);
+            global::App.AppContext.Services.Logger.Release(this);
         }
 
         internal void ApplyRequestState(string token, string refreshToken, string deviceId, DateTime? expiresAt)
@@ -142,8 +142,8 @@ namespace App
             {
                 return;
             }
-            global::App.AppContext.Services.cx.a(deviceId, expiresAt.Value);
-            global::App.AppContext.Services.cy.a(deviceId, expiresAt.Value);
+            global::App.AppContext.Services.Rewards.SetSessionInfo(deviceId, expiresAt.Value);
+            global::App.AppContext.Services.Social.SetSession(deviceId, expiresAt.Value);
             Context.DeviceId = deviceId;
             Context.ExpiresAt = expiresAt.Value;
         }

@@ -7,12 +7,12 @@ namespace App
     {
         internal ApiResponse()
         {
-            global::App.AppContext.Services.ObjectTracker.i(this);
+            global::App.AppContext.Services.Logger.Track(this);
         }
 
         ~ApiResponse()
         {
-            global::App.AppContext.Services.ObjectTracker.j(this);
+            global::App.AppContext.Services.Logger.Release(this);
         }
 
         internal string Body

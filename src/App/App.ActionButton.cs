@@ -358,9 +358,9 @@ namespace App
 			}
 		}
 
-		protected virtual void PlayClickSound() => AppServices.Connectivity.fk();
+		protected virtual void PlayClickSound() => AppContext.Services.Animations.ResetPose();
 
-		private void PlayDisabledClickSound() => AppServices.Connectivity.fl();
+		private void PlayDisabledClickSound() => AppContext.Services.Animations.FadeIn();
 
 		/// <summary>
 		/// Handles one tap: plays the sound, shows press feedback, then runs the enabled or
@@ -439,7 +439,7 @@ namespace App
 			}
 			catch (Exception ex)
 			{
-				AppServices.ErrorReporter.ef(StringTable.GetString(43684), ex);
+				AppContext.Services.Errors.ReportError(StringTable.GetString(43684), ex);
 				if (Debugger.IsAttached)
 				{
 					Debugger.Break();
@@ -931,7 +931,7 @@ namespace App
 
 		public void ScheduleRefresh()
 		{
-			AppServices.Dispatcher.b(new Action(RunRefresh), StringTable.GetString(21930));
+			AppContext.Services.PropertyNotifier.Notify(new Action(RunRefresh), StringTable.GetString(21930));
 		}
 
 		public double RotationOffset
@@ -949,12 +949,12 @@ namespace App
 		/// <summary>
 		/// Runs the attention wobble until IsBusy goes false. Each pass scales to 1.25 and back,
 		/// then rotates to -3 and +3 degrees around RotationOffset, then settles on RotationOffset.
-		/// Returns at once, leaving IsBusy unchanged, when animations are turned off for the device
-		/// or by the defaults flag.
+		/// Returns at once, leaving IsBusy unchanged, when animations are turned off in the settings
+		/// or the device is in low-performance mode.
 		/// </summary>
 		public async Task RefreshAsync()
 		{
-			if (AppServices.AnimationSettings.CpuInfo.DisableAnimations || AppServices.Defaults.bf)
+			if (AppContext.Services.Profile.Settings.DisableAnimations || AppContext.Services.Session.IsTrial)
 			{
 				return;
 			}

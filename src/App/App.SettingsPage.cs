@@ -11,12 +11,12 @@ namespace App
         {
             this.Initialize();
             // The tracker registers this instance, and the finalizer unregisters it.
-            global::App.AppContext.Services.ObjectTracker.i(this);
+            global::App.AppContext.Services.Logger.Track(this);
         }
 
         ~SettingsPage()
         {
-            global::App.AppContext.Services.ObjectTracker.j(this);
+            global::App.AppContext.Services.Logger.Release(this);
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace App
             }
             if (this.gestureCount > 20)
             {
-                global::App.AppContext.Services.cn.Stop();
+                global::App.AppContext.Services.Animations.Stop();
             }
             if (global::System.Diagnostics.Debugger.IsAttached)
             {
@@ -240,7 +240,7 @@ namespace App
                     Value = option.Title
                 };
             }).ToList<global::App.LinkItem>();
-            this.settings = global::App.AppContext.Services.MapSettings.Settings;
+            this.settings = global::App.AppContext.Services.Profile.Settings;
             global::App.SettingsStore strings = global::App.SettingsStore.Instance;
 
             Switch CreateSettingSwitch()
@@ -343,7 +343,7 @@ namespace App
             if (lower != text.ToLower())
             {
                 this.settings.SelectedCulture = strings.Locale;
-                global::App.AppContext.Services.MapSettings.ClearFormations();
+                global::App.AppContext.Services.Profile.ClearFormations();
             }
             // currentCulture is null when no provider's Title equals the locale, and the next line
             // then dereferences it.
@@ -909,31 +909,31 @@ namespace App
 
         private void OpenMainPage()
         {
-            global::App.AppContext.Services.Navigator.SetContext(new global::App.MainPage2());
+            global::App.AppContext.Services.Navigation.SetContext(new global::App.MainPage2());
         }
 
         private void OpenStoreDiagnostics()
         {
-            global::App.AppContext.Services.Navigator.SetContext(new global::App.StoreDiagnosticsView());
+            global::App.AppContext.Services.Navigation.SetContext(new global::App.StoreDiagnosticsView());
         }
 
         private void OpenSkins()
         {
             global::App.SkinPage skinPage = new global::App.SkinPage();
             skinPage.Initialize();
-            global::App.AppContext.Services.Navigator.SetContext(skinPage);
+            global::App.AppContext.Services.Navigation.SetContext(skinPage);
         }
 
         private void OpenNotificationSettings()
         {
             if (global::Xamarin.Forms.Device.RuntimePlatform == global::App.StringTable.GetString(24835))
             {
-                global::App.AppContext.Services.cr.eo();
+                global::App.AppContext.Services.Notifications.CheckPermission();
                 return;
             }
             global::App.NotificationSettingsPage notificationSettingsPage = new global::App.NotificationSettingsPage();
             notificationSettingsPage.Load();
-            global::App.AppContext.Services.Navigator.SetContext(notificationSettingsPage);
+            global::App.AppContext.Services.Navigation.SetContext(notificationSettingsPage);
         }
 
         private void OnSimplifiedLaunchToggled(object sender, global::Xamarin.Forms.ToggledEventArgs e)
@@ -954,7 +954,7 @@ namespace App
                 return;
             }
             this.settings.UseSimplifiedLaunch = this.simplifiedLaunchSwitch.IsToggled;
-            global::App.AppContext.Services.MapSettings.ClearFormations();
+            global::App.AppContext.Services.Profile.ClearFormations();
         }
 
         private void ToggleFontTest()
@@ -985,7 +985,7 @@ namespace App
         {
             // Start is called before every read, so each refresh may change the state it then
             // reports.
-            global::App.IEnergyState state = global::App.AppContext.Services.MapDefaults;
+            global::App.IEnergyState state = global::App.AppContext.Services.PlayerState;
             state.Start();
             this.loadingLabel.Text = global::App.StringTable.GetString(24859) + (state.IsLoading ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
             this.pausedLabel.Text = global::App.StringTable.GetString(24876) + (state.IsPaused ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
@@ -1004,7 +1004,7 @@ namespace App
         /// </summary>
         private void ScheduleFontMetricsUpdate()
         {
-            global::App.AppContext.Services.cp.bt(1, 0, new global::System.Action(this.UpdateFontMetrics), global::App.StringTable.GetString(24989), false);
+            global::App.AppContext.Services.PropertyNotifier.ScheduleAction(1, 0, new global::System.Action(this.UpdateFontMetrics), global::App.StringTable.GetString(24989), false);
         }
 
         /// <summary>
@@ -1016,7 +1016,7 @@ namespace App
             if (this.settings.FontOffset < 5.0)
             {
                 this.settings.FontOffset += 1.0;
-                global::App.AppContext.Services.MapSettings.ClearFormations();
+                global::App.AppContext.Services.Profile.ClearFormations();
                 this.UpdateFontSamples();
                 this.ScheduleFontMetricsUpdate();
                 if (this.settings.FontOffset > 4.0)
@@ -1039,7 +1039,7 @@ namespace App
             if (this.settings.FontOffset > -5.0)
             {
                 this.settings.FontOffset -= 1.0;
-                global::App.AppContext.Services.MapSettings.ClearFormations();
+                global::App.AppContext.Services.Profile.ClearFormations();
                 this.UpdateFontSamples();
                 this.ScheduleFontMetricsUpdate();
                 if (this.settings.FontOffset < -4.0)
@@ -1089,7 +1089,7 @@ namespace App
                 this.isInitializing = false;
                 this.settings.UseSimplifiedLaunch = true;
             }
-            global::App.AppContext.Services.MapSettings.ClearFormations();
+            global::App.AppContext.Services.Profile.ClearFormations();
         }
 
         private void OnCustomMapToggled(object sender, global::Xamarin.Forms.ToggledEventArgs e)
@@ -1097,7 +1097,7 @@ namespace App
             if (!this.isInitializing)
             {
                 this.settings.DisableCustomMap = !this.customMapSwitch.IsToggled;
-                global::App.AppContext.Services.MapSettings.ClearFormations();
+                global::App.AppContext.Services.Profile.ClearFormations();
             }
         }
 
@@ -1106,7 +1106,7 @@ namespace App
             if (!this.isInitializing)
             {
                 this.settings.UseKilometersUOM = this.kilometersSwitch.IsToggled;
-                global::App.AppContext.Services.MapSettings.ClearFormations();
+                global::App.AppContext.Services.Profile.ClearFormations();
             }
         }
 
@@ -1115,8 +1115,8 @@ namespace App
             if (!this.isInitializing)
             {
                 this.settings.UseRealGPS = this.realGpsSwitch.IsToggled;
-                global::App.AppContext.Services.MapSettings.ClearFormations();
-                global::App.AppContext.Services.MapDefaults.Resume();
+                global::App.AppContext.Services.Profile.ClearFormations();
+                global::App.AppContext.Services.PlayerState.Resume();
             }
             // This line sits outside the guard, so the note's visibility follows the switch even
             // during initialisation.
@@ -1128,8 +1128,8 @@ namespace App
             if (!this.isInitializing)
             {
                 this.settings.DisableGPSByUser = !this.gpsEnabledSwitch.IsToggled;
-                global::App.AppContext.Services.MapSettings.ClearFormations();
-                global::App.AppContext.Services.MapDefaults.Resume();
+                global::App.AppContext.Services.Profile.ClearFormations();
+                global::App.AppContext.Services.PlayerState.Resume();
             }
         }
 
@@ -1146,16 +1146,16 @@ namespace App
                     {
                         this.soundSlider.Value = 1.0;
                     }
-                    global::App.AppContext.Services.cn.Scale = this.soundSlider.Value;
+                    global::App.AppContext.Services.Animations.Scale = this.soundSlider.Value;
                 }
                 else
                 {
                     this.soundSlider.IsVisible = false;
-                    global::App.AppContext.Services.cn.Scale = 0.0;
+                    global::App.AppContext.Services.Animations.Scale = 0.0;
                 }
-                global::App.AppContext.Services.cn.Stop();
+                global::App.AppContext.Services.Animations.Stop();
                 this.settings.SoundVolume = 0f;
-                global::App.AppContext.Services.MapSettings.ClearFormations();
+                global::App.AppContext.Services.Profile.ClearFormations();
             }
         }
 
@@ -1170,16 +1170,16 @@ namespace App
                     {
                         this.musicSlider.Value = 1.0;
                     }
-                    global::App.AppContext.Services.cn.Speed = this.musicSlider.Value;
+                    global::App.AppContext.Services.Animations.Speed = this.musicSlider.Value;
                 }
                 else
                 {
                     this.musicSlider.IsVisible = false;
-                    global::App.AppContext.Services.cn.Speed = 0.0;
+                    global::App.AppContext.Services.Animations.Speed = 0.0;
                 }
-                global::App.AppContext.Services.cn.Stop();
+                global::App.AppContext.Services.Animations.Stop();
                 this.settings.MusicVolume = 0f;
-                global::App.AppContext.Services.MapSettings.ClearFormations();
+                global::App.AppContext.Services.Profile.ClearFormations();
             }
         }
 
@@ -1191,11 +1191,11 @@ namespace App
                 // stopped only on later changes.
                 if (this.musicSliderReady)
                 {
-                    global::App.AppContext.Services.cn.Stop();
+                    global::App.AppContext.Services.Animations.Stop();
                 }
                 // Music volume is carried by cn.Speed and sound volume by cn.Scale.
                 // SaveAudioAndPinSettings reads these same two properties back when it saves.
-                global::App.AppContext.Services.cn.Speed = e.NewValue;
+                global::App.AppContext.Services.Animations.Speed = e.NewValue;
                 this.settings.MusicVolume = (float)e.NewValue;
                 this.ScheduleSave();
             }
@@ -1208,9 +1208,9 @@ namespace App
             {
                 if (this.soundSliderReady)
                 {
-                    global::App.AppContext.Services.cn.Stop();
+                    global::App.AppContext.Services.Animations.Stop();
                 }
-                global::App.AppContext.Services.cn.Scale = e.NewValue;
+                global::App.AppContext.Services.Animations.Scale = e.NewValue;
                 this.settings.SoundVolume = (float)e.NewValue;
                 this.ScheduleSave();
             }
@@ -1223,7 +1223,7 @@ namespace App
             {
                 if (this.mapPinSliderReady)
                 {
-                    global::App.AppContext.Services.cn.Stop();
+                    global::App.AppContext.Services.Animations.Stop();
                 }
                 // This compares the stored width with the raw slider value, not the mirrored one.
                 // A save is scheduled and the note is shown whenever the two numbers differ.
@@ -1320,7 +1320,7 @@ namespace App
                 ClickCommand = new global::App.RelayCommand(global::App.StringTable.GetString(25064), new global::System.Action(this.OnAction1Clicked), null, null)
             });
             debugLayout.Children.Add(actionsRow);
-            this.debugLabel = global::App.LabelFactory.CreateNamedLabel(global::App.AppContext.Services.ObjectTracker.f(), NamedSize.Small, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Background1, TextAlignment.Start, TextAlignment.Start);
+            this.debugLabel = global::App.LabelFactory.CreateNamedLabel(global::App.AppContext.Services.Logger.GetTypeCountsReport(), NamedSize.Small, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Background1, TextAlignment.Start, TextAlignment.Start);
             this.debugLabel.LineBreakMode = LineBreakMode.WordWrap;
             debugLayout.Children.Add(this.debugLabel);
             debugLayout.BackgroundColor = global::App.SkinColorPalette.GetSkinColor(global::Zennorio.Client.Enums.SkinColors.Background1);
@@ -1328,7 +1328,7 @@ namespace App
             {
                 Content = debugLayout
             };
-            global::App.AppContext.Services.Navigator.SetContext(this.debugScrollView);
+            global::App.AppContext.Services.Navigation.SetContext(this.debugScrollView);
         }
 
         /// <summary>
@@ -1340,10 +1340,10 @@ namespace App
         {
             try
             {
-                global::App.AppContext.Services.cp.b(new global::System.Action(async () =>
+                global::App.AppContext.Services.PropertyNotifier.Notify(new global::System.Action(async () =>
                 {
-                    await global::App.AppContext.Services.Navigator.CheckLaunchAsync();
-                    global::App.AppContext.GameState.a(global::App.StringTable.GetString(26293), actionId);
+                    await global::App.AppContext.Services.Navigation.CheckLaunchAsync();
+                    global::App.AppContext.GameState.ResetSession(global::App.StringTable.GetString(26293), actionId);
                     global::App.AppContext.Services.dd.d();
                     global::App.NavigationManager.CurrentSession.cf(true);
                 }), global::App.StringTable.GetString(25082));
@@ -1367,7 +1367,7 @@ namespace App
         {
             if (this.debugLabel != null)
             {
-                this.debugLabel.Text = global::App.AppContext.Services.ObjectTracker.f();
+                this.debugLabel.Text = global::App.AppContext.Services.Logger.GetTypeCountsReport();
             }
         }
 
@@ -1379,7 +1379,7 @@ namespace App
             }
             string text = string.Empty;
             // Records are listed with the highest Limit first.
-            foreach (global::App.StatusRecord record in global::App.AppContext.Services.ObjectTracker.o().OrderByDescending((global::App.StatusRecord item) => item.Limit))
+            foreach (global::App.StatusRecord record in global::App.AppContext.Services.Logger.GetMethodSummaries().OrderByDescending((global::App.StatusRecord item) => item.Limit))
             {
                 string line = global::App.StringTable.GetString(26129) + record.Limit.ToString()
                     + global::App.StringTable.GetString(26135) + record.Penalty.ToString()
@@ -1397,7 +1397,7 @@ namespace App
             if (this.debugLabel != null)
             {
                 string text = string.Empty;
-                foreach (global::App.NamedAmount2 amount in global::App.AppContext.Services.ObjectTracker.n())
+                foreach (global::App.NamedAmount2 amount in global::App.AppContext.Services.Logger.GetRelativeSamples())
                 {
                     // Convert.ToInt64 rounds to the nearest even on .5 and throws on overflow.
                     string str = amount.Name + global::App.StringTable.GetString(26178) + Convert.ToInt64(amount.Amount).ToString();
@@ -1409,14 +1409,14 @@ namespace App
 
         private void ResetTracker()
         {
-            global::App.AppContext.Services.ObjectTracker.p();
+            global::App.AppContext.Services.Logger.ClearMethodStats();
         }
 
         private void ShareDebugText()
         {
             if (this.debugLabel != null)
             {
-                global::App.AppContext.Services.ScreenInfo.ds(this.debugLabel.Text);
+                global::App.AppContext.Services.Session.Login(this.debugLabel.Text);
             }
         }
 
@@ -1427,15 +1427,15 @@ namespace App
                 Items = this.cultureOptions,
                 SelectedCallback = new global::System.Action<global::App.LinkItem>(this.OnLanguageSelected)
             };
-            global::App.AppContext.Services.Navigator.SetContext(selectionLayout);
+            global::App.AppContext.Services.Navigation.SetContext(selectionLayout);
         }
 
         private void OnLanguageSelected(global::App.LinkItem language)
         {
             this.languageButton.Content = language.Display;
             this.settings.SelectedCulture = language.Value;
-            global::App.AppContext.Services.MapSettings.ClearFormations();
-            global::App.AppContext.ilj.s.p(new global::App.ResultCallback<global::Zennorio.Client.Models.Svc.ResponseBase>(delegate (global::Zennorio.Client.Models.Svc.ResponseBase response)
+            global::App.AppContext.Services.Profile.ClearFormations();
+            global::App.AppContext.Api.ProfileClient.SavePreferences(new global::App.ResultCallback<global::Zennorio.Client.Models.Svc.ResponseBase>(delegate (global::Zennorio.Client.Models.Svc.ResponseBase response)
             {
                 if (!response.Success && global::System.Diagnostics.Debugger.IsAttached)
                 {
@@ -1444,7 +1444,7 @@ namespace App
             }), language.Value);
             // The confirmation is delayed by 200 before it is shown. The localized message lookup
             // for the new language may throw, and in that case only the first message is shown.
-            global::App.AppContext.Services.cp.bt(0, 200, new global::System.Action(delegate
+            global::App.AppContext.Services.PropertyNotifier.ScheduleAction(0, 200, new global::System.Action(delegate
             {
                 global::App.AppContext.GameState.Overlay.g(global::App.SettingsStore.Instance.Setting54Text, null);
                 try
@@ -1464,42 +1464,42 @@ namespace App
 
         private void OpenForums()
         {
-            global::App.AppContext.Services.Navigator.NavigateTo(global::Zennorio.Client.Events.NavPages.Forums, 0, null);
+            global::App.AppContext.Services.Navigation.NavigateTo(global::Zennorio.Client.Events.NavPages.Forums, 0, null);
         }
 
         private void OpenSwitchFactions()
         {
-            global::App.AppContext.Services.Navigator.NavigateTo(global::Zennorio.Client.Events.NavPages.SwitchFactions, 0, null);
+            global::App.AppContext.Services.Navigation.NavigateTo(global::Zennorio.Client.Events.NavPages.SwitchFactions, 0, null);
         }
 
         private void OpenChangePassword()
         {
-            global::App.AppContext.Services.Navigator.NavigateTo(global::Zennorio.Client.Events.NavPages.WebChangePassword, 0, null);
+            global::App.AppContext.Services.Navigation.NavigateTo(global::Zennorio.Client.Events.NavPages.WebChangePassword, 0, null);
         }
 
         private void OpenTermsOfUse()
         {
-            global::App.AppContext.Services.Navigator.NavigateTo(global::Zennorio.Client.Events.NavPages.TermsOfUse, 0, null);
+            global::App.AppContext.Services.Navigation.NavigateTo(global::Zennorio.Client.Events.NavPages.TermsOfUse, 0, null);
         }
 
         private void OpenPrivacyPolicy()
         {
-            global::App.AppContext.Services.Navigator.NavigateTo(global::Zennorio.Client.Events.NavPages.PrivacyPolicy, 0, null);
+            global::App.AppContext.Services.Navigation.NavigateTo(global::Zennorio.Client.Events.NavPages.PrivacyPolicy, 0, null);
         }
 
         private void OnInfoLinkClicked()
         {
-            global::App.AppContext.Services.ScreenInfo.du();
+            global::App.AppContext.Services.Session.du();
         }
 
         private void OpenProfilePicture()
         {
-            global::App.AppContext.Services.Navigator.NavigateTo(global::Zennorio.Client.Events.NavPages.WebProfilePic, 0, null);
+            global::App.AppContext.Services.Navigation.NavigateTo(global::Zennorio.Client.Events.NavPages.WebProfilePic, 0, null);
         }
 
         private void GoBack()
         {
-            global::App.AppContext.Services.Navigator.ScheduleLaunchCheck();
+            global::App.AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         /// <summary>
@@ -1511,7 +1511,7 @@ namespace App
             if (!this.saveScheduled)
             {
                 this.saveScheduled = true;
-                global::App.AppContext.Services.cp.bt(2, 0, new global::System.Action(this.SaveAudioAndPinSettings), global::App.StringTable.GetString(26221), true);
+                global::App.AppContext.Services.PropertyNotifier.ScheduleAction(2, 0, new global::System.Action(this.SaveAudioAndPinSettings), global::App.StringTable.GetString(26221), true);
             }
         }
 
@@ -1631,13 +1631,13 @@ namespace App
         /// </summary>
         private void SaveAudioAndPinSettings()
         {
-            this.settings.MusicVolume = (float)global::App.AppContext.Services.cn.Speed;
-            this.settings.SoundVolume = (float)global::App.AppContext.Services.cn.Scale;
+            this.settings.MusicVolume = (float)global::App.AppContext.Services.Animations.Speed;
+            this.settings.SoundVolume = (float)global::App.AppContext.Services.Animations.Scale;
             // The slider value is rounded and then mirrored back, so the stored width is the
             // inverse of what the slider shows. For example, slider 7.4 rounds to 7 and is stored
             // as 11.
             this.settings.MapPinWidth = this.MirrorPinWidth((int)global::System.Math.Round(this.mapPinSlider.Value));
-            global::App.AppContext.Services.MapSettings.ClearFormations();
+            global::App.AppContext.Services.Profile.ClearFormations();
             // The flag is cleared last so that ScheduleSave can queue the next save.
             this.saveScheduled = false;
         }

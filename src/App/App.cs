@@ -69,7 +69,7 @@ namespace App
 		{
 			// Pairs with the Track call in the constructor, so the tracker drops the entry when
 			// the instance is collected.
-			AppContext.Services.ObjectTracker.Untrack(this);
+			AppContext.Services.Logger.Release(this);
 		}
 
 		internal DelayedAction(int seconds, int milliseconds, string tag)
@@ -79,7 +79,7 @@ namespace App
 			// Seconds and milliseconds are added together, so (1, 500) gives a timeout of 1.5
 			// seconds. Milliseconds above 999 carry over into seconds.
 			Timeout = new TimeSpan(0, 0, 0, seconds, milliseconds);
-			AppContext.Services.ObjectTracker.Track(this);
+			AppContext.Services.Logger.Track(this);
 		}
 
 		public TimeSpan Timeout
@@ -122,7 +122,7 @@ namespace App
 			_callback = callback;
 			// Start is routed through the main-thread invoker, so the timer is always started from
 			// the interface thread.
-			AppContext.Services.MainThread.Notify(Start, StringTable.GetString(18186));
+			AppContext.Services.PropertyNotifier.Notify(Start, StringTable.GetString(18186));
 		}
 
 		private bool OnTimerTick()
@@ -224,7 +224,7 @@ namespace App
 		{
 			// When already on the main thread the callback runs synchronously, so the caller sees
 			// its effects as soon as Notify returns.
-			if (AppContext.Services.ObjectTracker.IsMainThread)
+			if (AppContext.Services.Logger.IsMainThread)
 			{
 				try
 				{
@@ -264,7 +264,7 @@ namespace App
 
 		public void Notify<T>(Action<T> callback, T argument, [CallerMemberName] string callerName = null)
 		{
-			if (AppContext.Services.ObjectTracker.IsMainThread)
+			if (AppContext.Services.Logger.IsMainThread)
 			{
 				try
 				{
@@ -403,7 +403,7 @@ namespace App
 		/// </summary>
 		public void Dispatch(Action callback, [CallerMemberName] string callerName = null)
 		{
-			if (!AppContext.Services.ObjectTracker.IsMainThread)
+			if (!AppContext.Services.Logger.IsMainThread)
 			{
 				try
 				{
@@ -441,7 +441,7 @@ namespace App
 
 		public void Dispatch<T>(Action<T> callback, T argument, [CallerMemberName] string callerName = null)
 		{
-			if (!AppContext.Services.ObjectTracker.IsMainThread)
+			if (!AppContext.Services.Logger.IsMainThread)
 			{
 				try
 				{

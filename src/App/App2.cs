@@ -54,25 +54,39 @@ namespace App
       set => App2.referenceDensity = value;
     }
 
+    // The app's version, read once from this assembly: a is the whole "major.minor.build.revision"
+    // text, and b to e are its four numbers, which the settings page shows one by one.
+    private static readonly Version version = typeof(App2).Assembly.GetName().Version;
+
+    public static string a => App2.version.ToString();
+
+    public static string b => App2.version.Major.ToString();
+
+    public static string c => App2.version.Minor.ToString();
+
+    public static string d => App2.version.Build.ToString();
+
+    public static string e => App2.version.Revision.ToString();
+
     public App2()
     {
-      AppContext.Services.ObjectTracker.RecordSample(1000, StringTable.GetString(7270));
+      AppContext.Services.Logger.RecordSample(1000, StringTable.GetString(7270));
       // The checks run in priority order: a block beats a notice, and a notice beats the platform
       // and idiom checks.
-      if (AppContext.Services.ScreenInfo.IsBlocked)
+      if (AppContext.Services.Session.IsVerified)
       {
         this.MainPage = new StatsPage() { Message = StringTable.GetString(7292) };
       }
-      else if (AppContext.Services.ScreenInfo.HasNotice)
+      else if (AppContext.Services.Session.IsLinked)
       {
         StatsPage noticePage = new StatsPage();
         // The notice text is set only on this platform; elsewhere the notice page is shown without
         // a message.
         if (Device.RuntimePlatform == StringTable.GetString(7308))
-          noticePage.Message = AppContext.Services.ScreenInfo.NoticeText;
+          noticePage.Message = AppContext.Services.Session.DisplayName;
         this.MainPage = noticePage;
       }
-      else if (Device.RuntimePlatform == StringTable.GetString(7308) && !AppContext.Services.ScreenInfo.IsSupported)
+      else if (Device.RuntimePlatform == StringTable.GetString(7308) && !AppContext.Services.Session.IsActive)
       {
         this.MainPage = new StatsPage() { Message = StringTable.GetString(7300) };
       }
@@ -80,45 +94,45 @@ namespace App
       {
         this.MainPage = new StatsPage() { Message = StringTable.GetString(7363) };
       }
-      AppContext.Services.ObjectTracker.RecordSample(2000, StringTable.GetString(7270));
+      AppContext.Services.Logger.RecordSample(2000, StringTable.GetString(7270));
       // The map is the fallback only when no earlier check has chosen a notice page.
       if (this.MainPage == null)
         this.MainPage = new MapPage();
-      AppContext.Services.ObjectTracker.RecordSample(3000, StringTable.GetString(7270));
+      AppContext.Services.Logger.RecordSample(3000, StringTable.GetString(7270));
     }
 
     protected override void OnStart()
     {
-      AppContext.Services.ObjectTracker.RecordSample(1, StringTable.GetString(7376));
+      AppContext.Services.Logger.RecordSample(1, StringTable.GetString(7376));
       // Marks the start time so OnSleep can measure how long the app has been active.
       App2.LastActiveTime = DateTime.UtcNow;
       TraceWriter.WriteTrace(ProgramTraceType.AppState, StringTable.GetString(7376));
       Xamarin.Forms.PlatformConfiguration.iOSSpecific.Application.SetHandleControlUpdatesOnMainThread(Application.Current.On<iOS>(), true);
-      AppContext.Services.ObjectTracker.RecordSample(2, StringTable.GetString(7376));
+      AppContext.Services.Logger.RecordSample(2, StringTable.GetString(7376));
     }
 
     public static void RunSavePropertiesInBackground()
     {
-      AppContext.Services.ObjectTracker.RecordSample(1, StringTable.GetString(7400));
+      AppContext.Services.Logger.RecordSample(1, StringTable.GetString(7400));
       // The save is not awaited, so this returns at once; failures are caught inside
       // SavePropertiesAsync.
       Task.Run(new Func<Task>(App2.SavePropertiesAsync));
-      AppContext.Services.ObjectTracker.RecordSample(2, StringTable.GetString(7400));
+      AppContext.Services.Logger.RecordSample(2, StringTable.GetString(7400));
     }
 
     protected override void OnSleep()
     {
       TraceWriter.WriteTrace(ProgramTraceType.AppState, StringTable.GetString(7420));
-      AppContext.Services.Animator.Dim();
-      AppContext.Services.Animator.Glow();
-      AppContext.Services.MapDefaults.Save();
+      AppContext.Services.Animations.Dim();
+      AppContext.Services.Animations.Glow();
+      AppContext.Services.PlayerState.Pause();
       // The flush is not awaited, so sleep handling continues without waiting for it; it is passed
       // Warning as its log severity.
-      SafeTaskRunner.FireAndForget(new Func<Task>(AppContext.Services.Sync.FlushAsync), StringTable.GetString(7412), LogSeverityEnum.Warning);
+      SafeTaskRunner.FireAndForget(new Func<Task>(AppContext.Services.Persistence.SaveAllAsync), StringTable.GetString(7412), LogSeverityEnum.Warning);
       DateTime lastActive = App2.LastActiveTime;
       // The map position is refreshed only when the app has been active for over 10 seconds, a
       // user is signed in and the map is showing; the return then skips the platform check below.
-      if (lastActive.AddSeconds(10.0) < DateTime.UtcNow && AppContext.Services.IsSignedIn && AppContext.Services.Navigation.IsMapShown)
+      if (lastActive.AddSeconds(10.0) < DateTime.UtcNow && AppContext.Services.IsSignedIn && AppContext.Services.Navigation.IsStackEmpty)
       {
         AppContext.GameState.RefreshMapPosition();
         return;
@@ -129,21 +143,21 @@ namespace App
 
     protected override void OnResume()
     {
-      AppContext.Services.ObjectTracker.RecordSample(1, StringTable.GetString(7449));
-      AppContext.Services.Session.Resume();
+      AppContext.Services.Logger.RecordSample(1, StringTable.GetString(7449));
+      AppContext.Services.PlayerState.Resume();
       base.OnResume();
       this.RestoreMainPage();
-      AppContext.Services.ObjectTracker.RecordSample(2, StringTable.GetString(7449));
+      AppContext.Services.Logger.RecordSample(2, StringTable.GetString(7449));
     }
 
     private void RestoreMainPage()
     {
-      AppContext.Services.ObjectTracker.RecordSample(1, StringTable.GetString(7440));
+      AppContext.Services.Logger.RecordSample(1, StringTable.GetString(7440));
       // This resets the clock that OnSleep compares against its 10-second threshold.
       App2.LastActiveTime = DateTime.UtcNow;
       TraceWriter.WriteTrace(ProgramTraceType.AppState, StringTable.GetString(7482));
       // A blocked state replaces whatever page is current, and any map refresh is skipped.
-      if (AppContext.Services.ScreenInfo.IsBlocked)
+      if (AppContext.Services.Session.IsVerified)
       {
         this.MainPage = new StatsPage() { Message = StringTable.GetString(7467) };
         return;
@@ -181,14 +195,14 @@ namespace App
           this.MainPage = new MapPage();
         }
       }
-      AppContext.Services.ObjectTracker.RecordSample(2, StringTable.GetString(7440));
+      AppContext.Services.Logger.RecordSample(2, StringTable.GetString(7440));
     }
 
     public void ReloadMainPage()
     {
-      AppContext.Services.ObjectTracker.RecordSample(1, StringTable.GetString(7477));
+      AppContext.Services.Logger.RecordSample(1, StringTable.GetString(7477));
       this.RestoreMainPage();
-      AppContext.Services.ObjectTracker.RecordSample(2, StringTable.GetString(7477));
+      AppContext.Services.Logger.RecordSample(2, StringTable.GetString(7477));
     }
 
     private static async Task SavePropertiesAsync()

@@ -62,12 +62,12 @@ namespace App
       // Null is turned into empty text before it goes to the login screen.
       if (errorText == null)
         errorText = string.Empty;
-      AppContext.Services.MapSettings.ResetAccount();
+      AppContext.Services.Profile.Reset();
       // Only a positive target is used; it is saved with the account and sets the TLS level too.
       if (serverTarget > 0)
       {
-        AppContext.Services.MapSettings.CpuInfo.ServerTargetOverride = serverTarget;
-        AppContext.Services.MapSettings.SaveAccount();
+        AppContext.Services.Profile.Settings.ServerTargetOverride = serverTarget;
+        AppContext.Services.Profile.ClearFormations();
         ApiClientBase.TlsLevel = serverTarget;
       }
       AppContext.GameState.Login.ErrorText = errorText;
@@ -133,14 +133,14 @@ namespace App
 
     public void RefreshMapPosition()
     {
-      MapPinControllerBase navigation = AppContext.Services.AppNavigation;
+      MapPinControllerBase navigation = AppContext.Services.Theme;
       if (navigation != null)
       {
         // Only taken when navigation exists; the map state is saved either way.
-        AppContext.Services.MapSettings.MapState.MapLatLon = AppContext.Services.AppNavigation.MapCenter;
-        AppContext.Services.MapSettings.MapState.MapZoom = AppContext.Services.AppNavigation.MapZoom;
+        AppContext.Services.Profile.Session.MapLatLon = AppContext.Services.Theme.MapCenter;
+        AppContext.Services.Profile.Session.MapZoom = AppContext.Services.Theme.MapZoom;
       }
-      AppContext.Services.MapSettings.SaveMapState();
+      AppContext.Services.Profile.ApplyChanges();
     }
 
     /// <summary>
@@ -149,10 +149,10 @@ namespace App
     /// </summary>
     public bool TryAutoLogin()
     {
-      if (AppContext.Services.MapSettings.HasStoredCredentials)
+      if (AppContext.Services.Profile.HasTips)
       {
-        AppContext.Api.SetCredentials(AppContext.Services.MapSettings.CpuInfo.Username, AppContext.Services.MapSettings.CpuInfo.Password, (string) null, new DateTime?());
-        AppContext.Services.Gate.SetUserContext(AppContext.Services.MapSettings.CpuInfo.PlayerId, AppContext.Services.MapSettings.CpuInfo.Username, new DateTime?(), (string) null, (string) null);
+        AppContext.Api.LogServiceRequest(AppContext.Services.Profile.Settings.Username, AppContext.Services.Profile.Settings.Password, (string) null, new DateTime?());
+        AppContext.Services.Storage.RecordDeployment(AppContext.Services.Profile.Settings.PlayerId, AppContext.Services.Profile.Settings.Username, new DateTime?(), (string) null, (string) null);
         return true;
       }
       return false;

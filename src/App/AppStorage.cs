@@ -262,9 +262,9 @@ namespace App
             string fingerPrint = null;
             long cpuCycles = 0;
 
-            cpuCycles = AppContext.Services.MapSettings.CpuInfo.CPUCycles;
+            cpuCycles = AppContext.Services.Profile.Settings.CPUCycles;
 
-            int cpuLevel = AppContext.Services.MapSettings.CpuInfo.CPULevel;
+            int cpuLevel = AppContext.Services.Profile.Settings.CPULevel;
 
             string carrier = AppContext.GameState.Hud.Codename;
             string source = cpuLevel.ToString();
@@ -289,7 +289,7 @@ namespace App
 
             // A mismatch, including a missing stored fingerprint, overrides the values already
             // written into die and dif.
-            if (fingerPrint != AppContext.Services.MapSettings.CpuInfo.CPUFingerPrint)
+            if (fingerPrint != AppContext.Services.Profile.Settings.CPUFingerPrint)
             {
                 die = 0;
                 dif = 10000;
@@ -326,13 +326,13 @@ namespace App
             string fingerPrint = Convert.ToBase64String(hashBytes);
 
             // Save data to locations
-            AppContext.Services.MapSettings.CpuInfo.CPUCycles = cycles;
-            AppContext.Services.MapSettings.CpuInfo.CPULevel = level;
-            AppContext.Services.MapSettings.CpuInfo.CPUFingerPrint = fingerPrint;
+            AppContext.Services.Profile.Settings.CPUCycles = cycles;
+            AppContext.Services.Profile.Settings.CPULevel = level;
+            AppContext.Services.Profile.Settings.CPUFingerPrint = fingerPrint;
 
             // The three CpuInfo values are set first so that they are flushed together with their
             // fingerprint.
-            AppContext.Services.MapSettings.FlushTransforms();
+            AppContext.Services.Profile.ClearFormations();
         }
     }
 }

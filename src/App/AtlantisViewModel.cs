@@ -306,7 +306,7 @@ namespace App
 
             // The timer keeps firing on every page, but network refreshes happen only while this
             // page is showing.
-            if (AppContext.Services.Navigator.CurrentPage == NavPages.Atlantis)
+            if (AppContext.Services.Navigation.ActivePage == NavPages.Atlantis)
                 RefreshIfStale();
         }
         #endregion
@@ -387,7 +387,7 @@ namespace App
 
             switch (AtlantisStatus)
             {
-                case AtlantisStatusEnum.NotFound:
+                case AtlantisStatusEnum.AtlantisNotFound:
                     // This check also proves StackingStartDateUtc has a value, so the .Value calls
                     // below cannot throw.
                     if (ThisMonthAtlantisNotStartedYet)
@@ -418,7 +418,7 @@ namespace App
                     AtlantisStatusText1 = string.Format(SettingsStore.Instance.Text67, CountDownToBattleEnd);
                     AtlantisStatusText2 = string.Empty;
                     break;
-                case AtlantisStatusEnum.Completed:
+                case AtlantisStatusEnum.AtlantisEnded:
                     AtlantisStatusText1 = string.Format(SettingsStore.Instance.Text69, ResourceLabels.GetLabel(WinningFactionId));
                     AtlantisStatusText2 = string.Empty;
                     break;
@@ -702,7 +702,7 @@ namespace App
             // send again.
             lastRequestUtc = DateTime.UtcNow;
             IsLoading = true;
-            AppContext.Api.Atlantis.Send(new ResultCallback<AtlantisResponse>(OnAtlantisResponse));
+            AppContext.Api.ItemClient.RequestAtlantis(new ResultCallback<AtlantisResponse>(OnAtlantisResponse));
         }
         #endregion
 
@@ -830,7 +830,7 @@ namespace App
         public AtlantisViewModel()
         {
             // Registered with the tracker here and unregistered in the finalizer.
-            AppContext.Services.ObjectTracker.Register(this);
+            AppContext.Services.Logger.Track(this);
             Zones = new List<Zone>();
             LegionTop3 = new List<Leaderboard>();
             SwarmTop3 = new List<Leaderboard>();
@@ -838,13 +838,13 @@ namespace App
 
             // Its first tick starts the status refresh. Nothing is requested from the server until
             // the page shows and a tick calls RefreshIfStale.
-            refreshTimer = AppContext.Services.Dispatcher.CreateTimer(60, 0, "AtlantisRefresh");
+            refreshTimer = AppContext.Services.PropertyNotifier.CreateAction(60, 0, "AtlantisRefresh");
             refreshTimer.Schedule(new Action(OnRefreshTimer));
         }
 
         ~AtlantisViewModel()
         {
-            AppContext.Services.ObjectTracker.Unregister(this);
+            AppContext.Services.Logger.Release(this);
         }
         #endregion
 
@@ -864,7 +864,7 @@ namespace App
                 lastRequestUtc = DateTime.UtcNow.AddMinutes(-10);
             // Runs on both success and failure, so server status messages reach the overlay either
             // way.
-            AppContext.GameState.Overlay.Update(mdl.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(mdl.ResponseStatuses);
         }
         #endregion
     }

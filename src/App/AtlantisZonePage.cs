@@ -663,7 +663,7 @@ namespace App
 		/// </summary>
 		private void OpenRoster(object parameter)
 		{
-			AppContext.Services.Navigator.Push(new RosterLayout());
+			AppContext.Services.Navigation.SetContext(new RosterLayout());
 		}
 
 		private void BindProperties()
@@ -878,7 +878,7 @@ namespace App
 				ZoneSummaryGrid zoneView = new ZoneSummaryGrid(zone);
 				// The foreach variable is scoped per iteration, so each tap command opens its own
 				// zone rather than the last one in the list.
-				zoneView.GestureRecognizers.Add(new TapGestureRecognizer {Command = new RelayCommand(StringTable.GetString(4715), () => AppContext.Services.Navigator.ShowZone(zone.ZoneId, true), null, null)});
+				zoneView.GestureRecognizers.Add(new TapGestureRecognizer {Command = new RelayCommand(StringTable.GetString(4715), () => AppContext.Services.Navigation.ShowProgress(zone.ZoneId, true), null, null)});
 				zoneViews.Add(zoneView);
 				zoneList.Children.Add(zoneView);
 			}
@@ -891,8 +891,8 @@ namespace App
 			Leaderboard leader = viewModel.Faceless3;
 			if(leader != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.Faceless3.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.Faceless3.PlayerId);
 			}
 		}
 
@@ -901,8 +901,8 @@ namespace App
 			Leaderboard leader = viewModel.Faceless2;
 			if(leader != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.Faceless2.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.Faceless2.PlayerId);
 			}
 		}
 
@@ -911,8 +911,8 @@ namespace App
 			Leaderboard leader = viewModel.Faceless1;
 			if(leader != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.Faceless1.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.Faceless1.PlayerId);
 			}
 		}
 
@@ -921,8 +921,8 @@ namespace App
 			Leaderboard leader = viewModel.Legion3;
 			if(leader != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.Legion3.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.Legion3.PlayerId);
 			}
 		}
 
@@ -931,8 +931,8 @@ namespace App
 			Leaderboard leader = viewModel.Legion2;
 			if(leader != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.Legion2.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.Legion2.PlayerId);
 			}
 		}
 
@@ -941,8 +941,8 @@ namespace App
 			Leaderboard leader = viewModel.Legion1;
 			if(leader != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.Legion1.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.Legion1.PlayerId);
 			}
 		}
 
@@ -951,8 +951,8 @@ namespace App
 			Leaderboard leader = viewModel.Swarm3;
 			if(leader != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.Swarm3.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.Swarm3.PlayerId);
 			}
 		}
 
@@ -961,8 +961,8 @@ namespace App
 			Leaderboard leader = viewModel.Swarm2;
 			if(leader != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.Swarm2.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.Swarm2.PlayerId);
 			}
 		}
 
@@ -971,8 +971,8 @@ namespace App
 			Leaderboard leader = viewModel.Swarm1;
 			if(leader != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.Swarm1.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.Swarm1.PlayerId);
 			}
 		}
 
@@ -982,8 +982,8 @@ namespace App
 			PlayerProfile discoverer = viewModel.FirstDiscoveredBy;
 			if(discoverer != null)
 			{
-				AppContext.Services.Connectivity.CheckConnection();
-				AppContext.Services.Navigator.ShowPlayer(viewModel.FirstDiscoveredBy.PlayerId);
+				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Navigation.SelectTab(viewModel.FirstDiscoveredBy.PlayerId);
 			}
 		}
 
@@ -1097,7 +1097,7 @@ namespace App
 				atlantisGrid.IsVisible = true;
 				// Visibility changes at once, while the detail refresh is posted through the
 				// dispatcher instead of running inline in the property-change callback.
-				AppContext.Services.Dispatcher.BeginInvoke(UpdateAtlantisDetails, StringTable.GetString(4704));
+				AppContext.Services.PropertyNotifier.Notify(UpdateAtlantisDetails, StringTable.GetString(4704));
 				return;
 			}
 			// When the event is not public, the whole section is hidden, but its controls keep

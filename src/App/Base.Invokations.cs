@@ -50,24 +50,24 @@ namespace App
         {
 			// A null response or a status that maps to unknown is dropped here, so only a known
 			// game status reaches the shared game state.
-			if((GameStatus) GameStatusConverter.GetEnum(Response?.GameStatusId ?? (int) GameStatus.unknown) != GameStatus.unknown)
-				AppContext.GameState.Shooter.ReceiveGameState(Response);
+			if((GameStatusEnum) GameStatusConverter.GetEnum(Response?.GameStatusId ?? (int) GameStatusEnum.None) != GameStatusEnum.None)
+				AppContext.GameState.Shooter.UpdateFromGameState(Response);
 		}
 
 		public void HandleResponse(ShooterResponseBase Response)
         {
 			// The response is forwarded as is; a null is not checked here.
-			AppContext.GameState.Shooter.ReceiveState(Response);
+			AppContext.GameState.Shooter.MeasurePing(Response);
         }
 
 		public void HandleError(ShooterErrorMessageResponse Response)
         {
-			AppContext.GameState.Shooter.ReceiveError(Response);
+			AppContext.GameState.Shooter.ShowErrorMessage(Response);
         }
 
 		public void HandleDistanceStatus(ShooterDistanceStatusResponse Response)
         {
-			AppContext.GameState.Shooter.ReceiveDistanceStatus(Response);
+			AppContext.GameState.Shooter.ShowDistanceStatus(Response);
         }
 
 		protected ShooterGameHandler()

@@ -321,7 +321,7 @@ namespace App
     /// </summary>
     public void RefreshData()
     {
-      AppContext.Services.Navigator.CloseOverlay();
+      AppContext.Services.Navigation.ScheduleLaunchCheck();
     }
   }
 }

@@ -285,7 +285,7 @@ namespace App
 
 			try
 			{
-				SkuResponse products = await AppContext.Api.Client.GetProductList();
+				SkuResponse products = await AppContext.Api.MissionClient.GetSkusAsync();
 
 				if (products.Success)
 				{
@@ -561,7 +561,7 @@ namespace App
 				ReportError(string.Concat(
 					SettingsStore.Instance.SettingText584, StringTable.GetString(1170420), productId));
 
-				ResponseBase response = await AppContext.Api.Client.SavePurchase(productId, purchaseToken);
+				ResponseBase response = await AppContext.Api.MissionClient.ValidateProductReceiptAsync(productId, purchaseToken);
 
 				if (response.Success)
 				{
@@ -652,7 +652,7 @@ namespace App
 						Debugger.Break();
 					}
 
-					AppContext.Services.Logging.Trace(LogSeverityEnum.Error,
+					AppContext.Services.Storage.Log(LogSeverityEnum.Error,
 						StringTable.GetString(1170172) + _purchaseRetryCount.ToString(), e);
 
 					// On failure the retry runs detached and this call returns false at once; the
@@ -719,7 +719,7 @@ namespace App
 						Debugger.Break();
 					}
 
-					AppContext.Services.Logging.Trace(LogSeverityEnum.Error,
+					AppContext.Services.Storage.Log(LogSeverityEnum.Error,
 						StringTable.GetString(1170361) + _processPurchaseRetryCount.ToString(), e);
 
 					SafeTaskRunner.FireAndForgetWithArg<InAppBillingPurchase>(

@@ -176,11 +176,11 @@ namespace App
 
                 if (IsSwipe)
                 {
-                    AppContext.Services.Dispatcher.BeginInvokeOnMainThread(_swipeAnimation, "IndicatePosition");
+                    AppContext.Services.PropertyNotifier.Notify(_swipeAnimation, "IndicatePosition");
                 }
                 else
                 {
-                    AppContext.Services.Dispatcher.BeginInvokeOnMainThread(_tapAnimation, "IndicatePosition");
+                    AppContext.Services.PropertyNotifier.Notify(_tapAnimation, "IndicatePosition");
                 }
 
                 // Listeners hear of the change at once, before the queued animation has run.
@@ -299,7 +299,7 @@ namespace App
                     // A tab with an image kind gets a new cached image; otherwise its own Source
                     // view is reused, and a tab with neither gets no button, leaving a gap at its
                     // slot.
-                    if (_tabElements[i].ImageKind != ImageEnum.NONE)
+                    if (_tabElements[i].ImageKind != ImageEnum.None)
                     {
                         var image = new CachedImageView(false)
                         {

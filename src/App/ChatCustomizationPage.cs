@@ -36,7 +36,7 @@ namespace App {
             }
             // Runs on both the first and later calls, so navigation always targets this page after
             // Initialize.
-            AppContext.Services.Navigator.SetContext(this);
+            AppContext.Services.Navigation.SetContext(this);
         }
         private void InitMats() {
             _crashBinding.BindProperty( PropertyNames.NameOf<MessagingViewModel>( c => c.ChatUpgradesCatalog ), PopulateGrid, true );
@@ -66,7 +66,7 @@ namespace App {
                 } },
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-            var coinsLabel = LabelFactory.CreateNamedLabel( string.Format ( SettingsStore.Strings.SettingText702, AppContext.GameState.Hud.Coins ), NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
+            var coinsLabel = LabelFactory.CreateNamedLabel( string.Format ( SettingsStore.Instance.SettingText702, AppContext.GameState.Hud.Coins ), NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
             coinsLabel.HorizontalTextAlignment = TextAlignment.End;
             content.Children.Add ( coinsLabel, 1, 0 );
             // A 50x50 primary-colour square with the 48x48 colour swatch centred on top of it, in
@@ -78,9 +78,9 @@ namespace App {
             // before an existing confirmation is replaced.
             Label kindLabel = null;
             if ( patches.ItemType == GameItemEnum.ChatForeground )
-                kindLabel = LabelFactory.CreateNamedLabel( SettingsStore.Strings.Value77, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
+                kindLabel = LabelFactory.CreateNamedLabel( SettingsStore.Instance.Value77, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
             else if ( patches.ItemType == GameItemEnum.ChatBackground )
-                kindLabel = LabelFactory.CreateNamedLabel( SettingsStore.Strings.Value75, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
+                kindLabel = LabelFactory.CreateNamedLabel( SettingsStore.Instance.Value75, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
             else
                 return;
             content.Children.Add ( kindLabel, 1, 1 );
@@ -91,7 +91,7 @@ namespace App {
             // The confirm callback goes through ChatPatchApply, which does nothing once _usePatch
             // has been cleared by a catalog refresh.
             _usePatch = new CostConfirmLayout( content, () => ChatPatchApply( itemId ), null, 0, patches.CoinCost, 0 );
-            AppContext.Services.Navigator.SetContext( _usePatch );
+            AppContext.Services.Navigation.SetContext( _usePatch );
         }
         private void ChatPatchApply(int itemId) {
             // Guards against a confirm arriving after PopulateGrid has already torn the
@@ -129,17 +129,17 @@ namespace App {
 				}, new ColumnDefinition {
 					Width = new GridLength ( 0.5, GridUnitType.Star )
 				} } };
-            var closeButton = new ImageLabelRow { HeightRequest = 30, Image = ImageEnum.ICN_DOUBLE_ARROW, VerticalOptions = LayoutOptions.Start, HorizontalOptions = LayoutOptions.Start, Text = SettingsStore.Strings.Value73.ToUpper(), ClickCommand = new RelayCommand( StringTable.GetString( 4928 ), OnCloseClicked, null, null ) };
+            var closeButton = new ImageLabelRow { HeightRequest = 30, Image = ImageEnum.ICN_DOUBLE_ARROW, VerticalOptions = LayoutOptions.Start, HorizontalOptions = LayoutOptions.Start, Text = SettingsStore.Instance.Value73.ToUpper(), ClickCommand = new RelayCommand( StringTable.GetString( 4928 ), OnCloseClicked, null, null ) };
             greyLayout.Children.Add( closeButton, 0, 0 );
             var settingsIcon = ImageFactory.CreateImage( ImageEnum.ICN_MENU_SETTINGS, false );
             settingsIcon.HorizontalOptions = LayoutOptions.Start;
             greyLayout.Children.Add( settingsIcon, 0, 2, 1, 2 );
-            var textLabel = LabelFactory.CreateNamedLabel( SettingsStore.Strings.SettingText0511.ToUpper(), NamedSize.Large, SkinColors.Primary1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
+            var textLabel = LabelFactory.CreateNamedLabel( SettingsStore.Instance.SettingText0511.ToUpper(), NamedSize.Large, SkinColors.Primary1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
             textLabel.Margin = new Thickness( 50, 0, 0, 0 );
             textLabel.VerticalOptions = LayoutOptions.Center;
             greyLayout.Children.Add( textLabel, 0, 2, 1, 2 );
             greyLayout.Children.Add( new CachedImageView( false ) { ImageKind = ImageEnum.DIVIDER1, Aspect = Aspect.AspectFill }, 0, 2, 2, 3 );
-            _previewView = new PostView( false ) { Text = AppContext.GameState.Hud.Codename, Tags = new string[] { SettingsStore.Strings.SettingText0411 }, ShowIcons = true, Margin = new Thickness( 1 ) };
+            _previewView = new PostView( false ) { Text = AppContext.GameState.Hud.Codename, Tags = new string[] { SettingsStore.Instance.SettingText0411 }, ShowIcons = true, Margin = new Thickness( 1 ) };
             // The preview colours may be unset; the bound handlers fill them in later when they
             // change.
             if ( _context.PreviewForegroundColor != null )
@@ -148,13 +148,13 @@ namespace App {
                 _previewView.BackgroundColor = Color.FromHex( _context.PreviewBackgroundColor.Value );
             greyLayout.Children.Add( new BoxView { Color = SkinColorPalette.GetSkinColor( SkinColors.Primary1 ) }, 0, 2, 3, 4 );
             greyLayout.Children.Add( _previewView, 0, 2, 3, 4 );
-            var hintLabel = LabelFactory.CreateNamedLabel( SettingsStore.Strings.SettingText0611, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
+            var hintLabel = LabelFactory.CreateNamedLabel( SettingsStore.Instance.SettingText0611, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
             hintLabel.HorizontalTextAlignment = TextAlignment.Center;
             greyLayout.Children.Add( hintLabel, 0, 2, 4, 5 );
-            var colorsLabel = LabelFactory.CreateNamedLabel( SettingsStore.Strings.Value77, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
+            var colorsLabel = LabelFactory.CreateNamedLabel( SettingsStore.Instance.Value77, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
             colorsLabel.HorizontalTextAlignment = TextAlignment.Center;
             greyLayout.Children.Add( colorsLabel, 0, 5 );
-            var backgroundLabel = LabelFactory.CreateNamedLabel( SettingsStore.Strings.Value75, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
+            var backgroundLabel = LabelFactory.CreateNamedLabel( SettingsStore.Instance.Value75, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
             backgroundLabel.HorizontalTextAlignment = TextAlignment.Center;
             greyLayout.Children.Add( backgroundLabel, 1, 5 );
             greyLayout.Children.Add( new BoxView { Color = SkinColorPalette.GetSkinColor( SkinColors.Primary1 ), HeightRequest = 1, VerticalOptions = LayoutOptions.End }, 0, 2, 5, 6 );
@@ -175,7 +175,7 @@ namespace App {
             CloseView();
         }
         private void CloseView() {
-            AppContext.Services.Navigator.DismissController();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
         public ChatCustomizationPage() {
         }
@@ -186,7 +186,7 @@ namespace App {
             if ( _usePatch != null ) {
                 // Navigation is pointed back at the confirmation by its hash code before its
                 // content is removed and it is disposed.
-                AppContext.Services.Navigator.SetPage( _usePatch.GetHashCode() );
+                AppContext.Services.Navigation.SetPage( _usePatch.GetHashCode() );
                 _usePatch.RemoveContentLayout();
                 _usePatch.Dispose();
                 _usePatch = null;
@@ -243,7 +243,7 @@ namespace App {
                     // It never gets a buy button.
                     if ( stack.Value == StringTable.GetString ( 4953 ) ) {
                         columns.Children.Add ( _context.hasUpgradeWithValue ( stack.Value ) ? new CachedImageView ( false ) { ImageKind = ImageEnum.ICN_CHECKMARK_SM, WidthRequest = 15, HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.Start, Margin = new Thickness ( 0, 4, 0, 0 ) } : new CachedImageView ( false ) { ImageKind = ImageEnum.ICN_LOCK, WidthRequest = 15, HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.Start, Margin = new Thickness ( 0, 4, 0, 0 ) }, 2, i );
-                        var caption = LabelFactory.CreateNamedLabel ( SettingsStore.Strings.Value52, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
+                        var caption = LabelFactory.CreateNamedLabel ( SettingsStore.Instance.Value52, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
                         caption.VerticalOptions = LayoutOptions.Center;
                         caption.HorizontalTextAlignment = TextAlignment.End;
                         caption.TextColor = SkinColorPalette.GetSkinColor ( SkinColors.Primary1 );
@@ -253,7 +253,7 @@ namespace App {
                         columns.Children.Add ( new CachedImageView ( false ) { ImageKind = ImageEnum.ICN_CHECKMARK_SM, WidthRequest = 15, HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.Start, Margin = new Thickness ( 0, 4, 0, 0 ) }, 2, i );
                     }
                     else {
-                        columns.Children.Add ( new ImageLabelRow { Image = ImageEnum.ICN_COIN_SM, HeightRequest = 30, Text = SettingsStore.Strings.SettingText732, HorizontalOptions = LayoutOptions.End, VerticalOptions = LayoutOptions.Center, Margin = new Thickness ( 0, 0, 5, 0 ), ClickCommand = new RelayCommand ( StringTable.GetString ( 4950 ), () => ApplyPatch ( stack.GameItemId ), null, null ) }, 0, i );
+                        columns.Children.Add ( new ImageLabelRow { Image = ImageEnum.ICN_COIN_SM, HeightRequest = 30, Text = SettingsStore.Instance.SettingText732, HorizontalOptions = LayoutOptions.End, VerticalOptions = LayoutOptions.Center, Margin = new Thickness ( 0, 0, 5, 0 ), ClickCommand = new RelayCommand ( StringTable.GetString ( 4950 ), () => ApplyPatch ( stack.GameItemId ), null, null ) }, 0, i );
                     }
                 }
                 if ( backgrounds.Count > i ) {
@@ -265,7 +265,7 @@ namespace App {
                     // in column 3 aligned to the end, and the caption goes in column 5.
                     if ( layout.Value == StringTable.GetString ( 4972 ) ) {
                         columns.Children.Add ( _context.hasUpgradeWithValue ( layout.Value ) ? new CachedImageView ( false ) { ImageKind = ImageEnum.ICN_CHECKMARK_SM, WidthRequest = 15, HorizontalOptions = LayoutOptions.End, VerticalOptions = LayoutOptions.Start, Margin = new Thickness ( 0, 4, 0, 0 ) } : new CachedImageView ( false ) { ImageKind = ImageEnum.ICN_LOCK, WidthRequest = 15, HorizontalOptions = LayoutOptions.End, VerticalOptions = LayoutOptions.Start, Margin = new Thickness ( 0, 4, 0, 0 ) }, 3, i );
-                        var caption = LabelFactory.CreateNamedLabel ( SettingsStore.Strings.SettingText0711, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
+                        var caption = LabelFactory.CreateNamedLabel ( SettingsStore.Instance.SettingText0711, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start );
                         caption.VerticalOptions = LayoutOptions.Center;
                         caption.TextColor = SkinColorPalette.GetSkinColor ( SkinColors.Primary1 );
                         columns.Children.Add ( caption, 5, i );
@@ -274,7 +274,7 @@ namespace App {
                         columns.Children.Add ( new CachedImageView ( false ) { ImageKind = ImageEnum.ICN_CHECKMARK_SM, WidthRequest = 15, HorizontalOptions = LayoutOptions.End, VerticalOptions = LayoutOptions.Start, Margin = new Thickness ( 0, 4, 0, 0 ) }, 3, i );
                     }
                     else {
-                        columns.Children.Add ( new ImageLabelRow { Image = ImageEnum.ICN_COIN_SM, HeightRequest = 30, Text = SettingsStore.Strings.SettingText732, HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.Center, Margin = new Thickness ( 5, 0, 0, 0 ), ClickCommand = new RelayCommand ( StringTable.GetString ( 4964 ), () => ApplyPatch ( layout.GameItemId ), null, null ) }, 5, i );
+                        columns.Children.Add ( new ImageLabelRow { Image = ImageEnum.ICN_COIN_SM, HeightRequest = 30, Text = SettingsStore.Instance.SettingText732, HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.Center, Margin = new Thickness ( 5, 0, 0, 0 ), ClickCommand = new RelayCommand ( StringTable.GetString ( 4964 ), () => ApplyPatch ( layout.GameItemId ), null, null ) }, 5, i );
                     }
                 }
             }

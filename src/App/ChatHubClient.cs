@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Http.Connections.Client;
 using Microsoft.AspNetCore.SignalR.Client;
 using Zennorio.Client.Enums;
 using Zennorio.Client.Models.Svc;
-using GameState = App.AppContext.GameState;
 
 namespace App;
 
@@ -29,11 +28,11 @@ public class ChatHubClient : ChatServiceBase
 
 	public override async Task<bool> CheckConnectionAsync()
 	{
-		GameState.CommCenter.FailedToConnect = false;
+		AppContext.GameState.CommCenter.FailedToConnect = false;
 		if (hubConnection != null && hubConnection.State == HubConnectionState.Connected)
 		{
 			UpdateConnectionStatus(hubConnection.State);
-			GameState.CommCenter.ShowChatAuthExpired = false;
+			AppContext.GameState.CommCenter.ShowChatAuthExpired = false;
 			return true;
 		}
 		// sessionStart is compared against the current time, so the login runs when no token
@@ -41,19 +40,19 @@ public class ChatHubClient : ChatServiceBase
 		// any connection is built or started.
 		if (sessionToken == null || sessionStart < DateTime.UtcNow)
 		{
-			GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Connecting;
-			await GameState.Login.a(false);
-			if (!GameState.Login.LoginSuccess)
+			AppContext.GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Connecting;
+			await AppContext.GameState.Login.a(false);
+			if (!AppContext.GameState.Login.LoginSuccess)
 			{
-				GameState.CommCenter.ShowChatAuthExpired = true;
+				AppContext.GameState.CommCenter.ShowChatAuthExpired = true;
 				UpdateConnectionStatus(HubConnectionState.Disconnected);
 				return false;
 			}
 		}
-		GameState.CommCenter.ShowChatAuthExpired = false;
+		AppContext.GameState.CommCenter.ShowChatAuthExpired = false;
 		try
 		{
-			GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Connecting;
+			AppContext.GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Connecting;
 			// Handlers are registered only when the connection is built. A reused connection keeps
 			// its handlers, which prevents each event from being delivered twice.
 			if (hubConnection == null)
@@ -76,7 +75,7 @@ public class ChatHubClient : ChatServiceBase
 				hubConnection.On<ChatMessageModifiedDto>(StringTable.GetString(1177926), OnChatMessageHidden);
 				hubConnection.On<string>(StringTable.GetString(1178036), ShowNotice);
 			}
-			GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Connecting;
+			AppContext.GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Connecting;
 			await hubConnection.StartAsync(default(System.Threading.CancellationToken));
 			UpdateConnectionStatus(hubConnection.State);
 			// Rooms are rejoined only when a room or status is remembered. The rejoin runs through
@@ -96,7 +95,7 @@ public class ChatHubClient : ChatServiceBase
 			// shown resets the count after a success.
 			failedConnectionCount++;
 			TraceWriter.WriteTrace(ProgramTraceType.OkToIgnore, StringTable.GetString(1178076) + ex.Message);
-			GameState.CommCenter.FailedToConnect = true;
+			AppContext.GameState.CommCenter.FailedToConnect = true;
 			await StopHubAsync();
 		}
 		return false;
@@ -130,11 +129,11 @@ public class ChatHubClient : ChatServiceBase
 	{
 		if (state == HubConnectionState.Connected)
 		{
-			GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Connected;
+			AppContext.GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Connected;
 		}
 		else
 		{
-			GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Disconnected;
+			AppContext.GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Disconnected;
 		}
 	}
 

@@ -50,7 +50,7 @@ namespace App
             {
                 this.ShowDispatches();
             }
-            AppContext.Walkthroughs.WalkthroughHost.ShowStep(WalkthroughEnum.NewPlayerChatOpenComCenter);
+            AppContext.Tutorial.Walkthrough.MarkStepDone(WalkthroughEnum.NewPlayerChatOpenComCenter);
         }
         /// <summary>
         /// Only one overlay drives navigation. If several are visible, the chat page wins, then the
@@ -61,17 +61,17 @@ namespace App
         {
             if (ChatHubLayout.chatPage.IsVisible)
             {
-                AppContext.Services.Navigator.NavigateTo(ChatHubLayout.chatPage.GetCurrentNavPage());
+                AppContext.Services.Navigation.NavigateTo(ChatHubLayout.chatPage.GetCurrentNavPage());
                 return;
             }
             if (ChatHubLayout.chatRoomView.IsVisible)
             {
-                AppContext.Services.Navigator.NavigateTo(NavPages.AcceptRoomInvite);
+                AppContext.Services.Navigation.NavigateTo(NavPages.AcceptRoomInvite);
                 return;
             }
             if (this.dispatchesPage.IsVisible)
             {
-                AppContext.Services.Navigator.NavigateTo(NavPages.Wire);
+                AppContext.Services.Navigation.NavigateTo(NavPages.Wire);
             }
         }
         private void BuildLayout()
@@ -283,7 +283,7 @@ namespace App
         }
         private void OpenSettings()
         {
-            AppContext.Services.Navigator.ShowChatSettings();
+            AppContext.Services.Navigation.CloseAll();
         }
         /// <summary>
         /// The button text goes back to the default label here. OnDispatchButtonTextChanged then
@@ -395,7 +395,7 @@ namespace App
             this.inviteStatusLabel.IsVisible = true;
             // Hiding is scheduled rather than done here. Each successful action adds another
             // scheduled hide.
-            AppContext.Services.Dispatcher.Schedule(3, 0, new Action(this.HideInviteStatus), StringTable.GetString(5028), true);
+            AppContext.Services.PropertyNotifier.ScheduleAction(3, 0, new Action(this.HideInviteStatus), StringTable.GetString(5028), true);
         }
         private void HideInviteStatus()
         {

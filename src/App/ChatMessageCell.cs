@@ -30,7 +30,7 @@ namespace  App {
         /// tracked counts follow garbage collection, not when the cell leaves the screen.
         /// </summary>
         public ChatMessageCell() {
-            AppContext.Services.ObjectTracker.Track(this);
+            AppContext.Services.Logger.Track(this);
             try {
                 //
                 // Layout
@@ -52,7 +52,7 @@ namespace  App {
             }
         }
         ~ChatMessageCell() {
-            AppContext.Services.ObjectTracker.Untrack(this);
+            AppContext.Services.Logger.Release(this);
         }
         void BuildLayout() {
             commCenter = AppContext.GameState.CommCenter;
@@ -204,7 +204,7 @@ namespace  App {
                         if (!string.IsNullOrEmpty(px.MessageReverseTimestampKey)) {
                             // The like is recorded under the local player's HUD codename, not the
                             // message author's.
-                            AppContext.Services.ChatService.LikeMessage(px.FullRoomKey, AppContext.GameState.Hud.Codename, px.MessageReverseTimestampKey);
+                            AppContext.Services.Rewards.UpdateMemberAsync(px.FullRoomKey, AppContext.GameState.Hud.Codename, px.MessageReverseTimestampKey);
                         }
                     }
                 }
@@ -336,12 +336,12 @@ namespace  App {
                         // scale, and keep their aspect ratio.
                         image.WidthRequest = App2.LayoutScale * 0.75;
                         image.GestureRecognizers.Add(new TapGestureRecognizer() {
-                            Command = new RelayCommand(StringTable.GetString(22392), () => AppContext.Services.Navigator.OpenLink(imageUrl), null, null)
+                            Command = new RelayCommand(StringTable.GetString(22392), () => AppContext.Services.Navigation.NavigateToUrl(imageUrl), null, null)
                         });
                         messagePanel.Children.Add(image);
                     } else {
                         // Text link
-                        var linkLabel = LabelFactory.CreateTappableLabel(line, NamedSize.Default, Zennorio.Client.Enums.SkinColors.Action1, () => AppContext.Services.Navigator.OpenLink(line), true, false);
+                        var linkLabel = LabelFactory.CreateTappableLabel(line, NamedSize.Default, Zennorio.Client.Enums.SkinColors.Action1, () => AppContext.Services.Navigation.NavigateToUrl(line), true, false);
                         messagePanel.Children.Add(linkLabel);
                     }
                 } else if (line.IndexOf(StringTable.GetString(22398)) == 0 && line.Length >= 7) {
@@ -381,7 +381,7 @@ namespace  App {
                             image.Aspect = Aspect.AspectFit;
                             image.WidthRequest = App2.LayoutScale * 0.75;
                             image.GestureRecognizers.Add(new TapGestureRecognizer() {
-                                Command = new RelayCommand(StringTable.GetString(22443), () => AppContext.Services.Navigator.OpenLink(imageUrl), null, null)
+                                Command = new RelayCommand(StringTable.GetString(22443), () => AppContext.Services.Navigation.NavigateToUrl(imageUrl), null, null)
                             });
                             card.Children.Add(image, 0, 1);
                             // A blank or whitespace title or caption leaves its label empty, but
@@ -396,7 +396,7 @@ namespace  App {
                         }
                     } else {
                         // Text link
-                        var linkLabel = LabelFactory.CreateTappableLabel(line, NamedSize.Default, Zennorio.Client.Enums.SkinColors.Action1, () => AppContext.Services.Navigator.OpenLink(line), true, false);
+                        var linkLabel = LabelFactory.CreateTappableLabel(line, NamedSize.Default, Zennorio.Client.Enums.SkinColors.Action1, () => AppContext.Services.Navigation.NavigateToUrl(line), true, false);
                         messagePanel.Children.Add(linkLabel);
                     }
                 } else if (!string.IsNullOrWhiteSpace(line)) {

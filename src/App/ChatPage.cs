@@ -74,7 +74,7 @@ namespace App {
                 this.UpdateRoomHeader();
             }
             base.IsVisible = true;
-            AppContext.Services.Navigator.SetCurrentPage(Zennorio.Client.Events.NavPages.Chat);
+            AppContext.Services.Navigation.ShowPage(Zennorio.Client.Events.NavPages.Chat);
         }
         
         /// <summary>
@@ -358,7 +358,7 @@ namespace App {
                 // ToLower makes the room key match the table string whatever its case. A null
                 // RoomKey would throw here.
                 if ((_viewModel.CurrentRoom.RoomKey.ToLower() == StringTable.GetString(4132))) {
-                    AppContext.Guides.WalkthroughHost.ShowWalkthrough(Zennorio.Client.Enums.WalkthroughEnum.NewPlayerChatSelectNewPlayersRoom);
+                    AppContext.Tutorial.Walkthrough.MarkStepDone(Zennorio.Client.Enums.WalkthroughEnum.NewPlayerChatSelectNewPlayersRoom);
                 }
                 if ((string.IsNullOrWhiteSpace(_viewModel.CurrentRoom.ImageUrl) == false)) {
                     // With no image URL, column 1 shrinks to zero width so the name moves left and
@@ -422,14 +422,14 @@ namespace App {
                 SelectionLayout countrySelector = new SelectionLayout() {
                     Items = _viewModel.CountryList,
                     SelectedCallback = new System.Action<LinkItem>(this.OnCountrySelected)};
-                AppContext.Services.Navigator.SetContext(countrySelector);
+                AppContext.Services.Navigation.SetContext(countrySelector);
                 return;
             }
             if ((_viewModel.SelectedChatRoom.IsRegion == true)) {
                 SelectionLayout regionSelector = new SelectionLayout() {
                     Items = _viewModel.RegionList,
                     SelectedCallback = new System.Action<LinkItem>(this.OnRegionSelected)};
-                AppContext.Services.Navigator.SetContext(regionSelector);
+                AppContext.Services.Navigation.SetContext(regionSelector);
                 return;
             }
             _roomInfoView.OnAppearing();
@@ -452,7 +452,7 @@ namespace App {
         }
         
         private void OnCloseClicked() {
-            AppContext.Services.Navigator.CloseAll();
+            AppContext.Services.Navigation.CloseAll();
         }
         
         private void SendMessage() {
@@ -466,7 +466,7 @@ namespace App {
         }
         
         private void GoBack() {
-            AppContext.Services.Navigator.SetCurrentPage(Zennorio.Client.Events.NavPages.ComCenter);
+            AppContext.Services.Navigation.ShowPage(Zennorio.Client.Events.NavPages.ComCenter);
             // The room key is cleared after the navigator switches pages. OnRoomKeyChanged then
             // sees a null key, so it clears the list and disables send but does not touch the
             // header.

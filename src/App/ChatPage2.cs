@@ -74,7 +74,7 @@ namespace App
 
             this.IsVisible = true;
 
-            App.AppContext.Services.Navigator.af(global::Zennorio.Client.Events.NavPages.Wire_Compose);
+            App.AppContext.Services.Navigation.ShowPage(global::Zennorio.Client.Events.NavPages.Wire_Compose);
         }
 
         private void BuildLayout()
@@ -402,7 +402,7 @@ namespace App
 
         void OpenSettings()
         {
-            App.AppContext.Services.Navigator.bp();
+            App.AppContext.Services.Navigation.CloseAll();
         }
 
         /// <summary>
@@ -567,7 +567,7 @@ namespace App
 
             this.emoticonPanel.Initialize();
 
-            App.AppContext.Services.Navigator.aq(this.emoticonPanel);
+            App.AppContext.Services.Navigation.SetContext(this.emoticonPanel);
         }
 
         void AppendText(object value)
@@ -597,11 +597,11 @@ namespace App
                 // the FadeIn call runs.
                 if (message.IndexOf(zoneLabel) > -1)
                 {
-                    App.AppContext.Services.Connectivity.FadeIn();
+                    App.AppContext.Services.Animations.FadeIn();
                     return;
                 }
 
-                App.AppContext.Services.Connectivity.ResetPose();
+                App.AppContext.Services.Animations.ResetPose();
 
                 message = this.MessageText;
                 // The result still passes through the 140-character check in OnMessageTextChanged.
@@ -650,7 +650,7 @@ namespace App
                 }
             }
 
-            App.AppContext.Services.Navigator.af(global::Zennorio.Client.Events.NavPages.Chat);
+            App.AppContext.Services.Navigation.ShowPage(global::Zennorio.Client.Events.NavPages.Chat);
 
             this.IsVisible = false;
         }

@@ -273,13 +273,13 @@ namespace App
                 // The panel is hidden before navigating away, so it is not left open over the
                 // zones screen.
                 CloseMenu();
-                AppContext.Services.Navigator.ShowZones(chatMessageWidget.LikeCount, true);
+                AppContext.Services.Navigation.ShowProgress(chatMessageWidget.LikeCount, true);
             }
         }
 
         private void LikeMessage()
         {
-            AppContext.Services.Chat.LikeMessage(comms.SelectedChatMessage.FullRoomKey, AppContext.GameState.Hud.Codename, comms.SelectedChatMessage.MessageReverseTimestampKey);
+            AppContext.Services.Rewards.UpdateMemberAsync(comms.SelectedChatMessage.FullRoomKey, AppContext.GameState.Hud.Codename, comms.SelectedChatMessage.MessageReverseTimestampKey);
             CloseMenu();
         }
 
@@ -287,14 +287,14 @@ namespace App
         {
             // Unlike the zones action, this always closes the menu, even when nothing is selected.
             if (comms.SelectedChatMessage != null)
-                AppContext.Services.Navigator.ShowPlayerProfile(comms.SelectedChatMessage.PlayerId);
+                AppContext.Services.Navigation.SelectTab(comms.SelectedChatMessage.PlayerId);
             CloseMenu();
         }
 
         private void FlagMessage()
         {
             if (comms.SelectedChatMessage != null)
-                AppContext.Services.Chat.FlagMessage(comms.SelectedChatMessage.FullRoomKey, AppContext.GameState.Hud.Codename, comms.SelectedChatMessage.MessageReverseTimestampKey);
+                AppContext.Services.Rewards.RemoveMemberAsync(comms.SelectedChatMessage.FullRoomKey, AppContext.GameState.Hud.Codename, comms.SelectedChatMessage.MessageReverseTimestampKey);
             CloseMenu();
         }
 

@@ -130,13 +130,13 @@ namespace App
         public bool IsInvite { get { return Status == (int)ChatRoomStatusEnum.Invited; } }
 
         /// <summary>
-        /// Country and Region rooms count as public along with type None.
+        /// Country and Region rooms count as public along with type Public.
         /// </summary>
         public bool IsPublic
         {
             get
             {
-                return RoomType == (int)ChatRoomTypeEnum.Country || RoomType == (int)ChatRoomTypeEnum.None
+                return RoomType == (int)ChatRoomTypeEnum.Country || RoomType == (int)ChatRoomTypeEnum.Public
                         || RoomType == (int)ChatRoomTypeEnum.Region;
             }
         }
@@ -167,7 +167,7 @@ namespace App
                     fullRoomKey = PersonalKind + roomKey;
                     break;
 
-                case (int)ChatRoomTypeEnum.None:
+                case (int)ChatRoomTypeEnum.Public:
                     fullRoomKey = PublicKind + roomKey;
                     break;
 
@@ -215,7 +215,7 @@ namespace App
             // "personal" does not start with "public", so the two prefix checks cannot shadow each
             // other.
             if (fullRoomKey.IndexOf(PublicKind, StringComparison.CurrentCultureIgnoreCase) == 0)
-                return (int)ChatRoomTypeEnum.None;
+                return (int)ChatRoomTypeEnum.Public;
 
             // A "personal" prefix maps to Invite here, while BuildRoomKey writes that prefix for
             // Personal, and every other key maps to Personal, so this does not reverse

@@ -61,7 +61,7 @@ namespace App
             currentRoomKey = viewModel.SelectedChatRoom.RoomKey;
 
             IsVisible = true;
-            AppContext.Services.Navigator.af(NavPages.Chat_RoomInfo);
+            AppContext.Services.Navigation.ShowPage(NavPages.Chat_RoomInfo);
         }
 
         private void BuildLayout()
@@ -325,7 +325,7 @@ namespace App
         //go back
         private void GoBack()
         {
-            AppContext.Services.Navigator.af(NavPages.Chat);
+            AppContext.Services.Navigation.ShowPage(NavPages.Chat);
             this.IsVisible = false;
         }
 
@@ -365,12 +365,12 @@ namespace App
 
             internal void OnTapped()
             {
-                AppContext.Services.Navigator.bd(Link);
+                AppContext.Services.Navigation.NavigateToUrl(Link);
             }
 
             internal void OnPressed()
             {
-                AppContext.Services.Navigator.bd(Link);
+                AppContext.Services.Navigation.NavigateToUrl(Link);
             }
         }
     }

@@ -318,7 +318,7 @@ namespace App
 		{
 			// The overlay is identified by this view's hash code. This is the only way the dialog
 			// closes, whether by the close button or after a flag is recorded.
-			AppContext.Services.Navigator.CloseOverlay(GetHashCode());
+			AppContext.Services.Navigation.SetPage(GetHashCode());
 		}
 
 		private void OnWireMessageFlagged()

@@ -39,7 +39,7 @@ namespace App
             get
             {
                 if (ConsumableItemEnum == ConsumableEnum.EnergyRecharge)
-                    return SettingsStore.Strings.Setting53Text3;
+                    return SettingsStore.Instance.Setting53Text3;
 
                 return Name;
             }
@@ -112,8 +112,8 @@ namespace App
             {
                 switch (ConsumableItemEnum)
                 {
-                    case ConsumableEnum.EnergyRecharge:  return SettingsStore.Strings.Setting52Text3;
-                    default:                             return SettingsStore.Strings.FallbackText2;
+                    case ConsumableEnum.EnergyRecharge:  return SettingsStore.Instance.Setting52Text3;
+                    default:                             return SettingsStore.Instance.FallbackText2;
                 }
             }
         }
@@ -159,7 +159,7 @@ namespace App
             {
                 // Yields zero when the player has no entry for this item's id; with duplicate
                 // entries only the first one counts.
-                var entry = AppContext.Services.MapSettings.PlayerInventoryEntries.Where(x => x.ConsumableItemId == ConsumableItemId).FirstOrDefault();
+                var entry = AppContext.Services.Profile.Inventory.Where(x => x.ConsumableItemId == ConsumableItemId).FirstOrDefault();
                 return entry != null ? entry.Quantity : 0;
             }
         }

@@ -482,13 +482,13 @@ public class ConsumablePanel : Grid
         {
             // The popup opens only when an item has been set. Before that, viewModel is still
             // null.
-            AppContext.Services.Navigator.ShowPopup(new UpgradePage(this.viewModel.PrereqUpgradeFamilyId));
+            AppContext.Services.Navigation.SetContext(new UpgradePage(this.viewModel.PrereqUpgradeFamilyId));
         }
     }
 
     private void BuyPack1()
     {
-        AppContext.Tutorials.WalkthroughHost.CompleteStep(Zennorio.Client.Enums.WalkthroughEnum.PurchaseRefreshTapBuy);
+        AppContext.Tutorial.Walkthrough.MarkStepDone(Zennorio.Client.Enums.WalkthroughEnum.PurchaseRefreshTapBuy);
         // Completes the walkthrough step before buying, so a tutorial waiting on the tap moves on
         // whether or not the purchase succeeds.
         this.Purchase(1);
@@ -534,11 +534,11 @@ public class ConsumablePanel : Grid
 
                 var qreditPriceString = NumberFormatter.FormatOrDefault(totalPurchasePrice, 1, StringTable.GetString(23914));
 
-                AppContext.Services.Navigator.ShowPopup(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText403, qreditPriceString), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
+                AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText403, qreditPriceString), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
                 {
                     // The dialog is closed before the answer is checked, so it closes on cancel as
                     // well as on confirm.
-                    AppContext.Services.Navigator.ClosePopup();
+                    AppContext.Services.Navigation.ScheduleLaunchCheck();
 
                     if (confirmed)
                     {
@@ -573,9 +573,9 @@ public class ConsumablePanel : Grid
 
                 var cubePriceString = NumberFormatter.FormatOrDefault(totalPurchasePrice, 1, StringTable.GetString(23914));
 
-                AppContext.Services.Navigator.ShowPopup(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText393, cubePriceString), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
+                AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText393, cubePriceString), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
                 {
-                    AppContext.Services.Navigator.ClosePopup();
+                    AppContext.Services.Navigation.ScheduleLaunchCheck();
 
                     if (confirmed)
                     {
@@ -598,10 +598,10 @@ public class ConsumablePanel : Grid
         // would have charged.
         if(this.viewModel.CanPurchaseForQredits)
         {
-            AppContext.Services.Navigator.ShowPopup(new CurrencyPurchaseView(Zennorio.Client.Enums.InGameCurrencyEnum.Qredits));
+            AppContext.Services.Navigation.SetContext(new CurrencyPurchaseView(Zennorio.Client.Enums.InGameCurrencyEnum.Qredits));
             return;
         }
-        AppContext.Services.Navigator.ShowPopup(new CurrencyPurchaseView(Zennorio.Client.Enums.InGameCurrencyEnum.Cubes));
+        AppContext.Services.Navigation.SetContext(new CurrencyPurchaseView(Zennorio.Client.Enums.InGameCurrencyEnum.Cubes));
     }
 
     private void ShowResult() {

@@ -24,7 +24,7 @@ namespace App
         {
             // Tracking starts before construction so a cell whose construction fails is still
             // tracked; the finalizer stops it.
-            AppContext.Services.ObjectTracker.StartZombieAutoTimer(this);
+            AppContext.Services.Logger.Track(this);
             try
             {
                 ConstructSelf();
@@ -48,7 +48,7 @@ namespace App
         }
         ~ContactCell()
         {
-            AppContext.Services.ObjectTracker.StopZombieAutoTimer(this);
+            AppContext.Services.Logger.Release(this);
         }
         private void ConstructSelf()
         {

@@ -20,7 +20,7 @@ namespace App
 		/// </summary>
 		~CostConfirmLayout()
 		{
-			AppContext.Services.ObjectTracker.j(this);
+			AppContext.Services.Logger.Release(this);
 		}
 
 		private Action confirmAction;
@@ -29,7 +29,7 @@ namespace App
 
 		internal CostConfirmLayout(View content, Action onConfirm, Action onCancel, int cubeCost, int coinCost, int qreditCost)
 		{
-			AppContext.Services.ObjectTracker.i(this);
+			AppContext.Services.Logger.Track(this);
 
 			if (null != onConfirm)
 			{
@@ -294,7 +294,7 @@ namespace App
 			{
 				// With no confirm callback, or after Dispose has cleared it, confirm falls back to
 				// this navigator call. So a tap after Dispose still does something.
-				AppContext.Services.Navigator.aj();
+				AppContext.Services.Navigation.ScheduleLaunchCheck();
 			}
 		}
 		private void OnCancel()
@@ -306,12 +306,12 @@ namespace App
 			else
 			{
 				// Cancel uses the same fallback as confirm when no callback is set.
-				AppContext.Services.Navigator.aj();
+				AppContext.Services.Navigation.ScheduleLaunchCheck();
 			}
 		}
 		private void OpenStore(bool qreditsShort)
 		{
-			AppContext.Services.Navigator.bg(qreditsShort);
+			AppContext.Services.Navigation.ReloadScreen(qreditsShort);
 		}
 		/// <summary>
 		/// Can be called more than once: the overlay is built only once. It is added after the

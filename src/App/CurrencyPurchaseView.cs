@@ -10,11 +10,11 @@ public class CurrencyPurchaseView : Xamarin.Forms.AbsoluteLayout
     
     public CurrencyPurchaseView(Zennorio.Client.Enums.InGameCurrencyEnum currency)
     {
-        // An Unknown currency closes the popup right away and builds no layout, so the view stays
+        // An Unspecified currency closes the popup right away and builds no layout, so the view stays
         // empty and the currency field keeps its default value.
-        if (currency == Zennorio.Client.Enums.InGameCurrencyEnum.Unknown)
+        if (currency == Zennorio.Client.Enums.InGameCurrencyEnum.Unspecified)
         {
-            AppContext.Services.Navigator.ClosePopup();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
             return;
         }
         this.currency = currency;
@@ -129,7 +129,7 @@ public class CurrencyPurchaseView : Xamarin.Forms.AbsoluteLayout
     
     private void OnBackClicked(System.Object parameter)
     {
-        AppContext.Services.Navigator.ClosePopup();
+        AppContext.Services.Navigation.ScheduleLaunchCheck();
     }
     
     private void OnPurchaseClicked(System.Object parameter)
@@ -145,9 +145,9 @@ public class CurrencyPurchaseView : Xamarin.Forms.AbsoluteLayout
     /// </summary>
     private async System.Threading.Tasks.Task OpenStoreAsync()
     {
-        await AppContext.Services.Navigator.ClosePopupAsync();
+        await AppContext.Services.Navigation.CheckLaunchAsync();
         StorePage storePage = new StorePage();
-        AppContext.Services.Navigator.PushPage(storePage);
+        AppContext.Services.Navigation.SetContext(storePage);
         // InitializeForCurrency is called after PushPage, so the store page is already on the
         // stack when it is set up for this currency.
         storePage.InitializeForCurrency(this.currency);

@@ -27,7 +27,7 @@ namespace App
 
 		public DispatchCell()
 		{
-			AppContext.Services.ObjectTracker.i(this);
+			AppContext.Services.Logger.Track(this);
 			this.commCenter = AppContext.GameState.CommCenter;
 			try
 			{
@@ -48,7 +48,7 @@ namespace App
 
 		~DispatchCell()
 		{
-			AppContext.Services.ObjectTracker.i(this);
+			AppContext.Services.Logger.Track(this);
 		}
 
 		private void BuildLayout()

@@ -399,7 +399,7 @@ namespace App
             {
                 // Sender actions are hidden when the player is looking at their own assistance
                 // request. The zone link is shown in either case.
-                if (dispatch.FromPlayerId != AppContext.GameState.HudState.PlayerId)
+                if (dispatch.FromPlayerId != AppContext.GameState.Hud.PlayerId)
                 {
                     this._blockBtn.IsVisible = true;
                     this._messageBtn.IsVisible = true;
@@ -411,7 +411,7 @@ namespace App
 
             if (dispatch.Category == MessageCategoryEnum.OfferAssistance)
             {
-                if (dispatch.FromPlayerId == AppContext.GameState.HudState.PlayerId)
+                if (dispatch.FromPlayerId == AppContext.GameState.Hud.PlayerId)
                 {
                     return;
                 }
@@ -464,7 +464,7 @@ namespace App
             this._textMessage.Tags = dispatch.BrokenWithSubstitute;
             this._messageView.IsVisible = true;
 
-            if (dispatch.FromPlayerId != AppContext.GameState.HudState.PlayerId)
+            if (dispatch.FromPlayerId != AppContext.GameState.Hud.PlayerId)
             {
                 this._blockBtn.IsVisible = true;
                 this._flagBtn.Text = SettingsStore.Instance.Setting69Value.ToUpper();
@@ -491,7 +491,7 @@ namespace App
             this._commCenterVm.deleteDispatch(this._commCenterVm.SelectedDispatch.MessageId);
             this._status.Text = SettingsStore.Instance.Text141.ToUpper();
             // Showing the status is posted through the dispatcher rather than run inline.
-            AppContext.Services.Dispatcher.Notify(this.ShowStatus, StringTable.GetString(4506));
+            AppContext.Services.PropertyNotifier.Notify(this.ShowStatus, StringTable.GetString(4506));
         }
 
         private void SendMessage()
@@ -506,7 +506,7 @@ namespace App
                 text = text.Substring(0, 200) + StringTable.GetString(4513);
             }
 
-            AppContext.Services.Navigator.bo(this._commCenterVm.SelectedDispatch.FromPlayerId, this._commCenterVm.SelectedDispatch.FromPlayerName, this._commCenterVm.SelectedDispatch.ImageUrl, text);
+            AppContext.Services.Navigation.ShowNotification(this._commCenterVm.SelectedDispatch.FromPlayerId, this._commCenterVm.SelectedDispatch.FromPlayerName, this._commCenterVm.SelectedDispatch.ImageUrl, text);
         }
 
         private void ConfirmBlock()
@@ -524,7 +524,7 @@ namespace App
                 this._commCenterVm.SelectedMessageCount.ToString()
             );
 
-            AppContext.Services.Navigator.aq(new ConfirmDialog(confirmMessage, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, this.OnBlockConfirmed));
+            AppContext.Services.Navigation.SetContext(new ConfirmDialog(confirmMessage, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, this.OnBlockConfirmed));
         }
 
         private void Flag()
@@ -548,14 +548,14 @@ namespace App
             if (!string.IsNullOrEmpty(this._commCenterVm.SelectedDispatch.RefMessageId))
             {
                 MessageReportPage request = new MessageReportPage(this._commCenterVm.SelectedDispatch.RefMessageId);
-                AppContext.Services.Navigator.aq(request);
+                AppContext.Services.Navigation.SetContext(request);
             }
         }
 
         private void ShowCommCenterView()
         {
             CommCenterView request = new CommCenterView();
-            AppContext.Services.Navigator.aq(request);
+            AppContext.Services.Navigation.SetContext(request);
         }
 
         private void ShowProfile()
@@ -568,7 +568,7 @@ namespace App
 
             AppContext.GameState.Profile.ApplyPlayerProfile(profile);
             ProfilePage page = new ProfilePage(true);
-            AppContext.Services.Navigator.aq(page);
+            AppContext.Services.Navigation.SetContext(page);
         }
 
         private PlayerProfile GetPlayerProfile()
@@ -600,8 +600,8 @@ namespace App
 
             this._zoneBtn.IsActive = false;
             this._status.Text = SettingsStore.Instance.Setting43Value.ToUpper();
-            AppContext.Services.Dispatcher.Notify(this.ShowStatus, StringTable.GetString(4517));
-            AppContext.Services.Navigator.bf(this._commCenterVm.SelectedDispatch.ZoneId, true);
+            AppContext.Services.PropertyNotifier.Notify(this.ShowStatus, StringTable.GetString(4517));
+            AppContext.Services.Navigation.ShowProgress(this._commCenterVm.SelectedDispatch.ZoneId, true);
         }
 
         private void ShowStatus()
@@ -620,7 +620,7 @@ namespace App
 
         private void Close()
         {
-            AppContext.Services.Navigator.aj();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         private void OnDispatchSelected()
@@ -636,16 +636,16 @@ namespace App
         private void OnComEvent()
         {
             this._status.Text = this._commCenterVm.ComEventText;
-            AppContext.Services.Dispatcher.Notify(this.ShowStatus, StringTable.GetString(4587));
+            AppContext.Services.PropertyNotifier.Notify(this.ShowStatus, StringTable.GetString(4587));
             // The status from a comms event is hidden again through a scheduled action. The
             // arguments 5 and 0 are passed as given. The hide is also posted through the
             // dispatcher.
-            AppContext.Services.Dispatcher.ScheduleAction(5, 0, this.ScheduleHideStatus, StringTable.GetString(4552), true);
+            AppContext.Services.PropertyNotifier.ScheduleAction(5, 0, this.ScheduleHideStatus, StringTable.GetString(4552), true);
         }
 
         private void ScheduleHideStatus()
         {
-            AppContext.Services.Dispatcher.Notify(this.HideStatus, StringTable.GetString(4606));
+            AppContext.Services.PropertyNotifier.Notify(this.HideStatus, StringTable.GetString(4606));
         }
 
         private void OnBlockMessagingResponse()
@@ -659,7 +659,7 @@ namespace App
         private void OnBlockConfirmed(bool confirmed)
         {
             // The confirm dialog is closed first, whatever the answer.
-            AppContext.Services.Navigator.aj();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
             if (!confirmed)
             {
                 this._blockBtn.IsActive = true;
@@ -670,7 +670,7 @@ namespace App
             // the call.
             this._commCenterVm.ToPlayerId = this._commCenterVm.SelectedDispatch.FromPlayerId;
             this._commCenterVm.blockMessaging();
-            AppContext.Services.Dispatcher.Notify(this.ShowStatus, StringTable.GetString(5636));
+            AppContext.Services.PropertyNotifier.Notify(this.ShowStatus, StringTable.GetString(5636));
         }
 
         private async Task FadeInStatusAsync()

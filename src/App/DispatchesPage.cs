@@ -43,11 +43,11 @@ namespace App {
             this.spinner.IsVisible = this.viewModel.IsRefreshingDispatches;
             // Each time the page appears, the read time is stamped and the unread flag is cleared,
             // whether or not a refresh happens.
-            AppContext.Services.MapSettings.z.DispatchesLastReadUtcStructured = DateTimeHelper.ToIsoString(DateTime.UtcNow);
-            AppContext.Services.MapSettings.df();
+            AppContext.Services.Profile.Settings.DispatchesLastReadUtcStructured = DateTimeHelper.ToIsoString(DateTime.UtcNow);
+            AppContext.Services.Profile.ClearFormations();
             this.viewModel.HasUnreadDispatches = false;
             this.IsVisible = true;
-            AppContext.Services.Navigator.ag(NavPages.Wire, this, new Action<int>(this.HideOnNavigate));
+            AppContext.Services.Navigation.NavigateWithResult(NavPages.Wire, this, new Action<int>(this.HideOnNavigate));
         }
 
         private void BuildLayout() {
@@ -230,7 +230,7 @@ namespace App {
             this.viewModel.SelectedDispatch = dispatch;
             if (this.detailView == null)
                 this.detailView = new DispatchDetailView();
-            AppContext.Services.Navigator.aq(this.detailView);
+            AppContext.Services.Navigation.SetContext(this.detailView);
             this.detailView.Initialize();
         }
 
@@ -251,7 +251,7 @@ namespace App {
                 AppContext.GameState.Overlay.e(SettingsStore.Instance.Setting34Text2, null);
             } else {
                 // The selected count is passed to the dialog text as a string.
-                AppContext.Services.Navigator.aq(new ConfirmDialog(string.Format(SettingsStore.Instance.Setting37Text2, (object)this.viewModel.SelectedMessageCount.ToString()), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, new Action<bool>(this.OnDeleteConfirmed)));
+                AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.Setting37Text2, (object)this.viewModel.SelectedMessageCount.ToString()), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, new Action<bool>(this.OnDeleteConfirmed)));
             }
         }
 
@@ -274,7 +274,7 @@ namespace App {
             SelectionLayout picker = new SelectionLayout();
             picker.Items = this.viewModel.DispatchFilterList;
             picker.SelectedCallback = new Action<LinkItem>(this.OnFilterSelected);
-            AppContext.Services.Navigator.aq(picker);
+            AppContext.Services.Navigation.SetContext(picker);
         }
 
         private void OnFilterSelected(LinkItem item) {
@@ -297,11 +297,11 @@ namespace App {
             // The panel is hidden before navigating, so it isn't showing when this page is visible
             // again.
             this.playerSearch.IsVisible = false;
-            AppContext.Services.Navigator.bo(profile.PlayerId, profile.Codename, profile.ImageUrl, null);
+            AppContext.Services.Navigation.ShowNotification(profile.PlayerId, profile.Codename, profile.ImageUrl, null);
         }
 
         private void OnBackTapped() {
-            AppContext.Services.Navigator.ah(this.GetHashCode());
+            AppContext.Services.Navigation.OpenPanel(this.GetHashCode());
             // The page also hides itself directly, not only through the navigate callback
             // registered in OnAppearing.
             this.HideOnNavigate(0);
@@ -328,7 +328,7 @@ namespace App {
 
         private void OnDeleteConfirmed(bool confirmed) {
             // This runs for both answers, before the confirmed check.
-            AppContext.Services.Navigator.aj();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
             if (!confirmed)
                 return;
             this.viewModel.refreshDispatches();

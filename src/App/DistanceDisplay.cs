@@ -37,9 +37,9 @@ namespace App
             {
                 // The unit label follows the same flag as the multiplier in FormatDistance.
                 if (UseMetric)
-                    return STR_MILES;
+                    return STR_KILOMETERS;
 
-                return STR_KILOMETERS;
+                return STR_MILES;
             }
         }
     }

@@ -162,7 +162,7 @@ namespace App
             // confirmation popup before the carousel is rebuilt.
             if (this._yesNoOverlay != null)
             {
-                AppContext.Services.Navigator.RemovePopup(this._yesNoOverlay.GetHashCode());
+                AppContext.Services.Navigation.SetPage(this._yesNoOverlay.GetHashCode());
                 this._yesNoOverlay.RemoveContentLayout();
                 this._yesNoOverlay.Dispose();
                 this._yesNoOverlay = null;
@@ -347,7 +347,7 @@ namespace App
             // The id is captured now, so confirming buys this category even if the carousel has
             // moved since.
             _yesNoOverlay = new CostConfirmLayout(content, () => this.ConfirmPurchase(gameItemId), null, 0, emoticon.CoinCost, 0);
-            AppContext.Services.Navigator.ShowPopup(_yesNoOverlay);
+            AppContext.Services.Navigation.SetContext(_yesNoOverlay);
         }
 
         private void ConfirmPurchase(int gameItemId)
@@ -363,7 +363,7 @@ namespace App
 
         private void OnCloseClicked()
         {          
-            AppContext.Services.Navigator.GoBack();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
       
         public void Dispose()

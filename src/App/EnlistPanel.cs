@@ -46,8 +46,8 @@ namespace App
             if (faction == 2)
             {
                 factionIcon.ImageKind = ImageEnum.ICN_S_SM;
-                titleLabel.Text = SettingsStore.Strings.ConfigValue542;
-                descriptionLabel.Text = SettingsStore.Strings.CacheEntry48Text;
+                titleLabel.Text = SettingsStore.Instance.ConfigValue542;
+                descriptionLabel.Text = SettingsStore.Instance.CacheEntry48Text;
 
                 artImage = new CachedImageView(true)
                 {
@@ -60,8 +60,8 @@ namespace App
             else if (faction == 1)
             {
                 factionIcon.ImageKind = ImageEnum.ICN_L_SM;
-                titleLabel.Text = SettingsStore.Strings.ConfigValue532;
-                descriptionLabel.Text = SettingsStore.Strings.SettingValue60;
+                titleLabel.Text = SettingsStore.Instance.ConfigValue532;
+                descriptionLabel.Text = SettingsStore.Instance.SettingValue60;
 
                 artImage = new CachedImageView(true)
                 {
@@ -74,8 +74,8 @@ namespace App
             else if (faction == 3)
             {
                 factionIcon.ImageKind = ImageEnum.ICN_F_SM;
-                titleLabel.Text = SettingsStore.Strings.ConfigValue522;
-                descriptionLabel.Text = SettingsStore.Strings.SettingValue27;
+                titleLabel.Text = SettingsStore.Instance.ConfigValue522;
+                descriptionLabel.Text = SettingsStore.Instance.SettingValue27;
 
                 artImage = new CachedImageView(true)
                 {
@@ -119,7 +119,7 @@ namespace App
 
             // The header text is upper-cased when the panel is built, so a later change to the
             // source string does not update it.
-            Label headerLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.ConfigValue552.ToUpper(), NamedSize.Small, SkinColors.Primary1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            Label headerLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.ConfigValue552.ToUpper(), NamedSize.Small, SkinColors.Primary1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             headerLabel.VerticalOptions = LayoutOptions.Center;
             headerFrame.Children.Add(headerLabel, 1, 1);
             // The frame shares cell (0,0) with the art image. It is added after the image, so it
@@ -224,22 +224,22 @@ namespace App
             if (faction == 2)
             {
                 factionIcon.ImageKind = ImageEnum.ICN_S_SM;
-                this.titleLabel.Text = SettingsStore.Strings.ConfigValue542;
-                this.descriptionLabel.Text = SettingsStore.Strings.CacheEntry48Text;
+                this.titleLabel.Text = SettingsStore.Instance.ConfigValue542;
+                this.descriptionLabel.Text = SettingsStore.Instance.CacheEntry48Text;
                 artImage.ImageKind = ImageEnum.IMG_ART_ENLIST_KIMYO;
             }
             else if (faction == 1)
             {
                 factionIcon.ImageKind = ImageEnum.ICN_L_SM;
-                this.descriptionLabel.Text = SettingsStore.Strings.SettingValue60;
+                this.descriptionLabel.Text = SettingsStore.Instance.SettingValue60;
                 this.artImage.ImageKind = ImageEnum.IMG_ART_ENLIST_SUNDAY;
-                this.titleLabel.Text = SettingsStore.Strings.ConfigValue532;
+                this.titleLabel.Text = SettingsStore.Instance.ConfigValue532;
             }
             else if (faction == 3)
             {
                 factionIcon.ImageKind = ImageEnum.ICN_F_SM;
-                titleLabel.Text = SettingsStore.Strings.ConfigValue522;
-                descriptionLabel.Text = SettingsStore.Strings.SettingValue27;
+                titleLabel.Text = SettingsStore.Instance.ConfigValue522;
+                descriptionLabel.Text = SettingsStore.Instance.SettingValue27;
                 artImage.ImageKind = ImageEnum.IMG_ART_ENLIST_PROMETHEUS;
             }
         }

@@ -313,9 +313,9 @@ namespace App
         internal static double ResolveFontSize(Xamarin.Forms.NamedSize size)
         {
             double offset = 0;
-            if (global::App.AppContext.Services.MapSettings.y)
+            if (global::App.AppContext.Services.Profile.IsReady)
             {
-                offset = global::App.AppContext.Services.MapSettings.z.FontOffset;
+                offset = global::App.AppContext.Services.Profile.Settings.FontOffset;
             }
 
             return ResolveBaseFontSize(size) + offset;

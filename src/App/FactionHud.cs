@@ -157,7 +157,7 @@ namespace App
             // either case, after it.
             if (this.IsDismissable)
             {
-                AppContext.Services.Navigator.aj();
+                AppContext.Services.Navigation.ScheduleLaunchCheck();
             }
             if (this.OnDismissed != null)
             {
@@ -168,11 +168,11 @@ namespace App
         public Zennorio.Client.Enums.ImageEnum EmblemImage {
             get { return this.emblemImage.ImageKind; }
             set {
-                // NONE hides the emblem image, and any other value shows it. The kind is stored
-                // either way, so the getter returns NONE after it is set.
+                // None hides the emblem image, and any other value shows it. The kind is stored
+                // either way, so the getter returns None after it is set.
                 switch (value)
                 {
-                    case Zennorio.Client.Enums.ImageEnum.NONE:
+                    case Zennorio.Client.Enums.ImageEnum.None:
                         this.emblemImage.IsVisible = false;
                         break;
                     default:
@@ -194,7 +194,7 @@ namespace App
                 // The typing runs through the dispatcher. Setting Message again while a message is
                 // still typing starts a second loop alongside the first, and both write to the
                 // same label and counter.
-                AppContext.Services.Dispatcher.b(new Action(this.StartTypewriter), "QuotePanel.SetQuote");
+                AppContext.Services.PropertyNotifier.Notify(new Action(this.StartTypewriter), "QuotePanel.SetQuote");
             }
         }
         private void ShowFullMessage()
@@ -229,7 +229,7 @@ namespace App
         }
         public void Dispose()
         {
-            AppContext.Services.Connectivity.fy();
+            AppContext.Services.Animations.Glow();
         }
 
         private void StartTypewriter()
@@ -245,7 +245,7 @@ namespace App
             this.confirmButton.IsVisible = false;
             // fx() is paired with fy() when typing ends. Dispose calls fy() too, so it is also
             // called when the panel goes away mid-message.
-            AppContext.Services.Connectivity.fx();
+            AppContext.Services.Animations.Rise();
             this.visibleLength = 1;
             // The loop shows prefixes of length 1 through message.Length, one every 15 ms, so
             // "Hello" takes about 75 ms. An empty message skips the loop and goes straight to the
@@ -256,7 +256,7 @@ namespace App
                 await Task.Delay(15);
                 this.visibleLength++;
             }
-            AppContext.Services.Connectivity.fy();
+            AppContext.Services.Animations.Glow();
             this.confirmButton.IsVisible = true;
             // The button is made visible before the fade, so the 250 ms fade from opacity 0 to 1
             // can be seen.
@@ -266,7 +266,7 @@ namespace App
         {
             // This repeats the calls at the end of TypeMessageAsync, so the button, the full text
             // and the fy() call are in place however the typing task ends.
-            AppContext.Services.Connectivity.fy();
+            AppContext.Services.Animations.Glow();
             this.confirmButton.IsVisible = true;
             this.messageLabel.Text = this.message;
             this.confirmButton.Opacity = 1.0;

@@ -37,7 +37,7 @@ namespace App
             this.IsVisible = true;
             // Each activation passes OnNavigated, so the navigator's callback leads back through
             // the onBack action.
-            AppContext.Services.Navigator.ag(NavPages.JoinFaction, this, new Action<int>(this.OnNavigated));
+            AppContext.Services.Navigation.NavigateWithResult(NavPages.JoinFaction, this, new Action<int>(this.OnNavigated));
         }
 
         /// <summary>

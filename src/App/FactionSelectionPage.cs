@@ -63,7 +63,7 @@ namespace App
 
 			IsVisible = true;
 
-			AppContext.Services.Navigator.ag(NavPages.SelectFaction, this, new Action<int>(onNavigated));
+			AppContext.Services.Navigation.NavigateWithResult(NavPages.SelectFaction, this, new Action<int>(onNavigated));
 		}
 
 		void onNavigated(int result)
@@ -292,17 +292,17 @@ namespace App
 			if (viewModel.RecommendedFactionId == 1)
 			{
 				faction1Panel.ShowContent();
-				AppContext.Services.Dispatcher.b(showFaction1, StringTable.GetString(25347));
+				AppContext.Services.PropertyNotifier.Notify(showFaction1, StringTable.GetString(25347));
 			}
 			else if (viewModel.RecommendedFactionId == 2)
 			{
 				faction2Panel.ShowContent();
-				AppContext.Services.Dispatcher.b(showFaction2, StringTable.GetString(25360));
+				AppContext.Services.PropertyNotifier.Notify(showFaction2, StringTable.GetString(25360));
 			}
 			else if (viewModel.RecommendedFactionId == 3)
 			{
 				faction3Panel.ShowContent();
-				AppContext.Services.Dispatcher.b(showFaction3, StringTable.GetString(25390));
+				AppContext.Services.PropertyNotifier.Notify(showFaction3, StringTable.GetString(25390));
 			}
 
 			factionGrid.IsVisible = true;
@@ -371,17 +371,17 @@ namespace App
 			if (viewModel.RecommendedFactionId == 1)
 			{
 				faction1Panel.ShowContent();
-				AppContext.Services.Dispatcher.b(showFaction1, StringTable.GetString(25549));
+				AppContext.Services.PropertyNotifier.Notify(showFaction1, StringTable.GetString(25549));
 			}
 			else if (viewModel.RecommendedFactionId == 2)
 			{
 				faction2Panel.ShowContent();
-				AppContext.Services.Dispatcher.b(showFaction2, StringTable.GetString(25562));
+				AppContext.Services.PropertyNotifier.Notify(showFaction2, StringTable.GetString(25562));
 			}
 			else if (viewModel.RecommendedFactionId == 3)
 			{
 				faction3Panel.ShowContent();
-				AppContext.Services.Dispatcher.b(showFaction3, StringTable.GetString(25576));
+				AppContext.Services.PropertyNotifier.Notify(showFaction3, StringTable.GetString(25576));
 			}
 
 			factionGrid.IsVisible = true;
@@ -514,15 +514,15 @@ namespace App
 
 			if (type == 1)
 			{
-				AppContext.Services.Dispatcher.b(showFaction2, StringTable.GetString(25395));
+				AppContext.Services.PropertyNotifier.Notify(showFaction2, StringTable.GetString(25395));
 			}
 			else if (type == 2)
 			{
-				AppContext.Services.Dispatcher.b(showFaction3, StringTable.GetString(25409));
+				AppContext.Services.PropertyNotifier.Notify(showFaction3, StringTable.GetString(25409));
 			}
 			else if (type == 3)
 			{
-				AppContext.Services.Dispatcher.b(showFaction1, StringTable.GetString(25424));
+				AppContext.Services.PropertyNotifier.Notify(showFaction1, StringTable.GetString(25424));
 			}
 		}
 
@@ -535,34 +535,34 @@ namespace App
 
 			if (type == 1)
 			{
-				AppContext.Services.Dispatcher.b(showFaction3, StringTable.GetString(25441));
+				AppContext.Services.PropertyNotifier.Notify(showFaction3, StringTable.GetString(25441));
 			}
 			else if (type == 2)
 			{
-				AppContext.Services.Dispatcher.b(showFaction1, StringTable.GetString(25456));
+				AppContext.Services.PropertyNotifier.Notify(showFaction1, StringTable.GetString(25456));
 			}
 			else if (type == 3)
 			{
-				AppContext.Services.Dispatcher.b(showFaction2, StringTable.GetString(25473));
+				AppContext.Services.PropertyNotifier.Notify(showFaction2, StringTable.GetString(25473));
 			}
 		}
 
 		void onFaction1Tapped()
 		{
-			AppContext.Services.Connectivity.fk();
-			AppContext.Services.Dispatcher.b(showFaction1, StringTable.GetString(25503));
+			AppContext.Services.Animations.ResetPose();
+			AppContext.Services.PropertyNotifier.Notify(showFaction1, StringTable.GetString(25503));
 		}
 
 		void onFaction2Tapped()
 		{
-			AppContext.Services.Connectivity.fk();
-			AppContext.Services.Dispatcher.b(showFaction2, StringTable.GetString(25516));
+			AppContext.Services.Animations.ResetPose();
+			AppContext.Services.PropertyNotifier.Notify(showFaction2, StringTable.GetString(25516));
 		}
 
 		void onFaction3Tapped()
 		{
-			AppContext.Services.Connectivity.fk();
-			AppContext.Services.Dispatcher.b(showFaction3, StringTable.GetString(25530));
+			AppContext.Services.Animations.ResetPose();
+			AppContext.Services.PropertyNotifier.Notify(showFaction3, StringTable.GetString(25530));
 		}
 
 		/// <summary>

@@ -118,24 +118,24 @@ namespace App
             };
 
             OverlayColor = SkinColorPalette.GetSkinColor(SkinColors.Transparent);
-            AppContext.Services.ObjectTracker.i(this);
+            AppContext.Services.Logger.Track(this);
         }
 
         ~FadingOverlay()
         {
-            AppContext.Services.ObjectTracker.j(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         internal void Show()
         {
             // Show queues the fade-in and InitializeLayout queues the fade-out, each through the
             // same scheduler.
-            AppContext.Services.cp.b(RunAppear, StringTable.GetString(43740));
+            AppContext.Services.PropertyNotifier.Notify(RunAppear, StringTable.GetString(43740));
         }
 
         internal void InitializeLayout()
         {
-            AppContext.Services.cp.b(RunDisappear, StringTable.GetString(43744));
+            AppContext.Services.PropertyNotifier.Notify(RunDisappear, StringTable.GetString(43744));
         }
 
         void RunAppear()
@@ -153,7 +153,7 @@ namespace App
         async Task Appear()
         {
             // With animations turned off the opacity jumps straight to its end value.
-            if (ScaleFeedbackDisabled || AppContext.Services.MapSettings.z.DisableAnimations)
+            if (ScaleFeedbackDisabled || AppContext.Services.Profile.Settings.DisableAnimations)
             {
                 closer.Opacity = 1;
                 return;
@@ -170,7 +170,7 @@ namespace App
 
         async Task Disappear()
         {
-            if (ScaleFeedbackDisabled || AppContext.Services.MapSettings.z.DisableAnimations)
+            if (ScaleFeedbackDisabled || AppContext.Services.Profile.Settings.DisableAnimations)
             {
                 closer.Opacity = 0;
                 return;

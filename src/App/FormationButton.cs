@@ -63,17 +63,17 @@ namespace App
                 // The not-approached state gets its own sound, yet the animation and the launch
                 // view still run as for any other state.
                 case FormationReadyStatusEnum.NotApproachedForDisplay:
-                    AppContext.Services.Audio.PlaySound_FormationUnavailable();
+                    AppContext.Services.Animations.FadeIn();
                     break;
 
                 default:
-                    AppContext.Services.Audio.PlaySound_MapButton();
+                    AppContext.Services.Animations.ResetPose();
                     break;
             }
 
             DoAnimatedClick();
 
-            AppContext.GameState.NewLaunch.DisplayForm(_formation);
+            AppContext.GameState.NewLaunch.SelectFormationModel(_formation);
         }
 
         public double Tilt { get; set; }
@@ -83,7 +83,7 @@ namespace App
         public void Activate()
         {
             // Animations change view properties, so the pulse is started on the main thread.
-            AppContext.Services.Dispatcher.RunOnMainThread(StartPulse, StringTable.GetString(24529));
+            AppContext.Services.PropertyNotifier.Notify(StartPulse, StringTable.GetString(24529));
         }
 
         public void CancelAnimation()

@@ -323,7 +323,7 @@ namespace App
 
             // Narrow screens, under 325 units wide on the platform named by this string, get a
             // smaller name font so the name fits in its shared header columns.
-            bool smallName = Device.RuntimePlatform == StringTable.GetString(27151) && AppContext.Services.ScreenInfo.Width < 325;
+            bool smallName = Device.RuntimePlatform == StringTable.GetString(27151) && AppContext.Services.Session.Width < 325;
             formationNameLabel = new ThemedLabel { NamedFontSize = smallName ? NamedSize.Small : NamedSize.Medium };
             formationNameLabel.VerticalOptions = LayoutOptions.Center;
             formationNameLabel.VerticalTextAlignment = TextAlignment.Center;
@@ -531,7 +531,7 @@ namespace App
         private void OpenUpgradePage(object parameter)
         {
             UpgradePage page = new UpgradePage(launchState.SelectedToLaunch.UpgradeFamRequired);
-            AppContext.Services.Navigator.SetContext(page);
+            AppContext.Services.Navigation.SetContext(page);
         }
 
         private Grid CreateUpgradeRequiredGrid()
@@ -791,12 +791,12 @@ namespace App
 
         private void OpenCubesStore()
         {
-            AppContext.Services.Navigator.SetContext(new CurrencyPurchaseView(InGameCurrencyEnum.Cubes));
+            AppContext.Services.Navigation.SetContext(new CurrencyPurchaseView(InGameCurrencyEnum.Cubes));
         }
 
         private void OpenQreditsStore()
         {
-            AppContext.Services.Navigator.SetContext(new CurrencyPurchaseView(InGameCurrencyEnum.Qredits));
+            AppContext.Services.Navigation.SetContext(new CurrencyPurchaseView(InGameCurrencyEnum.Qredits));
         }
 
         private void BuyOneBotRefresh()
@@ -870,7 +870,7 @@ namespace App
                 return;
             }
 
-            AppContext.Services.Navigator.SetContext(new ConfirmDialog(
+            AppContext.Services.Navigation.SetContext(new ConfirmDialog(
                 string.Format(SettingsStore.Instance.SettingText393, NumberFormatter.FormatOrDefault(cost, 1, StringTable.GetString(27177))),
                 SettingsStore.Instance.Text109,
                 SettingsStore.Instance.Text93,
@@ -897,7 +897,7 @@ namespace App
                 return;
             }
 
-            AppContext.Services.Navigator.SetContext(new ConfirmDialog(
+            AppContext.Services.Navigation.SetContext(new ConfirmDialog(
                 string.Format(SettingsStore.Instance.SettingText393, NumberFormatter.FormatOrDefault(cost, 1, StringTable.GetString(27179))),
                 SettingsStore.Instance.Text109,
                 SettingsStore.Instance.Text93,
@@ -928,7 +928,7 @@ namespace App
                 return;
             }
 
-            AppContext.Services.Navigator.SetContext(new ConfirmDialog(
+            AppContext.Services.Navigation.SetContext(new ConfirmDialog(
                 string.Format(SettingsStore.Instance.SettingText403, NumberFormatter.FormatOrDefault(cost, 1, StringTable.GetString(27181))),
                 SettingsStore.Instance.Text109,
                 SettingsStore.Instance.Text93,
@@ -937,7 +937,7 @@ namespace App
 
         private void OnInfoTapped()
         {
-            AppContext.Services.Sounds.PlayClick();
+            AppContext.Services.Animations.ResetPose();
             this.HideInfoPanel();
         }
 
@@ -1170,7 +1170,7 @@ namespace App
 
             internal void OnPurchaseConfirmed(bool confirmed)
             {
-                AppContext.Services.Navigator.CloseDialog();
+                AppContext.Services.Navigation.ScheduleLaunchCheck();
                 if (confirmed)
                 {
                     Owner.shop.PurchaseConsumable(ConsumableEnum.BotRefresh, InGameCurrencyEnum.Cubes, this.Quantity);
@@ -1185,7 +1185,7 @@ namespace App
 
             internal void OnPurchaseConfirmed(bool confirmed)
             {
-                AppContext.Services.Navigator.CloseDialog();
+                AppContext.Services.Navigation.ScheduleLaunchCheck();
                 if (confirmed)
                 {
                     Owner.shop.PurchaseConsumable(ConsumableEnum.EnergyRecharge, InGameCurrencyEnum.Cubes, this.Quantity);
@@ -1200,7 +1200,7 @@ namespace App
 
             internal void OnPurchaseConfirmed(bool confirmed)
             {
-                AppContext.Services.Navigator.CloseDialog();
+                AppContext.Services.Navigation.ScheduleLaunchCheck();
                 if (confirmed)
                 {
                     // The ordnance id is read again when the dialog is confirmed, not when it

@@ -47,7 +47,7 @@ namespace App
       {
         // The timer fires every 50 ms. Calling this again while the timer is running changes
         // nothing, and startTime is set only once per run.
-        this.timer = AppContext.Services.Dispatcher.CreateTimer(0, 50, StringTable.GetString(24482));
+        this.timer = AppContext.Services.PropertyNotifier.CreateAction(0, 50, StringTable.GetString(24482));
         this.startTime = System.DateTime.UtcNow;
         this.timer.Schedule(new Action(this.Tick));
       }

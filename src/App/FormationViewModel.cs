@@ -30,9 +30,9 @@ namespace App
         /// Each instance registers itself with the object tracker and is unregistered only by the
         /// finalizer, so it stays tracked until collected.
         /// </summary>
-        public FormationViewModel() => AppContext.Services.ObjectTracker.Register(this);
+        public FormationViewModel() => AppContext.Services.Logger.Track(this);
 
-        ~FormationViewModel() => AppContext.Services.ObjectTracker.Unregister(this);
+        ~FormationViewModel() => AppContext.Services.Logger.Release(this);
 
         public int FamilyOrder { get; set; }
         public int Family { get; set; }
@@ -343,7 +343,7 @@ namespace App
             // Only the Nanomissile family gets the map-wide range bonus. Other families keep their
             // current RangeBonusMiles, which is not reset here.
             if (FormationConverter.GetFormationFamilyEnum(Family) == FormationFamilyEnum.Nanomissile)
-                RangeBonusMiles = AppContext.Services.MapSettings.Current.MissileRangeBonusMiles;
+                RangeBonusMiles = AppContext.Services.Profile.ScopeUpgrades.MissileRangeBonusMiles;
 
             Range = form.Range;
         }

@@ -69,7 +69,7 @@ namespace App
 					RotateTo(selected, true);
 				}
 
-				launchState.j();
+				launchState.SelectDefaultFormation();
 			};
 		}
 
@@ -88,7 +88,7 @@ namespace App
 			Children.Add(itemsLayer, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
 
 			gestureLayer = new CustomAbsoluteLayout();
-			animation = AppContext.Services.Dispatcher.bs(0, 33, StringTable.GetString(23561));
+			animation = AppContext.Services.PropertyNotifier.CreateAction(0, 33, StringTable.GetString(23561));
 			gestureLayer.Changed += OnChanged;
 			gestureLayer.Selected += OnSelected;
 			gestureLayer.Tapped += OnTapped;
@@ -117,7 +117,7 @@ namespace App
 
 		private void HandleCombatHud()
 		{
-			hasWheelImage = AppContext.Services.AssetLoader.i(ImageFileNames.GetFileName(ImageEnum.ICN_LAUNCH_WHEEL), StringTable.GetString(23579));
+			hasWheelImage = AppContext.Services.Tutorial.IsImageUnset(ImageFileNames.GetFileName(ImageEnum.ICN_LAUNCH_WHEEL), StringTable.GetString(23579));
 			HandleLaunchWheelCenter();
 			Children.Add(wheelCenterImage, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
 			// Vypocet rozmeru a pozicie
@@ -201,7 +201,7 @@ namespace App
 			launchState.FormationIconChangedCallback = OnFormationIconChanged;
 
 			if (launchState.SelectedToLaunch == null && items != null && items.Count > 0) {
-				launchState.l(items.First().Target);
+				launchState.SelectFormationModel(items.First().Target);
 			}
 		}
 
@@ -230,7 +230,7 @@ namespace App
 					selectedIndex = index;
 					SpinnerSettings selected = items[index];
 					if (launchState.SelectedToLaunch != selected.Target) {
-						launchState.l(selected.Target);
+						launchState.SelectFormationModel(selected.Target);
 					}
 				}
 			}
@@ -337,7 +337,7 @@ namespace App
 			// with 6 items that is one tick every 60 degrees.
 			tickAccumulator += Math.Abs(change.Ratio);
 			if (tickAccumulator >= itemAngle) {
-				AppContext.Services.Connectivity.fi();
+				AppContext.Services.Animations.Pause();
 				tickAccumulator = 0;
 			}
 
@@ -381,7 +381,7 @@ namespace App
 			flingVelocity /= 1.06659996509552;
 			tickAccumulator += Math.Abs(step);
 			if (tickAccumulator >= itemAngle) {
-				AppContext.Services.Connectivity.fi();
+				AppContext.Services.Animations.Pause();
 				tickAccumulator = 0;
 			}
 
@@ -442,7 +442,7 @@ namespace App
 			tickAccumulator += Math.Abs(step);
 			if (tickAccumulator >= itemAngle) {
 				if (!suppressTick) {
-					AppContext.Services.Connectivity.fi();
+					AppContext.Services.Animations.Pause();
 				}
 
 				tickAccumulator = 0;
@@ -468,10 +468,10 @@ namespace App
 			// suppressTick so they run silently. The flag is cleared only here, when the animation
 			// ends.
 			if (!suppressTick) {
-				AppContext.Services.Connectivity.fj();
+				AppContext.Services.Animations.Resume();
 			}
 
-			AppContext.Services.Dispatcher.bt(0, 100, OnRotationFinished, StringTable.GetString(23568), false);
+			AppContext.Services.PropertyNotifier.ScheduleAction(0, 100, OnRotationFinished, StringTable.GetString(23568), false);
 
 			suppressTick = false;
 			isAnimating = false;
@@ -501,7 +501,7 @@ namespace App
 
 			selectedIndex = current.Count;
 			if (launchState.SelectedToLaunch != current.Target) {
-				launchState.l(current.Target);
+				launchState.SelectFormationModel(current.Target);
 			}
 
 			// When a forced formation exists and another one is selected, the forced item's image
@@ -511,7 +511,7 @@ namespace App
 				return;
 			}
 
-			if (AppContext.GameState.HudState.CurrentLevel < 6) {
+			if (AppContext.GameState.Hud.CurrentLevel < 6) {
 				this.RefreshItemImages();
 			}
 		}
@@ -540,7 +540,7 @@ namespace App
 				selectedIndex = num;
 				SpinnerSettings item = this.items[num];
 				if (launchState.SelectedToLaunch != item.Target) {
-					launchState.l(item.Target);
+					launchState.SelectFormationModel(item.Target);
 				}
 			}
 
@@ -564,7 +564,7 @@ namespace App
 				selectedIndex = num;
 				SpinnerSettings item = this.items[num];
 				if (launchState.SelectedToLaunch != item.Target) {
-					launchState.l(item.Target);
+					launchState.SelectFormationModel(item.Target);
 				}
 			}
 

@@ -136,14 +136,14 @@ namespace App
                 },
                 WidthRequest = 50.0,
                 HeightRequest = 50.0,
-                ClickCommand = new RelayCommand(StringTable.GetString(5859), () => AppContext.Services.Navigator.ClosePopup())
+                ClickCommand = new RelayCommand(StringTable.GetString(5859), () => AppContext.Services.Navigation.ScheduleLaunchCheck())
             };
             resultGrid.Children.Add(okButton, 1, 0);
             resultGrid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.CacheEntry03Text, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Center), 1, 1);
             stackLayout1.Children.Add(resultGrid);
             CloseButtonView closeButton = new CloseButtonView
             {
-                ClickCommand = new RelayCommand(StringTable.GetString(5866), () => AppContext.Services.Navigator.ClosePopup())
+                ClickCommand = new RelayCommand(StringTable.GetString(5866), () => AppContext.Services.Navigation.ScheduleLaunchCheck())
             };
             // Spans columns 1-2 and rows 0-1 so the close button sits over the top-right of the
             // panel, on top of the frame and content.
@@ -163,7 +163,7 @@ namespace App
         /// </summary>
         private void ConfirmDelete()
         {
-            AppContext.Services.Connectivity.DeleteFort();
+            AppContext.Services.Animations.DeleteFort();
             confirmGrid.IsVisible = false;
             progressLabel.IsVisible = true;
             viewModel.Refresh();
@@ -186,7 +186,7 @@ namespace App
             resultGrid.IsVisible = true;
             // The fade is queued on the main thread because the animation must run on the UI
             // thread even if the change notification arrives on another one.
-            AppContext.Services.Dispatcher.RunOnMainThread(ShowResult, StringTable.GetString(5885));
+            AppContext.Services.PropertyNotifier.Notify(ShowResult, StringTable.GetString(5885));
         }
 
         private void ShowResult()

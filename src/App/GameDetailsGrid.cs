@@ -12,7 +12,7 @@ namespace App {
             // ShowCodenameTextField and TeamVisible, resolve against this context. contentGrid and
             // its children inherit it through the ScrollView.
             BindingContext = overlay;
-            SetBinding(VisualElement.IsVisibleProperty, "IsOverlayVisible");
+            this.SetBinding(VisualElement.IsVisibleProperty, "IsOverlayVisible");
             PlayerState hud = AppContext.GameState.Hud;
 
             // Both portraits derive their height from the reference width, plus a 20 unit
@@ -60,7 +60,7 @@ namespace App {
                     VerticalOptions = LayoutOptions.Center,
                     Margin = new Thickness(5),
                 },
-                ClickCommand = new RelayCommand(StringTable.GetString(26543), _ => { AppContext.Services.Navigator.OpenHumintPage(); }, null, null),
+                ClickCommand = new RelayCommand(StringTable.GetString(26543), _ => { AppContext.Services.Navigation.ScheduleLaunchCheck(); }, null, null),
             };
 
             // The back button and the title share row 0 across all columns. The title's 40 unit

@@ -337,7 +337,7 @@ namespace App
             ConsumableItem item = Consumables.Where(i => i.ConsumableItemId == consumableItemId).FirstOrDefault();
 
             if (item == null)
-                AppContext.Services.ErrorReporter.ReportError("Selection details cache missing item: " +  consumableItemId.ToString(), null);
+                AppContext.Services.Errors.ReportError("Selection details cache missing item: " +  consumableItemId.ToString(), null);
             
             // An unknown id is reported and then a fallback text is returned instead of null.
             return item == null ? SettingsStore.Instance.CacheEntry55Text : item.Name;
@@ -383,7 +383,7 @@ namespace App
             ScopeUpgradeItem item = ScopeUpgradeItems.Where(i => i.UpgradeId == upgradeId).FirstOrDefault();
 
             if (item == null)
-                AppContext.Services.ErrorReporter.ReportError("Scope Upgrade details cache missing item: " + upgradeId.ToString(), null);
+                AppContext.Services.Errors.ReportError("Scope Upgrade details cache missing item: " + upgradeId.ToString(), null);
 
             return item == null ? SettingsStore.Instance.CacheEntry55Text : item.NameLocalized;
         }
@@ -448,7 +448,7 @@ namespace App
             if (item == null)
             {
                 // Errlog
-                AppContext.Services.ErrorReporter.ReportError("Formation details cache missing: " +  formationId.ToString(), null); 
+                AppContext.Services.Errors.ReportError("Formation details cache missing: " +  formationId.ToString(), null); 
                 // Unlike the other name lookups, this returns null for an unknown id.
                 return null;
             }

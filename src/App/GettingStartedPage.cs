@@ -28,7 +28,7 @@ namespace App
             }
             // This runs on every call, even when the layout already exists, so the page is passed
             // to the navigator each time it is initialized.
-            AppContext.Services.Navigator.ag(NavPages.GettingStarted, this, new Action<int>(this.SlideOutToLeft));
+            AppContext.Services.Navigation.NavigateWithResult(NavPages.GettingStarted, this, new Action<int>(this.SlideOutToLeft));
         }
 
         private void BuildLayout()
@@ -141,7 +141,7 @@ namespace App
                 }
             };
             header.Children.Add(ImageFactory.CreateImage(ImageEnum.ICN_PROFILE, false), 0, 0);
-            Label title = LabelFactory.CreateNamedLabel(SettingsStore.Strings.ConfigValue26.ToUpper(), NamedSize.Large, SkinColors.Primary1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            Label title = LabelFactory.CreateNamedLabel(SettingsStore.Instance.ConfigValue26.ToUpper(), NamedSize.Large, SkinColors.Primary1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             // This centers the title in the fixed 25-unit row, next to the 25×25 profile icon.
             title.VerticalOptions = LayoutOptions.Center;
             header.Children.Add(title, 1, 0);
@@ -182,7 +182,7 @@ namespace App
             ActionButton actionButton = new ActionButton
             {
                 HeightRequest = 30.0,
-                Content = SettingsStore.Strings.Setting28Value3.ToUpper(),
+                Content = SettingsStore.Instance.Setting28Value3.ToUpper(),
                 BorderColor = SkinColorPalette.GetSkinColor(SkinColors.Secondary1),
                 BackgroundColor = SkinColorPalette.GetSkinColor(SkinColors.Secondary4),
                 ForegroundColor = SkinColorPalette.GetSkinColor(SkinColors.Foreground1),
@@ -201,7 +201,7 @@ namespace App
             // The argument has no effect; SlideOutToLeft ignores its parameter. The navigator is
             // told immediately and does not wait for the animation to finish.
             this.SlideOutToLeft(0);
-            AppContext.Services.Navigator.ah(this.GetHashCode());
+            AppContext.Services.Navigation.OpenPanel(this.GetHashCode());
         }
 
         internal void SlideOutToLeft(int position)

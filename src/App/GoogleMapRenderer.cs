@@ -95,7 +95,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
         // The base-class update runs on the main thread, while the raw values above are assigned
         // on whatever thread raised the event.
-        AppContext.Services.Dispatcher.InvokeOnMainThread(new Action(() =>
+        AppContext.Services.PropertyNotifier.Notify(new Action(() =>
         {
             SetCenterCoordinates(camera.Target.Latitude, camera.Target.Longitude, camera.Zoom);
             zoom = camera.Zoom;
@@ -107,7 +107,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
         try
         {
             // MyLocationEnabled must be set on the main thread.
-            AppContext.Services.Dispatcher.BeginInvokeOnMainThread(new Action(enableMyLocation), StringTable.GetString(1176739));
+            AppContext.Services.PropertyNotifier.Notify(new Action(enableMyLocation), StringTable.GetString(1176739));
         }
         catch
         {
@@ -120,7 +120,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     public override void SetViewport(double southLatitude, double westLongitude, double northLatitude, double eastLongitude)
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
 
         // Inverted, zero-height or zero-width boxes are ignored, and so is any box that crosses
         // the antimeridian (east <= west).
@@ -142,7 +142,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     public override void CenterMap(LatLong? latLong, double zoomLevel)
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
 
         if (_map == null || latLong == null)
         {
@@ -155,7 +155,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     public override LatLong? GetCurrentLocation()
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
 
         if (_map != null)
         {
@@ -167,7 +167,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     public override double GetCurrentZoom()
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
         return _map?.CameraPosition.Zoom ?? 0;
     }
 
@@ -175,7 +175,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     public override void ShowLayer()
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
         // Stepping only happens while one step still leaves a margin. For example, with zoom 20
         // and MaxZoomLevel 21, 21 < 21 is false, so no zoom-in occurs.
         if (zoom + 1 < _map!.MaxZoomLevel)
@@ -187,7 +187,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     public override void HideLayer()
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
         if (zoom - 1 > _map!.MinZoomLevel)
         {
             zoom--;
@@ -197,7 +197,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     protected override void ScheduleBatch(int waitTime)
     {
-        AppContext.Services.ObjectTracker.BreakIfTracking();
+        AppContext.Services.Logger.BreakIfTracking();
         // This blocks the calling thread, so it must not be called on the UI thread.
         Thread.Sleep(waitTime);
     }
@@ -206,7 +206,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     protected override void RemoveZonePin(ZoneMarkerBase marker)
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
 
         var dm = marker as ZoneMarkerEntry;
 
@@ -242,7 +242,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     protected override void RefreshZonePin(ZoneMarkerBase marker)
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
 
         var dm = marker as ZoneMarkerEntry;
 
@@ -298,7 +298,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     protected override void RemoveFortPin(FortMarkerBase marker)
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
 
         var dm = marker as FortMarkerEntry;
 
@@ -328,7 +328,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
     protected override void RefreshFortPin(FortMarkerBase marker)
     {
-        AppContext.Services.ObjectTracker.BreakUnlessTracking();
+        AppContext.Services.Logger.BreakUnlessTracking();
 
         var dm = marker as FortMarkerEntry;
 
@@ -383,16 +383,16 @@ internal class GoogleMapRenderer : MapPinControllerBase
     {
         try
         {
-            var associatedStyle = await AppContext.Services.AssetLoader.GetAssociatedStyleAsync();
+            var associatedStyle = await AppContext.Services.Tutorial.GetMapStyleUrlAsync();
             string style = associatedStyle;
             // With no stored style, a built-in style is used unless the custom map is disabled.
             // "[]" is an empty style array, which gives the default map look.
             if (string.IsNullOrEmpty(style))
             {
-                var noR = AppContext.Services.MapSettings.CpuInfo.DisableCustomMap;
+                var noR = AppContext.Services.Profile.Settings.DisableCustomMap;
                 style = noR == false ? StringTable.GetString(1176942) : "[]";
             }
-            AppContext.Services.Dispatcher.BeginInvokeOnMainThread(new Action(() =>
+            AppContext.Services.PropertyNotifier.Notify(new Action(() =>
             {
                 // The style must be applied on the main thread. The closure captures the final
                 // style string.

@@ -9,14 +9,14 @@ namespace App
     {
         public HudLayout()
         {
-            AppContext.Services.ObjectTracker.i(this);
+            AppContext.Services.Logger.Track(this);
             BuildLayout();
         }
 
 
         ~HudLayout()
         {
-            AppContext.Services.ObjectTracker.j(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         private void BuildLayout()
@@ -113,7 +113,7 @@ namespace App
         {
             // The navigator is given this view's hash code, so the close call identifies the panel
             // by that value.
-            AppContext.Services.Navigator.ar(GetHashCode());
+            AppContext.Services.Navigation.SetPage(GetHashCode());
         }
     }
 }

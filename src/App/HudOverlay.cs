@@ -25,7 +25,7 @@ namespace App
 
         internal HudOverlay()
         {
-            this.player = AppContext.GameState.HudState;
+            this.player = AppContext.GameState.Hud;
             this.binder = new PropertyBinder(this.player);
             this.BindPlayerState();
         }
@@ -46,7 +46,7 @@ namespace App
                         this.BuildOverlay();
                         break;
                 }
-                AppContext.Services.Navigator.ag(NavPages.ScopeReset, this, null);
+                AppContext.Services.Navigation.NavigateWithResult(NavPages.ScopeReset, this, null);
             }
         }
 
@@ -98,7 +98,7 @@ namespace App
             // null, so a new one is created for each showing.
             if (countdownAction == null)
             {
-                countdownAction = AppContext.Services.Dispatcher.bs(1, 0, StringTable.GetString(25191));
+                countdownAction = AppContext.Services.PropertyNotifier.CreateAction(1, 0, StringTable.GetString(25191));
             }
             countdownAction.Schedule(new Action(this.OnTick));
 
@@ -213,13 +213,13 @@ namespace App
                 countdownAction.Cancel();
                 countdownAction = null;
             }
-            AppContext.Services.Navigator.ah(this.GetHashCode());
+            AppContext.Services.Navigation.OpenPanel(this.GetHashCode());
             this.Collapse(0);
             if (flag)
             {
-                AppContext.Services.Navigator.ai();
+                AppContext.Services.Navigation.ai();
             }
-            AppContext.Services.AppNavigation.ap();
+            AppContext.Services.Theme.ap();
         }
 
         private void OnProfileSwiped()
@@ -231,7 +231,7 @@ namespace App
                 this.panel.IsVisible = false;
                 this.IsVisible = false;
             }
-            AppContext.Services.Navigator.ah(this.GetHashCode());
+            AppContext.Services.Navigation.OpenPanel(this.GetHashCode());
             this.Collapse(0);
         }
 

@@ -469,7 +469,7 @@ namespace App
             // then queued through the dispatcher.
             _helpHolder.Opacity = 1;
 
-            AppContext.Services.Dispatcher.BeginInvoke(new Action(StartTimedClose), StringTable.GetString(24413));
+            AppContext.Services.PropertyNotifier.Notify(new Action(StartTimedClose), StringTable.GetString(24413));
         }
 
         #endregion

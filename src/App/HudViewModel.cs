@@ -50,12 +50,12 @@ namespace App
 			TutorialSteps = new ObservableCollection<HelpInfo>();
 			// The registration is undone only in the finalizer, so it lasts until garbage
 			// collection.
-			AppContext.Services.ObjectTracker.Register(this);
+			AppContext.Services.Logger.Track(this);
 		}
 
 		~HudViewModel()
 		{
-			AppContext.Services.ObjectTracker.Unregister(this);
+			AppContext.Services.Logger.Release(this);
 		}
 
 		#region Messages
@@ -96,7 +96,7 @@ namespace App
 		{
 			// Messages is bound to the UI, so every insert runs on the main thread. Callers may
 			// queue from any thread, and items show up later, not on return.
-			AppContext.Services.Dispatcher.BeginInvokeOnMainThread(Process, result, "Message.Add(CommandResult)");
+			AppContext.Services.PropertyNotifier.Notify(Process, result, "Message.Add(CommandResult)");
 		}
 
 		void Process(CommandResult result)
@@ -396,7 +396,7 @@ namespace App
 			HelpAvailable = false;
 
 			// Records the page as visited so its tutorial counts as seen.
-			AppContext.Services.MapSettings.MarkVisited(CurrentTutorialPage);
+			AppContext.Services.Profile.MarkVisited(CurrentTutorialPage);
 
 			if (TutorialSteps != null && TutorialSteps.Count > 0)
 				CurrentTutorialStep = TutorialSteps[0];
@@ -533,7 +533,7 @@ namespace App
 			// An empty search string only clears the results and sends no request, so
 			// LastSearchUtc stays unchanged.
 			if(!string.IsNullOrEmpty(SearchString))
-				AppContext.Data.PlayerData.Search(SearchString, RespondSearch);
+				AppContext.Api.DeploymentClient.SearchPlayers(SearchString, RespondSearch);
 		}
 
 		/// <summary>
@@ -548,7 +548,7 @@ namespace App
 
 			LastSearchUtc = DateTime.UtcNow;
 
-			AppContext.GameState.Overlay.ProcessResponseStatuses(response.ResponseStatuses);
+			AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
 		}
 	}
 }

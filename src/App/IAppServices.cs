@@ -24,7 +24,7 @@ namespace App
         IPropertyRaiser PropertyNotifier { get; }
         IZoneLoaderFactory ZoneLoaders { get; }
         ILocalNotifications Notifications { get; }
-        IAnalyticsTracker Analytics { get; }
+        ITelemetrySink Analytics { get; }
         IMessageBus Messages { get; }
         IDeviceInfo DeviceInfo { get; }
         MapPinControllerBase Theme { get; set; }

@@ -30,5 +30,13 @@ namespace App
         int Index { get; }
         int Count { get; }
         bool IsEnabled { get; set; }
+        /// <summary>
+        /// True when the location permission is granted.
+        /// </summary>
+        bool HasLocationPermissions();
+        /// <summary>
+        /// Asks for the location permissions when they are missing; true when already granted.
+        /// </summary>
+        bool RequestLocationPermissions();
     }
 }

@@ -9,6 +9,7 @@ namespace App
     /// </summary>
     public interface ILogger
     {
+        void Track(object instance);
         void Release(object instance);
         string GetTypeCountsReport();
         void BreakUnlessTracking();
@@ -25,5 +26,9 @@ namespace App
         void ClearMethodStats();
         List<StatusRecord> GetMethodSummaries();
         List<NamedAmount2> GetRelativeSamples();
+        /// <summary>
+        /// True when called on the UI thread.
+        /// </summary>
+        bool IsMainThread { get; }
     }
 }

@@ -74,5 +74,24 @@ namespace App
         /// </summary>
         void SetParameters(Dictionary<string, string> conditions);
         void ClearParameters();
+        /// <summary>
+        /// The page shown on top of the navigation stack.
+        /// </summary>
+        NavPages ActivePage { get; }
+        bool IsStackEmpty { get; }
+        void ShowPage(NavPages page);
+        /// <summary>
+        /// One back step, run in the background.
+        /// </summary>
+        void ScheduleLaunchCheck();
+        /// <summary>
+        /// One back step; true when the back press was consumed.
+        /// </summary>
+        Task<bool> CheckLaunchAsync();
+        /// <summary>
+        /// One back step, waiting at most waitSec seconds for it.
+        /// </summary>
+        bool TryAwaitLaunch(int waitSec);
+        void ResumeNavigation();
     }
 }

@@ -29,12 +29,12 @@ namespace App
 		/// </summary>
 		internal ImageFlasher()
 		{
-			AppContext.Services.ObjectTracker.Register(this);
+			AppContext.Services.Logger.Track(this);
 		}
 
 		~ImageFlasher()
 		{
-			AppContext.Services.ObjectTracker.Unregister(this);
+			AppContext.Services.Logger.Release(this);
 		}
 
 		internal StatusKind Model

@@ -25,7 +25,7 @@ namespace App
 		{
 			// The tracker registers each command here. The finalizer unregisters it when the
 			// command is collected.
-			AppContext.Services.ObjectTracker.i(this);
+			AppContext.Services.Logger.Track(this);
 			this.AppHost = name;
 			executeWithParameter = execute;
 			if (canExecute != null)
@@ -40,7 +40,7 @@ namespace App
 
 		public RelayCommand(string name, Action execute, Func<object, bool> canExecute = null, Action<Exception> onError = null)
 		{
-			AppContext.Services.ObjectTracker.i(this);
+			AppContext.Services.Logger.Track(this);
 			this.AppHost = name;
 			executeAction = execute;
 			if (canExecute != null)
@@ -55,7 +55,7 @@ namespace App
 
 		~RelayCommand()
 		{
-			AppContext.Services.ObjectTracker.j(this);
+			AppContext.Services.Logger.Release(this);
 		}
 
 		public string AppHost
@@ -96,7 +96,7 @@ namespace App
 				}
 				// The info report comes before the action runs, so the command name is logged even
 				// when the action then throws.
-				AppContext.Services.ck.ReportInfo(this.AppHost);
+				AppContext.Services.Errors.ReportInfo(this.AppHost);
 				if (executeAction != null)
 				{
 					executeAction();
@@ -149,11 +149,11 @@ namespace App
 				{
 				case ExceptionReportingEnum.WarningAlert:
 				case ExceptionReportingEnum.InnerConsoleMessage:
-					AppContext.Services.ck.ReportWarning(StringTable.GetString(19728) + this.AppHost, exception);
+					AppContext.Services.Errors.ReportWarning(StringTable.GetString(19728) + this.AppHost, exception);
 					break;
 				case ExceptionReportingEnum.ErrorAlert:
 				case ExceptionReportingEnum.DirectConsoleMessage:
-					AppContext.Services.ck.ReportError(StringTable.GetString(19728) + this.AppHost, exception);
+					AppContext.Services.Errors.ReportError(StringTable.GetString(19728) + this.AppHost, exception);
 					break;
 				}
 				reporting = this.ExceptionReporting;

@@ -245,7 +245,7 @@ namespace App
 
         private void OnCancel(object parameter)
         {
-            AppContext.Services.Navigator.GoBack();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
     }
 }

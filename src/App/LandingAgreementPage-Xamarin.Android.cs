@@ -145,7 +145,7 @@ namespace App
             var headerIcon = ImageFactory.CreateImage(ImageEnum.ICN_COM_MESSAGE, false);
             headerGrid.Children.Add(headerIcon, 0, 0);
 
-            Label titleLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.SettingText078.ToUpper(), NamedSize.Large, SkinColors.Primary1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            Label titleLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.SettingText078.ToUpper(), NamedSize.Large, SkinColors.Primary1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             titleLabel.VerticalTextAlignment = TextAlignment.Center;
             headerGrid.Children.Add(titleLabel, 1, 0);
             // The header sits in the middle column of the third row. The close button below spans
@@ -244,7 +244,7 @@ namespace App
             {
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center,
-                Content = SettingsStore.Strings.Setting53Value.ToUpper(),
+                Content = SettingsStore.Instance.Setting53Value.ToUpper(),
                 BorderColor = SkinColorPalette.GetSkinColor(SkinColors.Secondary1),
                 BackgroundColor = SkinColorPalette.GetSkinColor(SkinColors.Secondary4),
                 ForegroundColor = SkinColorPalette.GetSkinColor(SkinColors.Foreground1),
@@ -254,7 +254,7 @@ namespace App
             actionBar.Children.Add(sendButton, new Rectangle(1, 0.5, AbsoluteLayout.AutoSize, 1), AbsoluteLayoutFlags.PositionProportional | AbsoluteLayoutFlags.HeightProportional);
             Children.Add(actionBar, 2, 3, 5, 6);
 
-            sendingLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting10Text2.ToUpper(), NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            sendingLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting10Text2.ToUpper(), NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             sendingLabel.HorizontalTextAlignment = TextAlignment.Center;
             sendingLabel.VerticalTextAlignment = TextAlignment.Center;
             sendingLabel.BackgroundColor = SkinColorPalette.GetSkinColor(SkinColors.Background3);
@@ -271,13 +271,13 @@ namespace App
             // The disclaimer is built only when the setting check returns false. It covers the
             // action bar and the emoticon area, so the player cannot send until it is accepted.
             // Otherwise disclaimerView stays null until ShowWireDisclaimer builds it.
-            if (!AppContext.Services.MapSettings.dg(NavPages.Wire_Disclaimer))
+            if (!AppContext.Services.Profile.CanNavigateTo(NavPages.Wire_Disclaimer))
             {
                 BuildWireDisclaimer();
                 Children.Add(disclaimerView, 2, 3, 5, 7);
             }
 
-            statusLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting66Value, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            statusLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting66Value, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             // The status overlay takes taps rather than passing them through, which blocks the
             // editor and the buttons beneath while it is visible.
             statusLabel.InputTransparent = false;
@@ -321,36 +321,36 @@ namespace App
 
             StackLayout textStack = new StackLayout { Orientation = StackOrientation.Vertical };
 
-            var introLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting03Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            var introLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting03Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             textStack.Children.Add(introLabel);
 
-            var secondLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting02Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            var secondLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting02Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             secondLabel.Margin = new Thickness(0, 10, 0, 0);
             textStack.Children.Add(secondLabel);
 
-            var thirdLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting04Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            var thirdLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting04Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             thirdLabel.Margin = new Thickness(0, 10, 0, 0);
             textStack.Children.Add(thirdLabel);
 
-            var firstRuleLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting05Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            var firstRuleLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting05Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             // The three rule lines are indented by 20 and have no top margin, so they read as a
             // list under the third paragraph.
             firstRuleLabel.Margin = new Thickness(20, 0, 0, 0);
             textStack.Children.Add(firstRuleLabel);
 
-            var secondRuleLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting06Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            var secondRuleLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting06Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             secondRuleLabel.Margin = new Thickness(20, 0, 0, 0);
             textStack.Children.Add(secondRuleLabel);
 
-            var thirdRuleLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting07Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            var thirdRuleLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting07Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             thirdRuleLabel.Margin = new Thickness(20, 0, 0, 0);
             textStack.Children.Add(thirdRuleLabel);
 
-            var closingLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting08Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            var closingLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting08Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             closingLabel.Margin = new Thickness(0, 10, 0, 0);
             textStack.Children.Add(closingLabel);
 
-            var finalLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting09Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            var finalLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting09Text, NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             finalLabel.Margin = new Thickness(0, 10, 0, 0);
             textStack.Children.Add(finalLabel);
 
@@ -358,7 +358,7 @@ namespace App
 
             var acceptButton = new ActionButton
             {
-                Content = SettingsStore.Strings.SettingText079.ToUpper(),
+                Content = SettingsStore.Instance.SettingText079.ToUpper(),
                 HorizontalOptions = LayoutOptions.Center,
                 ClickCommand = new RelayCommand(StringTable.GetString(5802), new Action(AcceptWireDisclaimer), null, null)
             };
@@ -373,7 +373,7 @@ namespace App
         /// </summary>
         private void ShowCheckingStatus()
         {
-            statusLabel.Text = SettingsStore.Strings.Setting66Value;
+            statusLabel.Text = SettingsStore.Instance.Setting66Value;
             statusLabel.IsVisible = true;
             viewModel.checkMessagingStatus();
         }
@@ -421,7 +421,7 @@ namespace App
 
         private void OpenSettings()
         {
-            AppContext.Services.Navigator.bp();
+            AppContext.Services.Navigation.CloseAll();
         }
 
         private void ClearMessage()
@@ -539,7 +539,7 @@ namespace App
             var panelButton = new ActionButton
             {
                 HeightRequest = 30,
-                Content = SettingsStore.Strings.SettingText113.ToUpper(),
+                Content = SettingsStore.Instance.SettingText113.ToUpper(),
                 HorizontalOptions = LayoutOptions.Center,
                 ClickCommand = new RelayCommand(StringTable.GetString(5813), new Action(OpenEmoticonPanel), null, null)
             };
@@ -547,7 +547,7 @@ namespace App
             var disclaimerButton = new ActionButton
             {
                 HeightRequest = 30,
-                Content = SettingsStore.Strings.SettingText423.ToUpper(),
+                Content = SettingsStore.Instance.SettingText423.ToUpper(),
                 HorizontalOptions = LayoutOptions.Center,
                 ClickCommand = new RelayCommand(StringTable.GetString(5835), new Action(ShowWireDisclaimer), null, null)
             };
@@ -659,7 +659,7 @@ namespace App
                 emoticonPanel = new EmoticonPanel();
             }
             emoticonPanel.Initialize();
-            AppContext.Services.Navigator.aq(emoticonPanel);
+            AppContext.Services.Navigation.SetContext(emoticonPanel);
         }
 
         private void ShowWireDisclaimer()
@@ -689,10 +689,10 @@ namespace App
             string currentText = MessageText;
             if (currentText.IndexOf(zoneTag) > -1)
             {
-                AppContext.Services.Connectivity.fl();
+                AppContext.Services.Animations.FadeIn();
                 return;
             }
-            AppContext.Services.Connectivity.fk();
+            AppContext.Services.Animations.ResetPose();
             MessageText = MessageText + StringTable.GetString(5845) + zoneTag + StringTable.GetString(5845);
         }
 
@@ -712,7 +712,7 @@ namespace App
 
         private void Close()
         {
-            AppContext.Services.Navigator.aj();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         /// <summary>

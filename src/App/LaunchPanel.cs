@@ -6,7 +6,6 @@ namespace App
     using System.Windows.Input;
     using Zennorio.Client.Enums;
     using FFImageLoading.Forms;
-    using Zennorio.CommonData;
     using Zennorio.Client.Events;
     using Xamarin.Forms;
 
@@ -105,7 +104,7 @@ namespace App
                     this.Children.Clear();
                     this.ReleaseResources();
                     this.isInitialized = false;
-                    AppContext.Services.DeviceInfo.ReloadSettings();
+                    AppContext.Services.DeviceInfo.Refresh();
                 }
             }
         }
@@ -172,7 +171,7 @@ namespace App
 
             if (this.botRefreshSlider.IsVisible)
             {
-                AppContext.Tutorial.Walkthrough.CheckStep();
+                AppContext.Tutorial.Walkthrough.HasPending();
             }
 
             // Players at or below 2551 XP get a default formation picked for them. In wheel mode
@@ -191,7 +190,7 @@ namespace App
 
             // Logs the time spent since the start of this method, including a possible full
             // content build.
-            AppContext.Services.Logger.LogElapsed(now, StringTable.GetString(26777));
+            AppContext.Services.Logger.RecordMethodTiming(now, StringTable.GetString(26777));
         }
 
         /// <summary>
@@ -1073,8 +1072,8 @@ namespace App
                 // while the state stays the same.
                 if (!this.botRefreshSlider.IsVisible)
                 {
-                    AppContext.Tutorial.Walkthrough.CheckStep();
-                    AppContext.Services.PropertyNotifier.RunOnUiThread(() => this.ShowBotRefresh(), StringTable.GetString(26882));
+                    AppContext.Tutorial.Walkthrough.HasPending();
+                    AppContext.Services.PropertyNotifier.Notify(() => this.ShowBotRefresh(), StringTable.GetString(26882));
                 }
 
                 return;
@@ -1090,19 +1089,19 @@ namespace App
 
                 // Showing a slider is queued on the UI thread, because a ready state change can
                 // arrive from elsewhere.
-                AppContext.Services.PropertyNotifier.RunOnUiThread(() => this.ShowEnergyRecharge(), StringTable.GetString(26902));
+                AppContext.Services.PropertyNotifier.Notify(() => this.ShowEnergyRecharge(), StringTable.GetString(26902));
                 return;
             }
 
             // Any other state first fades out a slider left over from an earlier state.
             if (this.botRefreshSlider.IsVisible)
             {
-                AppContext.Services.PropertyNotifier.RunOnUiThread(() => this.HideBotRefresh(), StringTable.GetString(26943));
+                AppContext.Services.PropertyNotifier.Notify(() => this.HideBotRefresh(), StringTable.GetString(26943));
             }
 
             if (this.energyRechargeSlider.IsVisible)
             {
-                AppContext.Services.PropertyNotifier.RunOnUiThread(() => this.HideEnergyRecharge(), StringTable.GetString(26946));
+                AppContext.Services.PropertyNotifier.Notify(() => this.HideEnergyRecharge(), StringTable.GetString(26946));
             }
 
             if (selected.ReadyState == FormationReadyStatusEnum.Ready)
@@ -1255,7 +1254,7 @@ namespace App
                     PropertyNames.NameOf<ZoneViewModel>(zoneModel => zoneModel.DistanceAndUom));
             }
 
-            AppContext.Services.Logger.LogElapsed(timeStart, StringTable.GetString(26980));
+            AppContext.Services.Logger.RecordMethodTiming(timeStart, StringTable.GetString(26980));
         }
 
         /// <summary>
@@ -1263,7 +1262,7 @@ namespace App
         /// </summary>
         private void StartTutorialTyping()
         {
-            AppContext.Services.PropertyNotifier.RunOnUiThread(() => this.RunTutorialTyping(), StringTable.GetString(26996));
+            AppContext.Services.PropertyNotifier.Notify(() => this.RunTutorialTyping(), StringTable.GetString(26996));
         }
 
         /// <summary>
@@ -1309,7 +1308,7 @@ namespace App
 
             SafeTaskRunner.RunSafelyWithCallback(() => this.SlideBoardInAsync(), () => this.CompleteBoardSlideIn());
             // The walkthrough step is requested each time the board opens.
-            AppContext.Tutorial.Walkthrough.ShowStep(WalkthroughEnum.PurchaseRefreshTapOpenDetail);
+            AppContext.Tutorial.Walkthrough.MarkStepDone(WalkthroughEnum.PurchaseRefreshTapOpenDetail);
         }
 
         /// <summary>
@@ -1729,7 +1728,7 @@ namespace App
         private void OnReadyStateChanged()
         {
             // The logger is reset before every ready state redraw.
-            AppContext.Services.Logger.Reset();
+            AppContext.Services.Logger.ClearMethodStats();
 
             this.UpdateReadyState();
         }
@@ -1769,11 +1768,11 @@ namespace App
 
                 this.messageLabel.Text = this.launch.RefreshMessage;
 
-                AppContext.Services.PropertyNotifier.RunOnUiThread(() => this.ShowMessage(), StringTable.GetString(27066));
+                AppContext.Services.PropertyNotifier.Notify(() => this.ShowMessage(), StringTable.GetString(27066));
                 return;
             }
 
-            AppContext.Services.PropertyNotifier.RunOnUiThread(() => this.HideMessage(), StringTable.GetString(27066));
+            AppContext.Services.PropertyNotifier.Notify(() => this.HideMessage(), StringTable.GetString(27066));
         }
 
         /// <summary>
@@ -1988,7 +1987,7 @@ namespace App
         /// <param name="task">Unused task param.</param>
         private void OnLeaderboardSlidIn(Task<bool> task)
         {
-            AppContext.Services.PropertyNotifier.RunOnUiThread(() => this.InitializeLeaderboard(), StringTable.GetString(27076));
+            AppContext.Services.PropertyNotifier.Notify(() => this.InitializeLeaderboard(), StringTable.GetString(27076));
         }
 
         /// <summary>
@@ -2026,7 +2025,7 @@ namespace App
         /// <param name="task">Unused task param.</param>
         private void OnTacticalSlidIn(Task<bool> task)
         {
-            AppContext.Services.PropertyNotifier.RunOnUiThread(() => this.InitializeZoneOverlay(), StringTable.GetString(27112));
+            AppContext.Services.PropertyNotifier.Notify(() => this.InitializeZoneOverlay(), StringTable.GetString(27112));
         }
 
         /// <summary>

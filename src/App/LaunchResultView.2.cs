@@ -1045,7 +1045,7 @@ namespace App
             // build has finished and every field above has been assigned.
             if (launchState.LaunchSuccess)
             {
-                AppContext.Services.Dispatcher.Invoke(new Action(UpdateLaunchView), StringTable.GetString(27274));
+                AppContext.Services.PropertyNotifier.Notify(new Action(UpdateLaunchView), StringTable.GetString(27274));
             }
 
             // Only the result area scrolls. The header rows and the formation controls stay fixed

@@ -28,6 +28,26 @@ namespace App
 
         private void ClearState() { }
 
+        /// <summary>
+        /// State of one AnimateElement spin: the image turned and the view whose isReady flag
+        /// keeps the spin repeating.
+        /// </summary>
+        private sealed class RotationState
+        {
+            public CachedImageView View;
+            public LaunchResultView Owner;
+
+            internal void SetRotation(double rotation)
+            {
+                View.Rotation = rotation;
+            }
+
+            internal bool GetOwnerFlag()
+            {
+                return Owner.isReady;
+            }
+        }
+
         private void BindProperties()
         {
             // Passing true for each binding is expected to run the handler once with the current
@@ -44,16 +64,14 @@ namespace App
             bindings.BindProperty(PropertyNames.NameOf<LaunchState>(state => state.IsRefreshing), UpdateRefreshState, true);
         }
 
-        [AsyncStateMachine(typeof(FadeInStateMachine))]
-        private void ShowAsync()
+        /// <summary>
+        /// Shows the guide panel and fades it in. It is async void, so exceptions escaping it are
+        /// not observed by the caller.
+        /// </summary>
+        private async void ShowAsync()
         {
-            // Hand-built async void start: state -1 marks the machine as not yet run, and
-            // exceptions escaping it are not observed by the caller.
-            var machine = default(FadeInStateMachine);
-            machine.Builder = AsyncVoidMethodBuilder.Create();
-            machine.Owner = this;
-            machine.State = -1;
-            machine.Builder.Start(ref machine);
+            contentGrid2.IsVisible = true;
+            await contentGrid2.FadeTo(1.0, 250u, Easing.CubicInOut);
         }
 
         private void RevealTitle()
@@ -70,7 +88,7 @@ namespace App
         {
             busyIndicator.Opacity = 0.0;
             busyIndicator.IsVisible = true;
-            SafeTaskRunner.RunSafelyWithCallback(FadeInIconAsync, ResetIconOpacity);
+            SafeTaskRunner.RunSafelyWithCallback(FadeInPrimaryAsync, ResetIconOpacity);
         }
 
         private void AnimateTopPanel()
@@ -86,7 +104,7 @@ namespace App
 
         private void StartLaunchFlow()
         {
-            SafeTaskRunner.RunSafelyWithCallback(AnimateRefreshButtonAsync, HideRefreshButton);
+            SafeTaskRunner.RunSafelyWithCallback(FadeOutThenHideOverlayAsync, HideRefreshButton);
         }
 
         private void TransitionBottomPanel()
@@ -100,7 +118,7 @@ namespace App
 
         private void RunRefreshFlow()
         {
-            SafeTaskRunner.RunSafelyWithCallback(AnimateRechargeButtonAsync, HideRechargeButton);
+            SafeTaskRunner.RunSafelyWithCallback(FadeOutThenHideSideAsync, HideRechargeButton);
         }
 
         private void ClearContent()

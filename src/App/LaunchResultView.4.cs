@@ -86,7 +86,7 @@ namespace App
 				{
 					// A built-in image takes precedence over the URL; when neither is set, the
 					// badge keeps whatever image it already had.
-					if (prize.ImageEnum is not ImageEnum.NONE)
+					if (prize.ImageEnum is not ImageEnum.None)
 					{
 						this.overlayBadge.ImageKind = prize.ImageEnum;
 					}
@@ -113,14 +113,14 @@ namespace App
 				{
 					this.leadRegionLabel.Text = this.launchState.LaunchResultZone.ZoneRegionName;
 					this.footerGrid.IsVisible = true;
-					SafeTaskRunner.RunSafelyWithCallback(this.AnimateRechargeMessageAsync, this.ResetThirdRowOpacity);
+					SafeTaskRunner.RunSafelyWithCallback(this.SlowFadeInFirstAsync, this.ResetThirdRowOpacity);
 				}
 
 				if (this.launchState.LaunchResult.PlayerCapturedZone)
 				{
 					this.captureRegionLabel.Text = this.launchState.LaunchResultZone.ZoneRegionName;
 					this.buttonGrid2.IsVisible = true;
-					SafeTaskRunner.RunSafelyWithCallback(this.AnimateSecondRowAsync, this.ResetFourthRowOpacity);
+					SafeTaskRunner.RunSafelyWithCallback(this.SlowFadeInSecondAsync, this.ResetFourthRowOpacity);
 				}
 
 				// A negative zone id switches the bar to the Atlantis gold-status count and
@@ -128,14 +128,14 @@ namespace App
 				if (this.launchState.LaunchResultZone.ZoneId < 0)
 				{
 					this.goldStatusLabel.Text = SettingsStore.Instance.ConfigValue05.ToUpper();
-					this.goldBar.SecondaryText = NumberFormatter.FormatOrDefault(this.launchState.CurrentAtlantisGoldStatusCount, 1, StringTable.GetString(27320));
+					this.goldBar.SecondaryText = NumberFormatter.FormatOrDefault(this.hud.AtlantisKillCount, 1, StringTable.GetString(27320));
 					this.goldBar.Progress = this.launchState.AtlantisGoldStatusPercent;
 				}
 				else
 				{
 					this.goldStatusLabel.Text = SettingsStore.Instance.Value52.ToUpper();
-					this.goldBar.SecondaryText = NumberFormatter.FormatOrDefault(this.launchState.CurrentGoldStatusCount, 1, StringTable.GetString(27320));
-					this.goldBar.Progress = this.launchState.GoldStatusPercent;
+					this.goldBar.SecondaryText = NumberFormatter.FormatOrDefault(this.hud.CurrentGoldStatusCount, 1, StringTable.GetString(27320));
+					this.goldBar.Progress = this.hud.GoldStatusPercent;
 				}
 
 
@@ -167,7 +167,7 @@ namespace App
 				}
 				else
 				{
-					SafeTaskRunner.RunSafelyWithCallback(this.AnimateFourthRowAsync, this.ResetSecondRowOpacity);
+					SafeTaskRunner.RunSafelyWithCallback(this.SlowFadeInThirdAsync, this.ResetSecondRowOpacity);
 				}
 
 				// Only the first enemy decides whether the enemy panel shows and which zone name
@@ -203,7 +203,7 @@ namespace App
 							e.ImageUrl,
 							e.LastWeekIsGoldStatus,
 							e.ThisWeekIsGoldStatus,
-							e.BotsInZone.OrderBy(p => p.Bots).ToList());
+							e.BotsInZone.OrderBy(p => p.EndingBots).ToList());
 
 						this.actionStack.Children.Add(enemyBadge);
 					}
@@ -216,7 +216,7 @@ namespace App
 					this.hud.ImageUrl,
 					this.hud.LastWeekIsGoldStatus,
 					this.hud.ThisWeekIsGoldStatus,
-					this.launchState.LaunchResult.MyBotsInZone.OrderBy(p => p.Bots).ToList());
+					this.launchState.LaunchResult.MyBotsInZone.OrderBy(p => p.EndingBots).ToList());
 
 				// The player's own formation is always added last, after every enemy.
 				this.actionStack.Children.Add(myBadge);
@@ -321,13 +321,13 @@ namespace App
 					}
 					else
 					{
-						SafeTaskRunner.RunSafelyWithCallback(this.AnimateFirstRowAsync, this.ResetFirstRowOpacity);
+						SafeTaskRunner.RunSafelyWithCallback(this.SlowFadeInFourthAsync, this.ResetFirstRowOpacity);
 					}
 				}
 
-				this.primaryColors.SecondaryText = NumberFormatter.FormatOrDefault(this.launchState.CurrentXp, 1, StringTable.GetString(27320));
-				this.primaryColors.TertiaryText = NumberFormatter.FormatOrDefault(this.launchState.MaxXp, 1, StringTable.GetString(27320));
-				this.primaryColors.Progress = this.launchState.XpPercent;
+				this.primaryColors.SecondaryText = NumberFormatter.FormatOrDefault(this.hud.CurrentXP, 1, StringTable.GetString(27320));
+				this.primaryColors.TertiaryText = NumberFormatter.FormatOrDefault(this.hud.MaxXP, 1, StringTable.GetString(27320));
+				this.primaryColors.Progress = this.hud.XPBarWidth;
 			}
 
 			// Cleared even when no result is present.

@@ -266,19 +266,41 @@ internal partial class LaunchResultView : AbsoluteLayout, IDisposable
         return result;
     }
 
+    /// <summary>
+    /// Opens the profile of the player whose card was tapped; the command parameter is that
+    /// player's id.
+    /// </summary>
+    private void PresentProfileMenu(object parameter)
+    {
+        AppContext.Services.Navigation.SelectTab((int)parameter);
+    }
+
+    /// <summary>
+    /// Opens the SyncLock weapon panel against the player of the tapped influence row; the command
+    /// parameter is that player's id. Codename and picture come from the row's impact entry, the
+    /// faction from the same player's enemy entry when the launch result lists one.
+    /// </summary>
+    private void AttackSyncLock(object parameter)
+    {
+        int playerId = (int)parameter;
+        SyncLockImpact impact = launchState.LaunchResult.SyncLockImpacts.First(p => p.PlayerId == playerId);
+        EnemyDto enemy = launchState.LaunchResult.Enemies.FirstOrDefault(p => p.PlayerId == playerId);
+        AppContext.Services.Navigation.SetContext(new WeaponPanel(playerId, impact.Codename, impact.ImageUrl, enemy?.FactionId ?? 0));
+    }
+
     private void SendLeaderMessage()
     {
-        AppContext.Services.Navigator.SendSocialMessage(SocialMessageTypeEnum.Leader, launchState.TargetZone.ZoneId);
+        AppContext.Services.Navigation.SendSocialMessage(SocialMessageTypeEnum.Leader, launchState.TargetZone.ZoneId);
     }
 
     private void SendCaptureMessage()
     {
-        AppContext.Services.Navigator.SendSocialMessage(SocialMessageTypeEnum.Capture, launchState.TargetZone.ZoneId);
+        AppContext.Services.Navigation.SendSocialMessage(SocialMessageTypeEnum.Capture, launchState.TargetZone.ZoneId);
     }
 
     private void ScheduleRefresh()
     {
-        AppContext.Services.Dispatcher.InvokeOnMainThread(StartLoading, StringTable.GetString(27373));
+        AppContext.Services.PropertyNotifier.Notify(StartLoading, StringTable.GetString(27373));
     }
 
     private void UpdateResultText()
@@ -303,13 +325,13 @@ internal partial class LaunchResultView : AbsoluteLayout, IDisposable
         // always blocks the launch and opens the reset view.
         if (launchState.MustChangePasswordBeforeLaunch)
         {
-            AppContext.Services.Navigator.SetContext(new PasswordResetView());
+            AppContext.Services.Navigation.SetContext(new PasswordResetView());
             return;
         }
 
         if (launchState.IsLaunchPossible)
         {
-            AppContext.Services.Connectivity.Glow();
+            AppContext.Services.Animations.Glow();
             // State is cleared and isReady is set before Launch is called, so anything Launch
             // triggers sees the cleared, ready state.
             ClearState();
@@ -318,33 +340,33 @@ internal partial class LaunchResultView : AbsoluteLayout, IDisposable
         }
         else
         {
-            launchState.ShowLaunchUnavailable();
-            AppContext.Services.Connectivity.SlideOut();
+            launchState.RefreshReadyState();
+            AppContext.Services.Animations.SlideOut();
         }
     }
 
     private void ConfirmLaunch()
     {
-        launchState.OptimizeLaunchCommand();
+        launchState.RefreshBots();
     }
 
     private void ConfirmOrder()
     {
-        launchState.CancelLaunchCommand();
+        launchState.RechargeEnergy();
     }
 
     private void FadeIn()
     {
         // Opacity is set to 0 before the layer is made visible, so the layer does not flash at
-        // full opacity before AnimateStatusAsync runs.
+        // full opacity before FadeInSecondaryAsync runs.
         fadeLayer.Opacity = 0.0;
         fadeLayer.IsVisible = true;
-        SafeTaskRunner.RunSafelyWithCallback(AnimateStatusAsync, ResetRefreshMessageOpacity);
+        SafeTaskRunner.RunSafelyWithCallback(FadeInSecondaryAsync, ResetRefreshMessageOpacity);
     }
 
     private void RunAsyncAction()
     {
-        SafeTaskRunner.RunSafelyWithCallback(AnimateRefreshMessageAsync, HideRefreshMessage);
+        SafeTaskRunner.RunSafelyWithCallback(FadeOutThenHideSecondaryAsync, HideRefreshMessage);
     }
 
     private void Hide()
@@ -359,17 +381,17 @@ internal partial class LaunchResultView : AbsoluteLayout, IDisposable
     {
         IsVisible = false;
 
-        launchState.ResetSelectedToLaunch();
+        launchState.SelectDefaultFormation();
         // The panel is opened with this instance's hash code as its key.
-        AppContext.Services.Navigator.OpenPanel(GetHashCode());
-        AppContext.Services.Connectivity.Glow();
-        AppContext.Overlays.WalkthroughHost.DisplayWalkthroughPrompt(WalkthroughEnum.PurchaseRefreshGoToLaunch);
+        AppContext.Services.Navigation.OpenPanel(GetHashCode());
+        AppContext.Services.Animations.Glow();
+        AppContext.Tutorial.Walkthrough.MarkStepDone(WalkthroughEnum.PurchaseRefreshGoToLaunch);
 
         // The forced-launch dialog is shown only while launching is disabled and a forced
         // formation exists.
         if (!launchState.LaunchEnabled && AppContext.GameState.NewLaunch.ForcedToLaunch != null)
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowDialog(
                 AppContext.GameState.NewLaunch.LaunchTutorialText,
                 FormationIcons2.GetIcon(AppContext.GameState.NewLaunch.ForcedToLaunch.FormationFamily, FormationIconStatusEnum.Ready),
                 true,
@@ -425,7 +447,7 @@ internal partial class LaunchResultView : AbsoluteLayout, IDisposable
 
             if (!string.IsNullOrEmpty(pageTitle))
             {
-                AppContext.Services.Dispatcher.InvokeOnMainThread(ShowAsync, StringTable.GetString(27420));
+                AppContext.Services.PropertyNotifier.Notify(ShowAsync, StringTable.GetString(27420));
 
                 ScheduleRefresh();
             }
@@ -451,7 +473,7 @@ internal partial class LaunchResultView : AbsoluteLayout, IDisposable
 
     private void ScheduleLaunchCheck()
     {
-        AppContext.Services.Dispatcher.InvokeOnMainThread(OnLaunchFinished, StringTable.GetString(27429));
+        AppContext.Services.PropertyNotifier.Notify(OnLaunchFinished, StringTable.GetString(27429));
     }
 
     private void OnLaunchFinished()
@@ -478,7 +500,7 @@ internal partial class LaunchResultView : AbsoluteLayout, IDisposable
         {
             // The button fade is started only on the change from hidden to visible, so repeated
             // calls do not restart the animation. Opacity starts at 0 and ShowLaunchButton sets it
-            // to 1 after LaunchAsync completes.
+            // to 1 after ShowPrimaryAsync completes.
             if (!busyIndicator.IsVisible)
             {
                 // The fade and hidden overlays are removed before the button is revealed, so they
@@ -487,7 +509,7 @@ internal partial class LaunchResultView : AbsoluteLayout, IDisposable
                 hiddenOverlay.IsVisible = false;
                 busyIndicator.Opacity = 0.0;
                 busyIndicator.IsVisible = true;
-                SafeTaskRunner.RunSafelyWithCallback(LaunchAsync, ShowLaunchButton);
+                SafeTaskRunner.RunSafelyWithCallback(ShowPrimaryAsync, ShowLaunchButton);
             }
         }
         else if (busyIndicator.IsVisible)

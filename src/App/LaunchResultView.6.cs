@@ -38,7 +38,7 @@ namespace App
 				{
 					// Only posts the slide-in when the button is hidden, so repeated updates in
 					// this state do not restart the animation.
-					AppContext.Services.Dispatcher.Post(new Action(AnimateTopPanel), StringTable.GetString(27470));
+					AppContext.Services.PropertyNotifier.Notify(new Action(AnimateTopPanel), StringTable.GetString(27470));
 				}
 				return;
 			}
@@ -47,7 +47,7 @@ namespace App
 				bottomPanel.ResetOverlay();
 				if (!bottomPanel.IsVisible)
 				{
-					AppContext.Services.Dispatcher.Post(new Action(TransitionBottomPanel), StringTable.GetString(27474));
+					AppContext.Services.PropertyNotifier.Notify(new Action(TransitionBottomPanel), StringTable.GetString(27474));
 				}
 				return;
 			}
@@ -55,40 +55,40 @@ namespace App
 			// showing is taken down before the status text is set.
 			if (refreshButton.IsVisible)
 			{
-				AppContext.Services.Dispatcher.Post(new Action(StartLaunchFlow), StringTable.GetString(27515));
+				AppContext.Services.PropertyNotifier.Notify(new Action(StartLaunchFlow), StringTable.GetString(27515));
 			}
 			if (bottomPanel.IsVisible)
 			{
-				AppContext.Services.Dispatcher.Post(new Action(RunRefreshFlow), StringTable.GetString(27534));
+				AppContext.Services.PropertyNotifier.Notify(new Action(RunRefreshFlow), StringTable.GetString(27534));
 			}
 			if (selectedFormation.ReadyState == FormationReadyStatusEnum.NeedBots)
 			{
 				hiddenOverlay.Text = SettingsStore.Instance.Text147;
-				AppContext.Services.Dispatcher.Post(new Action(RevealTitle), StringTable.GetString(27542));
+				AppContext.Services.PropertyNotifier.Notify(new Action(RevealTitle), StringTable.GetString(27542));
 				return;
 			}
 			if (selectedFormation.ReadyState == FormationReadyStatusEnum.NeedEnergy)
 			{
 				hiddenOverlay.Text = SettingsStore.Instance.Text149;
-				AppContext.Services.Dispatcher.Post(new Action(RevealTitle), StringTable.GetString(27542));
+				AppContext.Services.PropertyNotifier.Notify(new Action(RevealTitle), StringTable.GetString(27542));
 				return;
 			}
 			if (selectedFormation.ReadyState == FormationReadyStatusEnum.NeedItem)
 			{
 				hiddenOverlay.Text = SettingsStore.Instance.SettingText036;
-				AppContext.Services.Dispatcher.Post(new Action(RevealTitle), StringTable.GetString(27542));
+				AppContext.Services.PropertyNotifier.Notify(new Action(RevealTitle), StringTable.GetString(27542));
 				return;
 			}
 			if (selectedFormation.ReadyState == FormationReadyStatusEnum.GpsTooOld)
 			{
 				hiddenOverlay.Text = SettingsStore.Instance.Setting45Value;
-				AppContext.Services.Dispatcher.Post(new Action(RevealTitle), StringTable.GetString(27542));
+				AppContext.Services.PropertyNotifier.Notify(new Action(RevealTitle), StringTable.GetString(27542));
 				return;
 			}
 			if (selectedFormation.ReadyState == FormationReadyStatusEnum.OutOfRange)
 			{
 				hiddenOverlay.Text = SettingsStore.Instance.SettingText037;
-				AppContext.Services.Dispatcher.Post(new Action(RevealTitle), StringTable.GetString(27542));
+				AppContext.Services.PropertyNotifier.Notify(new Action(RevealTitle), StringTable.GetString(27542));
 				return;
 			}
 			// From here no status message applies, so the overlay must be hidden rather than left
@@ -112,13 +112,13 @@ namespace App
 				refreshButton.IsVisible = false;
 				bottomPanel.IsVisible = false;
 				fadeLayer.Text = launchState.RefreshMessage;
-				AppContext.Services.Dispatcher.Post(new Action(FadeIn), StringTable.GetString(27578));
+				AppContext.Services.PropertyNotifier.Notify(new Action(FadeIn), StringTable.GetString(27578));
 			}
 			else
 			{
 				// The fade-out runs through a dispatcher post even when no refresh message was
 				// ever shown.
-				AppContext.Services.Dispatcher.Post(new Action(RunAsyncAction), StringTable.GetString(27595));
+				AppContext.Services.PropertyNotifier.Notify(new Action(RunAsyncAction), StringTable.GetString(27595));
 			}
 		}
 
@@ -194,14 +194,14 @@ namespace App
 
 		private void StartLoading()
 		{
-			// Titles are applied only from the callback, after LoadDataAsync has set pageKey and
-			// pageTitle.
-			SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(LoadDataAsync), new Action(ApplyTitles));
+			// TypewriterTextAsync types pageKey and pageTitle; ApplyTitles sets them at once when
+			// the typing is skipped or fails.
+			SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(TypewriterTextAsync), new Action(ApplyTitles));
 		}
 
 		private void ApplyTitles()
 		{
-			IAnimationController animationController = AppContext.Services.Connectivity;
+			IAnimationController animationController = AppContext.Services.Animations;
 			animationController.Glow();
 			// Null keys or titles become empty text.
 			errorLabel.Text = pageKey ?? string.Empty;

@@ -11,7 +11,7 @@ namespace App {
 		/// before the end leaves it unbalanced.
 		/// </summary>
 		private async Task TypewriterTextAsync() {
-			AppContext.Services.Connectivity.BeginUpdate();
+			AppContext.Services.Animations.Rise();
 			pageIndex = 1;
 			pageCount = 1;
 			// Null texts become empty so Length works; an empty text skips its loop and leaves its
@@ -34,7 +34,7 @@ namespace App {
 				pageCount++;
 				await Task.Delay(15);
 			}
-			AppContext.Services.Connectivity.EndUpdate();
+			AppContext.Services.Animations.Glow();
 		}
 		async Task FadeInPrimaryAsync() {
 			await busyIndicator.FadeTo(1, 250, Easing.CubicInOut);

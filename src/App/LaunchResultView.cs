@@ -113,7 +113,7 @@ namespace App
 			isReady = true;
 			this.ClearState();
 			base.IsVisible = true;
-			global::App.AppContext.Services.Navigator.Subscribe(NavPages.Launch_Results, this, new Action<int>(ShowLaunchResult));
+			global::App.AppContext.Services.Navigation.NavigateWithResult(NavPages.Launch_Results, this, new Action<int>(ShowLaunchResult));
 		}
 
 		private void RefreshZone()
@@ -121,7 +121,7 @@ namespace App
 			// The title is the zone name, a separator string, then the region name.
 			zoneTitleLabel.Text = launchState.LaunchResultZone.ZoneName + StringTable.GetString(27175) + launchState.LaunchResultZone.RegionName;
 
-			ImageEnum flagImg = PinImages.PinImageForZone(launchState.LaunchResultZone, false);
+			ImageEnum flagImg = PinImages.PinImageForTile(launchState.LaunchResultZone, false);
 
 			// Assigning only when the kind differs avoids resetting an image that is already
 			// shown.

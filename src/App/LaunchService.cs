@@ -151,7 +151,7 @@ namespace App
           {
             // This line reads Zone.ZoneFullName, so a level-up response must carry a zone or it
             // throws.
-            AppContext.Services.Navigator.at(response.Data.NewLevel, response.Data.LeveledUpUnlocks, response.Data.Zone.ZoneFullName);
+            AppContext.Services.Navigation.ShowLevelUp(response.Data.NewLevel, response.Data.LeveledUpUnlocks, response.Data.Zone.ZoneFullName);
             // Only these levels trigger the milestone call: 10, 50, 100, then every 10 levels up
             // to 200. Other level-ups get only the announcement.
             switch (response.Data.NewLevel)
@@ -169,15 +169,15 @@ namespace App
               case 180:
               case 190:
               case 200:
-                AppContext.Services.Gate.w(response.Data.NewLevel);
+                AppContext.Services.Storage.SetLevel(response.Data.NewLevel);
                 break;
             }
           }
           // The bonus is written and the launch state refreshed only when the value changes, so
           // repeated launches with the same bonus cause no refresh.
-          if (AppContext.Services.MapSettings.ah.MissileRangeBonusMiles != response.Data.MissileRangeBonusMiles)
+          if (AppContext.Services.Profile.ScopeUpgrades.MissileRangeBonusMiles != response.Data.MissileRangeBonusMiles)
           {
-            AppContext.Services.MapSettings.ah.MissileRangeBonusMiles = response.Data.MissileRangeBonusMiles;
+            AppContext.Services.Profile.ScopeUpgrades.MissileRangeBonusMiles = response.Data.MissileRangeBonusMiles;
             AppContext.GameState.NewLaunch.q();
           }
         }

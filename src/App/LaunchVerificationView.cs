@@ -422,30 +422,30 @@ namespace App
 		/// </summary>
 		private void OnChoice0Clicked()
 		{
-			launchState.d(0);
+			launchState.TapVerificationChoice(0);
 			choiceButton0.IsVisible = false;
-			AppContext.Services.Connectivity.fk();
+			AppContext.Services.Animations.ResetPose();
 		}
 
 		private void OnChoice1Clicked()
 		{
-			launchState.d(1);
+			launchState.TapVerificationChoice(1);
 			choiceButton1.IsVisible = false;
-			AppContext.Services.Connectivity.fk();
+			AppContext.Services.Animations.ResetPose();
 		}
 
 		private void OnChoice2Clicked()
 		{
-			launchState.d(2);
+			launchState.TapVerificationChoice(2);
 			choiceButton2.IsVisible = false;
-			AppContext.Services.Connectivity.fk();
+			AppContext.Services.Animations.ResetPose();
 		}
 
 		private void OnChoice3Clicked()
 		{
-			launchState.d(3);
+			launchState.TapVerificationChoice(3);
 			choiceButton3.IsVisible = false;
-			AppContext.Services.Connectivity.fk();
+			AppContext.Services.Animations.ResetPose();
 		}
 
 		/// <summary>
@@ -454,8 +454,8 @@ namespace App
 		private void OnCloseClicked()
 		{
 			launchState.ShowLaunchVerification = false;
-			launchState.f();
-			AppContext.Services.Navigator.ao();
+			launchState.CancelVerification();
+			AppContext.Services.Navigation.Dismiss();
 		}
 
 		/// <summary>
@@ -464,7 +464,7 @@ namespace App
 		/// </summary>
 		private void OnResetClicked()
 		{
-			launchState.e();
+			launchState.ResetVerification();
 			LoadImages();
 		}
 
@@ -474,8 +474,8 @@ namespace App
 		/// </summary>
 		private void OnWebVerificationClicked()
 		{
-			AppContext.Services.Navigator.ao();
-			AppContext.Services.Navigator.ba(NavPages.WebLaunchVerification, 0, null);
+			AppContext.Services.Navigation.Dismiss();
+			AppContext.Services.Navigation.NavigateTo(NavPages.WebLaunchVerification, 0, null);
 		}
 
 		/// <summary>
@@ -483,7 +483,7 @@ namespace App
 		/// </summary>
 		private void OnHelpClicked()
 		{
-			AppContext.Services.Navigator.af(NavPages.Launch_Verification);
+			AppContext.Services.Navigation.ShowPage(NavPages.Launch_Verification);
 			AppContext.GameState.Overlay.ShowHelp = true;
 		}
 

@@ -204,7 +204,7 @@ namespace App
 			{
 				// This check runs before the animation and before navigation. If it throws, the
 				// catch below skips both.
-				AppContext.Services.Connectivity.CheckConnection();
+				AppContext.Services.Animations.CheckConnection();
 
 				// The animation is started without waiting for it, so navigation to the profile
 				// runs while the scale-up is still playing.
@@ -215,7 +215,7 @@ namespace App
 				if (leaderboard == null)
 					return;
 
-				AppContext.Services.Navigator.ShowPlayerProfile(leaderboard.PlayerId);
+				AppContext.Services.Navigation.SelectTab(leaderboard.PlayerId);
 			}
 			catch (Exception ex)
 			{

@@ -281,7 +281,7 @@ internal class LeaderboardView : AbsoluteLayout
 
 	private void Close()
 	{
-		AppContext.Services.Navigator.CloseWindow();
+		AppContext.Services.Navigation.ScheduleLaunchCheck();
 	}
 
 	/// <summary>

@@ -35,7 +35,7 @@ namespace App
             }
 
             this.IsVisible = true;
-            AppContext.Services.Navigator.Register(NavPages.WelcomeTwo, this, this.OnBackRequested);
+            AppContext.Services.Navigation.NavigateWithResult(NavPages.WelcomeTwo, this, this.OnBackRequested);
         }
 
         /// <summary>

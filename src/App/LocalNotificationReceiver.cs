@@ -135,7 +135,7 @@ namespace App
 
             isTokenPending = false;
 
-            AppContext.Api.PushApi.PushTokenUpdate22(this.installationId, this.pushToken, null, false, AppContext.Services.MapSettings.CpuInfo?.SelectedCulture, OnPushTokenUpdated);
+            AppContext.Api.FortClient.RegisterNotifications(this.installationId, this.pushToken, null, false, AppContext.Services.Profile.Settings?.SelectedCulture, OnPushTokenUpdated);
         }
 
         public void ShowNow(string token)
@@ -153,7 +153,7 @@ namespace App
                 return;
             }
 
-            AppContext.Api.PushApi.PushTokenUpdate22(this.installationId, this.pushToken, null, false, AppContext.Services.MapSettings.CpuInfo?.SelectedCulture, OnPushTokenUpdated);
+            AppContext.Api.FortClient.RegisterNotifications(this.installationId, this.pushToken, null, false, AppContext.Services.Profile.Settings?.SelectedCulture, OnPushTokenUpdated);
         }
 
         /// <summary>
@@ -166,11 +166,11 @@ namespace App
             {
                 IsSupported = true;
 
-                AppContext.Services.MapSettings.CpuInfo.LastPushTokenSaveEpoch = DateTimeHelper.ToUnixSeconds(DateTime.UtcNow);
-                AppContext.Services.MapSettings.CpuInfo.LastPushToken = pushToken;
+                AppContext.Services.Profile.Settings.LastPushTokenSaveEpoch = DateTimeHelper.ToUnixSeconds(DateTime.UtcNow);
+                AppContext.Services.Profile.Settings.LastPushToken = pushToken;
 
                 // Persists the token so it survives restarts of the app.
-                AppContext.Services.MapSettings.Save();
+                AppContext.Services.Profile.ClearFormations();
             }
         }
 
@@ -499,7 +499,7 @@ namespace App
                         // While the app is in the foreground the alarm is dropped and no
                         // notification is shown.
                         if (this.IsInBackground())
-                            ((PushService)AppContext.Services.LocalNotifications).ShowNotification(notificationId, title, body);
+                            ((PushService)AppContext.Services.Notifications).ShowNotification(notificationId, title, body);
                     }
                 }
             }

@@ -135,7 +135,7 @@ namespace App
         /// <summary>
         /// Only fine location is checked; it stands in for the whole group.
         /// </summary>
-        bool HasLocationPermissions()
+        public bool HasLocationPermissions()
         {
             //Check to see if any permission in our group is available, if one, then all are
             return ContextCompat.CheckSelfPermission(global::Android.App.Application.Context, Manifest.Permission.AccessFineLocation) == Permission.Granted;
@@ -145,7 +145,7 @@ namespace App
         /// Returns false whenever a request had to be shown, even if the user then grants it. Below
         /// API 23 permissions are granted at install.
         /// </summary>
-        bool RequestLocationPermissions()
+        public bool RequestLocationPermissions()
         {
             if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
@@ -178,8 +178,8 @@ namespace App
         public async Task PlayAsync()
         {
             lastRestartTime = CurrentTime;
-            await AppContext.Services.MapSettings.LoadAsync();
-            bool useRealGps = AppContext.Services.MapSettings.Current.UseRealGPS;
+            await AppContext.Services.Profile.LoadAsync();
+            bool useRealGps = AppContext.Services.Profile.Settings.UseRealGPS;
             IsComplete = useRealGps;
             Criteria criteria = new Criteria { Accuracy = useRealGps ? Accuracy.Fine : Accuracy.Coarse };
 
@@ -252,7 +252,7 @@ namespace App
 
         void DisconnectFromGPS()
         {
-            AppContext.Services.Dispatcher.Run(DoTaskGpsDisconnected, StringTable.GetString(1164586));
+            AppContext.Services.PropertyNotifier.Dispatch(DoTaskGpsDisconnected, StringTable.GetString(1164586));
         }
 
         Location GetNetworkLocation()
@@ -344,7 +344,7 @@ namespace App
                 isWaitingForFix = false;
                 if (AppContext.Services == null)
                     return;
-                IMessageBus messageBus = AppContext.Services.MessageBus;
+                IMessageBus messageBus = AppContext.Services.Messages;
                 if (messageBus == null)
                     return;
                 messageBus.Publish(new MapLayerState
@@ -370,7 +370,7 @@ namespace App
             bool mockLocationDefault;
             try
             {
-                mockLocationDefault = AppContext.Services.ScreenInfo.IsMockLocationEnabled;
+                mockLocationDefault = AppContext.Services.Session.IsSuspended;
             }
             catch (Exception)
             {
@@ -455,9 +455,9 @@ namespace App
             // of from this callback.
             if (isMockLocation)
             {
-                AppContext.Services.Dispatcher.RunDelayed(5, 0, async () =>
+                AppContext.Services.PropertyNotifier.ScheduleAction(5, 0, async () =>
                 {
-                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(SettingsStore.Strings.Setting40Value3, SettingsStore.Strings.Setting39Value3, SettingsStore.Strings.CacheEntry03Text);
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(SettingsStore.Instance.Setting40Value3, SettingsStore.Instance.Setting39Value3, SettingsStore.Instance.CacheEntry03Text);
                 }, StringTable.GetString(1164676), false);
             }
         }

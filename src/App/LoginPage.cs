@@ -208,15 +208,15 @@ namespace App {
         }
 
         private void OnToggleTapped(object parameter) {
-            AppContext.Services.ScreenInfo.Toggle();
+            AppContext.Services.Session.Toggle();
         }
 
         private void OnFirstLinkTapped(object parameter) {
-            AppContext.Services.Navigator.NavigateToUrl(StringTable.GetString(5420));
+            AppContext.Services.Navigation.NavigateToUrl(StringTable.GetString(5420));
         }
 
         private void OnSecondLinkTapped(object parameter) {
-            AppContext.Services.Navigator.NavigateToUrl(StringTable.GetString(5431));
+            AppContext.Services.Navigation.NavigateToUrl(StringTable.GetString(5431));
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace App {
         /// </summary>
         private void OnShowTipTapped(object parameter) {
             this.ResetErrorLabel();
-            AppContext.Services.Dispatcher.StartTimer(3, 0, this.StartRetryLogin, StringTable.GetString(5457), false);
+            AppContext.Services.PropertyNotifier.ScheduleAction(3, 0, this.StartRetryLogin, StringTable.GetString(5457), false);
         }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace App {
       // to 1, so after an override the button stays hidden on later Initialize calls too.
       this.serverOverrideButton.IsVisible = !(ApiClientBase.TlsLevel == 1);
       this.IsVisible = true;
-      AppContext.Services.Navigator.ag (NavPages.Login, this, this.OnNavigatedAway);
+      AppContext.Services.Navigation.NavigateWithResult (NavPages.Login, this, this.OnNavigatedAway);
     }
     
     /// <summary>
@@ -81,8 +81,8 @@ namespace App {
     /// live client level end up matching.
     /// </summary>
     void ApplyServerOverride () {
-      AppContext.Services.MapSettings.z.ServerTargetOverride = 1;
-      AppContext.Services.MapSettings.df ();
+      AppContext.Services.Profile.Settings.ServerTargetOverride = 1;
+      AppContext.Services.Profile.ClearFormations ();
       ApiClientBase.TlsLevel = 1;
       // Null check because this can run from a command before or after the page is torn down.
       if (this.serverOverrideButton != null)
@@ -277,7 +277,7 @@ namespace App {
       };
       statusBar.Children.Add (this.bannerLabel, 1, 0);
       ThemedLabel versionLabel = new ThemedLabel {
-        Text = StringTable.GetString (28203) + App3.a,
+        Text = StringTable.GetString (28203) + App2.a,
         NamedFontSize = NamedSize.Micro,
         ForegroundTheme = SkinColors.Foreground1,
         VerticalTextAlignment = TextAlignment.Center
@@ -306,8 +306,8 @@ namespace App {
       this.codenameEntry = codenameRow.Header;
       this.codenameEntry.Placeholder = SettingsStore.Instance.Text103.ToUpper ();
       // Prefills the last stored username, so a returning player usually only needs the password.
-      if (!string.IsNullOrEmpty (AppContext.Services.MapSettings.z.Username))
-        this.codenameEntry.Text = AppContext.Services.MapSettings.z.Username;
+      if (!string.IsNullOrEmpty (AppContext.Services.Profile.Settings.Username))
+        this.codenameEntry.Text = AppContext.Services.Profile.Settings.Username;
       grid.Children.Add (codenameRow, 0, 2, 4, 5);
       View lostCodenameLabel = LabelFactory.CreateTappableLabel (SettingsStore.Instance.Value08.ToUpper (), NamedSize.Medium, SkinColors.Primary1, this.RecoverCodename, true, false);
       lostCodenameLabel.HorizontalOptions = LayoutOptions.Start;
@@ -398,7 +398,7 @@ namespace App {
       // The counter goes 0 through 10, so the page opens on the eleventh tap and the count then
       // starts over. Taps are never reset by time.
       if (this.versionTapCount == 10) {
-        AppContext.Services.Navigator.aq (new SettingsPage ());
+        AppContext.Services.Navigation.SetContext (new SettingsPage ());
         this.versionTapCount = 0;
       } else
         this.versionTapCount++;
@@ -428,7 +428,7 @@ namespace App {
     }
     
     void OpenPasswordReset () {
-      AppContext.Services.Navigator.ba (NavPages.PasswordReset, 0, null);
+      AppContext.Services.Navigation.NavigateTo (NavPages.PasswordReset, 0, null);
     }
     
     void RecoverCodename () {
@@ -525,7 +525,7 @@ namespace App {
           ForegroundTheme = SkinColors.Primary1,
           HorizontalTextAlignment = TextAlignment.End
         },
-        ClickCommand = new RelayCommand (StringTable.GetString (28208), _ => AppContext.Services.Navigator.bd (StringTable.GetString (28252)))
+        ClickCommand = new RelayCommand (StringTable.GetString (28208), _ => AppContext.Services.Navigation.NavigateToUrl (StringTable.GetString (28252)))
       }, 0, 1);
       grid.Children.Add (new ThemedLabel {
         Text = SettingsStore.Instance.Setting40Text3,
@@ -539,7 +539,7 @@ namespace App {
           NamedFontSize = NamedSize.Medium,
           ForegroundTheme = SkinColors.Primary1
         },
-        ClickCommand = new RelayCommand (StringTable.GetString (28232), _ => AppContext.Services.Navigator.bd (StringTable.GetString (28262)))
+        ClickCommand = new RelayCommand (StringTable.GetString (28232), _ => AppContext.Services.Navigation.NavigateToUrl (StringTable.GetString (28262)))
       }, 2, 1);
       grid.Children.Add (new ActionButton {
         BordersVisible = false,
@@ -550,7 +550,7 @@ namespace App {
           ForegroundTheme = SkinColors.Primary1,
           HorizontalTextAlignment = TextAlignment.Center
         },
-        ClickCommand = new RelayCommand (StringTable.GetString (28236), _ => AppContext.Services.ScreenInfo.du ())
+        ClickCommand = new RelayCommand (StringTable.GetString (28236), _ => AppContext.Services.Session.du ())
       }, 0, 3, 2, 3);
       return grid;
     }

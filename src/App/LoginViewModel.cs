@@ -20,7 +20,7 @@ namespace App
             {
                 if (string.IsNullOrEmpty(password))
                 {
-                    password = global::App.AppContext.Services.MapSettings.CpuInfo.Password;
+                    password = global::App.AppContext.Services.Profile.Settings.Password;
                 }
                 return password;
             }
@@ -37,7 +37,7 @@ namespace App
             {
                 if (string.IsNullOrEmpty(codename))
                 {
-                    codename = global::App.AppContext.Services.MapSettings.CpuInfo.Username;
+                    codename = global::App.AppContext.Services.Profile.Settings.Username;
                 }
                 return codename;
             }
@@ -126,19 +126,19 @@ namespace App
             // The integrity token is only requested when mode 2 is set and the caller passed
             // rememberMe; retries and re-authentication pass false, so they log in without a
             // token.
-            if (global::App.AppContext.Services.ScreenInfo.IntegrityMode == 2 && rememberMe)
+            if (global::App.AppContext.Services.Session.RetryCount == 2 && rememberMe)
             {
-                string nonce = global::App.AppContext.Services.ScreenInfo.DeviceKey;
+                string nonce = global::App.AppContext.Services.Session.RefreshToken;
                 // The nonce is the device key repeated until it is at least 18 characters long, so
                 // a 6-character key becomes 18 characters and a 7-character key becomes 21. An
                 // empty key would never grow and this loop would not end.
                 while (nonce.Length < 18)
                 {
-                    nonce += global::App.AppContext.Services.ScreenInfo.DeviceKey;
+                    nonce += global::App.AppContext.Services.Session.RefreshToken;
                 }
                 try
                 {
-                    integrityToken = await global::App.AppContext.Services.ScreenInfo.RequestIntegrityTokenAsync(nonce, true);
+                    integrityToken = await global::App.AppContext.Services.Session.CreateTokenAsync(nonce, true);
                 }
                 catch (Exception)
                 {
@@ -153,7 +153,7 @@ namespace App
                     return;
                 }
             }
-            AppSettings settings = global::App.AppContext.Services.MapSettings.CpuInfo;
+            AppSettings settings = global::App.AppContext.Services.Profile.Settings;
             string platformUserName = null;
             DateTime lastCheck = DateTime.MinValue;
             if (!string.IsNullOrEmpty(settings.LastPlatformAccountCheckUtcStructured))
@@ -166,7 +166,7 @@ namespace App
             // DateTime.MinValue, which forces a refresh.
             if (string.IsNullOrEmpty(settings.PlatformAccountId) || lastCheck < DateTime.Now.AddMinutes(-10.0))
             {
-                PlatformUserState fetchedState = await global::App.AppContext.Services.PlatformAccounts.GetUserStateAsync();
+                PlatformUserState fetchedState = await global::App.AppContext.Services.PlatformUser.GetPlatformUserAsync();
                 PlatformUserState userState = fetchedState;
                 // The stored id and timestamp are only updated on a clean result. A failed or
                 // empty lookup clears any previously stored id, so the login below sends an empty
@@ -179,7 +179,7 @@ namespace App
                     // against local time as well, so both sides use the same clock.
                     settings.LastPlatformAccountCheckUtcStructured = DateTimeHelper.ToIsoString(DateTime.Now);
                     platformUserName = userState.Name;
-                    global::App.AppContext.Services.MapSettings.Save();
+                    global::App.AppContext.Services.Profile.ClearFormations();
                 }
                 else if (!string.IsNullOrEmpty(settings.PlatformAccountId))
                 {
@@ -188,7 +188,7 @@ namespace App
                         Debugger.Break();
                     }
                     settings.PlatformAccountId = string.Empty;
-                    global::App.AppContext.Services.MapSettings.Save();
+                    global::App.AppContext.Services.Profile.ClearFormations();
                 }
             }
             // Codename and Password are checked after the platform refresh, so that refresh and
@@ -206,7 +206,7 @@ namespace App
             }
             LoginSuccess = false;
             IsAuthenticating = true;
-            LoginResponse loginResponse = await global::App.AppContext.Api.ProfileClient.LoginAsync(Codename, Password, GetContentRefreshDate(), settings.PlatformAccountId, platformUserName, integrityToken, null);
+            LoginResponse loginResponse = await global::App.AppContext.Api.ProfileClient.LoginJwtAsync(Codename, Password, GetContentRefreshDate(), settings.PlatformAccountId, platformUserName, integrityToken, null);
             await HandleLoginResponseAsync(loginResponse);
 
         }
@@ -217,7 +217,7 @@ namespace App
         /// </summary>
         public static DateTime GetContentRefreshDate()
         {
-            DateTime? lastRefreshDateUTC = global::App.AppContext.Services.MapSettings.GameContent?.GameContentRefreshDateUTCDateTime;
+            DateTime? lastRefreshDateUTC = global::App.AppContext.Services.Profile.CurrentContent?.GameContentRefreshDateUTCDateTime;
             DateTime result = (lastRefreshDateUTC.HasValue) ? lastRefreshDateUTC.GetValueOrDefault() : DateTime.Now.AddYears(-20);
             if (lastRefreshDateUTC == null)
             {
@@ -234,7 +234,7 @@ namespace App
         public void RefreshGameContent()
         {
             // Each status in the refreshed content is shown as a separate overlay message.
-            global::App.AppContext.Api.ProfileClient.RefreshContent(GetContentRefreshDate(), delegate (Content content)
+            global::App.AppContext.Api.ProfileClient.GetContent(GetContentRefreshDate(), delegate (Content content)
             {
                 foreach (CommandResult result in content.ResponseStatuses)
                 {
@@ -278,9 +278,9 @@ namespace App
                 }
                 else
                 {
-                    global::App.AppContext.GameState.HudState.IsAuthenticated = false;
+                    global::App.AppContext.GameState.Hud.IsAuthenticated = false;
                     TraceWriter.WriteTrace(ProgramTraceType.HUD, StringTable.GetString(14524));
-                    global::App.AppContext.GameState.ResetState();
+                    global::App.AppContext.GameState.ClearHud();
                     string errors = string.Empty;
                     // A failed response reaching this point with null ResponseStatuses would throw
                     // here, because the null case is only guarded on line 238.
@@ -298,15 +298,15 @@ namespace App
             }
             // On success, the deployment is recorded and the HUD state is set before LoginSuccess
             // is raised. This means listeners see an authenticated state.
-            global::App.AppContext.Services.Gate.RecordDeployment(response.HUD.PlayerId, response.HUD.Codename, null, null, response.HUD.ImageUrl);
-            global::App.AppContext.GameState.HudState.IsAuthenticated = true;
-            global::App.AppContext.GameState.HudState.LastLoginDateUtc = DateTime.UtcNow;
+            global::App.AppContext.Services.Storage.RecordDeployment(response.HUD.PlayerId, response.HUD.Codename, null, null, response.HUD.ImageUrl);
+            global::App.AppContext.GameState.Hud.IsAuthenticated = true;
+            global::App.AppContext.GameState.Hud.LastLoginDateUtc = DateTime.UtcNow;
             global::App.AppContext.GameState.Overlay.Close();
             // Pending diagnostics are sent through the dispatcher after the login finishes, so the
             // login itself does not wait for them.
-            global::App.AppContext.Services.Dispatcher.Schedule(5, 0, delegate
+            global::App.AppContext.Services.PropertyNotifier.ScheduleAction(5, 0, delegate
             {
-                global::App.AppContext.Services.Diagnostics2.SendPending();
+                global::App.AppContext.Services.Catalog.SendPending();
             }, StringTable.GetString(14539), false);
             if (response.LastMessageDateUtc != null)
             {
@@ -315,13 +315,13 @@ namespace App
                 // MinValue, which marks any dispatch as unread.
                 DateTimeOffset result = DateTimeOffset.Parse(response.LastMessageDateUtc);
                 DateTime dateTime = result.UtcDateTime;
-                DateTime valueOrDefault = DateTimeHelper.ParseExactOrNull(global::App.AppContext.Services.MapSettings.CpuInfo.DispatchesLastReadUtcStructured) ?? DateTime.MinValue;
+                DateTime valueOrDefault = DateTimeHelper.ParseExactOrNull(global::App.AppContext.Services.Profile.Settings.DispatchesLastReadUtcStructured) ?? DateTime.MinValue;
                 if (dateTime > valueOrDefault)
                 {
                     global::App.AppContext.GameState.CommCenter.HasUnreadDispatches = true;
                 }
             }
-            global::App.AppContext.GameState.Overlay.ShowStatuses(response.ResponseStatuses);
+            global::App.AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
             TraceWriter.WriteTrace(ProgramTraceType.HUD, StringTable.GetString(14546) + response.Success.ToString());
             LoginSuccess = true;
             TraceWriter.WriteTrace(ProgramTraceType.HUD, StringTable.GetString(14598) + response.Success.ToString());
@@ -335,7 +335,7 @@ namespace App
             {
                 if (string.IsNullOrEmpty(tipOfTheDay))
                 {
-                    List<Tip> list = global::App.AppContext.Services.MapSettings.Tips;
+                    List<Tip> list = global::App.AppContext.Services.Profile.Tips;
                     Tip tip = list.Where((Tip candidate) => candidate.Priority == 1).FirstOrDefault();
                     if (tip == null)
                     {
@@ -436,7 +436,7 @@ namespace App
                     Codename = response.Codename;
                 }
             }
-            global::App.AppContext.GameState.Overlay.ShowStatuses(response.ResponseStatuses);
+            global::App.AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
         }
         private async Task ReauthenticateAsync()
         {

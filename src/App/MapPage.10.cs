@@ -37,7 +37,7 @@ namespace App
 
         private async Task AwaitSourceAsync()
         {
-            await this.OverlayView.a();
+            await this.OverlayView.StartAsync();
         }
 
         private async Task SlideContentAsync()

@@ -31,17 +31,17 @@ public partial class MapPage : ContentPage, IPopupHost
 
         internal void InvokeBannerFirst()
         {
-            AppContext.Services.Navigator.GoBack();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         internal void InvokeBannerSecond()
         {
-            AppContext.Services.Navigator.GoBack();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         internal void InvokeBannerThird()
         {
-            AppContext.Services.Navigator.GoBack();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
     }
 
@@ -69,12 +69,12 @@ public partial class MapPage : ContentPage, IPopupHost
         {
             // The follow-up is posted to the app dispatcher rather than run here, since a
             // ContinueWith continuation is not guaranteed to run on the UI thread.
-            AppContext.Services.Dispatcher.Post(CompletionCallback ?? (CompletionCallback = NotifyRetracted), StringTable.GetString(29862));
+            AppContext.Services.PropertyNotifier.Notify(CompletionCallback ?? (CompletionCallback = NotifyRetracted), StringTable.GetString(29862));
         }
 
         internal void NotifyRetracted()
         {
-            Owner.SidebarView.Show(Animated, TargetKey);
+            Owner.SidebarView.OpenChat(Animated, TargetKey);
         }
 
         internal void ResetAndNotify()
@@ -82,7 +82,7 @@ public partial class MapPage : ContentPage, IPopupHost
             // This snaps the layout back without animation. It covers the path where no slide runs
             // but the sidebar still has to be shown with the same arguments.
             Owner.ScopeLayout.TranslationX = 0.0;
-            Owner.SidebarView.Show(Animated, TargetKey);
+            Owner.SidebarView.OpenChat(Animated, TargetKey);
         }
     }
 
@@ -96,25 +96,9 @@ public partial class MapPage : ContentPage, IPopupHost
 
         public Action<Task<bool>> ContinuationCallback;
 
-        [AsyncStateMachine(typeof(SlideAsync))]
-        internal Task RunAsync()
-        {
-            // State -1 marks the state machine as not yet started. Builder.Start runs it
-            // synchronously until the first await.
-            SlideAsync stateMachine = default(SlideAsync);
-            stateMachine.Builder = AsyncTaskMethodBuilder.Create();
-            stateMachine.Context = this;
-            stateMachine.State = -1;
-            // The started copy owns the builder, so the returned Task must come from that same
-            // copy and not from the original local.
-            SlideAsync stateMachine2 = stateMachine;
-            stateMachine2.Builder.Start(ref stateMachine2);
-            return stateMachine2.Builder.Task;
-        }
-
         internal void OnContinued(Task<bool> task)
         {
-            AppContext.Services.Dispatcher.Post(CompletionCallback ?? (CompletionCallback = Update), StringTable.GetString(29879));
+            AppContext.Services.PropertyNotifier.Notify(CompletionCallback ?? (CompletionCallback = Update), StringTable.GetString(29879));
         }
     }
 

@@ -28,7 +28,7 @@ public partial class MapPage : Xamarin.Forms.ContentPage, IPopupHost
 	{
 		// CPUEnv doubles as a flag and a timestamp: zero means no passed check yet, and any other
 		// value is the Unix time of the pass, so the check runs only until it first succeeds.
-		if (AppContext.Services.MapSettings.Current.CPUEnv != 0)
+		if (AppContext.Services.Profile.Settings.CPUEnv != 0)
 		{
 			return;
 		}
@@ -37,8 +37,8 @@ public partial class MapPage : Xamarin.Forms.ContentPage, IPopupHost
 		// A failed check stores nothing, leaving CPUEnv at zero so the next call verifies again.
 		if (verifier.VerificationPassed)
 		{
-			AppContext.Services.MapSettings.Current.CPUEnv = DateTimeHelper.ToUnixSeconds(DateTime.UtcNow);
-			AppContext.Services.MapSettings.Save();
+			AppContext.Services.Profile.Settings.CPUEnv = DateTimeHelper.ToUnixSeconds(DateTime.UtcNow);
+			AppContext.Services.Profile.ClearFormations();
 		}
 	}
 
@@ -46,11 +46,11 @@ public partial class MapPage : Xamarin.Forms.ContentPage, IPopupHost
 	{
 		// The flag drops overlapping calls instead of queueing them; it is cleared after the
 		// catch, so a failed animation does not block later ones.
-		if (isAnimating)
+		if (pendingUpdate)
 		{
 			return;
 		}
-		isAnimating = true;
+		pendingUpdate = true;
 		try
 		{
 			await Task.WhenAll(Xamarin.Forms.ViewExtensions.FadeTo(innerButtonImage, 0.0, 500u, Xamarin.Forms.Easing.CubicIn), Xamarin.Forms.ViewExtensions.ScaleTo(innerButtonImage, 1.0, 500u, Xamarin.Forms.Easing.CubicOut), OverlayView.HideAsync());
@@ -63,32 +63,32 @@ public partial class MapPage : Xamarin.Forms.ContentPage, IPopupHost
 		{
 			TraceWriter.WriteTrace(Zennorio.Client.Enums.ProgramTraceType.OkToIgnore, StringTable.GetString(29890) + ex.Message);
 		}
-		isAnimating = false;
+		pendingUpdate = false;
 	}
 
 	private async Task StartupAsync()
 	{
-		AppContext.Services.ObjectTracker.Mark(100, StringTable.GetString(29910));
+		AppContext.Services.Logger.RecordSample(100, StringTable.GetString(29910));
 		UpdateLayoutPadding();
-		AppContext.Services.ObjectTracker.Mark(1, StringTable.GetString(29910));
+		AppContext.Services.Logger.RecordSample(1, StringTable.GetString(29910));
 		// Settings and culture are read only after initialization completes, so this must stay
 		// before them.
-		await initializationTask;
-		AppContext.Services.ObjectTracker.Mark(11, StringTable.GetString(29910));
-		string selectedCulture = AppContext.Services.MapSettings.Current.SelectedCulture;
-		AppContext.Services.ObjectTracker.Mark(12, StringTable.GetString(29910));
+		await startupTask;
+		AppContext.Services.Logger.RecordSample(11, StringTable.GetString(29910));
+		string selectedCulture = AppContext.Services.Profile.Settings.SelectedCulture;
+		AppContext.Services.Logger.RecordSample(12, StringTable.GetString(29910));
 		SettingsLoader settings = new SettingsLoader();
-		AppContext.Services.ObjectTracker.Mark(13, StringTable.GetString(29910));
-		await settings.LoadAsync();
-		AppContext.Services.ObjectTracker.Mark(2, StringTable.GetString(29910));
+		AppContext.Services.Logger.RecordSample(13, StringTable.GetString(29910));
+		await settings.MakeSureThisLanguageFlows();
+		AppContext.Services.Logger.RecordSample(2, StringTable.GetString(29910));
 		// The loaded settings become the default before the placeholder label reads
 		// SettingsStore.Instance below.
 		SettingsStore.SetDefault(settings);
-		if (AppContext.Services.MapSettings.Current.SelectedSkin != null)
+		if (AppContext.Services.Profile.Settings.SelectedSkin != null)
 		{
-			await AppContext.Services.AssetLoader.LoadSkinAsync(AppContext.Services.MapSettings.Current.SelectedSkin);
+			await AppContext.Services.Tutorial.ApplySkinAsync(AppContext.Services.Profile.Settings.SelectedSkin);
 		}
-		AppContext.Services.ObjectTracker.Mark(3, StringTable.GetString(29910));
+		AppContext.Services.Logger.RecordSample(3, StringTable.GetString(29910));
 		// A failure building the placeholder is only traced, so startup still goes on to refresh
 		// and navigation.
 		try
@@ -110,28 +110,28 @@ public partial class MapPage : Xamarin.Forms.ContentPage, IPopupHost
 				System.Diagnostics.Debugger.Break();
 			}
 		}
-		AppContext.Services.ObjectTracker.Mark(4, StringTable.GetString(29910));
-		await RefreshAsync();
-		AppContext.Services.ObjectTracker.Mark(5, StringTable.GetString(29910));
+		AppContext.Services.Logger.RecordSample(4, StringTable.GetString(29910));
+		await LoadSettingsAsync();
+		AppContext.Services.Logger.RecordSample(5, StringTable.GetString(29910));
 		BindViewModels();
-		AppContext.Services.ObjectTracker.Mark(6, StringTable.GetString(29910));
+		AppContext.Services.Logger.RecordSample(6, StringTable.GetString(29910));
 		IsRefreshing = true;
-		AppContext.Services.Navigator.Initialize();
-		AppContext.Services.Dispatcher.Schedule(10, 0, ActionHandlers.FirstAction ?? (ActionHandlers.FirstAction = ActionHandlers.Instance.InvokeEntry), StringTable.GetString(29962), false);
-		AppContext.Services.Gate.Open(App3.Instance, false);
-		AppContext.Services.ObjectTracker.Mark(7, StringTable.GetString(29910));
+		AppContext.Services.Navigation.ClearParameters();
+		AppContext.Services.PropertyNotifier.ScheduleAction(10, 0, ActionHandlers.FirstAction ?? (ActionHandlers.FirstAction = ActionHandlers.Instance.InvokeEntry), StringTable.GetString(29962), false);
+		AppContext.Services.Storage.Open(App3.Instance, false);
+		AppContext.Services.Logger.RecordSample(7, StringTable.GetString(29910));
 	}
 
 	private static async Task LoadSettingsAsync()
 	{
-		await AppContext.Services.MapSettings.LoadAsync();
-		int serverTarget = AppContext.Services.MapSettings.Current.ServerTargetOverride;
+		await AppContext.Services.Profile.LoadAsync();
+		int serverTarget = AppContext.Services.Profile.Settings.ServerTargetOverride;
 		// Zero or a negative override keeps the existing TlsLevel.
 		if (serverTarget > 0)
 		{
 			ApiClientBase.TlsLevel = serverTarget;
 		}
 		// Runs after the override so the API is configured with the final level.
-		AppContext.Api.Configure(AppContext.Services.MapDefaults);
+		AppContext.Api.SetHandler(AppContext.Services.PlayerState);
 	}
 }

@@ -371,7 +371,7 @@ namespace App
             // handles opening.
             if (!isPanelOpen)
             {
-                SafeTaskRunner.RunSafelyWithCallback(CloseMenuFlowRun, RefreshZones);
+                SafeTaskRunner.RunSafelyWithCallback(CollapseHideSequence, RefreshZones);
                 return;
             }
 
@@ -382,7 +382,7 @@ namespace App
 
             if (!isExpanded)
             {
-                SafeTaskRunner.RunSafelyWithCallback(ShowMenuFlowRun, ReloadZones);
+                SafeTaskRunner.RunSafelyWithCallback(ExpandRevealSequence, ReloadZones);
                 return;
             }
 

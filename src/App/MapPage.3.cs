@@ -37,7 +37,7 @@ namespace App
 			isAlternate = !isAlternate;
 			if (!isAlternate)
 			{
-				SafeTaskRunner.RunSafelyWithCallback(RefreshMapFlowRun, HandleRefresh);
+				SafeTaskRunner.RunSafelyWithCallback(HideAllSequence, HandleRefresh);
 				return;
 			}
 			// The icon stays fully opaque only when at least one zone passes IsActiveZone; a null
@@ -61,7 +61,7 @@ namespace App
 			}
 			else
 			{
-				SafeTaskRunner.RunSafelyWithCallback(ReloadZoneFlowRun, RestoreInfo);
+				SafeTaskRunner.RunSafelyWithCallback(ShowAllSequence, RestoreInfo);
 			}
 		}
 

@@ -123,15 +123,15 @@ namespace App {
             // The review prompt is offered only when no review is recorded, the player is above
             // level 99, and the stored next prompt level has been reached. At level 100 with
             // NextMarketPromptLevel 100, the prompt is posted.
-            if (AppContext.Services.Profile.CpuInfo.MarketReviewComplete == false) {
-                int currentLevel = AppContext.GameState.HudState.CurrentLevel;
+            if (AppContext.Services.Profile.Settings.MarketReviewComplete == false) {
+                int currentLevel = AppContext.GameState.Hud.CurrentLevel;
                 int level = currentLevel;
                 if (level > 99) {
-                    int promptLevel = AppContext.Services.Profile.CpuInfo.NextMarketPromptLevel;
+                    int promptLevel = AppContext.Services.Profile.Settings.NextMarketPromptLevel;
                     if (promptLevel <= level) {
                         // The prompt is posted through PropertyNotifier, not added here, so
                         // AddBackdrop runs from that posted callback.
-                        AppContext.Services.PropertyNotifier.Post(AddBackdrop, StringTable.GetString(29137));
+                        AppContext.Services.PropertyNotifier.Notify(AddBackdrop, StringTable.GetString(29137));
                     }
                 }
             }
@@ -143,7 +143,7 @@ namespace App {
         }
         
         private void RunAsyncRefresh() {
-            SafeTaskRunner.RunSafelyWithCallback(HideBarFlowRun, SlideOutSidePanel);
+            SafeTaskRunner.RunSafelyWithCallback(SlideSecondOutState, SlideOutSidePanel);
         }
         
         private void ResumeMapFlow() {
@@ -155,7 +155,7 @@ namespace App {
         
         private void ShowPromptIfNotActive() {
             if (!(viewModel.TryClearLocationError())) {
-                AppContext.Services.Navigation.ShowOverlay(new ActionPanel2());
+                AppContext.Services.Navigation.SetContext(new ActionPanel2());
             }
         }
         
@@ -175,14 +175,14 @@ namespace App {
                 if (AppContext.Services.IsReady == true) {
                     AppContext.Services.Theme.Pan(0, 0, false);
                 }
-                AppContext.Guides.WalkthroughHost.TriggerStep(Zennorio.Client.Enums.WalkthroughEnum.CreateBaseBackToMap);
+                AppContext.Tutorial.Walkthrough.MarkStepDone(Zennorio.Client.Enums.WalkthroughEnum.CreateBaseBackToMap);
             }
             else {
                 UpdateNavVisibility();
                 if (AppContext.Services.IsReady == true) {
                     AppContext.Services.Theme.ShowForts();
                 }
-                AppContext.Guides.WalkthroughHost.TriggerStep(Zennorio.Client.Enums.WalkthroughEnum.CreateBaseToggleMap);
+                AppContext.Tutorial.Walkthrough.MarkStepDone(Zennorio.Client.Enums.WalkthroughEnum.CreateBaseToggleMap);
             }
             UpdateZonePanel();
             UpdateFortPanel();
@@ -190,11 +190,11 @@ namespace App {
         
         private void UpdateNavVisibility() {
             overlayGrid.IsVisible = false;
-            SafeTaskRunner.RunSafelyWithCallback(ShowBarFlowRun, ResetPanelPositions);
+            SafeTaskRunner.RunSafelyWithCallback(FadeAndSlideAsync, ResetPanelPositions);
             viewModel.ClearActiveZone();
             baseMapIcon.ImageKind = Zennorio.Client.Enums.ImageEnum.BTN_MAP_BASE_ACTIVE;
             AppContext.GameState.MapOverlay.RefreshFortsIfStale();
-            AppContext.Services.Navigation.SetCurrentPage(Zennorio.Client.Events.NavPages.MapBases);
+            AppContext.Services.Navigation.ShowPage(Zennorio.Client.Events.NavPages.MapBases);
             bottomLeftPanel.IsVisible = true;
             bottomRightPanel.IsVisible = true;
             fadePanel.IsVisible = false;
@@ -207,7 +207,7 @@ namespace App {
             if (BottomIcon != default(CachedImageView)) {
                 BottomIcon.ImageKind = Zennorio.Client.Enums.ImageEnum.BTN_ZONE;
             }
-            SafeTaskRunner.RunSafelyWithCallback(PopupFlowRun, ShowSlidePanel);
+            SafeTaskRunner.RunSafelyWithCallback(EntranceFadeSequence, ShowSlidePanel);
             viewModel.ClearActiveFort();
             // RunAsyncRefresh runs again when HeaderGrid is not translated, which means a second
             // hide-bar flow runs after the popup flow starts.
@@ -230,14 +230,14 @@ namespace App {
         }
         
         private void OpenStatsPage() {
-            AppContext.Services.Navigation.ShowOverlay(new BaseMapView());
+            AppContext.Services.Navigation.SetContext(new BaseMapView());
         }
         
         private void TryFocusActiveFort() {
             try {
                 // Zero means there is no active fort zone, so nothing is opened.
                 if ((AppContext.GameState.MapOverlay.ActiveFortZoneId != 0)) {
-                    AppContext.Services.Navigation.OpenFort(AppContext.GameState.MapOverlay.ActiveFortZoneId, true);
+                    AppContext.Services.Navigation.ShowProgress(AppContext.GameState.MapOverlay.ActiveFortZoneId, true);
                 }
             }
             catch (System.Exception ) {
@@ -249,7 +249,7 @@ namespace App {
         
         private void TryOpenBuildPage() {
             try {
-                AppContext.Services.Navigation.ShowOverlay(new FortDeleteOverlay());
+                AppContext.Services.Navigation.SetContext(new FortDeleteOverlay());
             }
             catch (System.Exception ) {
                 if (System.Diagnostics.Debugger.IsAttached) {
@@ -274,8 +274,8 @@ namespace App {
         
         private void ShowScopePage() {
             ApplyVisibility(false, true, false, false, false);
-            AppContext.Services.Navigation.OpenPage(Zennorio.Client.Events.NavPages.Scope, ScopeLayout, OnPageDismissed);
-            SafeTaskRunner.RunSafelyWithCallback(ResetFlowRun, ResetContentLayout);
+            AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.Scope, ScopeLayout, OnPageDismissed);
+            SafeTaskRunner.RunSafelyWithCallback(ResetThenDaState, ResetContentLayout);
         }
         
         private void ShowDefaultPage() {
@@ -288,14 +288,14 @@ namespace App {
             context.Animated = animated;
             context.TargetKey = targetKey;
             ApplyVisibility(true, false, false, false, false);
-            AppContext.Services.Navigation.OpenPage(Zennorio.Client.Events.NavPages.ComCenter, ScopeLayout, OnPageDismissed);
-            SafeTaskRunner.RunSafelyWithCallback(context.RunAsync, context.Finish);
+            AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.ComCenter, ScopeLayout, OnPageDismissed);
+            SafeTaskRunner.RunSafelyWithCallback(context.RunAsync, context.ResetAndNotify);
         }
         
         public void ShowAtlantisPage() {
             ApplyVisibility(false, false, true, false, false);
-            AppContext.Services.Navigation.OpenPage(Zennorio.Client.Events.NavPages.Atlantis, ScopeLayout, OnPageDismissed);
-            SafeTaskRunner.RunSafelyWithCallback(DismissFlowRun, ResetAndReopenZone);
+            AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.Atlantis, ScopeLayout, OnPageDismissed);
+            SafeTaskRunner.RunSafelyWithCallback(ResetThenDeState, ResetAndReopenZone);
         }
         
         private void ShowLeaderboardPage() {
@@ -305,8 +305,8 @@ namespace App {
                 int zoneId = viewModel.ActiveZone.ZoneId;
                 if (zoneId != 0) {
                     ApplyVisibility(false, false, false, false, true);
-                    AppContext.Services.Navigation.OpenPage(Zennorio.Client.Events.NavPages.Leaderboard, ScopeLayout, OnPageDismissed);
-                    SafeTaskRunner.RunSafelyWithCallback(ConfirmFlowRun, ResetAndConfirm);
+                    AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.Leaderboard, ScopeLayout, OnPageDismissed);
+                    SafeTaskRunner.RunSafelyWithCallback(ResetThenDiState, ResetAndConfirm);
                     return;
                 }
             }
@@ -318,8 +318,8 @@ namespace App {
                 int zoneId = viewModel.ActiveZone.ZoneId;
                 if (zoneId != 0) {
                     ApplyVisibility(false, false, false, true, false);
-                    AppContext.Services.Navigation.OpenPage(Zennorio.Client.Events.NavPages.Tactical, ScopeLayout, OnPageDismissed);
-                    SafeTaskRunner.RunSafelyWithCallback(PurchaseFlowRun, ResetAndCloseDialog);
+                    AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.Tactical, ScopeLayout, OnPageDismissed);
+                    SafeTaskRunner.RunSafelyWithCallback(SlideAwaitSequence, ResetAndCloseDialog);
                     return;
                 }
             }
@@ -370,11 +370,11 @@ namespace App {
         /// </summary>
         internal void OnPageDismissed(int pageKey) {
             AppContext.Services.Animations.StopAnimations();
-            AppContext.Services.Navigation.ClosePage(pageKey);
+            AppContext.Services.Navigation.OpenPanel(pageKey);
             AppContext.Services.Navigation.ClearHistory();
             AppContext.Services.Restart();
-            SafeTaskRunner.RunSafelyWithCallback(OpenPanelFlowRun, ShowContentLayout);
-            SafeTaskRunner.FireAndForget(AppContext.Services.Rewards.RefreshAsync, StringTable.GetString(29158), Zennorio.Client.Enums.LogSeverityEnum.Warning);
+            SafeTaskRunner.RunSafelyWithCallback(SlideInState, ShowContentLayout);
+            SafeTaskRunner.FireAndForget(AppContext.Services.Rewards.InitializeAsync, StringTable.GetString(29158), Zennorio.Client.Enums.LogSeverityEnum.Warning);
         }
         
         private void ApplySafeAreaInsets() {
@@ -391,17 +391,17 @@ namespace App {
         }
         
         private void ResetMapState() {
-            AppContext.Services.Notifications.RefreshBadges();
+            AppContext.Services.Notifications.Register();
             AppContext.Services.Animations.StopAnimations();
             // The safe-area insets are applied before the left panel hides, so the first reset
             // records ReferenceHeight before its flow starts.
             ApplySafeAreaInsets();
-            SafeTaskRunner.RunSafelyWithCallback(ClosePanelFlowRun, HideLeftPanel);
+            SafeTaskRunner.RunSafelyWithCallback(SlideNudgeState, HideLeftPanel);
         }
         
         public void RefreshAll() {
             AppContext.Services.Animations.StopAnimations();
-            SafeTaskRunner.RunSafelyWithCallback(ToggleFlowRun, SlideOutLeftPanel);
+            SafeTaskRunner.RunSafelyWithCallback(SlideFirstOutState, SlideOutLeftPanel);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace App
         /// </summary>
         private void BindViewModel()
         {
-            global::App.AppContext.GameState.HudState.Initialize();
+            global::App.AppContext.GameState.Hud.StartPolling();
             this.authBinder.BindProperty(PropertyNames.NameOf<LoginViewModel>(vm => vm.IsAuthenticating), this.ResolveAuthentication, true);
             this.authBinder.BindProperty(PropertyNames.NameOf<LoginViewModel>(vm => vm.LoginSuccess), this.RunStartupChecks2, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.DailyMissionEnum), this.UpdateDailyMissionVisibility, true);
@@ -25,9 +25,9 @@ namespace App
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.DailyMissionComplete), this.ApplyDailyMissionColor, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.PrimaryMissionComplete), this.ApplyPrimaryMissionColor, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.SecondaryMissionComplete), this.ApplySecondaryMissionColor, true);
-            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.TriggerSettingsUpdatedUtc), this.RefreshMissionState, true);
-            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.ActiveZone), this.ReloadPanels, true);
-            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.ActiveFort), this.RefreshFortsPanel, true);
+            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.TriggerSettingsUpdatedUtc), this.ApplySimplifiedLaunch, true);
+            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.ActiveZone), this.UpdateZonePanel, true);
+            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.ActiveFort), this.UpdateFortPanel, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.TriggerShowLaunchScreen), this.ShowLaunchScreen, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.CurrentLocationUnknownError), this.UpdateLocationError, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.TriggerActiveMapSwapButtonUtc), this.RequestUpgradeAction, true);
@@ -36,8 +36,8 @@ namespace App
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.TriggerScopeButtonUtc), this.RequestTrainAction, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.TriggerMenuButtonUtc), this.RequestMapAction, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.LastHarvestUtc), this.ShowHarvestMessage, true);
-            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.LastFortRefreshUtc), this.UpdateFortsPanel, true);
-            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.TriggerJumpToZoneUtc), this.RefreshZoneOverlay, true);
+            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.LastFortRefreshUtc), this.UpdateFortPanel, true);
+            this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.TriggerJumpToZoneUtc), this.UpdateZonePanel, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.ShowingForts), this.ShowFortsOverlay, true);
             this.mapOverlayView.BindProperty(PropertyNames.NameOf<MapViewModel>(vm => vm.ShowingSmallPins), this.UpdateMapPinButton, true);
             this.inboxBinder.BindProperty(PropertyNames.NameOf<MessagingViewModel>(vm => vm.HasUnreadDispatches), this.UpdateDispatchIcon, true);
@@ -50,7 +50,7 @@ namespace App
         /// </summary>
         private void ResetMissionState()
         {
-            global::App.AppContext.Tutorials.WalkthroughHost.Refresh();
+            global::App.AppContext.Tutorial.Walkthrough.Reset();
             global::App.AppContext.GameState.Missions.Reset();
         }
 
@@ -63,23 +63,23 @@ namespace App
             LaunchPanel launchPanel = this.OverlayView;
             if (launchPanel != null)
             {
-                this.OverlayView.IsSimplifiedLaunch = global::App.AppContext.Services.MapSettings.CpuInfo.UseSimplifiedLaunch;
+                this.OverlayView.IsSimplifiedLaunch = global::App.AppContext.Services.Profile.Settings.UseSimplifiedLaunch;
             }
 
-            global::App.AppContext.Services.AppNavigation.Refresh();
+            global::App.AppContext.Services.Theme.Refresh();
         }
 
         /// <summary>
         /// Requires an active page with auth and fort state, then either opens the overlay and
-        /// starts the infected-badge animation in the background, or shows the action panel closed.
+        /// starts the login in the background, or shows the action panel closed.
         /// </summary>
         internal void RunStartupChecks()
         {
             this.EnsureActive();
-            if (global::App.AppContext.Services.MapSettings.ShowOverlayOnStartup)
+            if (global::App.AppContext.Services.Profile.ShowOverlayOnStartup)
             {
                 this.ToggleOverlayPanel();
-                SafeTaskRunner.FireAndForget(this.AnimateInfectedBadgeAsync, StringTable.GetString(30216), LogSeverityEnum.Error);
+                SafeTaskRunner.FireAndForget(this.GupAwaitState, StringTable.GetString(30216), LogSeverityEnum.Error);
             }
             else
             {
@@ -129,7 +129,7 @@ namespace App
                 // The favourite icon is full opacity only when at least one favourite matches the
                 // active zone; a null favourites collection counts as not favourite.
                 if (this.favoriteZones.ZoneFavoritesCollection != null
-                    && this.favoriteZones.ZoneFavoritesCollection.Where(this.IsActiveZone2).Count() > 0)
+                    && this.favoriteZones.ZoneFavoritesCollection.Where(this.IsActiveZone).Count() > 0)
                 {
                     this.favoriteIcon.Opacity = 1;
                 }
@@ -152,16 +152,16 @@ namespace App
                 // opaque, so repeated updates for the same zone do not restart the animation.
                 if (this.fadePanel.Opacity < 1d)
                 {
-                    global::App.AppContext.Services.Dispatcher.BeginInvoke(this.ShowOverlayPanels, StringTable.GetString(30252));
+                    global::App.AppContext.Services.PropertyNotifier.Notify(() => SafeTaskRunner.FireAndForget(this.ShowElementsAsync, null, LogSeverityEnum.Verbose), StringTable.GetString(30252));
                 }
             }
             else if (this.fadePanel.Opacity > 0d)
             {
-                global::App.AppContext.Services.Dispatcher.BeginInvoke(this.HideOverlayPanels, StringTable.GetString(30281));
+                global::App.AppContext.Services.PropertyNotifier.Notify(() => SafeTaskRunner.FireAndForget(this.HideElementsSlideAsync, null, LogSeverityEnum.Verbose), StringTable.GetString(30281));
             }
 
             // Records elapsed time for this update, measured from the timestamp taken on entry.
-            global::App.AppContext.Services.ObjectTracker.TrackElapsed(now, StringTable.GetString(30290));
+            global::App.AppContext.Services.Logger.RecordMethodTiming(now, StringTable.GetString(30290));
         }
 
         /// <summary>
@@ -215,15 +215,190 @@ namespace App
                 this.bottomLeftPanel.IsVisible = true;
                 if (this.bottomLeftPanel.Opacity < 1d)
                 {
-                    global::App.AppContext.Services.Dispatcher.BeginInvoke(this.AnimateOverlayPanels, StringTable.GetString(30306));
+                    global::App.AppContext.Services.PropertyNotifier.Notify(() => SafeTaskRunner.FireAndForget(this.FadeInPairState, null, LogSeverityEnum.Verbose), StringTable.GetString(30306));
                 }
             }
             else if (this.bottomLeftPanel.Opacity > 0d)
             {
-                global::App.AppContext.Services.Dispatcher.BeginInvoke(this.AnimateBottomPanels, StringTable.GetString(30351));
+                global::App.AppContext.Services.PropertyNotifier.Notify(() => SafeTaskRunner.FireAndForget(this.HideBottomPanelsAsync, null, LogSeverityEnum.Verbose), StringTable.GetString(30351));
             }
 
-            global::App.AppContext.Services.ObjectTracker.TrackElapsed(now, StringTable.GetString(30376));
+            global::App.AppContext.Services.Logger.RecordMethodTiming(now, StringTable.GetString(30376));
+        }
+
+        /// <summary>
+        /// The daily mission button shows only while there is a daily mission.
+        /// </summary>
+        private void UpdateDailyMissionVisibility()
+        {
+            this.dailyMissionView.IsVisible = this.viewModel.DailyMissionEnum != MissionActionEnum.None;
+        }
+
+        /// <summary>
+        /// The middle mission button carries the primary mission's action icon and shows only while
+        /// there is a primary mission.
+        /// </summary>
+        private void UpdatePrimaryMission()
+        {
+            this.filterButton.Content = new CachedImageView(false)
+            {
+                ImageKind = MissionIcons.GetMissionIcon(this.viewModel.PrimaryMissionEnum),
+                Margin = new Thickness(0.0, 6.0)
+            };
+            this.filterButton.IsVisible = this.viewModel.PrimaryMissionEnum != MissionActionEnum.None;
+        }
+
+        /// <summary>
+        /// The right mission button carries the secondary mission's action icon and shows only
+        /// while there is a secondary mission.
+        /// </summary>
+        private void UpdateSecondaryMission()
+        {
+            this.secondaryMissionView.Content = new CachedImageView(false)
+            {
+                ImageKind = MissionIcons.GetMissionIcon(this.viewModel.SecondaryMissionEnum),
+                Margin = new Thickness(0.0, 6.0)
+            };
+            this.secondaryMissionView.IsVisible = this.viewModel.SecondaryMissionEnum != MissionActionEnum.None;
+        }
+
+        /// <summary>
+        /// A completed mission turns its button to the success colour; otherwise it keeps the mask
+        /// background it was built with.
+        /// </summary>
+        private void ApplyDailyMissionColor()
+        {
+            this.dailyMissionView.BackgroundColor = SkinColorPalette.GetSkinColor(this.viewModel.DailyMissionComplete ? SkinColors.Success : SkinColors.Mask);
+        }
+
+        private void ApplyPrimaryMissionColor()
+        {
+            this.filterButton.BackgroundColor = SkinColorPalette.GetSkinColor(this.viewModel.PrimaryMissionComplete ? SkinColors.Success : SkinColors.Mask);
+        }
+
+        private void ApplySecondaryMissionColor()
+        {
+            this.secondaryMissionView.BackgroundColor = SkinColorPalette.GetSkinColor(this.viewModel.SecondaryMissionComplete ? SkinColors.Success : SkinColors.Mask);
+        }
+
+        /// <summary>
+        /// A zone selection sets the trigger; the launch panel is then shown in the background.
+        /// </summary>
+        private void ShowLaunchScreen()
+        {
+            if (this.viewModel.TriggerShowLaunchScreen)
+            {
+                SafeTaskRunner.FireAndForget(this.AwaitSourceAsync, null, LogSeverityEnum.Error);
+            }
+        }
+
+        /// <summary>
+        /// While the location is unknown the error text replaces the origin button in the same
+        /// cell; tapping it tries to clear the error.
+        /// </summary>
+        private void UpdateLocationError()
+        {
+            bool hasError = !string.IsNullOrEmpty(this.viewModel.CurrentLocationUnknownError);
+            this.infoLabel.Text = this.viewModel.CurrentLocationUnknownError;
+            this.infoButton.IsVisible = hasError;
+            this.locationErrorView.IsVisible = !hasError;
+        }
+
+        /// <summary>
+        /// The walkthrough sets these triggers to point the player at a button; each one starts that
+        /// button's attention wobble.
+        /// </summary>
+        private void RequestUpgradeAction()
+        {
+            this.baseMapButton.ScheduleRefresh();
+        }
+
+        private void RequestRallyAction()
+        {
+            this.createBaseButton.ScheduleRefresh();
+        }
+
+        private void RequestBuildAction()
+        {
+            this.CommsButton.ScheduleRefresh();
+        }
+
+        private void RequestTrainAction()
+        {
+            this.ScopeButton.ScheduleRefresh();
+        }
+
+        private void RequestMapAction()
+        {
+            this.MenuButton.ScheduleRefresh();
+        }
+
+        /// <summary>
+        /// Puts the harvest result in the header and slides the header in; tapping the header
+        /// slides it out again.
+        /// </summary>
+        private void ShowHarvestMessage()
+        {
+            this.TitleLabel.Text = this.viewModel.HarvestMessage;
+            SafeTaskRunner.RunSafelyWithCallback(this.SlideContentAsync, () => this.HeaderGrid.TranslationX = 0.0);
+        }
+
+        /// <summary>
+        /// Leaving the forts view puts the zone controls back; entering it is handled by
+        /// UpdateMapToggles through UpdateNavVisibility.
+        /// </summary>
+        private void ShowFortsOverlay()
+        {
+            if (!this.viewModel.ShowingForts)
+            {
+                this.ApplyNavSelection();
+            }
+        }
+
+        private void UpdateMapPinButton()
+        {
+            this.mapPinButton.ImageKind = this.viewModel.ShowingSmallPins ? ImageEnum.BTN_MAP_SPARSE_ACTIVE : ImageEnum.BTN_MAP_SPARSE;
+        }
+
+        /// <summary>
+        /// Both com buttons show the notification image while unread dispatches exist. The one in
+        /// the side layout exists only once that layout is built.
+        /// </summary>
+        private void UpdateDispatchIcon()
+        {
+            ImageEnum comImage = this.commCenter.HasUnreadDispatches ? ImageEnum.BTN_COM_NOTIFICATION : ImageEnum.BTN_COM;
+            this.CommsIcon.ImageKind = comImage;
+            if (this.TopIcon != default(CachedImageView))
+            {
+                this.TopIcon.ImageKind = comImage;
+            }
+        }
+
+        /// <summary>
+        /// Once the favourites are synced, the favourite icon is full opacity only when the active
+        /// zone is among them, as in UpdateZonePanel.
+        /// </summary>
+        private void UpdateFavoriteZonesOpacity()
+        {
+            if (this.favoriteZones.SyncingFavoriteZones)
+            {
+                return;
+            }
+
+            if (this.favoriteZones.ZoneFavoritesCollection != null
+                && this.favoriteZones.ZoneFavoritesCollection.Where(this.IsActiveZone).Count() > 0)
+            {
+                this.favoriteIcon.Opacity = 1;
+            }
+            else
+            {
+                this.favoriteIcon.Opacity = 0.3;
+            }
+        }
+
+        private void UpdateInfectedBadge()
+        {
+            this.InfectedIcon.IsVisible = this.hud.IsInfected;
         }
     }
 }

@@ -36,7 +36,7 @@ namespace App
             }
             // Navigation happens before ShowTab, so the requested tab is chosen after the zone
             // list page is opened. The default -1 is passed on unchanged.
-            AppContext.Services.Navigator.NavigateWithResult(NavPages.ZoneList, this.ScopeLayout, new Action<int>(this.OnPageDismissed));
+            AppContext.Services.Navigation.NavigateWithResult(NavPages.ZoneList, this.ScopeLayout, new Action<int>(this.OnPageDismissed));
             this.tacticalPanel.ShowTab(tabIndex);
         }
 
@@ -44,20 +44,42 @@ namespace App
         {
             // If the animation fails, the callback puts the stats panel back in its reset state;
             // the menu is built without waiting for the animation.
-            SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.AnimateStatsPanelAsync), new Action(this.ResetStatsPanel));
+            SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.SlideLogoAsync), new Action(this.ResetStatsPanel));
             this.MenuView.BuildView();
         }
 
         internal void OpenRightMenu()
         {
-            SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.AnimateMissionPanelAsync), new Action(this.ResetMissionPanel));
+            SafeTaskRunner.RunSafelyWithCallback(new Func<Task>(this.SlideFooterAsync), new Action(this.ResetMissionPanel));
             this.ScopeView.Initialize();
+        }
+
+        /// <summary>
+        /// Restarts the session as at startup: with showLogin the login overlay is brought up, or
+        /// back to the top if it is already there, and a fresh login runs in the background.
+        /// </summary>
+        internal void Restart(bool showLogin)
+        {
+            if (showLogin)
+            {
+                this.ToggleOverlayPanel();
+            }
+            SafeTaskRunner.FireAndForget(new Func<Task>(this.GupAwaitState), null, LogSeverityEnum.Error);
+        }
+
+        /// <summary>
+        /// Runs the centre button burst after the launch panel is dismissed; a failure is only
+        /// logged at verbose level.
+        /// </summary>
+        internal void RunVerboseTask()
+        {
+            SafeTaskRunner.FireAndForget(new Func<Task>(this.FadeInAsync), null, LogSeverityEnum.Verbose);
         }
 
         internal void ProcessCurrencyPurchase(bool forced = false)
         {
             StorePage storePage = new StorePage();
-            AppContext.Services.Navigator.SetContext(storePage);
+            AppContext.Services.Navigation.SetContext(storePage);
             storePage.InitializeForCurrency(InGameCurrencyEnum.Unspecified);
         }
 
@@ -76,7 +98,7 @@ namespace App
         internal void RequestSignIn()
         {
             SettingsPage settingsPage = new SettingsPage();
-            AppContext.Services.Navigator.SetContext(settingsPage);
+            AppContext.Services.Navigation.SetContext(settingsPage);
         }
 
         private void InitializePopupContainer()
@@ -99,7 +121,7 @@ namespace App
         {
             // The back button's result is whatever the navigator returns; returning true tells
             // Xamarin.Forms the press was handled.
-            return AppContext.Services.Navigator.GoBack(5);
+            return AppContext.Services.Navigation.TryAwaitLaunch(5);
         }
 
         private void InitializeModalLayer()
@@ -136,12 +158,12 @@ namespace App
             this.modalLayer.IsVisible = false;
             // Navigation history is cleared here, so after login Back cannot return to screens
             // shown before it.
-            AppContext.Services.Navigator.ClearHistory();
+            AppContext.Services.Navigation.ClearHistory();
             this.addPinButton.Text = SettingsStore.Instance.Setting36Text3.ToUpper();
             // When TlsLevel is 1 the button label set just above is replaced with an empty string.
             if (ApiClientBase.TlsLevel == 1)
                 this.addPinButton.Text = string.Empty;
-            AppContext.Services.AppNavigation.Refresh();
+            AppContext.Services.Theme.Refresh();
         }
 
         private void ToggleOverlayPanel()
@@ -199,7 +221,7 @@ namespace App
         private bool IsActiveZone(Zone zone)
         {
             int zoneId = zone.ZoneId;
-            Zone activeZone = this.viewModel.ActiveZone;
+            ZoneViewModel activeZone = this.viewModel.ActiveZone;
             // A missing active zone compares as id 0, so a zone whose ZoneId is 0 counts as active
             // when nothing is selected.
             return zoneId == (activeZone != null ? activeZone.ZoneId : 0);
@@ -242,7 +264,7 @@ namespace App
         {
             // The follow-up runs through the dispatcher rather than directly in the task
             // continuation. The task's result is not checked.
-            AppContext.Services.Dispatcher.Post(new Action(this.DismissBottomSheet), StringTable.GetString(30395));
+            AppContext.Services.PropertyNotifier.Notify(new Action(this.DismissBottomSheet), StringTable.GetString(30395));
         }
 
         private void DismissBottomSheet()
@@ -258,7 +280,7 @@ namespace App
 
         private void OnLoginRequestCompleted(Task<bool> task)
         {
-            AppContext.Services.Dispatcher.Post(new Action(this.ReopenZoneView), StringTable.GetString(30413));
+            AppContext.Services.PropertyNotifier.Notify(new Action(this.ReopenZoneView), StringTable.GetString(30413));
         }
 
         private void ReopenZoneView()
@@ -274,7 +296,7 @@ namespace App
 
         private void OnConfirmCompleted(Task<bool> task)
         {
-            AppContext.Services.Dispatcher.Post(new Action(this.ConfirmInfo), StringTable.GetString(30424));
+            AppContext.Services.PropertyNotifier.Notify(new Action(this.ConfirmInfo), StringTable.GetString(30424));
         }
 
         private void ConfirmInfo()
@@ -290,7 +312,7 @@ namespace App
 
         private void OnDialogCompleted(Task<bool> task)
         {
-            AppContext.Services.Dispatcher.Post(new Action(this.CloseDialog), StringTable.GetString(30444));
+            AppContext.Services.PropertyNotifier.Notify(new Action(this.CloseDialog), StringTable.GetString(30444));
         }
 
         private void CloseDialog()
@@ -335,15 +357,15 @@ namespace App
             // run.
             if (this.authState.LoginSuccess)
             {
-                AppContext.Services.Animator.Flash();
+                AppContext.Services.Animations.Flash();
                 this.UpdateStatusText();
                 // The tutorial only moves on when it is still on the Home page.
-                if (AppContext.GameState.Overlay.CurrentTutorialPage == TutorialPage.Home)
-                    AppServices.Tutorials.AdvanceTo(NavPages.MapBattle);
+                if (AppContext.GameState.Overlay.CurrentTutorialPage == NavPages.Home)
+                    AppServices.Tutorials.ShowPageOverlay(NavPages.MapBattle);
                 if (Xamarin.Forms.Device.RuntimePlatform == StringTable.GetString(30478))
-                    SafeTaskRunner.FireAndForget(new Func<Task>(this.StartAsync), StringTable.GetString(30470), LogSeverityEnum.Information);
+                    SafeTaskRunner.FireAndForget(new Func<Task>(VerificationAsync), StringTable.GetString(30470), LogSeverityEnum.Information);
                 // Schedules ResetMissionState through the dispatcher with the arguments 3 and 0.
-                AppContext.Services.Dispatcher.Schedule(3, 0, new Action(this.ResetMissionState), StringTable.GetString(30510), false);
+                AppContext.Services.PropertyNotifier.ScheduleAction(3, 0, new Action(this.ResetMissionState), StringTable.GetString(30510), false);
             }
             TraceWriter.WriteTrace(ProgramTraceType.Binding, StringTable.GetString(30531));
         }

@@ -25,9 +25,19 @@ namespace App
 			((global::Xamarin.Forms.VisualElement)this.LeaderboardView).TranslationX = 0;
 		}
 
+		void ResetStatsPanel()
+		{
+			((global::Xamarin.Forms.VisualElement)this.MenuView).TranslationX = 0;
+		}
+
+		void ResetMissionPanel()
+		{
+			((global::Xamarin.Forms.VisualElement)this.ScopeView).TranslationX = 0;
+		}
+
 		async global::System.Threading.Tasks.Task GupAwaitState()
 		{
-			await this.authState.RefreshAsync(false);
+			await this.authState.LoginAsync(false);
 		}
 
 		async global::System.Threading.Tasks.Task SlideFirstOutState()
@@ -75,7 +85,7 @@ namespace App
 		{
 			try
 			{
-				await this.InitializeAsync();
+				await this.StartupAsync();
 			}
 			catch (global::System.Exception ex)
 			{
@@ -85,11 +95,11 @@ namespace App
 				{
 					global::System.Diagnostics.Debugger.Break();
 				}
-				// Shown only when InitializeAsync throws: the exception is traced, reported, then
+				// Shown only when StartupAsync throws: the exception is traced, reported, then
 				// the page content is swapped for a bare error layout, so the normal map UI is
 				// never shown after a failed start.
 				global::App.TraceWriter.WriteTrace(global::Zennorio.Client.Enums.ProgramTraceType.UnexpectedProgramException, global::App.StringTable.GetString(29752));
-				global::App.AppContext.Services.ErrorReporter.Report(global::App.StringTable.GetString(29764), ex);
+				global::App.AppContext.Services.Errors.ReportError(global::App.StringTable.GetString(29764), ex);
 				global::Xamarin.Forms.AbsoluteLayout errorLayout = new global::Xamarin.Forms.AbsoluteLayout();
 				errorLayout.Children.Add(new global::Xamarin.Forms.Label() { Text = global::App.StringTable.GetString(29795), TextColor = global::Xamarin.Forms.Color.White });
 				errorLayout.BackgroundColor = global::Xamarin.Forms.Color.Black;

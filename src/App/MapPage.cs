@@ -259,7 +259,7 @@ namespace App
             {
                 this.IsActive = true;
                 // Fire-and-forget: the handler returns at once and doesn't wait on startup.
-                SafeTaskRunner.FireAndForget(new Func<Task>(this.StartupFlowRun), null, LogSeverityEnum.Verbose);
+                SafeTaskRunner.FireAndForget(new Func<Task>(this.ShowErrorPanelState), null, LogSeverityEnum.Verbose);
             }
             AppContext.Services.Logger.RecordSample(2, StringTable.GetString(28836));
         }
@@ -284,7 +284,7 @@ namespace App
                 // The platform and device-model strings come from the string table. A model string
                 // that starts with the looked-up prefix (IndexOf == 0) reserves 20 units at the
                 // top.
-                if (Device.RuntimePlatform == StringTable.GetString(28873) && AppContext.Services.Session.DeviceModel.IndexOf(StringTable.GetString(28877)) == 0)
+                if (Device.RuntimePlatform == StringTable.GetString(28873) && AppContext.Services.DeviceInfo.Model().IndexOf(StringTable.GetString(28877)) == 0)
                 {
                     topOffset = 20;
                 }
@@ -333,7 +333,7 @@ namespace App
             {
                 // A failing game-state refresh is swallowed, so the theme, checks, storage save
                 // and notifications still run.
-                AppContext.GameState.Refresh();
+                AppContext.GameState.TryAutoLogin();
             }
             catch (Exception)
             {
@@ -346,7 +346,7 @@ namespace App
 
             this.RunStartupChecks();
             AppContext.Services.Storage.Save(App3.Current, true);
-            AppContext.Services.Notifications.Refresh();
+            AppContext.Services.Notifications.CancelAll();
         }
 
         private void BindViewModels()
@@ -438,7 +438,7 @@ namespace App
             // Whether the map view is a BlankView or a SpacerView depends on the platform string
             // and the profile flag. This reads Profile.CpuInfo, which the background load started
             // in the constructor fills in.
-            if (Device.RuntimePlatform == StringTable.GetString(28887) && AppContext.Services.Profile.CpuInfo.DisableCustomMapServerOverride)
+            if (Device.RuntimePlatform == StringTable.GetString(28887) && AppContext.Services.Profile.Settings.DisableCustomMapServerOverride)
             {
                 this.mapView = new BlankView();
             }

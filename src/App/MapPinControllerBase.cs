@@ -71,11 +71,11 @@ namespace App
             lastZoneListUtc = DateTime.UtcNow;
             lastTickUtc = DateTime.UtcNow.AddSeconds(-10d);
             energyResetUtc = DateTime.MinValue;
-            AppContext.Services.ObjectTracker.BreakUnlessTracking();
+            AppContext.Services.Logger.BreakUnlessTracking();
 
-            zonePins = AppContext.Services.CollectionFactory.CreateKeyValueStore<string, ZoneMarkerBase>();
-            fortPins = AppContext.Services.CollectionFactory.CreateKeyValueStore<string, FortMarkerBase>();
-            pendingZones = AppContext.Services.CollectionFactory.CreateBatchQueue<Zone>();
+            zonePins = AppContext.Services.Ads.CreateStore<string, ZoneMarkerBase>();
+            fortPins = AppContext.Services.Ads.CreateStore<string, FortMarkerBase>();
+            pendingZones = AppContext.Services.Ads.CreateCollection<Zone>();
             LastZoneRequestUtc = new DateTime(2010, 1, 1);
             ViewportSouthWest = new LatLong();
             ViewportNorthEast = new LatLong();
@@ -127,7 +127,7 @@ namespace App
             DateTime start = DateTime.UtcNow;
             pendingCenter = GetCurrentLocation();
             pendingZoom = GetCurrentZoom();
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179357));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179357));
         }
 
         protected void ApplyPendingCenter()
@@ -138,7 +138,7 @@ namespace App
             {
                 CenterMap(pendingCenter, pendingZoom);
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179365));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179365));
         }
 
         public void RestoreSession(MapLayerState state)
@@ -161,7 +161,7 @@ namespace App
                 }
                 else
                 {
-                    SessionState session = AppContext.Services.MapSettings.SessionState;
+                    SessionState session = AppContext.Services.Profile.Session;
                     if (session != null && session.MapLatLon != null)
                     {
                         sessionRestored = true;
@@ -177,18 +177,18 @@ namespace App
             {
                 AutoCentering = false;
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179417));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179417));
         }
 
         public void QueueRestore()
         {
-            AppContext.Services.Dispatcher.Notify(new Action(RestoreFromSessionOrDefaults), StringTable.GetString(1179433));
+            AppContext.Services.PropertyNotifier.Notify(new Action(RestoreFromSessionOrDefaults), StringTable.GetString(1179433));
         }
 
         private void RestoreFromSessionOrDefaults()
         {
             DateTime start = DateTime.UtcNow;
-            IEnergyState defaults = AppContext.Services.MapDefaults;
+            IEnergyState defaults = AppContext.Services.PlayerState;
             // When defaults are running, their Volume and Pitch are used as the centre at zoom 12
             // and win over the saved session.
             if (defaults.IsRunning)
@@ -199,14 +199,14 @@ namespace App
             }
             else
             {
-                SessionState session = AppContext.Services.MapSettings.SessionState;
+                SessionState session = AppContext.Services.Profile.Session;
                 if (session != null && session.MapLatLon != null)
                 {
                     sessionRestored = true;
                     CenterMap(session.MapLatLon, session.MapZoom);
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179452));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179452));
         }
 
         protected void SetCenterCoordinates(double latitude, double longitude, double zoom)
@@ -214,7 +214,7 @@ namespace App
             DateTime start = DateTime.UtcNow;
             LatLong center = new LatLong { Latitude = latitude, Longitude = longitude };
             AppContext.GameState.MapOverlay.UpdateLatLonText(center);
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179485));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179485));
         }
 
         public void RestartZoneTimer()
@@ -226,15 +226,15 @@ namespace App
             {
                 CreateZoneTimer();
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179489));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179489));
         }
 
         public void CreateZoneTimer()
         {
             DateTime start = DateTime.UtcNow;
-            if (zoneTimer == null && AppContext.Services.Dispatcher != null)
+            if (zoneTimer == null && AppContext.Services.PropertyNotifier != null)
             {
-                zoneTimer = AppContext.Services.Dispatcher.CreateAction(0, 200, StringTable.GetString(1179508));
+                zoneTimer = AppContext.Services.PropertyNotifier.CreateAction(0, 200, StringTable.GetString(1179508));
                 zoneTimer.IsRepeating = true;
             }
 
@@ -244,7 +244,7 @@ namespace App
             {
                 zoneTimer.Schedule(new Action(OnTimerTick));
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179534));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179534));
         }
 
         public void StopZoneTimer()
@@ -255,7 +255,7 @@ namespace App
                 zoneTimer.Cancel();
                 zoneTimer = null;
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179546));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179546));
         }
 
         public void RefreshFortsOnTimer()
@@ -275,7 +275,7 @@ namespace App
             }
             lastFortToggleUtc = DateTime.UtcNow;
             RebuildPins();
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179543));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179543));
         }
 
         public void SetPendingViewport(double latitude = 0d, double longitude = 0d, bool force = false)
@@ -299,7 +299,7 @@ namespace App
             }
 
             ApplyPendingCenter();
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179577));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179577));
         }
 
         protected virtual void OnTimerTick()
@@ -312,13 +312,13 @@ namespace App
             if (!sessionRestored)
             {
                 TraceWriter.WriteTrace(ProgramTraceType.MapTimer, tickId + StringTable.GetString(1179589));
-                if (AppContext.Services.MapSettings.HasSavedSession)
+                if (AppContext.Services.Profile.IsSessionActive)
                 {
-                    SessionState session = AppContext.Services.MapSettings.SessionState;
+                    SessionState session = AppContext.Services.Profile.Session;
                     if (session != null && session.MapLatLon != null)
                     {
                         sessionRestored = true;
-                        AppContext.Services.Dispatcher.Notify(() => CenterMap(session.MapLatLon, session.MapZoom), StringTable.GetString(1179592));
+                        AppContext.Services.PropertyNotifier.Notify(() => CenterMap(session.MapLatLon, session.MapZoom), StringTable.GetString(1179592));
                     }
                     else
                     {
@@ -371,7 +371,7 @@ namespace App
             // This runs on every tick, outside the one-second gate, so highlighting follows
             // panning more closely than zone fetching does.
             CheckCenterChanged();
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1178642));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1178642));
         }
 
         public bool UpdateSmallPinMode()
@@ -383,7 +383,7 @@ namespace App
             {
                 PinsVisible = false;
             }
-            else if (!AppContext.Services.Navigator.IsMapPageActive)
+            else if (!AppContext.Services.Navigation.IsStackEmpty)
             {
                 PinsVisible = false;
             }
@@ -394,7 +394,7 @@ namespace App
                 UpdateViewport();
                 TicksSinceZoneRequest = int.MaxValue;
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1178657));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1178657));
             return PinsVisible;
         }
 
@@ -463,14 +463,14 @@ namespace App
                 }
             }
 
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1178772));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1178772));
             return changed;
         }
 
         public void RequestZoneList()
         {
             DateTime start = DateTime.UtcNow;
-            AppContext.Services.ObjectTracker.BreakIfTracking();
+            AppContext.Services.Logger.BreakIfTracking();
             OverlayView.MaxPinsReached = false;
 
             // No request is sent while all four box coordinates are still zero, which is the state
@@ -483,14 +483,14 @@ namespace App
                 DateTime requestTimeUtc = DateTime.UtcNow;
                 LastUpdateUtc = requestTimeUtc;
                 OverlayView.BeginPinDownload(requestTimeUtc);
-                AppContext.Api.ZoneService.GetZones(
+                AppContext.Api.SessionClient.FetchZonesInBounds(
                     ViewportSouthWest.Latitude,
                     ViewportNorthEast.Latitude,
                     ViewportSouthWest.Longitude,
                     ViewportNorthEast.Longitude,
                     new ResultCallback<ZoneListResponse>(response =>
                     {
-                        AppContext.Services.ObjectTracker.BreakIfTracking();
+                        AppContext.Services.Logger.BreakIfTracking();
                         OverlayView.EndPinDownload(requestTimeUtc);
                         // An empty or missing response leaves the queue and zonesReceived
                         // untouched, so no fort-pin rebuild follows an empty result.
@@ -530,7 +530,7 @@ namespace App
                     }));
             }
 
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1178815));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1178815));
         }
 
         public void ProcessZoneQueue()
@@ -594,7 +594,7 @@ namespace App
             {
                 isProcessingQueue = false;
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1178832));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1178832));
         }
 
         private void CheckCenterChanged()
@@ -608,7 +608,7 @@ namespace App
                     || lastCenterLongitude != lastCenter.Longitude
                     || pinsRendered)
                 {
-                    AppContext.Services.Dispatcher.ScheduleAction(0, 10, new Action(SelectNearestPins), StringTable.GetString(1178852), true);
+                    AppContext.Services.PropertyNotifier.ScheduleAction(0, 10, new Action(SelectNearestPins), StringTable.GetString(1178852), true);
                 }
             }
         }
@@ -630,13 +630,13 @@ namespace App
                         List<Zone> zones = GetAllZones();
                         if (zones.Count() > 0)
                         {
-                            // The nearest zone is chosen by a distance from GeoDistance.Calculate
+                            // The nearest zone is chosen by a distance from GeoDistance.GetDistance
                             // with latitude as X and longitude as Y. The result decides which zone
                             // and fort get highlighted.
                             var distances = zones.Select(zone => new
                             {
                                 Zone = zone,
-                                Distance = GeoDistance.Calculate(
+                                Distance = GeoDistance.GetDistance(
                                     new Vector2D { X = (double)zone.Latitude, Y = (double)zone.Longitude },
                                     new Vector2D { X = lastCenterLatitude, Y = lastCenterLongitude },
                                     ImportMode.Merge)
@@ -673,7 +673,7 @@ namespace App
                             var fortDistances = forts.Select(fort => new
                             {
                                 Fort = fort,
-                                Distance = GeoDistance.Calculate(
+                                Distance = GeoDistance.GetDistance(
                                     new Vector2D { X = (double)fort.Latitude, Y = (double)fort.Longitude },
                                     new Vector2D { X = lastCenterLatitude, Y = lastCenterLongitude },
                                     ImportMode.Merge)
@@ -708,7 +708,7 @@ namespace App
                     Debugger.Break();
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1178897));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1178897));
         }
 
         private void UpdateViewport()
@@ -761,7 +761,7 @@ namespace App
                     ViewportNorthEast.Longitude = centerLongitude + 1d;
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1178928));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1178928));
         }
 
         protected List<List<T>> SplitIntoBatches<T>(List<T> items, int batchSize)
@@ -778,7 +778,7 @@ namespace App
                 batches.Add(items.Skip(index * batchSize).Take(batchSize).ToList());
                 index++;
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1178944));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1178944));
             return batches;
         }
 
@@ -788,7 +788,7 @@ namespace App
             {
                 // If location is no longer paused when the delayed call runs, it returns without
                 // setting the flag, so a later pause can still schedule the warning.
-                if (!AppContext.Services.MapDefaults.IsPaused)
+                if (!AppContext.Services.PlayerState.IsPaused)
                 {
                     return;
                 }
@@ -800,19 +800,19 @@ namespace App
 
         public void DelayReset()
         {
-            AppContext.Services.MapDefaults.IsEnabled = true;
+            AppContext.Services.PlayerState.IsEnabled = true;
             energyResetUtc = DateTime.UtcNow.AddMinutes(5d);
         }
 
         private bool UpdateLocationState()
         {
             AppContext.GameState.MapOverlay.Reset();
-            IEnergyState defaults = AppContext.Services.MapDefaults;
+            IEnergyState defaults = AppContext.Services.PlayerState;
             // The warning is scheduled again on every check until ShowLocationWarning sets
             // locationWarningScheduled. It is shown at most once per controller.
             if (!locationWarningScheduled && defaults.IsPaused)
             {
-                AppContext.Services.Dispatcher.ScheduleAction(15, 0, new Action(ShowLocationWarning), StringTable.GetString(1178950), true);
+                AppContext.Services.PropertyNotifier.ScheduleAction(15, 0, new Action(ShowLocationWarning), StringTable.GetString(1178950), true);
             }
 
             // A mismatch means the running state and the shown error disagree: running with an
@@ -859,11 +859,11 @@ namespace App
                 && energyResetUtc < DateTime.UtcNow
                 && !AppContext.GameState.IsShooterCreated)
             {
-                AppContext.Services.MapDefaults.IsEnabled = false;
+                AppContext.Services.PlayerState.IsEnabled = false;
                 energyResetUtc = DateTime.MinValue;
             }
 
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1178976));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1178976));
             return locationKnown;
         }
 
@@ -880,11 +880,11 @@ namespace App
                     bool found = zonePins.Entries.ContainsKey(key) || fortPins.Entries.ContainsKey(key);
                     if (!found)
                     {
-                        AppContext.Services.Feedback.Reject();
+                        AppContext.Services.Animations.FadeIn();
                         return false;
                     }
 
-                    AppContext.Services.Feedback.Confirm();
+                    AppContext.Services.Animations.ResetPose();
                     if (key.Substring(0, 1).Equals(StringTable.GetString(1179000), StringComparison.CurrentCultureIgnoreCase))
                     {
                         result = SelectZoneByKey(key);
@@ -894,7 +894,7 @@ namespace App
                         result = SelectFortByKey(key);
                     }
                 }
-                AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179004));
+                AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179004));
                 return result;
             }
             catch (Exception ex)
@@ -922,7 +922,7 @@ namespace App
             {
                 AppContext.GameState.MapOverlay.ApplyZoneSelection(pin.Zone);
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179026));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179026));
             return pin != null;
         }
 
@@ -954,7 +954,7 @@ namespace App
             {
                 DateTime start = DateTime.UtcNow;
                 List<Zone> zones = zonePins.Entries.Values.Select(pin => pin.Zone).ToList();
-                AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179080));
+                AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179080));
                 return zones;
             }
             catch (Exception ex)
@@ -972,7 +972,7 @@ namespace App
         {
             DateTime start = DateTime.UtcNow;
             List<Fort> forts = fortPins.Entries.Values.Select(pin => pin.Fort).ToList();
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1179104));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1179104));
             return forts;
         }
 
@@ -1007,7 +1007,7 @@ namespace App
 
                     if (controlChanged)
                     {
-                        AppContext.Services.Dispatcher.Dispatch(() => AddZonePins(new List<Zone> { existing }), StringTable.GetString(1179124));
+                        AppContext.Services.PropertyNotifier.Dispatch(() => AddZonePins(new List<Zone> { existing }), StringTable.GetString(1179124));
                     }
                 }
 
@@ -1028,13 +1028,13 @@ namespace App
                     Debugger.Break();
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1176108));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1176108));
         }
 
         public void AddZonePins(List<Zone> zones)
         {
             DateTime start = DateTime.UtcNow;
-            AppContext.Services.ObjectTracker.BreakIfTracking();
+            AppContext.Services.Logger.BreakIfTracking();
             List<ZoneMarkerBase> pinsToRender = new List<ZoneMarkerBase>();
             AppContext.GameState.MapOverlay.UpdateMaxPinsReached(zones.Count);
 
@@ -1068,7 +1068,7 @@ namespace App
                         ZoneMarkerBase storedPin = zonePins.AddOrUpdate(newPin.ZoneLabel, newPin, (pinKey, current) => ResolvePin(current, newPin));
                         if (storedPin.GetHashCode() != newPin.GetHashCode())
                         {
-                            if (AppContext.Services.ScreenInfo.RunMode != 3 && Debugger.IsAttached)
+                            if (AppContext.Services.Session.RetryCount != 3 && Debugger.IsAttached)
                             {
                                 Debugger.Break();
                             }
@@ -1092,14 +1092,14 @@ namespace App
 
             if (pinsToRender.Count > 0)
             {
-                AppContext.Services.Dispatcher.Notify<List<ZoneMarkerBase>>(new Action<List<ZoneMarkerBase>>(RenderZonePins), pinsToRender, StringTable.GetString(1176206));
+                AppContext.Services.PropertyNotifier.Notify<List<ZoneMarkerBase>>(new Action<List<ZoneMarkerBase>>(RenderZonePins), pinsToRender, StringTable.GetString(1176206));
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1176206));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1176206));
         }
 
         private ZoneMarkerBase ResolvePin(ZoneMarkerBase existing, ZoneMarkerBase added)
         {
-            if (AppContext.Services.ScreenInfo.RunMode != 3)
+            if (AppContext.Services.Session.RetryCount != 3)
             {
                 if (Debugger.IsAttached)
                 {
@@ -1142,13 +1142,13 @@ namespace App
                     Debugger.Break();
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1175946));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1175946));
         }
 
         public void RebuildFortPins()
         {
             DateTime start = DateTime.UtcNow;
-            AppContext.Services.ObjectTracker.BreakIfTracking();
+            AppContext.Services.Logger.BreakIfTracking();
             // Pins outside the fetch box are removed; a pin exactly on an edge is kept. Latitude
             // runs the same inverted way as in UpdateViewport: outside means above
             // ViewportSouthWest.Latitude or below ViewportNorthEast.Latitude.
@@ -1171,7 +1171,7 @@ namespace App
                     int batchIndex = 0;
                     foreach (List<ZoneMarkerBase> batch in batches)
                     {
-                        AppContext.Services.Dispatcher.Notify<List<ZoneMarkerBase>>(pins => RemoveZonePins(pins), batch, StringTable.GetString(1176281));
+                        AppContext.Services.PropertyNotifier.Notify<List<ZoneMarkerBase>>(pins => RemoveZonePins(pins), batch, StringTable.GetString(1176281));
                         // Each batch is given a delay 200 more than the one before it: 0, 200, 400
                         // and so on.
                         ScheduleBatch(200 * batchIndex++);
@@ -1182,7 +1182,7 @@ namespace App
                     TraceWriter.WriteTrace(ProgramTraceType.OkToIgnore, StringTable.GetString(1176290) + ex.Message);
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1176281));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1176281));
         }
 
         private void RemoveZonePins(List<ZoneMarkerBase> pins)
@@ -1207,13 +1207,13 @@ namespace App
 
         protected void SelectZonePin(int zoneId)
         {
-            AppContext.Services.Dispatcher.Notify<int>(id => HighlightZone(id), zoneId, StringTable.GetString(1176378));
+            AppContext.Services.PropertyNotifier.Notify<int>(id => HighlightZone(id), zoneId, StringTable.GetString(1176378));
         }
 
         private void HighlightZone(int zoneId)
         {
             DateTime start = DateTime.UtcNow;
-            AppContext.Services.ObjectTracker.BreakUnlessTracking();
+            AppContext.Services.Logger.BreakUnlessTracking();
             try
             {
                 // All highlights are cleared and the matching pin is highlighted, so at most one
@@ -1240,18 +1240,18 @@ namespace App
                     Debugger.Break();
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1176401));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1176401));
         }
 
         protected void SelectFortPin(int fortId)
         {
-            AppContext.Services.Dispatcher.Notify<int>(id => HighlightFort(id), fortId, StringTable.GetString(1176442));
+            AppContext.Services.PropertyNotifier.Notify<int>(id => HighlightFort(id), fortId, StringTable.GetString(1176442));
         }
 
         private void HighlightFort(int fortId)
         {
             DateTime start = DateTime.UtcNow;
-            AppContext.Services.ObjectTracker.BreakUnlessTracking();
+            AppContext.Services.Logger.BreakUnlessTracking();
             try
             {
                 List<FortMarkerBase> highlighted = fortPins.Entries.Values.Where(pin => pin.Highlighted).ToList();
@@ -1276,7 +1276,7 @@ namespace App
                     Debugger.Break();
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1176465));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1176465));
         }
 
         public LatLong GetManualCenter()
@@ -1294,12 +1294,12 @@ namespace App
         {
             DateTime start = DateTime.UtcNow;
             QueueRestore();
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1176506));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1176506));
         }
 
         public void JitterCenter()
         {
-            LatLong center = AppContext.Services.AppNavigation.CurrentLocation;
+            LatLong center = AppContext.Services.Theme.GetCurrentLocation();
             DateTime now = DateTime.UtcNow;
             // The seed is the current millisecond, so calls made within the same millisecond of
             // the second give the same shift.
@@ -1363,7 +1363,7 @@ namespace App
                     }
                     else if (!AppContext.GameState.MapOverlay.ShowingForts)
                     {
-                        AppContext.Services.Dispatcher.Notify(() => ClearAllPins(), StringTable.GetString(1176526));
+                        AppContext.Services.PropertyNotifier.Notify(() => ClearAllPins(), StringTable.GetString(1176526));
                     }
                     else
                     {
@@ -1372,7 +1372,7 @@ namespace App
                 }
 
                 OverlayView.IsPinLayerVisible = value;
-                AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1176526));
+                AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1176526));
             }
         }
 
@@ -1395,13 +1395,13 @@ namespace App
 
         protected void ScheduleRefresh()
         {
-            AppContext.Services.Dispatcher.Notify(new Action(RefreshAllZonePins), StringTable.GetString(1176528));
+            AppContext.Services.PropertyNotifier.Notify(new Action(RefreshAllZonePins), StringTable.GetString(1176528));
         }
 
         private void RefreshAllZonePins()
         {
             DateTime start = DateTime.UtcNow;
-            AppContext.Services.ObjectTracker.BreakUnlessTracking();
+            AppContext.Services.Logger.BreakUnlessTracking();
             ClearAllPins();
             if (PinsVisible)
             {
@@ -1415,13 +1415,13 @@ namespace App
                 }
                 pinsRendered = true;
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1176569));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1176569));
         }
 
         private void ClearAllPins()
         {
             DateTime start = DateTime.UtcNow;
-            AppContext.Services.ObjectTracker.BreakUnlessTracking();
+            AppContext.Services.Logger.BreakUnlessTracking();
             foreach (ZoneMarkerBase pin in zonePins.Entries.Values)
             {
                 RemoveZonePin(pin);
@@ -1430,7 +1430,7 @@ namespace App
             {
                 RemoveFortPin(pin);
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1175576));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1175576));
         }
 
         private bool SelectFortByKey(string key)
@@ -1479,7 +1479,7 @@ namespace App
                     fort = forts.Skip(index).FirstOrDefault();
                 }
 
-                AppContext.Services.Dispatcher.Notify<List<string>>(keys =>
+                AppContext.Services.PropertyNotifier.Notify<List<string>>(keys =>
                 {
                     // These markers are taken off the map only. Their entries stay in fortPins, so
                     // RedrawAllPins and GetAllForts still include those forts.
@@ -1495,12 +1495,12 @@ namespace App
                     Debugger.Break();
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1175640));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1175640));
         }
 
         public void ScheduleForts()
         {
-            AppContext.Services.Dispatcher.Notify(() =>
+            AppContext.Services.PropertyNotifier.Notify(() =>
             {
                 FitForts(GetAllForts());
                 if (AppContext.GameState.MapOverlay.ShowingSmallPins)
@@ -1532,7 +1532,7 @@ namespace App
             {
                 TraceWriter.WriteTrace(ProgramTraceType.OkToIgnore, StringTable.GetString(1175702) + ex.Message);
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1175738));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1175738));
         }
 
         private void FitForts(List<Fort> forts)
@@ -1625,14 +1625,14 @@ namespace App
                     SetViewport(minLatitude, minLongitude, maxLatitude, maxLongitude);
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1175771));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1175771));
         }
 
         protected void RebuildPins()
         {
             DateTime start = DateTime.UtcNow;
-            AppContext.Services.Dispatcher.Notify(() => RedrawAllPins(), StringTable.GetString(1175782));
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1175782));
+            AppContext.Services.PropertyNotifier.Notify(() => RedrawAllPins(), StringTable.GetString(1175782));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1175782));
         }
 
         protected void RedrawAllPins()
@@ -1679,7 +1679,7 @@ namespace App
                     Debugger.Break();
                 }
             }
-            AppContext.Services.ObjectTracker.RecordMethodTiming(start, StringTable.GetString(1175827));
+            AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(1175827));
         }
 
         private async void RenderZonePins(List<ZoneMarkerBase> pins)

@@ -206,7 +206,7 @@ namespace App
             AppContext.GameState.ZoneList.RecordZoneHistory(zone);
             AppContext.GameState.NewLaunch.SetZone(zone);
             TriggerShowLaunchScreen = true;
-            AppContext.Services.ObjectTracker.RecordMethodTiming(datetime, StringTable.GetString(14788));
+            AppContext.Services.Logger.RecordMethodTiming(datetime, StringTable.GetString(14788));
         }
 
         private DateTime lastZoneListModifiedUtc;
@@ -278,7 +278,7 @@ namespace App
         /// </summary>
         public bool TryClearLocationError()
         {
-            if (AppContext.Services.MapDefaults.IsRunning)
+            if (AppContext.Services.PlayerState.IsRunning)
             {
                 CurrentLocationUnknownError = null;
                 RaisePropertyChanged(() => CurrentLocationUnknownError);
@@ -333,7 +333,7 @@ namespace App
         {
             get
             {
-                return string.Format(SettingsStore.Strings.Text49, _addingPinCount);
+                return string.Format(SettingsStore.Instance.Text49, _addingPinCount);
             }
         }
 
@@ -727,13 +727,13 @@ namespace App
         {
             if (IsCreatingBase)
             {
-                CreateBaseStatusText = SettingsStore.Strings.SettingText72;
+                CreateBaseStatusText = SettingsStore.Instance.SettingText72;
                 ShowCreateBaseButtonsPanel = false;
                 ShowUpgradeBaseButtons = false;
             }
             else if (IsCheckingCurrentZone)
             {
-                CreateBaseStatusText = SettingsStore.Strings.Setting21Text;
+                CreateBaseStatusText = SettingsStore.Instance.Setting21Text;
                 ShowCreateBaseButtonsPanel = false;
                 ShowUpgradeBaseButtons = false;
             }
@@ -743,14 +743,14 @@ namespace App
 
                 if (HasFortAvailableToCreate)
                 {
-                    BasesAvailableText = string.Format(SettingsStore.Strings.Setting37Value3, TotalFortsUnused);
+                    BasesAvailableText = string.Format(SettingsStore.Instance.Setting37Value3, TotalFortsUnused);
                     // The count text reads as established, then a separator from the string table,
                     // then the total. For example, 3 established and 2 unused give 3 and 5.
                     BasesAvailableCountText = (TotalFortsEstablished).ToString() + StringTable.GetString(16364) + (TotalFortsEstablished + TotalFortsUnused).ToString();
                 }
                 else if (!HasHQ)
                 {
-                    BasesAvailableText = SettingsStore.Strings.Setting38Value3;
+                    BasesAvailableText = SettingsStore.Instance.Setting38Value3;
                 }
                 else
                 {
@@ -764,13 +764,13 @@ namespace App
                 // since one needs a fort in the current zone and the other needs none.
                 if (CanUpgradeBaseInCurrentZone)
                 {
-                    CreateBaseStatusText = SettingsStore.Strings.Setting36Value3;
+                    CreateBaseStatusText = SettingsStore.Instance.Setting36Value3;
                     ShowCreateBaseButtonsPanel = false;
                     ShowUpgradeBaseButtons = true;
                 }
                 else if (CanCreateBaseInCurrentZone && HasFortAvailableToCreate)
                 {
-                    CreateBaseStatusText = SettingsStore.Strings.Setting19Value3;
+                    CreateBaseStatusText = SettingsStore.Instance.Setting19Value3;
                     ShowCreateBaseButtonsPanel = true;
                     ShowUpgradeBaseButtons = false;
                 }
@@ -778,11 +778,11 @@ namespace App
                 {
                     if (HasHQ)
                     {
-                        CreateBaseStatusText = SettingsStore.Strings.Text55;
+                        CreateBaseStatusText = SettingsStore.Instance.Text55;
                     }
                     else
                     {
-                        CreateBaseStatusText = SettingsStore.Strings.Setting35Value3;
+                        CreateBaseStatusText = SettingsStore.Instance.Setting35Value3;
                     }
 
                     ShowCreateBaseButtonsPanel = false;
@@ -795,7 +795,7 @@ namespace App
                 }
                 else
                 {
-                    CreateBaseSummaryText = SettingsStore.Strings.Setting23Value3;
+                    CreateBaseSummaryText = SettingsStore.Instance.Setting23Value3;
                 }
             }
 
@@ -808,7 +808,7 @@ namespace App
         {
             get
             {
-                if (AppContext.Services.MapSettings.CurrentZone != null)
+                if (AppContext.Services.Profile.CurrentZone != null)
                     return true;
 
                 return false;
@@ -819,7 +819,7 @@ namespace App
         {
             get
             {
-                return AppContext.Services.MapSettings.CurrentZone?.ZoneFullName ?? SettingsStore.Strings.CacheEntry77Text;
+                return AppContext.Services.Profile.CurrentZone?.ZoneFullName ?? SettingsStore.Instance.CacheEntry77Text;
             }
         }
 
@@ -832,7 +832,7 @@ namespace App
             {
                 if (CurrentZoneIsKnown)
                 {
-                    var exists = forcCreated.Count(x => x.ZoneId == AppContext.Services.MapSettings.CurrentZone.ZoneId) <= 0;
+                    var exists = forcCreated.Count(x => x.ZoneId == AppContext.Services.Profile.CurrentZone.ZoneId) <= 0;
 
                     return exists;
                 }
@@ -855,7 +855,7 @@ namespace App
                 if (forcCreated.Count(x => x.IsHQ) > 0)
                     return false;
 
-                var checkForExistingBase = forcCreated.Count(x => x.ZoneId == AppContext.Services.MapSettings.CurrentZone.ZoneId) > 0;
+                var checkForExistingBase = forcCreated.Count(x => x.ZoneId == AppContext.Services.Profile.CurrentZone.ZoneId) > 0;
 
                 return checkForExistingBase;
             }
@@ -1096,9 +1096,9 @@ namespace App
             // Exactly one fort uses the singular text. Any other count, zero included, is
             // formatted into the plural text.
             if (totalRedCount == 1)
-                HarvestFortsText = SettingsStore.Strings.Setting18Value3;
+                HarvestFortsText = SettingsStore.Instance.Setting18Value3;
             else
-                HarvestFortsText = string.Format(SettingsStore.Strings.Setting17Value3, totalRedCount);
+                HarvestFortsText = string.Format(SettingsStore.Instance.Setting17Value3, totalRedCount);
 
             HasHQ = forcCreated.Where(x => x.IsHQ).Count() > 0;
 
@@ -1122,7 +1122,7 @@ namespace App
 
             if (response.Forts is object)
             {
-                AppContext.Services.AppNavigation.SetFortPins(response.Forts.ToList());
+                AppContext.Services.Theme.SyncForts(response.Forts.ToList());
             }
         }
 
@@ -1133,16 +1133,16 @@ namespace App
         /// </summary>
         public void RunHarvest()
         {
-            AppContext.GameState.HudState.QreditsWillBeAnimated = true;
+            AppContext.GameState.Hud.QreditsWillBeAnimated = true;
 
-            AppContext.Api.Forts.Harvest(OnHarvestResponse);
+            AppContext.Api.DepotClient.Harvest(OnHarvestResponse);
 
-            AppContext.GameState.HudState.QreditsWillBeAnimated = false;
+            AppContext.GameState.Hud.QreditsWillBeAnimated = false;
             // The harvest time is stored from local DateTime.Now, while LastHarvestUtc in the
             // response handler uses UtcNow.
-            AppContext.Services.MapSettings.CpuInfo.LastHarvestUtcStructured = DateTimeHelper.ToIsoString(DateTime.Now);
-            AppContext.Services.MapSettings.ClearFormations();
-            AppContext.GameState.HudState.Refresh();
+            AppContext.Services.Profile.Settings.LastHarvestUtcStructured = DateTimeHelper.ToIsoString(DateTime.Now);
+            AppContext.Services.Profile.ClearFormations();
+            AppContext.GameState.Hud.NotifyReadyToHarvest();
         }
 
         private DateTime lastCreateFortRequestUtc;
@@ -1167,7 +1167,7 @@ namespace App
         {
             IsCreatingBase = true;
 
-            AppContext.Api.Forts.CreateFort((result) =>
+            AppContext.Api.DepotClient.CreateFort((result) =>
             {
                 IsCreatingBase = false;
 
@@ -1175,7 +1175,7 @@ namespace App
                 {
                     // The walkthrough step is marked done through the dispatcher with a delay
                     // argument of 2, not right away.
-                    AppContext.Services.Dispatcher.ScheduleAction(2, 0, () => AppContext.Tutorial.WalkthroughHost.MarkStepDone(WalkthroughEnum.CreateBaseTapCreate), StringTable.GetString(15565), false);
+                    AppContext.Services.PropertyNotifier.ScheduleAction(2, 0, () => AppContext.Tutorial.Walkthrough.MarkStepDone(WalkthroughEnum.CreateBaseTapCreate), StringTable.GetString(15565), false);
 
                     additionalCallback?.Invoke();
 
@@ -1203,19 +1203,19 @@ namespace App
         {
             if (forcCreated != null && forcCreated.Count(x => x.IsHQ) > 0)
             {
-                AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.Setting32Value3, null);
+                AppContext.GameState.Overlay.ShowMessage(SettingsStore.Instance.Setting32Value3, null);
                 return;
             }
 
             IsCreatingBase = true;
 
-            AppContext.Api.Forts.UpgradeFort((result) =>
+            AppContext.Api.DepotClient.CreateFortWithRetry((result) =>
             {
                 IsCreatingBase = false;
 
                 if (result.Success)
                 {
-                    AppContext.Services.Dispatcher.ScheduleAction(2, 0, () => AppContext.Tutorial.WalkthroughHost.MarkStepDone(WalkthroughEnum.CreateBaseTapCreate), StringTable.GetString(15596), false);
+                    AppContext.Services.PropertyNotifier.ScheduleAction(2, 0, () => AppContext.Tutorial.Walkthrough.MarkStepDone(WalkthroughEnum.CreateBaseTapCreate), StringTable.GetString(15596), false);
 
                     additionalCallback?.Invoke();
 
@@ -1239,7 +1239,7 @@ namespace App
             // hasBasesLoading stops a second request from starting while one is in flight. It is
             // reset only in ProcessForcGetList, so a callback that never arrives keeps later
             // requests blocked.
-            if (!hasBasesLoading && AppContext.Api.IsLoggedIn)
+            if (!hasBasesLoading && AppContext.Api.IsConnected)
             {
                 hasBasesLoading = true;
 
@@ -1247,9 +1247,9 @@ namespace App
                 // ShowZoomToAllBasesButton both re-evaluate to false while the list loads.
                 NotifyFortStats();
 
-                AppContext.GameState.MapOverlay.MapStatusMessage = SettingsStore.Strings.SettingText493.ToUpper();
+                AppContext.GameState.MapOverlay.MapStatusMessage = SettingsStore.Instance.SettingText493.ToUpper();
 
-                AppContext.Api.Forts.GetPlayerForts(ProcessForcGetList);
+                AppContext.Api.DepotClient.GetPlayerForts(ProcessForcGetList);
             }
         }
 
@@ -1292,12 +1292,12 @@ namespace App
 
         public void RefreshZone(bool forceCheck = false)
         {
-            if (AppContext.Api.IsLoggedIn)
+            if (AppContext.Api.IsConnected)
             {
                 // A non-forced refresh is skipped while the device reports the same formatted
                 // position as last time. Passing forceCheck bypasses this, and the check is also
                 // delayed from 1 ms to 1000 ms.
-                if (!forceCheck && !CheckLocationDuplicated(AppContext.Services.MapDefaults.Volume, AppContext.Services.MapDefaults.Pitch))
+                if (!forceCheck && !CheckLocationDuplicated(AppContext.Services.PlayerState.Volume, AppContext.Services.PlayerState.Pitch))
                 {
                     return;
                 }
@@ -1309,7 +1309,7 @@ namespace App
 
                 var delayMs = forceCheck ? 1000 : 1;
 
-                AppContext.Services.Dispatcher.ScheduleAction(0, delayMs, CheckZonePassedUp, StringTable.GetString(15506), false);
+                AppContext.Services.PropertyNotifier.ScheduleAction(0, delayMs, CheckZonePassedUp, StringTable.GetString(15506), false);
             }
         }
 
@@ -1354,7 +1354,7 @@ namespace App
         {
             if (ActiveFort != null)
             {
-                AppContext.Api.Forts.DeleteFort(ActiveFort.FortId, OnFortDeleted);
+                AppContext.Api.DepotClient.DeleteFort(ActiveFort.FortId, OnFortDeleted);
             }
         }
 
@@ -1368,18 +1368,18 @@ namespace App
         {
             if (result.Success)
             {
-                HarvestMessage = string.Format(SettingsStore.Strings.Text121, result.QreditsEarned);
+                HarvestMessage = string.Format(SettingsStore.Instance.Text121, result.QreditsEarned);
 
-                AppContext.Services.Connectivity.Spin();
+                AppContext.Services.Animations.Spin();
 
                 if (result.PlayerForts != null)
                 {
                     var frc = result.PlayerForts.Forts;
 
                     if ((frc != null ? frc.Count : 0) == 0)
-                        AppContext.GameState.Overlay.ShowActionMessage(SettingsStore.Strings.SettingText413, null);
+                        AppContext.GameState.Overlay.ShowActionMessage(SettingsStore.Instance.SettingText413, null);
 
-                    AppContext.Services.Dispatcher.ScheduleAction(1, 0, () => LoadPlayerForts(result.PlayerForts), StringTable.GetString(15551), false);
+                    AppContext.Services.PropertyNotifier.ScheduleAction(1, 0, () => LoadPlayerForts(result.PlayerForts), StringTable.GetString(15551), false);
                 }
             }
             else if (result.ResponseStatuses.Count() > 0)
@@ -1412,7 +1412,7 @@ namespace App
                     // Skips the walkthrough once the player is known to own at least one fort. A
                     // null fort list counts as zero.
                     if ((forts != null ? forts.Count : 0) > 0)
-                        AppContext.Tutorial.WalkthroughHost.Skip();
+                        AppContext.Tutorial.Walkthrough.Skip();
                 }
             }
             else
@@ -1427,7 +1427,7 @@ namespace App
 
         private void CheckZonePassedUp()
         {
-            AppContext.Api.ZoneService.RefreshCurrentZone(CheckZonePassedUp2);
+            AppContext.Api.SessionClient.CheckConnection(CheckZonePassedUp2);
         }
 
         private void CheckZonePassedUp2(IResponseBase responseBase)
@@ -1445,7 +1445,7 @@ namespace App
             if (response.Success)
             {
                 DeleteFortSuccess = true;
-                DeleteFortMessage = SettingsStore.Strings.Setting63Text;
+                DeleteFortMessage = SettingsStore.Instance.Setting63Text;
 
                 if (response.PlayerForts != null)
                 {

@@ -22,7 +22,7 @@ internal partial class MarkerIconProvider : IMarkerIconProvider
         if (bitmap == null)
         {
             // Images stored in the local database take precedence over the bundled resources.
-            var imageAsByte = GetMarkerImageFromLocalDb(imageEnum);
+            var imageAsByte = GetImage(imageEnum);
             if (imageAsByte != null)
             {
                 bitmap = BitmapFactory.DecodeByteArray(imageAsByte, 0, imageAsByte.Length);

@@ -184,9 +184,9 @@ namespace App
         /// </summary>
         private void Review()
         {
-            AppContext.Services.ScreenInfo.OpenStoreReview();
-            AppContext.Services.MapSettings.Settings.MarketReviewComplete = true;
-            AppContext.Services.MapSettings.ClearFormations();
+            AppContext.Services.Session.Logout();
+            AppContext.Services.Profile.Settings.MarketReviewComplete = true;
+            AppContext.Services.Profile.ClearFormations();
 
             IsVisible = false;
         }
@@ -197,8 +197,8 @@ namespace App
         /// </summary>
         private void RemindLater()
         {
-            AppContext.Services.MapSettings.Settings.NextMarketPromptLevel = AppContext.GameState.Hud.CurrentLevel + 10;
-            AppContext.Services.MapSettings.ClearFormations();
+            AppContext.Services.Profile.Settings.NextMarketPromptLevel = AppContext.GameState.Hud.CurrentLevel + 10;
+            AppContext.Services.Profile.ClearFormations();
 
             IsVisible = false;
         }
@@ -208,8 +208,8 @@ namespace App
         /// </summary>
         private void NeverAsk()
         {
-            AppContext.Services.MapSettings.Settings.MarketReviewComplete = true;
-            AppContext.Services.MapSettings.ClearFormations();
+            AppContext.Services.Profile.Settings.MarketReviewComplete = true;
+            AppContext.Services.Profile.ClearFormations();
 
             IsVisible = false;
         }
@@ -220,9 +220,9 @@ namespace App
         /// </summary>
         private void GiveFeedback()
         {
-            AppContext.Services.MapSettings.Settings.NextMarketPromptLevel = AppContext.GameState.Hud.CurrentLevel + 10;
-            AppContext.Services.MapSettings.ClearFormations();
-            AppContext.Services.ScreenInfo.OpenFeedback();
+            AppContext.Services.Profile.Settings.NextMarketPromptLevel = AppContext.GameState.Hud.CurrentLevel + 10;
+            AppContext.Services.Profile.ClearFormations();
+            AppContext.Services.Session.RenewToken();
 
             IsVisible = false;
         }

@@ -97,14 +97,14 @@ namespace App
                     Height = new GridLength(0.5, GridUnitType.Star)
                 }
             };
-            backgroundImage = new CachedImageView(isParallax: true)
+            backgroundImage = new CachedImageView(colorTransform: true)
             {
                 Aspect = Aspect.Fill
             };
             // The backdrop spans all four columns and rows one to five, sitting behind the
             // portrait, labels and buttons.
             base.Children.Add(backgroundImage, 0, 4, 1, 6);
-            portraitImage = new CachedImageView(isParallax: false);
+            portraitImage = new CachedImageView(colorTransform: false);
             // Portrait in the 40-unit column of the 40-unit header row, with the faction label
             // beside it.
             base.Children.Add(portraitImage, 1, 2);
@@ -317,19 +317,19 @@ namespace App
         /// </summary>
         public void Dispose()
         {
-            AppContext.Services.Sounds.StopTyping();
+            AppContext.Services.Animations.Glow();
         }
 
         private async System.Threading.Tasks.Task CloseWithCancelAsync()
         {
             // IsReady and the chosen action go to the navigator, which closes the dialog and runs
             // the action.
-            await AppContext.Services.Navigator.DismissAsync(IsReady, CancelAction);
+            await AppContext.Services.Navigation.ShowAndWaitAsync(IsReady, CancelAction);
         }
 
         private async System.Threading.Tasks.Task CloseWithConfirmAsync()
         {
-            await AppContext.Services.Navigator.DismissAsync(IsReady, ConfirmAction);
+            await AppContext.Services.Navigation.ShowAndWaitAsync(IsReady, ConfirmAction);
         }
 
         private async System.Threading.Tasks.Task RevealAsync()
@@ -342,8 +342,8 @@ namespace App
             confirmButton.IsVisible = false;
             // Stopping first keeps a reveal started over an unfinished one from layering a second
             // typing sound.
-            AppContext.Services.Sounds.StopTyping();
-            AppContext.Services.Sounds.StartTyping();
+            AppContext.Services.Animations.Glow();
+            AppContext.Services.Animations.Rise();
             revealedLength = 1;
             // The loop starts at one so the first frame already shows a character; each pass adds
             // one character every 15 ms, so a 40-character message takes about 0.6 s. Setting
@@ -355,7 +355,7 @@ namespace App
                 revealedLength++;
                 await System.Threading.Tasks.Task.Delay(15);
             }
-            AppContext.Services.Sounds.StopTyping();
+            AppContext.Services.Animations.Glow();
             // IsVisible must be true before the fade, or the animation would run on an element
             // that isn't drawn.
             cancelButton.IsVisible = true;
@@ -370,7 +370,7 @@ namespace App
         /// </summary>
         private void FinishReveal()
         {
-            AppContext.Services.Sounds.StopTyping();
+            AppContext.Services.Animations.Glow();
             messageLabel.Text = message;
             cancelButton.Opacity = 1.0;
             confirmButton.Opacity = 1.0;

@@ -86,7 +86,7 @@ namespace App
         {
             AppContext.GameState.Overlay.Hide();
 
-            AppContext.Services.Navigator.HideNotificationOverlay();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         public bool RebuildMessages()
@@ -122,7 +122,7 @@ namespace App
                         // never handed over twice and never shown as a row here.
                         AppContext.GameState.Overlay.Messages.Remove(gameOver);
 
-                        AppContext.Services.Navigator.SetOverlayAward(gameOver.Title, gameOver.Message, gameOver.ImageUrl, gameOver.MessageItemId);
+                        AppContext.Services.Navigation.ShowBanner(gameOver.Title, gameOver.Message, gameOver.ImageUrl, gameOver.MessageItemId);
 
                         continue;
                     }
@@ -132,7 +132,7 @@ namespace App
                         index--;
                         AppContext.GameState.Overlay.Messages.Remove(gameOver);
 
-                        AppContext.Services.Navigator.SetOverlayRankUp(gameOver.Title, gameOver.Message, gameOver.ImageUrl, gameOver.MessageItemId);
+                        AppContext.Services.Navigation.ShowToast(gameOver.Title, gameOver.Message, gameOver.ImageUrl, gameOver.MessageItemId);
 
                         continue;
                     }

@@ -70,7 +70,7 @@ namespace App {
             buttonGrid.Children.Add(messageLabel, 0, 3, 1, 2);
 
             var settingsButton = new ActionButton() {Content = SettingsStore.Instance.SettingNineText};
-            settingsButton.ClickCommand = new RelayCommand(StringTable.GetString(28669), new Action(AppContext.Services.Navigator.bp), null, null);
+            settingsButton.ClickCommand = new RelayCommand(StringTable.GetString(28669), new Action(AppContext.Services.Navigation.CloseAll), null, null);
             // The settings button sits at column 0 of row 2 and the optional action button at
             // column 2, with the star column between pushing them to opposite edges.
             buttonGrid.Children.Add(settingsButton, 0, 2);
@@ -100,7 +100,7 @@ namespace App {
         /// </summary>
         private void Close() {
             AppContext.GameState.Overlay.h();
-            AppContext.Services.Navigator.aj();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         /// <summary>

@@ -433,7 +433,7 @@ internal class MessageReportPage : ScrollView
 
     private void Close()
     {
-        AppContext.Services.Navigator.ClosePopup(GetHashCode());
+        AppContext.Services.Navigation.SetPage(GetHashCode());
     }
 
     private void OnWireMessageAppealed()

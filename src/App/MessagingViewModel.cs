@@ -113,7 +113,7 @@ namespace App
         // Applies the chat colors stored in the settings cache
         private void ProcessSettingCacheValues()
         {
-            AppSettings settings = AppContext.Services.MapSettings.Settings;
+            AppSettings settings = AppContext.Services.Profile.Settings;
 
             if (settings.ChatBackgroundColor != null)
             {
@@ -231,7 +231,7 @@ namespace App
 
         public void inviteToChatRoom(string toCodename, string message)
         {
-            AppContext.Api.Chat.SendInviteByCodename(new ResultCallback<ResponseBase>(MessagePlayerResult), toCodename, message);
+            AppContext.Api.MemorialClient.SendChatInvite(new ResultCallback<ResponseBase>(MessagePlayerResult), toCodename, message);
         }
 
         private void MessagePlayerResult(ResponseBase response)
@@ -268,7 +268,7 @@ namespace App
 
         public void refreshNews()
         {
-            AppContext.Api.Chat.GetNews(new ResultCallback<NewsResponse>(GetNewsResult));
+            AppContext.Api.MemorialClient.GetNews(new ResultCallback<NewsResponse>(GetNewsResult));
         }
 
         private void GetNewsResult(NewsResponse response)
@@ -278,7 +278,7 @@ namespace App
                 var tempPassword = RegistrationViewModel.TempPassword;
                 // The extra news item is added only while the saved password still equals the
                 // temporary one from registration. The message then shows that temporary password.
-                if ((tempPassword != null) && (AppContext.Services.MapSettings.Settings.Password == tempPassword) && (response.News != null))
+                if ((tempPassword != null) && (AppContext.Services.Profile.Settings.Password == tempPassword) && (response.News != null))
                 {
                     response.News.Add(new NewsItem()
                     {
@@ -400,7 +400,7 @@ namespace App
                 .Where(x => x.IsChecked)
                 .Select(x => x.MessageId)
                 .ToList();
-            AppContext.Api.SupportService.RefreshDispatches(checkedMessageIds, new ResultCallback<DispatchListResponse>(RefreshDispatchesResult));
+            AppContext.Api.MessageClient.DeleteMessages(checkedMessageIds, new ResultCallback<DispatchListResponse>(RefreshDispatchesResult));
         }
 
         public void requestDispatches()
@@ -408,7 +408,7 @@ namespace App
             _lastRefreshDispReqUtc = DateTime.UtcNow;
 
             IsRefreshingDispatches = true;
-            AppContext.Api.SupportService.GetMessageCenterDispatches(new ResultCallback<DispatchListResponse>(RefreshDispatchesResult));
+            AppContext.Api.MessageClient.GetDispatchList(new ResultCallback<DispatchListResponse>(RefreshDispatchesResult));
         }
 
         private void RefreshDispatchesResult(DispatchListResponse response)
@@ -421,14 +421,14 @@ namespace App
             {
                 Dispatches = response.Messages;
 
-                AppSettings settings = AppContext.Services.MapSettings.Settings;
+                AppSettings settings = AppContext.Services.Profile.Settings;
                 // While the Wire page is open, receiving dispatches counts as reading them, so the
                 // last-read time moves to now. Otherwise the unread flag is only ever set to true
                 // here, never cleared.
-                if (AppContext.Services.Navigator.ActivePage == NavPages.Wire)
+                if (AppContext.Services.Navigation.ActivePage == NavPages.Wire)
                 {
                     settings.DispatchesLastReadUtcStructured = DateTimeHelper.ToIsoString(DateTime.UtcNow);
-                    AppContext.Services.MapSettings.Save();
+                    AppContext.Services.Profile.ClearFormations();
                 }
                 else
                 {
@@ -584,7 +584,7 @@ namespace App
 
         public void deleteDispatch(string messageId)
         {
-            AppContext.Api.SupportService.DeleteDispatch(messageId, new ResultCallback<ResponseBase>(response => DeleteMessageResult(response, messageId)));
+            AppContext.Api.MessageClient.DeleteMessage(messageId, new ResultCallback<ResponseBase>(response => DeleteMessageResult(response, messageId)));
         }
         private void DeleteMessageResult(ResponseBase response, string messageId)
         {
@@ -606,7 +606,7 @@ namespace App
 
         internal void openWireDisclaimer()
         {
-            AppContext.Services.MapSettings.NavigateTo(NavPages.Wire_Disclaimer);
+            AppContext.Services.Profile.MarkVisited(NavPages.Wire_Disclaimer);
         }
         
         public DateTime LastDispatchSelectedUtc
@@ -645,7 +645,7 @@ namespace App
         private void MarkDispatchesUnread()
         {
             int countUnread = 0;
-            AppSettings settings = AppContext.Services.MapSettings.Settings;
+            AppSettings settings = AppContext.Services.Profile.Settings;
 
             if (settings.DispatchesLastReadUtcStructured != null)
             {
@@ -679,12 +679,12 @@ namespace App
 
         public void reportDispatch(string messageId)
         {
-            AppContext.Api.SupportService.ReportDispatch(messageId, new ResultCallback<ResponseBase>(response => { }));
+            AppContext.Api.MessageClient.InvokeCallback(messageId, new ResultCallback<ResponseBase>(response => { }));
         }
 
         public void hideDispatch(string messageId)
         {
-            AppContext.Api.SupportService.HideDispatch(messageId, new ResultCallback<ResponseBase>(response => { }));
+            AppContext.Api.MessageClient.RequestMessageDispatch(messageId, new ResultCallback<ResponseBase>(response => { }));
         }
 
         #endregion
@@ -741,7 +741,7 @@ namespace App
         {
             RefreshingChatUpgrades = true;
 
-            AppContext.Api.Upgrades.GetPlayerUpgrades(new ResultCallback<ChatUpgradesResponse>(GetChatUpgradesResult));
+            AppContext.Api.MissionClient.GetChatUpgrades(new ResultCallback<ChatUpgradesResponse>(GetChatUpgradesResult));
         }
         private void GetChatUpgradesResult(ChatUpgradesResponse response)
         {
@@ -796,7 +796,7 @@ namespace App
         {
             RefreshingChatUpgrades = true;
 
-            AppContext.Api.Upgrades.GetChatUpgradesCatalog(new ResultCallback<ChatUpgradesResponse>(GetChatUpgradeCatalogResult));
+            AppContext.Api.MissionClient.GetChatUpgradeOptions(new ResultCallback<ChatUpgradesResponse>(GetChatUpgradeCatalogResult));
         }
 
         public DateTime LastChatCatalogDownloaded
@@ -817,8 +817,8 @@ namespace App
                 ChatUpgradesCatalog.Clear();
                 // For the two listed codenames, an extra background with a negative id is put at
                 // the front of the catalog. The id cannot be bought through the server catalog.
-                if (AppContext.GameState.HudState.Codename.Equals("Zennorio", StringComparison.CurrentCultureIgnoreCase)
-                    || AppContext.GameState.HudState.Codename.Equals("Bralevio", StringComparison.CurrentCultureIgnoreCase))
+                if (AppContext.GameState.Hud.Codename.Equals("Zennorio", StringComparison.CurrentCultureIgnoreCase)
+                    || AppContext.GameState.Hud.Codename.Equals("Bralevio", StringComparison.CurrentCultureIgnoreCase))
                 {
                     ChatUpgradesCatalog.Add(new GameItem()
                     {
@@ -907,7 +907,7 @@ namespace App
                             GameItemId = 0, 
                             ItemType = GameItemEnum.ChatForeground, 
                             Name = Locale.white, 
-                            Value = AppConsts.TextColors.WhiteChat 
+                            Value = GameItem.WhiteHex 
                         };
                     }
                 }
@@ -996,9 +996,9 @@ namespace App
 
             if (changed)
             {
-                var cache = AppContext.Services.MapSettings.Settings;
+                var cache = AppContext.Services.Profile.Settings;
                 cache.ChatFontColor = found.Value;
-                AppContext.Services.MapSettings.Save();
+                AppContext.Services.Profile.ClearFormations();
             }
         }
 
@@ -1063,7 +1063,7 @@ namespace App
                             GameItemId = 0,
                             ItemType = GameItemEnum.ChatBackground,
                             Name = Locale.completelyBlack,
-                            Value = AppConsts.TextColors.BlackCompletly
+                            Value = GameItem.BlackHex
                         };
                     }
                 }
@@ -1140,9 +1140,9 @@ namespace App
 
             if (changed)
             {
-                var cache = AppContext.Services.MapSettings.Settings;
+                var cache = AppContext.Services.Profile.Settings;
                 cache.ChatBackgroundColor = found.Value;
-                AppContext.Services.MapSettings.Save();
+                AppContext.Services.Profile.ClearFormations();
             }
         }
 
@@ -1418,7 +1418,7 @@ namespace App
 
         private async Task JoinCurrentRoomAsync()
         {
-            await AppContext.Services.ChatHub.JoinRoomAsync(CurrentFullRoomKey, null);
+            await AppContext.Services.Rewards.ChangeRoomStatusAsync(CurrentFullRoomKey, null);
         }
 
         public ChatConnectionStatusEnum ChatHubConnectionStatus
@@ -1518,7 +1518,7 @@ namespace App
             }
             // The selected colour getters never return null because they fall back to built-in
             // defaults. Every message therefore carries a foreground and a background colour.
-            AppContext.Services.ChatHub.SendChatMessage(CurrentFullRoomKey, AppContext.GameState.HudState.Codename, chatMessage, 
+            AppContext.Services.Rewards.RegisterRoomAsync(CurrentFullRoomKey, AppContext.GameState.Hud.Codename, chatMessage, 
                 this.SelectedForegroundColor.Value, this.SelectedBackgroundColor.Value);
         }
 
@@ -1567,7 +1567,7 @@ namespace App
                     // The list is built on the calling thread, but the bound collection is only
                     // touched through the dispatcher. The pending room key is cleared straight
                     // after, without waiting for the UI update to run.
-                    AppContext.Services.Dispatcher.Notify(new Action<List<ChatMessage>>(UpdateAllMessagesUI), messages, "UpdateAllMessages");
+                    AppContext.Services.PropertyNotifier.Notify(new Action<List<ChatMessage>>(UpdateAllMessagesUI), messages, "UpdateAllMessages");
                     clearPendingRoomKey(initChatRoomResponse.FullRoomKey);
                 }
             }
@@ -1642,7 +1642,7 @@ namespace App
             if (roomMatchesCurrent) 
             {
                 ChatMessage messageRead = GetChatMessage(newMessage);
-                AppContext.Services.Dispatcher.Notify(new Action<ChatMessage>(NewMessageUI), messageRead, "NewMessage");
+                AppContext.Services.PropertyNotifier.Notify(new Action<ChatMessage>(NewMessageUI), messageRead, "NewMessage");
             }
         }
 
@@ -1826,7 +1826,7 @@ namespace App
             // cached zone exists does the active map zone, with a positive ZoneId, fill it in.
             if (SelectedCountryId == 0 || SelectedRegionId == 0)
             {
-                var cachedZone = AppContext.Services.MapSettings.MyCurrentZone;
+                var cachedZone = AppContext.Services.Profile.CurrentZone;
                 if (cachedZone != null)
                 {
                     SelectedCountryId = cachedZone.CountryId;
@@ -1842,7 +1842,7 @@ namespace App
                 }
             }
 
-            AppContext.Api.Chat.GetChatRoomsList(SelectedRegionId, SelectedCountryId,
+            AppContext.Api.MemorialClient.GetChatRooms(SelectedRegionId, SelectedCountryId,
                 new ResultCallback<ChatRoomsResponse>(GetChatRoomListResult));
         }
 
@@ -1856,7 +1856,7 @@ namespace App
         }
         public void refreshSelectedRoomInfo()
         {
-            AppContext.Api.Chat.GetChatRoomInfo(SelectedChatRoom.RoomKey,
+            AppContext.Api.MemorialClient.GetChatRoomInfo(SelectedChatRoom.RoomKey,
                 new ResultCallback<ChatRoomInfoResponse>(RefreshSelectedChatRoomResult));
         }
 
@@ -1890,7 +1890,7 @@ namespace App
         {
             if (SelectedChatRoom != null) 
             {
-                AppContext.Api.Chat.CheckInvite(SelectedChatRoom.RoomKey, true, 
+                AppContext.Api.MemorialClient.SendChatInviteAction(SelectedChatRoom.RoomKey, true, 
                     new ResultCallback<ResponseBase>(AcceptChatRoomInviteResult));
             }
         }
@@ -1899,7 +1899,7 @@ namespace App
         {
             if (SelectedChatRoom != null)
             {
-                AppContext.Api.Chat.CheckInvite(SelectedChatRoom.RoomKey, false, new ResultCallback<ResponseBase>(DeclineChatRoomInviteResult));
+                AppContext.Api.MemorialClient.SendChatInviteAction(SelectedChatRoom.RoomKey, false, new ResultCallback<ResponseBase>(DeclineChatRoomInviteResult));
             }
         }
 
@@ -1956,7 +1956,7 @@ namespace App
                 LastChatRoomListChangeUtc = DateTime.UtcNow;
                 SafeTaskRunner.FireAndForget(async () => 
                 {
-                    await AppContext.Services.ChatHub.LoadPhotosFromCacheAsync();
+                    await AppContext.Services.Rewards.CheckConnectionAsync();
                 }, "ChatRoomListResult", LogSeverityEnum.Warning);
 
                 updateRoomStatusText();
@@ -2177,7 +2177,7 @@ namespace App
                     // here, and that resets _regionList before it is built.
                     if (SelectedCountryId == 0) // Then first load, check the app setting zone cache.
                     {
-                        Zone cachedZone = AppContext.Services.MapSettings.MyCurrentZone;
+                        Zone cachedZone = AppContext.Services.Profile.CurrentZone;
                         if (cachedZone != null)
                         {
                             this.SelectedCountryId = cachedZone.CountryId;
@@ -2281,7 +2281,7 @@ namespace App
         public void refreshCommSettings()
         {
             RefreshingCommSettings = true;
-            AppContext.Api.SupportService.GetCommSettings(new ResultCallback<CommSettingsResponse>(RefreshCommSettingsResult));
+            AppContext.Api.MessageClient.GetCommSettings(new ResultCallback<CommSettingsResponse>(RefreshCommSettingsResult));
         }
 
         private void RefreshCommSettingsResult(CommSettingsResponse response)
@@ -2511,7 +2511,7 @@ namespace App
         }
         public void appealWireMessage(string appealMessage)
         {
-            AppContext.Api.SupportService.AppealWireMessage(appealMessage, new ResultCallback<ResponseBase>(AppealMessageResult));
+            AppContext.Api.MessageClient.AppealAbuse(appealMessage, new ResultCallback<ResponseBase>(AppealMessageResult));
         }
 
         private void AppealMessageResult(ResponseBase response)
@@ -2553,7 +2553,7 @@ namespace App
                 // The id passed here is the reason, and the dispatch flagged is SelectedDispatch,
                 // so that must be set first. A value of 0 or below shows an error instead of
                 // calling the service.
-                AppContext.Api.SupportService.FlagWireMessageAbuse(SelectedDispatch.MessageId, messageId, new ResultCallback<ResponseBase>(FlagMessageAbuseResult));
+                AppContext.Api.MessageClient.ReportAbuse(SelectedDispatch.MessageId, messageId, new ResultCallback<ResponseBase>(FlagMessageAbuseResult));
             }
             else
             {
@@ -2639,7 +2639,7 @@ namespace App
             {
                 CheckingMessagingStatus = true;
 
-                AppContext.Api.SupportService.CheckCanMessage(ToPlayerId, new ResultCallback<ResponseBase>(CheckZoneForMessagingBanResult));
+                AppContext.Api.MessageClient.MutePlayer(ToPlayerId, new ResultCallback<ResponseBase>(CheckZoneForMessagingBanResult));
             }
         }
             private void CheckZoneForMessagingBanResult(ResponseBase response)
@@ -2675,20 +2675,20 @@ namespace App
         {
             RefreshingCommSettings = true;
 
-            AppContext.Api.SupportService.BlockMessages(ToPlayerId, new ResultCallback<BlockMessagingResponse>(BlockMessagingResult));
+            AppContext.Api.MessageClient.BlockPlayerMessaging(ToPlayerId, new ResultCallback<BlockMessagingResponse>(BlockMessagingResult));
         }
 
         public void unblockMessaging()
         {
             RefreshingCommSettings = true;
-            AppContext.Api.SupportService.UnblockMessages(ToPlayerId, new ResultCallback<BlockMessagingResponse>(BlockMessagingResult));
+            AppContext.Api.MessageClient.UnblockPlayerMessaging(ToPlayerId, new ResultCallback<BlockMessagingResponse>(BlockMessagingResult));
         }
 
         /// <param name="playerIdToBlock"></param>
         public void blockMessagingForPlayer(int playerIdToBlock)
         {
             RefreshingCommSettings = true;
-            AppContext.Api.SupportService.UnblockMessages(playerIdToBlock, new ResultCallback<BlockMessagingResponse>(BlockMessagingResult));
+            AppContext.Api.MessageClient.UnblockPlayerMessaging(playerIdToBlock, new ResultCallback<BlockMessagingResponse>(BlockMessagingResult));
         }
             private void BlockMessagingResult(BlockMessagingResponse response)
             {
@@ -2697,7 +2697,7 @@ namespace App
                 CommandResult result = response.ResponseStatuses.FirstOrDefault();
                 if (result != null)
                 {
-                    if (result.ResultType == (int)BlockStatusTypeEnum.Success)
+                    if (result.ResultType == (int)MessageTypes.Information)
                     {
                         AppContext.GameState.Overlay.ShowInfo(result.Message, null);
 
@@ -2818,7 +2818,7 @@ namespace App
 
             IsSendingWireMessage = true;
 
-            AppContext.Api.SupportService.SendMessage(ToPlayerId, ToCodename, message, this.SelectedForegroundColor.Value, this.SelectedBackgroundColor.Value, zoneIdToInclude, null,
+            AppContext.Api.MessageClient.SendMessage(ToPlayerId, ToCodename, message, this.SelectedForegroundColor.Value, this.SelectedBackgroundColor.Value, zoneIdToInclude, null,
                 new ResultCallback<ResponseBase>(SendWireMessageResult));
         }
 
@@ -2830,7 +2830,7 @@ namespace App
             {
                 ComEventText = SettingsStore.Instance.Setting11Text2;
                 LastComEventUtc = DateTime.UtcNow;
-                AppContext.Services.Navigator.ScheduleLaunchCheck();
+                AppContext.Services.Navigation.ScheduleLaunchCheck();
             }
             else
             {
@@ -2864,7 +2864,7 @@ namespace App
         {
             if (String.IsNullOrEmpty(refMessageId) == false)
             {
-                AppContext.Api.SupportService.GetDispatchById(refMessageId, new ResultCallback<DispatchListResponse>(GetReferencedMessageByIdResult));
+                AppContext.Api.MessageClient.GetCodenameDispatches(refMessageId, new ResultCallback<DispatchListResponse>(GetReferencedMessageByIdResult));
             }
         }
             private void GetReferencedMessageByIdResult(DispatchListResponse response)
@@ -2892,7 +2892,7 @@ namespace App
 
         public void setDispatchAutoRead(bool enableMessagesFromAnyone)
         {
-            AppContext.Api.SupportService.EnableMessagesFromAnyone(enableMessagesFromAnyone, new ResultCallback<ResponseBase>(UpdateEnableMessagesSettingResult));
+            AppContext.Api.MessageClient.SetAllowPublicDispatches(enableMessagesFromAnyone, new ResultCallback<ResponseBase>(UpdateEnableMessagesSettingResult));
         }
         private void UpdateEnableMessagesSettingResult(ResponseBase response)
         {
@@ -2918,12 +2918,12 @@ namespace App
 
             RefreshingChatUpgrades = true;
 
-            AppContext.Api.Upgrades.PurchaseUpgrade(upgrade.GameItemId, upgrade.ItemType, InGameCurrencyEnum.Coins,
+            AppContext.Api.MissionClient.PurchaseGameItem(upgrade.GameItemId, upgrade.ItemType, InGameCurrencyEnum.Coins,
                 new ResultCallback<ChatUpgradesResponse>(response =>
                 {
                     if (response.Success)
                     {
-                        AppContext.Services.Gate.RecordSpend(InGameCurrencyEnum.Coins, GameItemConverter.GetGameItemEnumName(upgrade.ItemType), upgrade.CoinCost);
+                        AppContext.Services.Storage.RecordSpend(InGameCurrencyEnum.Coins, GameItemConverter.GetGameItemEnumName(upgrade.ItemType), upgrade.CoinCost);
                     }
                     // The purchase response is handled like an upgrade refresh, so the owned list
                     // is rebuilt from it. The spend is recorded only when the purchase succeeds.
@@ -2982,7 +2982,7 @@ namespace App
                 {
                     // The list is loaded lazily from settings. The mute and unmute calls replace
                     // it with the list the settings store returns.
-                    _mutedPlayers = AppContext.Services.MapSettings.MutedPlayers;
+                    _mutedPlayers = AppContext.Services.Profile.Rankings;
                 }
                 return _mutedPlayers;
             }
@@ -2992,7 +2992,7 @@ namespace App
         {
             if (SelectedChatMessage != null)
             {
-                MutedPlayers = AppContext.Services.MapSettings.AddPlayerToMuted(SelectedChatMessage.PlayerId, SelectedChatMessage.Codename);
+                MutedPlayers = AppContext.Services.Profile.AddRanking(SelectedChatMessage.PlayerId, SelectedChatMessage.Codename);
             }
         }
 
@@ -3000,7 +3000,7 @@ namespace App
         {
             if (SelectedChatMessage != null)
             {
-                MutedPlayers = AppContext.Services.MapSettings.RemovePlayerToMuted(SelectedChatMessage.PlayerId);
+                MutedPlayers = AppContext.Services.Profile.GetRanking(SelectedChatMessage.PlayerId);
             }
         }
 

@@ -86,7 +86,7 @@ namespace App
 					}
 					// Queued through the dispatcher rather than called directly, so a status label
 					// left over from an earlier action fades out after the new content is set.
-					AppContext.Services.Dispatcher.b(new Action(this.HideStatus), StringTable.GetString(23695));
+					AppContext.Services.PropertyNotifier.Notify(new Action(this.HideStatus), StringTable.GetString(23695));
 				}
 			}
 		}
@@ -365,17 +365,17 @@ namespace App
 		/// </summary>
 		private void OnAbandonClicked()
 		{
-			AppContext.Services.Navigator.aq(new ConfirmDialog(SettingsStore.Instance.SettingText163, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, new Action<bool>(this.OnAbandonConfirmed)));
+			AppContext.Services.Navigation.SetContext(new ConfirmDialog(SettingsStore.Instance.SettingText163, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, new Action<bool>(this.OnAbandonConfirmed)));
 		}
 		
 		private void OnAbandonConfirmed(bool confirmed)
 		{
 			// This runs for both answers, before the result is checked.
-			AppContext.Services.Navigator.aj();
+			AppContext.Services.Navigation.ScheduleLaunchCheck();
 			if (confirmed)
 			{
 				this.statusLabel.Text = SettingsStore.Instance.SettingText153.ToUpper();
-				AppContext.Services.Dispatcher.b(new Action(this.ShowStatus), StringTable.GetString(23633));
+				AppContext.Services.PropertyNotifier.Notify(new Action(this.ShowStatus), StringTable.GetString(23633));
 				
 				// The status is shown before the request is made, so the user gets feedback right
 				// away.
@@ -386,7 +386,7 @@ namespace App
 		private void OnDebriefClicked()
 		{
 			this.statusLabel.Text = SettingsStore.Instance.SettingText173.ToUpper();
-			AppContext.Services.Dispatcher.b(new Action(this.ShowStatus), StringTable.GetString(23652));
+			AppContext.Services.PropertyNotifier.Notify(new Action(this.ShowStatus), StringTable.GetString(23652));
 			
 			// No confirmation is asked for a debrief. The request goes out right after the status
 			// is queued.

@@ -334,9 +334,9 @@ namespace App
 
                         // The dialog callback runs navigator.aj() before collecting, whether or
                         // not the player confirmed. A decline only skips CollectCurrentMission.
-                        AppContext.Services.Navigator.SetContext(new ConfirmDialog(SettingsStore.Instance.SettingText383, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
+                        AppContext.Services.Navigation.SetContext(new ConfirmDialog(SettingsStore.Instance.SettingText383, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
                         {
-                            INavigationService navigator = AppContext.Services.Navigator;
+                            INavigationService navigator = AppContext.Services.Navigation;
 
                             navigator.aj();
 
@@ -398,7 +398,7 @@ namespace App
             {
                 ClickCommand = new RelayCommand(StringTable.GetString(28496), () =>
                 {
-                    AppContext.Services.Navigator.aj();
+                    AppContext.Services.Navigation.ScheduleLaunchCheck();
                 }),
             };
 
@@ -459,7 +459,7 @@ namespace App
 
             () =>
             {
-                AppContext.Services.Dispatcher.Notify(() =>
+                AppContext.Services.PropertyNotifier.Notify(() =>
                 {
                     SafeTaskRunner.RunSafelyWithCallback(async () =>
                     {
@@ -479,7 +479,7 @@ namespace App
                     {
                         if (viewModel.PrimaryMission.MissionState == MissionStateEnum.Active)
                         {
-                            AppContext.Services.Navigator.SetPage(GetHashCode());
+                            AppContext.Services.Navigation.SetPage(GetHashCode());
 
                             // This returns early once the primary mission has navigated. Step
                             // cannot also be 3 here, so it only skips the remaining checks.
@@ -494,7 +494,7 @@ namespace App
                     {
                         if (viewModel.SecondaryMission.MissionState == MissionStateEnum.Active)
                         {
-                            AppContext.Services.Navigator.SetPage(GetHashCode());
+                            AppContext.Services.Navigation.SetPage(GetHashCode());
                         }
                     }
                 }
@@ -507,7 +507,7 @@ namespace App
             {
                 refreshBanner.Text = SettingsStore.Instance.SettingText323.ToUpper();
 
-                AppContext.Services.Dispatcher.Notify(() =>
+                AppContext.Services.PropertyNotifier.Notify(() =>
                 {
                     // Opacity goes to 0 before the banner is made visible so the fade starts from
                     // transparent instead of flashing fully opaque.
@@ -526,7 +526,7 @@ namespace App
             }
             else
             {
-                AppContext.Services.Dispatcher.Notify(() =>
+                AppContext.Services.PropertyNotifier.Notify(() =>
                 {
                     // When fading out, IsVisible is cleared only after the fade finishes, so the
                     // banner dims instead of vanishing. The fallback hides it outright if the
@@ -650,7 +650,7 @@ namespace App
             // previous message.
             statusBanner.Text = SettingsStore.Instance.SettingText333.ToUpper();
 
-            AppContext.Services.Dispatcher.Notify(ShowStatusBanner, StringTable.GetString(28566));
+            AppContext.Services.PropertyNotifier.Notify(ShowStatusBanner, StringTable.GetString(28566));
 
             // Step 0 (never set) sends nothing to the view model. It only breaks into an attached
             // debugger. Values above 3 are still passed through unchanged.
@@ -668,7 +668,7 @@ namespace App
         {
             statusBanner.Text = SettingsStore.Instance.SettingText303.ToUpper();
 
-            AppContext.Services.Dispatcher.Notify(ShowStatusBanner, StringTable.GetString(28605));
+            AppContext.Services.PropertyNotifier.Notify(ShowStatusBanner, StringTable.GetString(28605));
 
             // This uses the same guard as collecting: without a chosen step no start request is
             // sent.

@@ -54,7 +54,7 @@ namespace App
 			// OnMissionResponseChanged.
 			missions.RequestMissions();
 
-			AppContext.Services.Navigator.ag(NavPages.MissionCenter, this, new Action<int>(SlideOutPage));
+			AppContext.Services.Navigation.NavigateWithResult(NavPages.MissionCenter, this, new Action<int>(SlideOutPage));
 		}
 
 		void InitLayout()
@@ -507,7 +507,7 @@ namespace App
 		{
 			var storePage = new StorePage();
 
-			AppContext.Services.Navigator.aq(storePage);
+			AppContext.Services.Navigation.SetContext(storePage);
 
 			storePage.InitializeForCurrency(InGameCurrencyEnum.Unspecified);
 		}
@@ -523,7 +523,7 @@ namespace App
 
 			missionPage.Step = slot;
 
-			AppContext.Services.Navigator.aq(missionPage);
+			AppContext.Services.Navigation.SetContext(missionPage);
 		}
 
 		void ShowRefreshingBanner()
@@ -544,7 +544,7 @@ namespace App
 		void OnCloseTapped()
 		{
 			SlideOutPage(0);
-			AppContext.Services.Navigator.ah(GetHashCode());
+			AppContext.Services.Navigation.OpenPanel(GetHashCode());
 		}
 
 		/// <summary>
@@ -562,7 +562,7 @@ namespace App
 			{
 				refreshingBanner.Text = SettingsStore.Instance.SettingText323.ToUpper();
 
-				AppContext.Services.Dispatcher.Notify(new Action(ShowRefreshingBanner), StringTable.GetString(28462));
+				AppContext.Services.PropertyNotifier.Notify(new Action(ShowRefreshingBanner), StringTable.GetString(28462));
 
 				return;
 			}
@@ -576,7 +576,7 @@ namespace App
 				return;
 			}
 
-			AppContext.Services.Dispatcher.Notify(new Action(HideRefreshingBanner), StringTable.GetString(28469));
+			AppContext.Services.PropertyNotifier.Notify(new Action(HideRefreshingBanner), StringTable.GetString(28469));
 		}
 
 		/// <summary>

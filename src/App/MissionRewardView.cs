@@ -74,8 +74,8 @@ namespace App
 
             // The reward has already been granted by the time this panel opens. These calls
             // refresh the player's state and inventory so other screens show the new totals.
-            AppContext.Services.Connectivity.RefreshState();
-            AppContext.Services.Connectivity.RefreshInventory();
+            AppContext.Services.Animations.RefreshState();
+            AppContext.Services.Animations.RefreshInventory();
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace App
             BuildLayout();
             StartSpin();
 
-            AppContext.Services.Connectivity.RefreshState();
-            AppContext.Services.Connectivity.RefreshInventory();
+            AppContext.Services.Animations.RefreshState();
+            AppContext.Services.Animations.RefreshInventory();
         }
 
         /// <summary>
@@ -119,8 +119,8 @@ namespace App
             BuildLayout();
             StartSpin();
 
-            AppContext.Services.Connectivity.RefreshState();
-            AppContext.Services.Connectivity.RefreshInventory();
+            AppContext.Services.Animations.RefreshState();
+            AppContext.Services.Animations.RefreshInventory();
         }
 
         /// <summary>
@@ -148,10 +148,10 @@ namespace App
                 BuildLayout();
                 StartSpin();
 
-                AppContext.Services.Connectivity.RefreshState();
+                AppContext.Services.Animations.RefreshState();
                 // Combat results change the player's statistics rather than their inventory, so
                 // stats are refreshed here instead of inventory.
-                AppContext.Services.Connectivity.RefreshStats();
+                AppContext.Services.Animations.RefreshStats();
             }
 
 
@@ -182,8 +182,8 @@ namespace App
                 BuildLayout();
                 StartSpin();
 
-                AppContext.Services.Connectivity.RefreshState();
-                AppContext.Services.Connectivity.RefreshStats();
+                AppContext.Services.Animations.RefreshState();
+                AppContext.Services.Animations.RefreshStats();
             }
             else { throw new InvalidOperationException(StringTable.GetString(5198)); }
         }
@@ -749,18 +749,18 @@ namespace App
             switch (panelType)
             {
                 case PanelSide.OptionA:
-                    AppContext.Services.Navigator.ShareSocial(SocialMessageTypeEnum.Medal, this.shareId);
+                    AppContext.Services.Navigation.SendSocialMessage(SocialMessageTypeEnum.Medal, this.shareId);
                     break;
                 case PanelSide.OptionE:
-                    AppContext.Services.Navigator.ShareSocial(SocialMessageTypeEnum.Mission, this.shareId);
+                    AppContext.Services.Navigation.SendSocialMessage(SocialMessageTypeEnum.Mission, this.shareId);
                     break;
                 case PanelSide.OptionB:
                     // Level shares carry no id, because the level-up constructor never sets
                     // shareId.
-                    AppContext.Services.Navigator.ShareSocial(SocialMessageTypeEnum.Level);
+                    AppContext.Services.Navigation.SendSocialMessage(SocialMessageTypeEnum.Level);
                     break;
                 case PanelSide.OptionC:
-                    AppContext.Services.Navigator.ShareSocial(SocialMessageTypeEnum.Rank, this.shareId);
+                    AppContext.Services.Navigation.SendSocialMessage(SocialMessageTypeEnum.Rank, this.shareId);
                     break;
 
             }
@@ -776,7 +776,7 @@ namespace App
             // animation.
             if (lArrayStars != null && lArrayStars.Count > 0)
             {
-                AppContext.Services.Dispatcher.RunOnMainThread(() => this.AnimateStars(lArrayStars), StringTable.GetString(5247));
+                AppContext.Services.PropertyNotifier.Notify(() => this.AnimateStars(lArrayStars), StringTable.GetString(5247));
             }
         }
 
@@ -870,7 +870,7 @@ namespace App
 
         private void Close()
         {
-            AppContext.Services.Navigator.ClosePopup();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         /// <summary>

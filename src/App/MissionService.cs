@@ -178,7 +178,7 @@ namespace App
                                 // Runs before ProcessResponse, so the reward is handed off before
                                 // the callback sees the result. If it throws inside the handler,
                                 // ProcessResponse is skipped for this reply.
-                                global::App.AppContext.Services.Navigator.az(result.Data.MissionReward);
+                                global::App.AppContext.Services.Navigation.ShowMissionReward(result.Data.MissionReward);
                             }
                         }
 

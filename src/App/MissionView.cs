@@ -1,8 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using App.AppContext;
-using App.AppContext.GameState;
-using App.AppContext.Services;
 using Zennorio.Client.Enums;
 using Zennorio.Client.Models.Svc;
 using Xamarin.Forms;
@@ -422,13 +419,13 @@ namespace App
             this.debriefLabel.Text = SettingsStore.Instance.SettingText173;
             // The debrief text is set before the dispatched call, so it is already in place when
             // the label fades in.
-            Dispatcher.b(
+            AppContext.Services.PropertyNotifier.Notify(
                 () =>
                 {
                     this.ShowDebrief();
                 },
                 "Mission Claim Button");
-            Missions.f(1);
+            AppContext.GameState.Missions.f(1);
         }
 
         private void ShowDebrief()
@@ -497,7 +494,7 @@ namespace App
                 // This call also ends any running debrief. RefreshState hides the debrief and
                 // restores the countdown controls. It is only reached with a non-null Mission,
                 // which RefreshState reads.
-                Dispatcher.b(
+                AppContext.Services.PropertyNotifier.Notify(
                     () =>
                     {
                         this.RefreshState();

@@ -19,7 +19,7 @@ namespace App
         public bool RefreshingMissions { get => refreshingMissions; set => SetProperty(ref refreshingMissions, value, "RefreshingMissions"); }
         public void RequestMissions()
         {
-            RefreshingMissions = true; AppContext.Services.Missions.RequestMissions(OnMissionResponse);
+            RefreshingMissions = true; AppContext.Api.ReceiptClient.GetMissions(OnMissionResponse);
         }
         public DateTime LastMissionResponseUtc { get => lastMissionResponseUtc; set => SetProperty(ref lastMissionResponseUtc, value, "LastMissionResponseUtc"); }
         void OnMissionResponse(MissionResponse response)
@@ -55,7 +55,7 @@ namespace App
                     else { AppContext.GameState.MapOverlay.SecondaryMissionEnum = Zennorio.Client.Enums.MissionActionEnum.None; }
                 }
             }
-            else { AppContext.GameState.Overlay.ShowResponseStatuses(response.ResponseStatuses); }
+            else { AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses); }
             // This runs on success and failure alike, so the refreshing flag never stays stuck on.
             // Start, collect, skip and cancel share this callback, so they also update
             // LastMissionResponseUtc even though they never set the flag.
@@ -63,19 +63,19 @@ namespace App
         }
         public void StartMission(int missionId)
         {
-            AppContext.Services.Missions.StartMission(missionId, OnMissionResponse);
+            AppContext.Api.ReceiptClient.GetMissionById(missionId, OnMissionResponse);
         }
         public void CollectMission(int missionId)
         {
-            AppContext.Services.Missions.CollectMission(missionId, OnMissionResponse);
+            AppContext.Api.ReceiptClient.StartMission(missionId, OnMissionResponse);
         }
         public void SkipMission(int missionId)
         {
-            AppContext.Services.Missions.SkipMission(missionId, OnMissionResponse);
+            AppContext.Api.ReceiptClient.GetMissionDetails(missionId, OnMissionResponse);
         }
         public void CancelMission(int missionId)
         {
-            AppContext.Services.Missions.CancelMission(missionId, OnMissionResponse);
+            AppContext.Api.ReceiptClient.CompleteMission(missionId, OnMissionResponse);
         }
 
         /// <summary>

@@ -85,15 +85,15 @@ namespace App
                 // With content already available, the items are added at once. Otherwise Load is
                 // started and the flag stays set until ApplyStoreContent or HandleContentResponse
                 // clears it.
-                if (AppContext.Services.Diagnostics2.IsAvailable)
+                if (AppContext.Services.Catalog.IsAvailable)
                 {
                     IsLoadingStoreContent = false;
-                    AddListSkusToStoreView(AppContext.Services.Diagnostics2.Skus);
+                    AddListSkusToStoreView(AppContext.Services.Catalog.Skus);
                 }
                 else
                 {
                     IsLoadingStoreContent = true;
-                    AppContext.Services.Diagnostics2.Load();
+                    AppContext.Services.Catalog.Load();
                 }
             }
             catch (Exception ex)
@@ -133,7 +133,7 @@ namespace App
             {
                 // Subscription and unspecified purchases show no success banner, only a cleared
                 // transparent status. Other item types show the success colour and text.
-                if (renamedSku.SkuType == SkuTypeEnum.Subscription || renamedSku.SkuType == SkuTypeEnum.Unspecified)
+                if (renamedSku.SkuType == SkuTypeEnum.Subscription || renamedSku.SkuType == SkuTypeEnum.Undefined)
                 {
                     LastPurchaseBackgroundSkinColor = SkinColors.Transparent;
                     LastPurchaseStatus = string.Empty;
@@ -166,7 +166,7 @@ namespace App
                             }
                         }
 
-                        AppContext.Services.Gate.RecordPurchase(System.Convert.ToDouble(subSku.DepotPriceUSD));
+                        AppContext.Services.Storage.SetBalance(System.Convert.ToDouble(subSku.DepotPriceUSD));
                     }
                 }
                 else
@@ -215,8 +215,8 @@ namespace App
                     dVal = System.Convert.ToDouble(subSku.DepotPriceUSD);
                 }
 
-                AppContext.Services.Gate.RecordPurchaseFailure(dVal, renamedSku.Description);
-                AppContext.GameState.Overlay.ShowResults(renamedSku.CommandResults);
+                AppContext.Services.Storage.RecordAmount(dVal, renamedSku.Description);
+                AppContext.GameState.Overlay.DisplayResults(renamedSku.CommandResults);
             }
         }
 
@@ -256,7 +256,7 @@ namespace App
 
             if ((glsrs.CommandResults?.Count ?? 0) > 0)
             {
-                AppContext.GameState.Overlay.ShowResults(glsrs.CommandResults);
+                AppContext.GameState.Overlay.DisplayResults(glsrs.CommandResults);
             }
 
             // The flag is cleared last, after the items and any results have been applied.
@@ -298,8 +298,8 @@ namespace App
 
             // A missing rate leaves the three exchange items at an exchange rate of 0 until
             // UpdateExchangeRate runs.
-            CubesToCreditsExchangeRate curcre = AppContext.Services.MapSettings.CubeExchangeRate;
-            int curcub = AppContext.GameState.HudState.Cubes;
+            CubesToCreditsExchangeRate curcre = AppContext.Services.Profile.ExchangeRate;
+            int curcub = AppContext.GameState.Hud.Cubes;
             // Add the cube exchange items.
             MobileStoreSkuList.Add(new Sku { IsQreditsExchange = true, CubeCost = 1, ExchangeRate = curcre?.ExchangeRate ?? 0, HasEnoughCubesForExchange = (1 <= curcub) });
             MobileStoreSkuList.Add(new Sku { IsQreditsExchange = true, CubeCost = 5, ExchangeRate = curcre?.ExchangeRate ?? 0, HasEnoughCubesForExchange = (5 <= curcub) });
@@ -309,7 +309,7 @@ namespace App
             RaisePropertyChanged(() => MobileStoreSkuList);
 
             // Refresh the exchange rate once a day
-            if (curcre == null || curcre.ExchangeRefreshUtc.Date != System.DateTime.UtcNow.Date) { AppContext.Api.Store.RefreshExchangeRate(null); }
+            if (curcre == null || curcre.ExchangeRefreshUtc.Date != System.DateTime.UtcNow.Date) { AppContext.Api.MissionClient.GetExchangeRate(null); }
         }
 
         /// <summary>
@@ -371,14 +371,14 @@ namespace App
                 }
 
                 tnm = tnm + td.Quantity.ToString();
-                AppContext.Services.Gate.RecordPurchaseAttempt(System.Convert.ToDouble(td.DepotPriceUSD), tnm, itm, td.Quantity);
+                AppContext.Services.Storage.RecordPurchase(System.Convert.ToDouble(td.DepotPriceUSD), tnm, itm, td.Quantity);
             }
 
             // The busy flag is set before the store call so the UI shows busy while the purchase
             // runs.
             IsCommunicatingWithZennorioServerOrVerifyPurchase = true;
             LoadingStatus = SettingsStore.Instance.SettingText522;
-            AppContext.Services.Diagnostics2.Restore(skuPayId);
+            AppContext.Services.Catalog.Restore(skuPayId);
         }
 
         public bool VerifyingPurchase { get => _verifyingPurchase; set => SetProperty(ref _verifyingPurchase, value, StringTable.GetString(461)); }
@@ -408,7 +408,7 @@ namespace App
         {
             IsCommunicatingWithZennorioServerOrVerifyPurchase = true;
             LoadingStatus = SettingsStore.Instance.SettingValue62;
-            AppContext.Api.Store.ExchangeCubes(cuo, QreditsPerCubeExchangeRate, HandleResponseFromExchange);
+            AppContext.Api.MissionClient.ExchangeCubesForQredits(cuo, QreditsPerCubeExchangeRate, HandleResponseFromExchange);
         }
 
         /// <summary>Adds a diagnostic message received from the store.</summary>
@@ -452,7 +452,7 @@ namespace App
                 LastPurchaseBackgroundSkinColor = SkinColors.Alert1;
             }
 
-            AppContext.GameState.Overlay.ShowResults(dom.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(dom.ResponseStatuses);
 
             LastPurchaseUtc = System.DateTime.UtcNow;
         }

@@ -108,7 +108,7 @@ namespace App
         public void ShowPage(NavPages page)
         {
             PreviousPage = page;
-            if (!AppContext.GameState.HudState.IsAuthenticated)
+            if (!AppContext.GameState.Hud.IsAuthenticated)
             {
                 return;
             }
@@ -117,7 +117,7 @@ namespace App
             // hidden in the map settings.
             if (AppServices.Tutorials.IsHelp(page))
             {
-                var hideHelp = AppContext.Services.MapSettings.IsHelpHidden(page);
+                var hideHelp = AppContext.Services.Profile.CanNavigateTo(page);
                 AppContext.GameState.Overlay.HelpAvailable = !hideHelp;
             }
             else
@@ -169,12 +169,12 @@ namespace App
                 if (IsStackEmpty)
                 {
                     ShowPage(NavPages.MapBattle);
-                    AppContext.Services.Dispatcher.Dispatch(
-                        () => AppContext.Services.AppNavigation.ClearCache(),
+                    AppContext.Services.PropertyNotifier.Dispatch(
+                        () => AppContext.Services.Theme.ClearCache(),
                         StringTable.GetString(17179));
-                    if (AppContext.Services.DiagnosticsEnabled)
+                    if (AppContext.Services.IsDebug)
                     {
-                        AppContext.Services.Diagnostics2.Refresh();
+                        AppContext.Services.Catalog.Refresh();
                     }
                 }
                 else if (_PageModalGroup.Count == 1)
@@ -345,12 +345,12 @@ namespace App
                     _PageModalGroup.Remove(current);
                     ActivePage = NavPages.MapBattle;
                     ShowPage(NavPages.MapBattle);
-                    AppContext.Services.Dispatcher.Dispatch(
-                        () => AppContext.Services.AppNavigation.ClearCache(),
+                    AppContext.Services.PropertyNotifier.Dispatch(
+                        () => AppContext.Services.Theme.ClearCache(),
                         StringTable.GetString(18121));
-                    if (AppContext.Services.DiagnosticsEnabled)
+                    if (AppContext.Services.IsDebug)
                     {
-                        AppContext.Services.Diagnostics2.Refresh();
+                        AppContext.Services.Catalog.Refresh();
                     }
                 }
                 else
@@ -590,7 +590,7 @@ namespace App
                 switch (mdp)
                 {
                     case NavPages.Forums:
-                        OpenWebPage(ApiClientBase.FallbackHost + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16468)));
+                        OpenWebPage(ApiClientBase.FallbackHost + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16468)));
                         break;
                     case NavPages.Home:
                         RunVerboseTask();
@@ -605,26 +605,27 @@ namespace App
                         NavigateToUrl(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17266));
                         break;
                     case NavPages.SwitchFactions:
-                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17312)));
+                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17312)));
                         break;
                     case NavPages.WebProfilePic:
-                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17334)));
+                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17334)));
                         break;
                     case NavPages.WebLaunchVerification:
-                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17370)));
+                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17370)));
                         break;
                     // When the stored password still equals the temporary one, it is appended to
                     // the target path so the web page can use it. Otherwise a different path is
-                    // used.
+                    // used. "Reset password" on the login page opens the same web password page.
+                    case NavPages.PasswordReset:
                     case NavPages.WebChangePassword:
                         var pw = RegistrationViewModel.TempPassword;
-                        if (AppContext.Services.MapSettings.CpuInfo.Password == pw)
+                        if (AppContext.Services.Profile.Settings.Password == pw)
                         {
-                            OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17367) + pw));
+                            OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17367) + pw));
                         }
                         else
                         {
-                            OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17407)));
+                            OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17407)));
                         }
 
                         break;
@@ -636,25 +637,25 @@ namespace App
                             loc = loc + StringTable.GetString(16415) + extra;
                         }
 
-                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + loc));
+                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + loc));
                         break;
                     case NavPages.WebPortal:
-                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16407)));
+                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16407)));
                         break;
                     case NavPages.WebDepot:
-                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16417)));
+                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16417)));
                         break;
                     case NavPages.WebChatSettings:
-                        OpenWebPage(ApiClientBase.FallbackHost + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.FallbackHost + StringTable.GetString(16444)));
+                        OpenWebPage(ApiClientBase.FallbackHost + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.FallbackHost + StringTable.GetString(16444)));
                         break;
                     case NavPages.WebChat:
-                        OpenWebPage(ApiClientBase.FallbackHost + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.FallbackHost + StringTable.GetString(16463)));
+                        OpenWebPage(ApiClientBase.FallbackHost + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.FallbackHost + StringTable.GetString(16463)));
                         break;
                     case NavPages.WebChatDepot:
-                        OpenWebPage(ApiClientBase.FallbackHost + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.FallbackHost + StringTable.GetString(16475)));
+                        OpenWebPage(ApiClientBase.FallbackHost + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.FallbackHost + StringTable.GetString(16475)));
                         break;
                     case NavPages.Memorial:
-                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16493) + extra));
+                        OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16493) + extra));
                         break;
                     // Unsupported pages throw, but the catch below only reports the error.
                     // ShowPage still runs for every page, including those that failed.
@@ -665,7 +666,7 @@ namespace App
             }
             catch (Exception e)
             {
-                AppContext.Services.ErrorReporter.Report(StringTable.GetString(16541), e);
+                AppContext.Services.Errors.ReportError(StringTable.GetString(16541), e);
             }
 
             ShowPage(mdp);
@@ -678,11 +679,11 @@ namespace App
         public void SendSocialMessage(SocialMessageTypeEnum messageType, int value)
         {
             var faction = StringTable.GetString(16559);
-            if (AppContext.GameState.HudState.FactionId == 2)
+            if (AppContext.GameState.Hud.FactionId == 2)
             {
                 faction = StringTable.GetString(16548);
             }
-            else if (AppContext.GameState.HudState.FactionId == 3)
+            else if (AppContext.GameState.Hud.FactionId == 3)
             {
                 faction = StringTable.GetString(16570);
             }
@@ -691,28 +692,28 @@ namespace App
             switch (messageType)
             {
                 case SocialMessageTypeEnum.Capture:
-                    path = StringTable.GetString(16565) + faction + StringTable.GetString(16589) + value.ToString() + StringTable.GetString(16605) + AppContext.GameState.HudState.PlayerId.ToString();
+                    path = StringTable.GetString(16565) + faction + StringTable.GetString(16589) + value.ToString() + StringTable.GetString(16605) + AppContext.GameState.Hud.PlayerId.ToString();
                     break;
                 case SocialMessageTypeEnum.Leader:
-                    path = StringTable.GetString(16565) + faction + StringTable.GetString(16598) + value.ToString() + StringTable.GetString(16605) + AppContext.GameState.HudState.PlayerId.ToString();
+                    path = StringTable.GetString(16565) + faction + StringTable.GetString(16598) + value.ToString() + StringTable.GetString(16605) + AppContext.GameState.Hud.PlayerId.ToString();
                     break;
                 case SocialMessageTypeEnum.Medal:
-                    path = StringTable.GetString(16615) + AppContext.GameState.HudState.PlayerId.ToString() + StringTable.GetString(16652) + value.ToString();
+                    path = StringTable.GetString(16615) + AppContext.GameState.Hud.PlayerId.ToString() + StringTable.GetString(16652) + value.ToString();
                     break;
                 case SocialMessageTypeEnum.Rank:
-                    path = StringTable.GetString(16646) + AppContext.GameState.HudState.PlayerId.ToString() + StringTable.GetString(16684) + value.ToString();
+                    path = StringTable.GetString(16646) + AppContext.GameState.Hud.PlayerId.ToString() + StringTable.GetString(16684) + value.ToString();
                     break;
                 case SocialMessageTypeEnum.Mission:
-                    path = StringTable.GetString(16679) + AppContext.GameState.HudState.PlayerId.ToString() + StringTable.GetString(16718) + value.ToString();
+                    path = StringTable.GetString(16679) + AppContext.GameState.Hud.PlayerId.ToString() + StringTable.GetString(16718) + value.ToString();
                     break;
                 case SocialMessageTypeEnum.Recruit:
-                    path = StringTable.GetString(16730) + AppContext.GameState.HudState.Codename + StringTable.GetString(16746) + value.ToString();
+                    path = StringTable.GetString(16730) + AppContext.GameState.Hud.Codename + StringTable.GetString(16746) + value.ToString();
                     break;
                 default:
                     return;
             }
 
-            OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16741) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(16752) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + path));
+            OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16741) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(16752) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + path));
         }
 
         /// <summary>
@@ -724,18 +725,18 @@ namespace App
             string path;
             if (messageType == SocialMessageTypeEnum.Recruit)
             {
-                path = StringTable.GetString(16780) + AppContext.GameState.HudState.Codename;
+                path = StringTable.GetString(16780) + AppContext.GameState.Hud.Codename;
             }
             else if (messageType == SocialMessageTypeEnum.Profile)
             {
-                path = StringTable.GetString(16796) + AppContext.GameState.HudState.PlayerId.ToString();
+                path = StringTable.GetString(16796) + AppContext.GameState.Hud.PlayerId.ToString();
             }
             else
             {
                 return;
             }
 
-            OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16805) + (AppContext.GameState.HudState.Codename ?? string.Empty) + StringTable.GetString(16816) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + path));
+            OpenWebPage(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16805) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(16816) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + path));
         }
 
         /// <summary>
@@ -791,7 +792,7 @@ namespace App
         /// </summary>
         public void OpenWebPage(string url)
         {
-            AppContext.Api.SingleSignOn.GetToken(url, new ResultCallback<SingleSignOnResponse>(OnSingleSignOnResponse));
+            AppContext.Api.ProfileClient.SignInWithSso(url, new ResultCallback<SingleSignOnResponse>(OnSingleSignOnResponse));
         }
 
         /// <summary>
@@ -821,7 +822,7 @@ namespace App
         private async Task LoadZoneAsync(int zoneId)
         {
             AppContext.GameState.MapOverlay.MapStatusMessage = SettingsStore.Instance.Setting54Value.ToUpper();
-            AppContext.Api.ZoneService.GetZone(zoneId, new ResultCallback<Zone>(OnZoneLoaded));
+            AppContext.Api.SessionClient.FetchZone(zoneId, new ResultCallback<Zone>(OnZoneLoaded));
             await ProcessBackStackAsync();
         }
 
@@ -853,11 +854,11 @@ namespace App
             SafeTaskRunner.FireAndForget(async () =>
             {
                 await ProcessBackStackAsync();
-                AppContext.Services.AppNavigation.CenterMap((double)zone.Latitude, (double)zone.Longitude, false);
+                AppContext.Services.Theme.SetPendingViewport((double)zone.Latitude, (double)zone.Longitude, false);
                 AppContext.GameState.MapOverlay.TriggerJumpToZoneUtc = DateTime.UtcNow;
                 if (keepOpen)
                 {
-                    AppContext.Services.Dispatcher.ScheduleAction(
+                    AppContext.Services.PropertyNotifier.ScheduleAction(
                         0,
                         200,
                         () => AppContext.GameState.MapOverlay.SelectZone(zone),

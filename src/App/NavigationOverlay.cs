@@ -14,7 +14,7 @@ namespace App
         /// </summary>
         public NavigationOverlay()
         {
-            AppContext.Services.ObjectTracker.Track(this);
+            AppContext.Services.Logger.Track(this);
         }
 
         /// <summary>
@@ -23,7 +23,7 @@ namespace App
         /// </summary>
         ~NavigationOverlay()
         {
-            AppContext.Services.ObjectTracker.Untrack(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace App
             new HelpInfo(ApiClientBase.CurrentHostNormalized + StringTable.GetString(1172274), SettingsStore.Instance.SettingText49)
           };
                     break;
-                case NavPages.Missions:
+                case NavPages.MissionCenter:
                     list = new List<HelpInfo>
           {
             new HelpInfo(ApiClientBase.CurrentHostNormalized + StringTable.GetString(1172311), SettingsStore.Instance.SettingText233),
@@ -316,7 +316,7 @@ namespace App
                     break;
             }
             // The overlay is called before the null check, so it must accept a null list.
-            AppContext.GameState.Overlay.ShowHelp(cdc, list);
+            AppContext.GameState.Overlay.LoadTutorial(cdc, list);
             // A list from a case above is never null, and none of those lists is empty, so true
             // always means at least one link.
             if (list == null)

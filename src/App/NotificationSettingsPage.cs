@@ -376,8 +376,8 @@ namespace App
 		{
 			// The panel is closed first, so when the player returns from the device settings they
 			// are not brought back to it.
-			AppContext.Services.Navigator.GoBack();
-			AppContext.Services.SystemSettings.Open();
+			AppContext.Services.Navigation.ScheduleLaunchCheck();
+			AppContext.Services.Notifications.CheckPermission();
 		}
 
 		/// <summary>
@@ -386,7 +386,7 @@ namespace App
 		/// </summary>
 		public void OnHeaderTapped()
 		{
-			AppContext.Services.Navigator.GoBack();
+			AppContext.Services.Navigation.ScheduleLaunchCheck();
 		}
 
 		private bool isLoaded;

@@ -71,22 +71,22 @@ namespace App
 
 		public void LoadNotifications()
 		{
-			NotificationsEnabled = AppContext.Services.NotificationService.NotificationsEnabled;
+			NotificationsEnabled = AppContext.Services.Notifications.IsNotificationEnabled;
 
 			// The server list is only requested when notifications are on both locally and on the
 			// server; otherwise the toggles keep their current values.
 			if (NotificationsEnabled)
 			{
-				if (AppContext.Services.NotificationService.ServerNotificationsEnabled)
+				if (AppContext.Services.Notifications.IsSupported)
 				{
-					Status = SettingsStore.Strings.SettingTwentyTwoText;
+					Status = SettingsStore.Instance.SettingTwentyTwoText;
 					ErrorStatus = null;
 
-					AppContext.MainApp.SignalrService.GetNotificationsDisabled(ProcessGetNotificationsDisabled);
+					AppContext.Api.FortClient.GetDisabledNotifications(ProcessGetNotificationsDisabled);
 				}
 				else
 				{
-					ErrorStatus = SettingsStore.Strings.SettingTwentyFiveText;
+					ErrorStatus = SettingsStore.Instance.SettingTwentyFiveText;
 					Status = null;
 				}
 			}
@@ -116,7 +116,7 @@ namespace App
 
 		public void SaveNotifications()
 		{
-			Status = SettingsStore.Strings.SettingTwentySevenText;
+			Status = SettingsStore.Instance.SettingTwentySevenText;
 			EnableSave = false;
 
 			// Only unchecked categories are sent; an empty list turns every category back on.
@@ -130,7 +130,7 @@ namespace App
 			if (!NoticeScope) list.Add(NotificationTypeConverter.GetId(NotificationTypeEnum.ScopeNotices));
 			if (!NoticeWire) list.Add(NotificationTypeConverter.GetId(NotificationTypeEnum.ReceivedWireMessage));
 
-			AppContext.Services.NotificationService.SetNotificationsDisabled(false, list, ProcessSave);
+			AppContext.Services.Notifications.SyncSettings(false, list, ProcessSave);
 		}
 
 		private void ProcessSave(ResponseBase response)
@@ -143,11 +143,11 @@ namespace App
 			// whether the save succeeded or failed.
 			if (response.Success)
 			{
-				AppContext.Services.Navigator.ClearClient();
+				AppContext.Services.Navigation.ScheduleLaunchCheck();
 			}
 			else
 			{
-				AppContext.GameState.Overlay.Failure(response.ResponseStatuses);
+				AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
 			}
 		}
 	}

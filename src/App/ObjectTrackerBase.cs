@@ -62,12 +62,17 @@ namespace App
 			}
 
 		/// <summary>
+		/// True when called on the UI thread; the platform tracker supplies the test.
+		/// </summary>
+		public abstract bool IsMainThread { get; }
+
+		/// <summary>
 		/// Breaks into an attached debugger only when the call is made off the UI thread; with no
 		/// debugger attached it does nothing.
 		/// </summary>
 		public void BreakUnlessTracking()
 			{
-			if (Debugger.IsAttached && this.IsUIThread == false)
+			if (Debugger.IsAttached && this.IsMainThread == false)
 				{
 				System.Diagnostics.Debugger.Break();
 				}
@@ -79,7 +84,7 @@ namespace App
 		/// </summary>
 		public void BreakIfTracking()
 			{
-			if (Debugger.IsAttached && this.IsUIThread == true)
+			if (Debugger.IsAttached && this.IsMainThread == true)
 				{
 				System.Diagnostics.Debugger.Break();
 				}
@@ -445,7 +450,7 @@ namespace App
 			bool isUIThread = false;
 			try
 				{
-				isUIThread = IsUIThread;
+				isUIThread = IsMainThread;
 				}
 			catch (Exception ex)
 				{

@@ -77,7 +77,7 @@ namespace App
 					TraceWriter.WriteTrace(ProgramTraceType.NotifyPropertyChanged, StringTable.GetString(2800) + propertyName);
 					// The property name is passed twice because Notify takes both the callback
 					// argument and a separate value.
-					AppContext.Services.PropertyRaiser.Notify<string>(this.OnPropertyChanged, propertyName, propertyName);
+					AppContext.Services.PropertyNotifier.Notify<string>(this.OnPropertyChanged, propertyName, propertyName);
 				}
 			}
 		}

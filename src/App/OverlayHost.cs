@@ -148,7 +148,7 @@ public class OverlayHost : AbsoluteLayout, IDisposable
 			ActiveOverlays.Remove(overlay);
 			base.Children.Remove(overlay);
 			// The hash code of the overlay is handed to the navigator as its panel key.
-			AppContext.Services.Navigator.OpenPanel(overlay.GetHashCode());
+			AppContext.Services.Navigation.OpenPanel(overlay.GetHashCode());
 			if (refresh)
 			{
 				UpdateVisibility();

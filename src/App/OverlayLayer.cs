@@ -117,7 +117,7 @@ namespace App
         private void OnLoginClosed()
         {
             loginPage.IsVisible = false;
-            AppContext.Services.Navigator.OpenPanel(loginPage.GetHashCode());
+            AppContext.Services.Navigation.OpenPanel(loginPage.GetHashCode());
             // When no child is visible any more, the whole layer hides itself.
             var visibleViews = base.Children.Any(vw => vw.IsVisible);
             if (!visibleViews)

@@ -174,7 +174,7 @@ namespace App
                             // with neither gets no button, but its content is still added below.
                             if (this.items[index].IsBound)
                             {
-                                if (this.items[index].ImageKind != ImageEnum.NONE)
+                                if (this.items[index].ImageKind != ImageEnum.None)
                                 {
                                     var image = new CachedImageView(false)
                                     {
@@ -276,11 +276,11 @@ namespace App
                     if (animate)
                     {
                         // The selection is applied on the main thread, since it changes views.
-                        AppContext.Services.Dispatcher.RunOnMainThread(() => this.ApplySelectionAnimated(), "pq.DelayToEnsureSizingIsCompleted");
+                        AppContext.Services.PropertyNotifier.Notify(() => this.ApplySelectionAnimated(), "pq.DelayToEnsureSizingIsCompleted");
                     }
                     else
                     {
-                        AppContext.Services.Dispatcher.RunOnMainThread(() => this.ApplySelectionImmediately(), "pq.DelayToEnsureSizingIsCompleted");
+                        AppContext.Services.PropertyNotifier.Notify(() => this.ApplySelectionImmediately(), "pq.DelayToEnsureSizingIsCompleted");
                     }
 
                     // Listeners are told synchronously, before the dispatched visual update has

@@ -117,7 +117,7 @@ namespace App
                 SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
             // Shows the stored password in plain text in the alert colour. The value is read once
             // at construction and is not refreshed while the view is open.
-            passwordLayout.Children.Add(LabelFactory.CreateNamedLabel(AppContext.Services.MapSettings.Settings.Password, NamedSize.Medium, SkinColors.Alert1,
+            passwordLayout.Children.Add(LabelFactory.CreateNamedLabel(AppContext.Services.Profile.Settings.Password, NamedSize.Medium, SkinColors.Alert1,
                 SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
             formLayout.Children.Add(passwordLayout);
 
@@ -132,7 +132,7 @@ namespace App
 
         private void Close()
         {
-            AppContext.Services.Navigator.GoBack();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         /// <summary>
@@ -141,8 +141,8 @@ namespace App
         /// </summary>
         private void ChangeMyPassword()
         {
-            AppContext.Services.Navigator.GoBack();
-            AppContext.Services.Navigator.GoToPage(NavPages.WebChangePassword, 0, null);
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
+            AppContext.Services.Navigation.NavigateTo(NavPages.WebChangePassword, 0, null);
         }
 
         public void Dispose()

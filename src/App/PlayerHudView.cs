@@ -437,12 +437,12 @@ namespace App
 
         private void OpenWebPortal()
         {
-            global::App.AppContext.Services.Navigator.Navigate(Zennorio.Client.Events.NavPages.WebPortal, 0, null);
+            global::App.AppContext.Services.Navigation.NavigateTo(Zennorio.Client.Events.NavPages.WebPortal, 0, null);
         }
 
         private void ShowHelp()
         {
-            global::App.AppContext.Help.WalkthroughHost.Show();
+            global::App.AppContext.Tutorial.Walkthrough.Finish();
         }
 
         /// <summary>

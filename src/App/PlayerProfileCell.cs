@@ -24,7 +24,7 @@ namespace App
         
         public PlayerProfileCell()
     	{
-            AppContext.Services.ObjectTracker.i(this);
+            AppContext.Services.Logger.Track(this);
             try
             {
                 this.BuildLayout();
@@ -44,7 +44,7 @@ namespace App
 
         ~PlayerProfileCell()
         {
-            AppContext.Services.ObjectTracker.j(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         private void BuildLayout()

@@ -170,7 +170,7 @@ namespace App
 
             // Registers this page with the navigator and hands it Hide as the callback, which
             // takes an int index.
-            AppContext.Services.Navigator.ag
+            AppContext.Services.Navigation.NavigateWithResult
             (
                 NavPages.Profile,
                 this,
@@ -1356,7 +1356,7 @@ namespace App
         }
 
         ///<summary>Directs the message to be sent.</summary>
-        private void OpenMessage() => AppContext.Services.Navigator.bo
+        private void OpenMessage() => AppContext.Services.Navigation.ShowNotification
 
             (
                 this.PlayerScreenViewModel.SelectedPlayer.PlayerId,
@@ -1374,7 +1374,7 @@ namespace App
         ///<summary>Opens the weapon panel for the player.</summary>
         private void OpenWeaponPanel()
         {
-            AppContext.Services.Navigator.aq
+            AppContext.Services.Navigation.SetContext
             (
                 new WeaponPanel
                 (
@@ -1418,7 +1418,7 @@ namespace App
             {
                 this.notificationLabel.Text = SettingsStore.Instance.Setting66Value;
 
-                AppContext.Services.Dispatcher.Notify(this.ShowNotification, StringTable.GetString(27888));
+                AppContext.Services.PropertyNotifier.Notify(this.ShowNotification, StringTable.GetString(27888));
 
                 this.messaging.checkMessagingStatus();
 
@@ -1433,7 +1433,7 @@ namespace App
 
                 this.notificationLabel.Text = StringTable.GetString(27911);
 
-                AppContext.Services.Dispatcher.Notify(this.ShowNotification, StringTable.GetString(27888));
+                AppContext.Services.PropertyNotifier.Notify(this.ShowNotification, StringTable.GetString(27888));
 
                 return;
             }
@@ -1442,13 +1442,13 @@ namespace App
 
             this.notificationLabel.Text = StringTable.GetString(27949);
 
-            AppContext.Services.Dispatcher.Notify(this.ShowNotification, StringTable.GetString(27888));
+            AppContext.Services.PropertyNotifier.Notify(this.ShowNotification, StringTable.GetString(27888));
         }
 
         ///<summary>Opens the web sync page for the player.</summary>
         private void OpenWebSync()
         {
-            AppContext.Services.Navigator.ba
+            AppContext.Services.Navigation.NavigateTo
             (
                 NavPages.WebSyncLoc,
                 0,
@@ -1472,13 +1472,13 @@ namespace App
             this.Hide(0);
 
             //Command having to go back.
-            AppContext.Services.Navigator.ah(this.GetHashCode());
+            AppContext.Services.Navigation.OpenPanel(this.GetHashCode());
         }
 
         ///<summary>Opens the memorial page for the player.</summary>
         private void OpenMemorial()
         {
-            AppContext.Services.Navigator.ba
+            AppContext.Services.Navigation.NavigateTo
             (
                 NavPages.Memorial,
                 0,
@@ -1534,10 +1534,10 @@ namespace App
             this.notificationLabel.Text =
                 this.PlayerScreenViewModel.ComEventText;
 
-            AppContext.Services.Dispatcher.Notify(this.ShowNotification, StringTable.GetString(27957));
+            AppContext.Services.PropertyNotifier.Notify(this.ShowNotification, StringTable.GetString(27957));
 
             // The com event notice hides itself after a scheduled delay given as 5 and 0.
-            AppContext.Services.Dispatcher.ScheduleAction
+            AppContext.Services.PropertyNotifier.ScheduleAction
             (
                 5,
                 0,
@@ -1552,7 +1552,7 @@ namespace App
         {
             // Hiding goes through the dispatcher, like showing, so the notification view is
             // changed through the same Notify path every time.
-            AppContext.Services.Dispatcher.Notify(this.HideNotification, StringTable.GetString(28027));
+            AppContext.Services.PropertyNotifier.Notify(this.HideNotification, StringTable.GetString(28027));
         }
 
         ///<summary>Responds to a change of the selected player.</summary>
@@ -1604,7 +1604,7 @@ namespace App
             // asking for the status again.
             this.messagingStatusKnown = true;
 
-            AppContext.Services.Dispatcher.Notify(this.HideNotification, StringTable.GetString(28035));
+            AppContext.Services.PropertyNotifier.Notify(this.HideNotification, StringTable.GetString(28035));
         }
 
         ///<summary>Responds to the block messaging response.</summary>
@@ -1612,7 +1612,7 @@ namespace App
         {
             this.UpdateBlockMessagingText();
 
-            AppContext.Services.Dispatcher.Notify(this.HideNotification, StringTable.GetString(28073));
+            AppContext.Services.PropertyNotifier.Notify(this.HideNotification, StringTable.GetString(28073));
         }
         #endregion
 

@@ -28,7 +28,7 @@ namespace App
         {
             botBaselineTime = DateTime.UtcNow;
             energyBaselineTime = DateTime.UtcNow;
-            AppContext.Services.ObjectTracker.Register(this);
+            AppContext.Services.Logger.Track(this);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace App
         /// </summary>
         ~PlayerState()
         {
-            AppContext.Services.ObjectTracker.Unregister(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         /// <summary>
@@ -46,12 +46,12 @@ namespace App
         /// </summary>
         public void StartPolling()
         {
-            var dispatcher = AppContext.Services.Dispatcher;
+            var dispatcher = AppContext.Services.PropertyNotifier;
             if (dispatcher == null)
                 return;
 
             if (pollingAction == null)
-                pollingAction = AppContext.Services.Dispatcher.CreateAction(1, 0, StringTable.GetString(9799));
+                pollingAction = AppContext.Services.PropertyNotifier.CreateAction(1, 0, StringTable.GetString(9799));
 
             if (pollingAction != null && !pollingAction.IsCancelled)
                 pollingAction.Schedule(new Action(UpdateBots));
@@ -59,7 +59,7 @@ namespace App
 
         public void StopPolling()
         {
-            AppContext.Services.Dispatcher.CancelAction(pollingAction);
+            AppContext.Services.PropertyNotifier.CancelAction(pollingAction);
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace App
         /// This reads the access type from the shared game state's HUD rather than from this
         /// instance's AccessType. Bit value 4 marks a tester.
         /// </summary>
-        public bool IsTester { get { return (AppContext.GameState.HudState.AccessType & 4) > 0; } }
+        public bool IsTester { get { return (AppContext.GameState.Hud.AccessType & 4) > 0; } }
 
         public int Qredits
         {
@@ -603,7 +603,7 @@ namespace App
             if (PlayerId > 0)
             {
                 LoadingRanksOrAchievements = true;
-                AppContext.Api.RankingService.GetAchievements(PlayerId, new ResultCallback<AchievementsResponse>(AchievementsAsyncHandler));
+                AppContext.Api.LeaderboardClient.GetAchievements(PlayerId, new ResultCallback<AchievementsResponse>(AchievementsAsyncHandler));
             }
         }
 
@@ -640,7 +640,7 @@ namespace App
             if (PlayerId > 0)
             {
                 LoadingRanksOrAchievements = true;
-                AppContext.Api.RankingService.GetPlayerRanks(PlayerId, new ResultCallback<PlayerRanksResponse>(PlayerRanksAsyncHandler));
+                AppContext.Api.LeaderboardClient.GetPlayerRanks(PlayerId, new ResultCallback<PlayerRanksResponse>(PlayerRanksAsyncHandler));
             }
         }
 
@@ -661,7 +661,7 @@ namespace App
                 RanksLastUpdatedUtc = DateTime.UtcNow;
             }
 
-            AppContext.GameState.Overlay.AddStatuses(response.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
         }
 
 
@@ -712,7 +712,7 @@ namespace App
                 // The tutorial flag is set once, on the first HUD received after construction.
                 if (ServerTimeIsSynced == false)
                 {
-                    AppContext.Services.MapDefaults.IsTutorialLidActivityLaunched = true;
+                    AppContext.Services.PlayerState.IsMuted = true;
                     ServerTimeIsSynced = true;
                 }
 
@@ -738,7 +738,7 @@ namespace App
                 // from the baseline.
                 if (value.BotsPerSecond < 0.0m)
                 {
-                    AppContext.Services.ErrorReporter.TrackError(StringTable.GetString(14851), null);
+                    AppContext.Services.Errors.ReportError(StringTable.GetString(14851), null);
                     BotsPerSecond = 0d;
                 }
                 else
@@ -752,7 +752,7 @@ namespace App
                 EnergyBaselineCount = value.EnergyCountAfterLastDeployment;
                 if (value.EnergyPerSecond < 0.0m)
                 {
-                    AppContext.Services.ErrorReporter.TrackError(StringTable.GetString(14869), null);
+                    AppContext.Services.Errors.ReportError(StringTable.GetString(14869), null);
                     EnergyPerSecond = 0d;
                 }
                 else
@@ -783,7 +783,7 @@ namespace App
                 if (lastScopeResetUtc == DateTime.MinValue)
                 {
                     long storedResetSeconds = 0L;
-                    AppContext.Services.PersistentHud.ReadScopeFromDevice(ref storedResetSeconds, ref scopeRequestCount);
+                    AppContext.Services.Persistence.ReadTotals(ref storedResetSeconds, ref scopeRequestCount);
                     lastScopeResetUtc = DateTimeHelper.FromUnixSeconds(storedResetSeconds);
                     if (lastScopeResetUtc > DateTime.UtcNow)
                         lastScopeResetUtc = DateTime.MinValue;
@@ -819,7 +819,7 @@ namespace App
         {
             get {
                 var lastHarvestUtc = DateTime.UtcNow;
-                var storedHarvest = AppContext.Services.MapSettings.CpuInfo.LastHarvestUtcStructured;
+                var storedHarvest = AppContext.Services.Profile.Settings.LastHarvestUtcStructured;
                 if (!string.IsNullOrEmpty(storedHarvest))
                     lastHarvestUtc = DateTimeHelper.ParseExactOrNull(storedHarvest) ?? DateTime.UtcNow;
                 return lastHarvestUtc < DateTime.Now.AddDays(-1d);
@@ -859,17 +859,17 @@ namespace App
         /// </summary>
         public void VerifyReferralCode()
         {
-            AppContext.Api.ServiceClient.VerifyReferralCode(EditReferralCode, new ResultCallback<ReferralVerificationResponse>(ReferralVerificationAsyncHandler));
+            AppContext.Api.ProfileClient.VerifyReferralCode(EditReferralCode, new ResultCallback<ReferralVerificationResponse>(ReferralVerificationAsyncHandler));
         }
 
         private void ReferralVerificationAsyncHandler(ReferralVerificationResponse response)
         {
             if (response.Success)
-                AppContext.Api.ServiceClient.SubmitReferralCheck(EditReferralCode, new ResultCallback<ResponseBase>(ReferralCompletionAsyncHandler));
+                AppContext.Api.ProfileClient.SubmitReferralCheck(EditReferralCode, new ResultCallback<ResponseBase>(ReferralCompletionAsyncHandler));
             else
                 LastReferralRequestUtc = DateTime.UtcNow;
 
-            AppContext.GameState.Overlay.AddStatuses(response.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
         }
 
         private void ReferralCompletionAsyncHandler(ResponseBase response)
@@ -879,7 +879,7 @@ namespace App
 
             LastReferralRequestUtc = DateTime.UtcNow;
 
-            AppContext.GameState.Overlay.AddStatuses(response.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
         }
 
         private DateTime lastScopeResetUtc;
@@ -925,7 +925,7 @@ namespace App
             {
                 // The counter is persisted on every call that does not reset, so it survives
                 // restarts.
-                AppContext.Services.PersistentHud.WriteScopeToDevice(DateTimeHelper.ToUnixSeconds(LastScopeResetUtc), scopeRequestCount);
+                AppContext.Services.Persistence.UpdateTotals(DateTimeHelper.ToUnixSeconds(LastScopeResetUtc), scopeRequestCount);
                 return false;
             }
 
@@ -933,14 +933,14 @@ namespace App
             // ResetScope runs after the delay.
             scopeRequestCount = 0;
             TraceWriter.WriteTrace(ProgramTraceType.HUD, StringTable.GetString(15009));
-            AppContext.Services.Dispatcher.ScheduleAction(delay, 0, new Action(ResetScope), StringTable.GetString(15004), false);
+            AppContext.Services.PropertyNotifier.ScheduleAction(delay, 0, new Action(ResetScope), StringTable.GetString(15004), false);
             return true;
         }
 
         private void ResetScope()
         {
             LastScopeResetUtc = DateTime.UtcNow;
-            AppContext.Services.PersistentHud.WriteScopeToDevice(DateTimeHelper.ToUnixSeconds(LastScopeResetUtc), 0);
+            AppContext.Services.Persistence.UpdateTotals(DateTimeHelper.ToUnixSeconds(LastScopeResetUtc), 0);
         }
 
         public DateTime LastScopeResetUtc

@@ -52,13 +52,13 @@ namespace App
             _playerRanks = new ObservableCollection<PlayerRank>();
             SearchResults = new ObservableCollection<PlayerProfile>();
             // Registration is paired with the Unregister call in the finalizer below.
-            AppContext.Services.ObjectTracker.Register(this);
+            AppContext.Services.Logger.Track(this);
         }
 
         ~PlayerViewModel()
         {
             // This runs on the finalizer thread, only once the view model has been collected.
-            AppContext.Services.ObjectTracker.Unregister(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         public override void Refresh()
@@ -145,7 +145,7 @@ namespace App
                 return;
             }
 
-            AppContext.Api.PlayerService.SearchPlayer(SearchString, SearchResponseHandler);
+            AppContext.Api.DeploymentClient.SearchPlayers(SearchString, SearchResponseHandler);
         }
 
         private void SearchResponseHandler(PlayerSearchResponse response)
@@ -169,7 +169,7 @@ namespace App
             // The timestamp is updated on failure too, so a view waiting on it learns that the
             // search finished.
             LastSearchUtc = DateTime.UtcNow;
-            AppContext.GameState.Overlay.ProcessResponseStatuses(response.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
         }
 
         #endregion
@@ -187,7 +187,7 @@ namespace App
             // This check can never fail, because the getter always returns an instance.
             if (SelectedPlayer == null) return;
             RefreshingPlayer = true;
-            AppContext.Api.PlayerService.GetPlayerProfile(SelectedPlayer.PlayerId, RefreshPlayerResponseHandler);
+            AppContext.Api.DeploymentClient.GetPlayerProfile(SelectedPlayer.PlayerId, RefreshPlayerResponseHandler);
         }
 
         private void RefreshPlayerResponseHandler(PlayerProfile profile)
@@ -201,7 +201,7 @@ namespace App
                 ApplyPlayerProfile(profile);
             }
 
-            AppContext.GameState.Overlay.ProcessResponseStatuses(profile.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(profile.ResponseStatuses);
         }
 
         #endregion
@@ -317,7 +317,7 @@ namespace App
             {
                 Achievements.Clear();
                 LoadingRanksOrAchievements = true;
-                AppContext.Api.RankingService.GetPlayerAchievements(SelectedPlayer.PlayerId, GetAchievementsResponseHandler);
+                AppContext.Api.LeaderboardClient.GetAchievements(SelectedPlayer.PlayerId, GetAchievementsResponseHandler);
             }
         }
 
@@ -337,7 +337,7 @@ namespace App
             {
                 PlayerRanks.Clear();
                 LoadingRanksOrAchievements = true;
-                AppContext.Api.RankingService.GetPlayerRanks(SelectedPlayer.PlayerId, GetPlayerRanksResponseHandler);
+                AppContext.Api.LeaderboardClient.GetPlayerRanks(SelectedPlayer.PlayerId, GetPlayerRanksResponseHandler);
             }
         }
 
@@ -367,7 +367,7 @@ namespace App
         {
             // A zero amount sends no request, and no response handler runs.
             if (selectedRankPoints != 0)
-                AppContext.Api.SupportService.UpdatePlayerReputation(SelectedPlayer.Codename, selectedRankPoints,
+                AppContext.Api.MessageClient.RequestZoneDispatch(SelectedPlayer.Codename, selectedRankPoints,
                     RequestSupportResponseHandler);
         }
 
@@ -412,7 +412,7 @@ namespace App
         public void Launch()
         {
             IsLaunching = true;
-            AppContext.Api.PlayerService.LaunchWithSkin(SelectedPlayer.Codename, PlayerLaunchedHandle);
+            AppContext.Api.DeploymentClient.LaunchMemorial(SelectedPlayer.Codename, PlayerLaunchedHandle);
         }
 
         #endregion
@@ -465,7 +465,7 @@ namespace App
                 }
             }
 
-            AppContext.GameState.Overlay.ProcessResponseStatuses(response.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
         }
 
         private void RequestSupportResponseHandler(ResponseBase response)
@@ -490,7 +490,7 @@ namespace App
                 }
             }
 
-            AppContext.GameState.Overlay.ProcessResponseStatuses(response.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
             // The timestamp is set last, after the success flag and message, so observers of it
             // read final values.
             LastRequestSupportUtc = DateTime.UtcNow;
@@ -498,7 +498,7 @@ namespace App
 
         private void PlayerLaunchedHandle(RootHudNode response)
         {
-            AppContext.GameState.Overlay.ProcessResponseStatuses(response.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
             // The launching state is cleared whether or not the launch succeeded. Any failure is
             // reported only through the processed statuses.
             IsLaunching = false;

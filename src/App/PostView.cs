@@ -153,7 +153,7 @@ namespace App
       // isChat has to be set before BuildLayout, which adds the fifth content row and the
       // untranslated label only in chat mode.
       this.isChat = isChat;
-      AppContext.Services.ObjectTracker.Track(this);
+      AppContext.Services.Logger.Track(this);
       try
       {
         this.BuildLayout();
@@ -190,7 +190,7 @@ namespace App
     /// </summary>
     ~PostView()
     {
-      AppContext.Services.ObjectTracker.Untrack(this);
+      AppContext.Services.Logger.Release(this);
     }
 
     /// <summary>
@@ -751,7 +751,7 @@ namespace App
 
       internal void OpenTag()
       {
-        AppContext.Services.Navigator.OpenUrl(this.tagName);
+        AppContext.Services.Navigation.NavigateToUrl(this.tagName);
       }
     }
 
@@ -761,7 +761,7 @@ namespace App
 
       internal void OpenTaggedItem()
       {
-        AppContext.Services.Navigator.OpenUrl(this.taggedItem.Footer);
+        AppContext.Services.Navigation.NavigateToUrl(this.taggedItem.Footer);
       }
     }
 
@@ -771,7 +771,7 @@ namespace App
 
       internal void OpenLink()
       {
-        AppContext.Services.Navigator.OpenUrl(this.linkUrl);
+        AppContext.Services.Navigation.NavigateToUrl(this.linkUrl);
       }
     }
   }

@@ -45,7 +45,7 @@ namespace App
 			
 			this.IsVisible = true;
 
-			AppContext.Services.Navigator.af(NavPages.Profile_InviteToChatRoom);	
+			AppContext.Services.Navigation.ShowPage(NavPages.Profile_InviteToChatRoom);	
 		}
 
 		private void BuildLayout() {
@@ -123,7 +123,7 @@ namespace App
 
 			this.createChatRoomLink = LabelFactory.CreateTappableLabel(SettingsStore.Instance.SettingText513, NamedSize.Medium, SkinColors.Primary1, () => {  
 				
-				AppContext.Services.Navigator.ba(NavPages.WebChatSettings, 0, null);  
+				AppContext.Services.Navigation.NavigateTo(NavPages.WebChatSettings, 0, null);  
 			
 			}, true, false);
 
@@ -185,7 +185,7 @@ namespace App
 		/// </summary>
 		private void BindProperties() { this.profileBinder.BindProperty(PropertyNames.NameOf((PlayerViewModel vm) => vm.SelectedPlayer), () => { this.UpdateCodename(); }, true); this.commBinder.BindProperty(PropertyNames.NameOf((MessagingViewModel vm) => vm.LastChatRoomListChangeUtc), () => { this.OnChatRoomListChanged(); }, true); this.commBinder.BindProperty(PropertyNames.NameOf((MessagingViewModel vm) => vm.LastChatInviteUtc), () => { this.OnInviteResult(); }, true); }
 
-		private void ShowChatRoomPicker() { AppContext.Services.Navigator.aq(this.chatRoomPicker); }
+		private void ShowChatRoomPicker() { AppContext.Services.Navigation.SetContext(this.chatRoomPicker); }
 		/// <summary>
 		/// The chosen room is stored on the shared messaging view model, not in this panel, and
 		/// SendInvite reads it from there.
@@ -195,13 +195,13 @@ namespace App
 
 			// Without a selected room nothing is sent and the action buttons stay visible, so the
 			// user can pick a room and confirm again.
-			if(this.commCenter.SelectedChatRoomItem == null) { this.errorLabel.Text = SettingsStore.Instance.ConfigValue22; AppContext.Services.Dispatcher.b(() => { this.ShowError(); }, StringTable.GetString(5564)); return; }
+			if(this.commCenter.SelectedChatRoomItem == null) { this.errorLabel.Text = SettingsStore.Instance.ConfigValue22; AppContext.Services.PropertyNotifier.Notify(() => { this.ShowError(); }, StringTable.GetString(5564)); return; }
 
 			// The confirm and cancel buttons are hidden before the request goes out so a second
 			// tap cannot send a duplicate invite; they come back only on the next Refresh.
 			this.actionGrid.IsVisible = false;
 
-			AppContext.Services.Dispatcher.b(() => { this.ShowSending(); }, StringTable.GetString(5534));
+			AppContext.Services.PropertyNotifier.Notify(() => { this.ShowSending(); }, StringTable.GetString(5534));
 
 			// The invite uses the room item's Value and the selected player's codename; the reply
 			// arrives later through LastChatInviteUtc, not as a return value.
@@ -228,7 +228,7 @@ namespace App
 		/// A modal panel is dismissed through the navigator; an embedded one is only hidden. Both
 		/// report navigation back to the profile page.
 		/// </summary>
-		internal void Close() { if(this.isModal) { AppContext.Services.Navigator.aj(); } else { this.IsVisible = false; } AppContext.Services.Navigator.af(NavPages.Profile); }
+		internal void Close() { if(this.isModal) { AppContext.Services.Navigation.ScheduleLaunchCheck(); } else { this.IsVisible = false; } AppContext.Services.Navigation.ShowPage(NavPages.Profile); }
 		
 		private void UpdateCodename() { if(this.profile.SelectedPlayer != null) { this.codenameLabel.Text = this.profile.SelectedPlayer.Codename; } }
 		private void OnChatRoomListChanged() {
@@ -259,7 +259,7 @@ namespace App
 			
 			this.resultLabel.Text = this.commCenter.InviteMessage; 
 			
-			AppContext.Services.Dispatcher.b(() => { this.ShowResult(); }, StringTable.GetString(5570));
+			AppContext.Services.PropertyNotifier.Notify(() => { this.ShowResult(); }, StringTable.GetString(5570));
 		}
 	}
 }

@@ -26,7 +26,7 @@ internal class ProfileSearchPanel : Grid
 			searchPage.Initialize();
 			isInitialized = true;
 		}
-		AppContext.Services.Navigator.NavigateWithResult(global::Zennorio.Client.Events.NavPages.Profile_Search, this, ShowPage);
+		AppContext.Services.Navigation.NavigateWithResult(global::Zennorio.Client.Events.NavPages.Profile_Search, this, ShowPage);
 	}
 
 	private void BuildLayout()
@@ -126,7 +126,7 @@ internal class ProfileSearchPanel : Grid
 	private void ClosePanel()
 	{
 		ShowPage(0);
-		AppContext.Services.Navigator.OpenPanel(GetHashCode());
+		AppContext.Services.Navigation.OpenPanel(GetHashCode());
 	}
 
 	/// <summary>
@@ -138,7 +138,7 @@ internal class ProfileSearchPanel : Grid
 		{
 			profilePage.Hide(profilePage.GetHashCode());
 		}
-		AppContext.Services.eu();
+		AppContext.Services.Restart();
 		// If the slide fails, the callback still pins the panel off screen at its final position.
 		SafeTaskRunner.RunSafelyWithCallback(SlideOutAsync, ResetTranslation);
 	}

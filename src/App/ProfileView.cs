@@ -81,7 +81,7 @@ namespace App
                 isBuilt = true;
                 // playerState must be assigned before BuildLayout, because BuildLayout reads it
                 // for the initial values of the labels, badge and lists.
-                playerState = AppContext.GameState.HudState;
+                playerState = AppContext.GameState.Hud;
                 binder = new PropertyBinder(playerState);
                 // The binding context is set before the layout is built, so the entry and button
                 // bindings set up in BuildLayout resolve against playerState right away.
@@ -102,7 +102,7 @@ namespace App
             playerSearch.IsVisible = false;
             // Registers this panel with the navigator for the personal-profile page, passing
             // Refresh as the callback.
-            AppContext.Services.Navigator.ag(NavPages.PersonalProfile, this, this.Refresh);
+            AppContext.Services.Navigation.NavigateWithResult(NavPages.PersonalProfile, this, this.Refresh);
         }
 
         /// <summary>
@@ -546,18 +546,18 @@ namespace App
 
         private void ShareRecruitMessage()
         {
-            AppContext.Services.Navigator.bc(SocialMessageTypeEnum.Recruit);
+            AppContext.Services.Navigation.SendSocialMessage(SocialMessageTypeEnum.Recruit);
         }
 
         private void ShowLayoutPage()
         {
-            AppContext.Services.Navigator.aq(new HudLayout());
+            AppContext.Services.Navigation.SetContext(new HudLayout());
         }
 
         // navigate to webportal page
         private void OpenWebPortal()
         {
-            AppContext.Services.Navigator.ba(NavPages.WebPortal, 0, null);
+            AppContext.Services.Navigation.NavigateTo(NavPages.WebPortal, 0, null);
         }
 
         /// <summary>
@@ -568,7 +568,7 @@ namespace App
             Achievement achievement = args.Item as Achievement;
             if (achievement != null && achievement.IsAwarded)
             {
-                AppContext.Services.Navigator.av(achievement.Name, achievement.Description, MedalImageMapper.GetMedalImage(achievement.MedalId), achievement.MedalId);
+                AppContext.Services.Navigation.ShowBanner(achievement.Name, achievement.Description, MedalImageMapper.GetMedalImage(achievement.MedalId), achievement.MedalId);
             }
         }
 
@@ -581,7 +581,7 @@ namespace App
             PlayerRank playerRank = args.Item as PlayerRank;
             if (playerRank != null && playerRank.IsEarned)
             {
-                AppContext.Services.Navigator.ax(playerRank.Name, string.Empty, RankIcons.GetRankIcon(playerRank.Id), playerRank.Id);
+                AppContext.Services.Navigation.ShowToast(playerRank.Name, string.Empty, RankIcons.GetRankIcon(playerRank.Id), playerRank.Id);
             }
         }
 
@@ -733,7 +733,7 @@ namespace App
         private void Close()
         {
             this.Refresh(0);
-            AppContext.Services.Navigator.ah(base.GetHashCode());
+            AppContext.Services.Navigation.OpenPanel(base.GetHashCode());
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace App
             Properties = new Dictionary<string, BindingEntry>();
 
             // Register the binding with the object tracker
-            AppContext.Services.ObjectTracker.RegisterBinding(this);
+            AppContext.Services.Logger.Track(this);
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace App
         {
             // Runs only when the binder is collected, which cannot happen while the view model's
             // handler still references it.
-            AppContext.Services.ObjectTracker.UnregisterBinding(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         #endregion
@@ -126,7 +126,7 @@ namespace App
             foreach (var data in Properties.Values)
             {
                 if (data.IsDeferred)
-                    AppContext.Services.Executor.Execute(data.Callback, StringTable.GetString(1109894));
+                    AppContext.Services.PropertyNotifier.Notify(data.Callback, StringTable.GetString(1109894));
                 else
                     data.Callback();
             }
@@ -170,7 +170,7 @@ namespace App
                 try
                 {
                     if (data.IsDeferred)
-                        AppContext.Services.Executor.Execute(data.Callback, StringTable.GetString(1109918));
+                        AppContext.Services.PropertyNotifier.Notify(data.Callback, StringTable.GetString(1109918));
                     else
                         data.Callback();
                 }

@@ -199,7 +199,7 @@ namespace App
         #region Event Handlers
         private void OnBackClicked(object parameter)
         {
-            AppContext.Services.Navigator.aj();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
         #endregion
 

@@ -16,7 +16,7 @@ namespace App
     {
         public override void OnNewToken(string token)
         {
-            AppContext.Services.PushRegistration.OnNewTokenReceived(token);
+            AppContext.Services.Notifications.ShowNow(token);
         }
 
         public override void OnMessageReceived(RemoteMessage message)
@@ -49,7 +49,7 @@ namespace App
 
                 // Handed to a background task so this callback returns without waiting for
                 // navigation.
-                AppContext.Services.BackgroundTasks.LongRun(() => AppContext.Services.Navigator.RecievedPushNotification(messageData), "Data");
+                AppContext.Services.PropertyNotifier.Dispatch(() => AppContext.Services.Navigation.SetParameters(messageData), "Data");
             }
             catch (Exception)
             {

@@ -41,7 +41,7 @@ namespace App
             }
             IsVisible = true;
 
-            AppContext.Services.Navigator.Subscribe(Zennorio.Client.Events.NavPages.RegistrationOne, this, new Action<int>(GoToPage));
+            AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.RegistrationOne, this, new Action<int>(GoToPage));
         }
         void GoToPage(int PageNum)
         {

@@ -53,7 +53,7 @@ namespace App
 			// Faction can change between appearances, so the icon is re-checked each time. Setting
 			// ImageKind only when it differs avoids reloading an image already shown. Any faction
 			// other than these three leaves the previous icon in place.
-			if (viewModel.SelectedFaction == Faction.Hacker)
+			if (viewModel.SelectedFaction == (int)FactionEnum.Swarm)
 			{
 				if (factionIcon.ImageKind != (ImageEnum.ICN_S_SM))
 				{
@@ -62,7 +62,7 @@ namespace App
 			}
 			else
 			{
-				if (viewModel.SelectedFaction == Faction.Liberator)
+				if (viewModel.SelectedFaction == (int)FactionEnum.Legion)
 				{
 					if (factionIcon.ImageKind != (ImageEnum.ICN_L_SM))
 					{
@@ -71,7 +71,7 @@ namespace App
 				}
 				else
 				{
-					if (viewModel.SelectedFaction == Faction.Guardian && factionIcon.ImageKind != (ImageEnum.ICN_F_SM))
+					if (viewModel.SelectedFaction == (int)FactionEnum.Faceless && factionIcon.ImageKind != (ImageEnum.ICN_F_SM))
 					{
 						factionIcon.ImageKind = (ImageEnum.ICN_F_SM);
 					}
@@ -80,7 +80,7 @@ namespace App
 			base.IsVisible = true;
 			// Registered on every appearance so the hardware back press returns to the faction
 			// step; the page number passed in is ignored.
-			AppContext.Services.Navigator.RegisterBackHandler(NavPages.JoinFaction, this, OnBackPressed);
+			AppContext.Services.Navigation.NavigateWithResult(NavPages.JoinFaction, this, OnBackPressed);
 		}
 
 		/***
@@ -132,7 +132,7 @@ namespace App
 			grid2.Children.Add(this.factionIcon, 0, 0);
 			grid2.Children.Add(new ThemedLabel
 			{
-				Text = SettingsStore.Strings.SettingValue11.ToUpper(),
+				Text = SettingsStore.Instance.SettingValue11.ToUpper(),
 				NamedFontSize = NamedSize.Large,
 				HorizontalTextAlignment = TextAlignment.Center,
 				VerticalTextAlignment = TextAlignment.Center
@@ -162,7 +162,7 @@ namespace App
 			var stackLayout = new StackLayout();
 			stackLayout.Padding = new Thickness(0.0, 0.0, 0.0, 30.0);
 			var stackLayout2 = stackLayout;
-			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Strings.Text103.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
+			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text103.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
 			// Validation labels start hidden and are shown only by UpdateValidationVisibility
 			// after a registration attempt, even though their text is bound from the start.
 			this.codenameValidationLabel = LabelFactory.CreateNamedLabel(string.Empty, NamedSize.Small, SkinColors.Alert1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
@@ -173,7 +173,7 @@ namespace App
 			this.codenameEntry = entryGrid.Header;
 			this.codenameEntry.SetBinding(Entry.TextProperty, PropertyNames.NameOf<RegistrationViewModel>(vm => vm.Codename));
 			stackLayout2.Children.Add(entryGrid);
-			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Strings.CacheEntry07Text.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
+			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.CacheEntry07Text.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
 			this.passwordValidationLabel = LabelFactory.CreateNamedLabel(string.Empty, NamedSize.Small, SkinColors.Alert1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
 			this.passwordValidationLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<RegistrationViewModel>(vm => vm.PasswordValidation));
 			this.passwordValidationLabel.IsVisible = false;
@@ -183,7 +183,7 @@ namespace App
 			this.passwordEntry.IsPassword = true;
 			this.passwordEntry.SetBinding(Entry.TextProperty, PropertyNames.NameOf<RegistrationViewModel>(vm => vm.Password));
 			stackLayout2.Children.Add(entryGrid);
-			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Strings.Text109.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
+			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text109.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
 			this.confirmValidationLabel = LabelFactory.CreateNamedLabel(string.Empty, NamedSize.Small, SkinColors.Alert1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
 			this.confirmValidationLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<RegistrationViewModel>(vm => vm.ConfirmValidation));
 			this.confirmValidationLabel.IsVisible = false;
@@ -193,17 +193,17 @@ namespace App
 			this.confirmEntry.IsPassword = true;
 			this.confirmEntry.SetBinding(Entry.TextProperty, PropertyNames.NameOf<RegistrationViewModel>(vm => vm.Confirm));
 			stackLayout2.Children.Add(entryGrid);
-			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Strings.SettingValue07.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
+			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.SettingValue07.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
 			// Unlike the other validation labels, the email and age labels carry fixed text rather
 			// than a binding; only their visibility changes.
-			this.emailValidationLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.ConfigValue252.ToUpper(), NamedSize.Small, SkinColors.Alert1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+			this.emailValidationLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.ConfigValue252.ToUpper(), NamedSize.Small, SkinColors.Alert1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
 			this.emailValidationLabel.IsVisible = false;
 			stackLayout2.Children.Add(emailValidationLabel);
 			entryGrid = new ToolbarGrid();
 			this.emailEntry = entryGrid.Header;
 			this.emailEntry.SetBinding(Entry.TextProperty, PropertyNames.NameOf<RegistrationViewModel>(vm => vm.Email));
 			stackLayout2.Children.Add(entryGrid);
-			this.ageValidationLabel = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting27Text, NamedSize.Small, SkinColors.Alert1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+			this.ageValidationLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting27Text, NamedSize.Small, SkinColors.Alert1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
 			this.ageValidationLabel.IsVisible = false;
 			stackLayout2.Children.Add(ageValidationLabel);
 			Grid grid = new Grid
@@ -245,10 +245,10 @@ namespace App
 			// Spans both rows of column 0, so the checkbox sits beside both the terms text and the
 			// terms-of-use link.
 			grid.Children.Add(this.termsCheckBox, 0, 1, 0, 2);
-			Label label = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting26Text, NamedSize.Small, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+			Label label = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting26Text, NamedSize.Small, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
 			label.LineBreakMode = LineBreakMode.WordWrap;
 			grid.Children.Add(label, 1, 0);
-			View view = LabelFactory.CreateTappableLabel(SettingsStore.Strings.CacheEntry52Text, NamedSize.Small, SkinColors.Primary1, new Action(ShowTermsOfUse), true, false);
+			View view = LabelFactory.CreateTappableLabel(SettingsStore.Instance.CacheEntry52Text, NamedSize.Small, SkinColors.Primary1, new Action(ShowTermsOfUse), true, false);
 			view.VerticalOptions = LayoutOptions.Center;
 			grid.Children.Add(view, 1, 1);
 			stackLayout2.Children.Add(grid);
@@ -356,7 +356,7 @@ namespace App
 
 		private void ShowTermsOfUse()
 		{
-			AppContext.Services.Navigator.Navigate(NavPages.TermsOfUse, 0, null);
+			AppContext.Services.Navigation.NavigateTo(NavPages.TermsOfUse, 0, null);
 		}
 
 		/// <summary>

@@ -53,7 +53,7 @@ namespace App
 			IsVisible = true;
 			// The navigator's back callback passes an int that OnBack ignores, so hardware back
 			// and the header arrow both run the same backAction.
-			AppContext.Services.Navigator.SetCurrentPage(NavPages.WelcomeFour, this, new Action<int>(this.OnBack));
+			AppContext.Services.Navigation.NavigateWithResult(NavPages.WelcomeFour, this, new Action<int>(this.OnBack));
 		}
 
 		private void OnBack(int assign)
@@ -363,7 +363,7 @@ namespace App
 
 		private void OpenTermsOfUse()
 		{
-			AppContext.Services.Navigator.NavigateTo(NavPages.TermsOfUse, 0, null);
+			AppContext.Services.Navigation.NavigateTo(NavPages.TermsOfUse, 0, null);
 		}
 
 		private void Submit()
@@ -447,7 +447,7 @@ namespace App
 		{
 			if (this.viewModel.SelectedFaction == 2)
 			{
-				this.factionImage.ImageKind = ImageEnum.ICN_O_SM_LG;
+				this.factionImage.ImageKind = ImageEnum.ICN_S_SM_LG;
 				this.factionLabel.Text = SettingsStore.Instance.CacheEntry47Text.ToUpper();
 				return;
 			}

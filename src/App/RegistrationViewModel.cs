@@ -104,7 +104,7 @@ namespace App
             }
 
             // The result is applied asynchronously in OnReferralVerified.
-            _ = AppContext.Api.Svc.VerifyReferralAsync(ReferralCode,
+            AppContext.Api.ProfileClient.VerifyReferralCode(ReferralCode,
                 (result) => OnReferralVerified(result));
         }
 
@@ -222,9 +222,9 @@ namespace App
             {
                 // Without location permission, the permission check is started, and the zone is
                 // still fetched once so that a codename can be suggested.
-                if (!AppContext.Services.MapDefaults.HasLocationPermission)
+                if (!AppContext.Services.PlayerState.HasLocationPermissions())
                 {
-                    AppContext.Services.MapDefaults.DoLocationCheck();
+                    AppContext.Services.PlayerState.RequestLocationPermissions();
 
                     if (string.IsNullOrEmpty(SuggestedCodename))
                     {
@@ -236,8 +236,8 @@ namespace App
 
                 if (ZoneCheckSuccess)
                 {
-                    var nowLatitude = Math.Round(AppContext.Services.MapDefaults.DeviceLatitude, 3);
-                    var nowLongitude = Math.Round(AppContext.Services.MapDefaults.DeviceLongitude, 3);
+                    var nowLatitude = Math.Round(AppContext.Services.PlayerState.Volume, 3);
+                    var nowLongitude = Math.Round(AppContext.Services.PlayerState.Pitch, 3);
 
                     // Positions are compared after rounding to 3 decimals, about 110 m of
                     // latitude. Smaller movements do not trigger a new zone lookup.
@@ -268,11 +268,11 @@ namespace App
 
             // The position is stored before the request so that CheckZone can later tell whether
             // the device has moved since this lookup.
-            CurrentLatitude = Math.Round(AppContext.Services.MapDefaults.DeviceLatitude, 3);
-            CurrentLongitude = Math.Round(AppContext.Services.MapDefaults.DeviceLongitude, 3);
+            CurrentLatitude = Math.Round(AppContext.Services.PlayerState.Volume, 3);
+            CurrentLongitude = Math.Round(AppContext.Services.PlayerState.Pitch, 3);
 
 
-            _ = AppContext.Api.Svc.GetCurrentZoneStateAsync(
+            AppContext.Api.ProfileClient.GetCurrentZoneState(
                 (currentZoneResponse) => OnCurrentZoneChecked(currentZoneResponse));
         }
 
@@ -406,13 +406,13 @@ namespace App
             RegistrationSuccess = false;
 
             // Populate the form from previous sessions
-            if (AppContext.Services.MapSettings.CurrentAppSettings != null)
+            if (AppContext.Services.Profile.Settings != null)
             {
                 // A username stored from a previous session replaces whatever codename is
                 // currently entered, before validation runs.
-                if (AppContext.Services.MapSettings.CurrentAppSettings.Username != null)
+                if (AppContext.Services.Profile.Settings.Username != null)
                 {
-                    Codename = AppContext.Services.MapSettings.CurrentAppSettings.Username;
+                    Codename = AppContext.Services.Profile.Settings.Username;
                 }
             }
 
@@ -426,9 +426,9 @@ namespace App
 
                 // A registration token is built only for this license type. For every other type,
                 // null is sent.
-                if (AppContext.Services.ScreenInfo.LicenseType == (int)LicenseTypes.APP_CENTER)
+                if (AppContext.Services.Session.RetryCount == (int)LicenseTypes.APP_CENTER)
                 {
-                    var tempPassword = AppContext.Services.ScreenInfo.SerialNumber;
+                    var tempPassword = AppContext.Services.Session.RefreshToken;
 
 
                     // The serial number is repeated until the string is at least 18 characters
@@ -436,11 +436,11 @@ namespace App
                     // more copies. An empty or null serial skips the loop entirely, so it cannot
                     // spin forever, and the token is built from the empty value.
                     while (!string.IsNullOrEmpty(tempPassword) && tempPassword.Length < 18)
-                        tempPassword += AppContext.Services.ScreenInfo.SerialNumber;
+                        tempPassword += AppContext.Services.Session.RefreshToken;
 
                     try
                     {
-                        registrationToken = await AppContext.Services.ScreenInfo.EncodeToBase64NotEncrypted(tempPassword, true);
+                        registrationToken = await AppContext.Services.Session.CreateTokenAsync(tempPassword, true);
                     }
                     catch (Exception)
                     {
@@ -455,7 +455,7 @@ namespace App
                     }
                 }
 
-                var currentAppSettings = AppContext.Services.MapSettings.CurrentAppSettings;
+                var currentAppSettings = AppContext.Services.Profile.Settings;
 
                 string platformUserId = null;
 
@@ -474,7 +474,7 @@ namespace App
                 // platformUserId stays null.
                 if (string.IsNullOrEmpty(currentAppSettings.PlatformAccountId) || diffTime > TimeSpan.FromDays(1))
                 {
-                    var platformUser = await AppContext.Services.Crypto.GetPlatformAccountId();
+                    var platformUser = await AppContext.Services.PlatformUser.GetPlatformUserAsync();
 
                     if (platformUser != null && !string.IsNullOrEmpty(platformUser.Id)
                         && string.IsNullOrEmpty(platformUser.LastConnectAttemptFailure))
@@ -495,11 +495,11 @@ namespace App
                         platformUserId = platformUser.Name;
                     }
 
-                    AppContext.Services.MapSettings.Swap_SaveAppSettings();
+                    AppContext.Services.Profile.ClearFormations();
                 }
 
                 // Then issue the register
-                _ = AppContext.Api.Svc.SendCreateAccountAsync(Codename, Email, Password, null, null,
+                AppContext.Api.ProfileClient.CreateAccount(Codename, Email, Password, null, null,
                     SelectedFaction, ReferralCode, currentAppSettings.PlatformAccountId, platformUserId, registrationToken,
                 (results) => OnRegistrationComplete(results));
             }
@@ -620,7 +620,7 @@ namespace App
         {
             get
             {
-                var result = AppContext.Services.ScreenInfo.SerialNumber;
+                var result = AppContext.Services.Session.RefreshToken;
 
                 if (!string.IsNullOrEmpty(result))
                 {
@@ -767,12 +767,12 @@ namespace App
             {
                 // The first flag reports whether the player kept the device-derived password. The
                 // second reports whether a referral code was entered.
-                AppContext.Services.Accounts.TrackRegistration(Password == TempPassword, !string.IsNullOrEmpty(ReferralCode));
+                AppContext.Services.Storage.SetFlags(Password == TempPassword, !string.IsNullOrEmpty(ReferralCode));
 
                 RegistrationSuccess = true;
 
                 // PlayerId and ImageUrl are read from response.HUD on success.
-                AppContext.Services.Accounts.SaveAccount(response.HUD.PlayerId, Codename, null, null, response.HUD.ImageUrl);
+                AppContext.Services.Storage.RecordDeployment(response.HUD.PlayerId, Codename, null, null, response.HUD.ImageUrl);
 
                 AppContext.GameState.Login.LoginSuccess = true;
                 AppContext.GameState.Hud.IsAuthenticated = true;

@@ -20,7 +20,7 @@ namespace App
         {
             // Tracking starts before construction so a failed cell is still tracked and untracked
             // by the finalizer.
-            AppContext.Services.ObjectTracker.StartZombieAutoTimer(this);
+            AppContext.Services.Logger.Track(this);
             try
             {
                 ConstructSelf();
@@ -41,7 +41,7 @@ namespace App
         }
         ~RoomCell()
         {
-            AppContext.Services.ObjectTracker.StopZombieAutoTimer(this);
+            AppContext.Services.Logger.Release(this);
         }
         private void ConstructSelf()
         {

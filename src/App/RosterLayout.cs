@@ -160,7 +160,7 @@ namespace App
 
 		private void Close()
 		{
-			AppContext.Services.Navigator.aj();
+			AppContext.Services.Navigation.ScheduleLaunchCheck();
 		}
 	}
 }

@@ -21,12 +21,12 @@ public class RouteService : IErrorReporter
 
     client_exceptions = repositoryFactory.CreateCollection<string>();
 
-    AppContext.Services.ObjectTracker.Register(this);
+    AppContext.Services.Logger.Track(this);
   }
 
   ~RouteService()
   {
-    AppContext.Services.ObjectTracker.Unregister(this);
+    AppContext.Services.Logger.Release(this);
   }
 
   public void ReportInfo(string strMessage)

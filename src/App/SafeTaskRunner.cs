@@ -68,7 +68,7 @@ namespace App
             {
                 Debugger.Break();
             }
-            global::App.AppContext.Services.Log.LocalLog(severity, "LogSafe Exception Caught:" + (message ?? string.Empty) + Environment.NewLine + (exception.Message ?? string.Empty), exception);
+            global::App.AppContext.Services.Storage.Log(severity, "LogSafe Exception Caught:" + (message ?? string.Empty) + Environment.NewLine + (exception.Message ?? string.Empty), exception);
         }
         public static void RunSafely( Func<Task> action)
         {
@@ -97,10 +97,10 @@ namespace App
             // Reduced-animation mode is checked first; low-performance is only queried when
             // animations are enabled. Either one skips the action and goes straight to the
             // fallback.
-            bool runFallback = global::App.AppContext.Services.MapSettings.Instance.DisableAnimations;
+            bool runFallback = global::App.AppContext.Services.Profile.Settings.DisableAnimations;
             if (!runFallback)
             {
-                runFallback = global::App.AppContext.Services.ScreenInfo.IsLowPerformance;
+                runFallback = global::App.AppContext.Services.Session.IsTrial;
             }
 
             if (!runFallback && action != null)

@@ -146,11 +146,11 @@ namespace App
                 // other non-empty target is handed to bd as it stands.
                 if (target == StringTable.GetString(23144))
                 {
-                    AppContext.Services.Navigator.ba(NavPages.WebChangePassword, 0, null);
+                    AppContext.Services.Navigation.NavigateTo(NavPages.WebChangePassword, 0, null);
                 }
                 else
                 {
-                    AppContext.Services.Navigator.bd(target);
+                    AppContext.Services.Navigation.NavigateToUrl(target);
                 }
             }
         }

@@ -156,12 +156,12 @@ namespace App
 		{
 			// The ms argument is not read by ResetState, so passing 0 changes nothing.
 			ResetState(0);
-			AppContext.Services.Navigator.DoScreenCol(GetHashCode());
+			AppContext.Services.Navigation.SetPage(GetHashCode());
 		}
 
 		internal void ResetState(int ms)
 		{
-			AppContext.Services.Navigator.RemoveScreenRegister();
+			AppContext.Services.Navigation.RemoveScreenRegister();
 		}
 
 		public bool IsActive
@@ -265,7 +265,7 @@ namespace App
 			// On UWP the keep-alive call is skipped.
 			if (Device.RuntimePlatform != Device.UWP)
 			{
-				AppContext.Services.Connectivity.KeepRn();
+				AppContext.Services.Animations.KeepRn();
 			}
 
 			try
@@ -310,7 +310,7 @@ namespace App
 
 			// Runs after every selection event, including null or non-LinkItem selections and
 			// failed callbacks.
-			AppContext.Services.Navigator.RemoveScreenRegister();
+			AppContext.Services.Navigation.RemoveScreenRegister();
 		}
 	}
 }

@@ -19,12 +19,12 @@ namespace App
         /// </summary>
         public ServerResponseHandler()
         {
-            AppContext.Services.ObjectTracker.Register(this);
+            AppContext.Services.Logger.Track(this);
         }
 
         ~ServerResponseHandler()
         {
-            AppContext.Services.ObjectTracker.Unregister(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         public void Publish(object message)
@@ -37,7 +37,7 @@ namespace App
             else if (message is MapLayerState un) HandleMessage(un);
             else if (message is Content cc)
             {
-                AppContext.Services.MapSettings.CurrentUserLevelContent = cc;
+                AppContext.Services.Profile.CurrentContent = cc;
 
                 if (!AppContext.GameState.IsNewLaunchCreated) return;
 
@@ -49,7 +49,7 @@ namespace App
             {
                 // The rate is stored even with no store open, so a store created later can read it
                 // from the settings.
-                AppContext.Services.MapSettings.CubesToCreditsExchangeRate = creR;
+                AppContext.Services.Profile.ExchangeRate = creR;
 
                 if (!AppContext.GameState.IsStoreCreated) return;
 
@@ -65,7 +65,7 @@ namespace App
         /// </summary>
         private void HandleMessage(TextModel cap)
         {
-            AppContext.GameState.SetCap(cap?.Text ?? SettingsStore.Instance.SettingValue13, -1);
+            AppContext.GameState.ResetSession(cap?.Text ?? SettingsStore.Instance.SettingValue13, -1);
         }
 
         private void HandleMessage(HudResponse hudResponse)
@@ -102,12 +102,12 @@ namespace App
                         Message = SettingsStore.Instance.SettingText033,
                         ImageEnum = ImageEnum.ICN_GOLDSTATUS,
                     };
-                    AppContext.Services.Navigator.CheckForNewPrizeStack(prize);
+                    AppContext.Services.Navigation.ShowPrize(prize);
                 }
             }
 
             // now store
-            AppContext.GameState.Hud.HandleNewHud(hudResponse);
+            AppContext.GameState.Hud.ApplyHud(hudResponse);
 
             // The screens are notified only after the new HUD is stored, so they read the updated
             // values.
@@ -137,23 +137,23 @@ namespace App
 
             // Clear then add replaces the contents of the shared list without changing its
             // reference, so holders of that list see the new entries.
-            AppContext.Services.MapSettings.Inventory.Clear();
-            AppContext.Services.MapSettings.Inventory.AddRange(invResponse.Entries);
+            AppContext.Services.Profile.Inventory.Clear();
+            AppContext.Services.Profile.Inventory.AddRange(invResponse.Entries);
 
             if (AppContext.GameState.IsNewScopeCreated) AppContext.GameState.NewScope.RefreshInventory();
-            if (AppContext.GameState.IsNewLaunchCreated) AppContext.GameState.NewLaunch.OnInventoryChanged(AppContext.Services.MapSettings.Inventory, true);
+            if (AppContext.GameState.IsNewLaunchCreated) AppContext.GameState.NewLaunch.OnInventoryChanged(AppContext.Services.Profile.Inventory, true);
         }
 
         private void HandleMessage(PlayerScopeUpgradesResponse upResponse)
         {
             // This is compared before the stored value is overwritten below.
-            bool isHandfert = AppContext.Services.MapSettings.Upgrades.MissileRangeBonusMiles != upResponse.MissileRangeBonusMiles;
+            bool isHandfert = AppContext.Services.Profile.ScopeUpgrades.MissileRangeBonusMiles != upResponse.MissileRangeBonusMiles;
 
-            AppContext.Services.MapSettings.Upgrades.Entries.Clear();
-            AppContext.Services.MapSettings.Upgrades.Entries.AddRange(upResponse.Entries);
-            AppContext.Services.MapSettings.Upgrades.BonusScopeRegenDayPct = upResponse.BonusScopeRegenDayPct;
-            AppContext.Services.MapSettings.Upgrades.MissileRangeBonusMiles = upResponse.MissileRangeBonusMiles;
-            AppContext.Services.MapSettings.Upgrades.BotRegenUpgradeExpiresUtc = upResponse.RegenUpgradeExpiresUtc;
+            AppContext.Services.Profile.ScopeUpgrades.Entries.Clear();
+            AppContext.Services.Profile.ScopeUpgrades.Entries.AddRange(upResponse.Entries);
+            AppContext.Services.Profile.ScopeUpgrades.BonusScopeRegenDayPct = upResponse.BonusScopeRegenDayPct;
+            AppContext.Services.Profile.ScopeUpgrades.MissileRangeBonusMiles = upResponse.MissileRangeBonusMiles;
+            AppContext.Services.Profile.ScopeUpgrades.BotRegenUpgradeExpiresUtc = upResponse.RegenUpgradeExpiresUtc;
 
             if (!AppContext.GameState.IsNewLaunchCreated) return;
 
@@ -161,7 +161,7 @@ namespace App
             if (isHandfert)
                 AppContext.GameState.NewLaunch.OnMissileRangeChanged();
             else
-                AppContext.GameState.NewLaunch.OnUpgradeInventoryChanged(AppContext.Services.MapSettings.Upgrades.Entries, true);
+                AppContext.GameState.NewLaunch.OnUpgradeInventoryChanged(AppContext.Services.Profile.ScopeUpgrades.Entries, true);
         }
 
         private void HandleMessage(Zone message)
@@ -171,7 +171,7 @@ namespace App
             bool isCurrentZone = message.IsCurrent;
 
             if (isCurrentZone)
-                AppContext.Services.MapSettings.PlayerCurrentZone = message;
+                AppContext.Services.Profile.CurrentZone = message;
 
             if (AppContext.GameState.IsMapOverlayCreated && AppContext.GameState.MapOverlay.ActiveZone?.ZoneId == message.ZoneId)
                 AppContext.GameState.MapOverlay.HandleZoneContentUpdate(message);
@@ -188,8 +188,8 @@ namespace App
             if (AppContext.GameState.IsNewLaunchCreated && AppContext.GameState.NewLaunch.TargetZone.ZoneId == message.ZoneId)
                 AppContext.GameState.NewLaunch.OnTargetZoneChanged(message);
 
-            if (AppContext.Services.CurrentUserLevelNavPage != null)
-                AppContext.Services.CurrentUserLevelNavPage.CurrentLevelZoneChanged(message);
+            if (AppContext.Services.Theme != null)
+                AppContext.Services.Theme.ApplyZoneUpdate(message);
 
             if (AppContext.GameState.IsZoneListCreated)
                 AppContext.GameState.ZoneList.OnZoneUpdated(message);
@@ -210,18 +210,18 @@ namespace App
             if (AppContext.GameState.IsShooterCreated)
                 AppContext.GameState.Shooter.OnTransientNotification();
 
-            if (AppContext.Services.IsScoping)
-                AppContext.Services.CurrentUserLevelNavPage.OnPinnedTransientNotification(message);
+            if (AppContext.Services.IsReady)
+                AppContext.Services.Theme.RestoreSession(message);
 
             if (AppContext.GameState.IsMapOverlayCreated && AppContext.GameState.MapOverlay.ActiveZone != null)
-                AppContext.Services.Scan.CheckReScan(AppContext.GameState.MapOverlay.ActiveZone.Action_MapRefresh, StringTable.GetString(1109292));
+                AppContext.Services.PropertyNotifier.Notify(AppContext.GameState.MapOverlay.ActiveZone.Action_MapRefresh, StringTable.GetString(1109292));
 
             // Opacity and Scale are passed as latitude and longitude. The location is set before
             // the accuracy rescan below.
-            AppContext.Services.Location.SetPlayerLocation(new LatLong() { Latitude = message.Opacity, Longitude = message.Scale });
+            AppContext.Services.Storage.SetLocation(new LatLong() { Latitude = message.Opacity, Longitude = message.Scale });
 
             if (AppContext.GameState.IsNewLaunchCreated)
-                AppContext.Services.Scan.CheckReScan(AppContext.GameState.NewLaunch.Action_AccuracyRefresh, StringTable.GetString(1109292));
+                AppContext.Services.PropertyNotifier.Notify(AppContext.GameState.NewLaunch.Action_AccuracyRefresh, StringTable.GetString(1109292));
         }
     }
 

@@ -141,7 +141,7 @@ namespace App
                     TraceWriter.WriteTrace(ProgramTraceType.OtherServiceRequest, StringTable.GetString(1084652));
                     ApplyLogToken(response);
                     SaveCredentials(codename, password, response);
-                    AppContext.Api.StoreToken(codename, password, response.Jwt, DateTimeHelper.ParseDateOrMin(response.JwtExpiresUtc));
+                    AppContext.Api.LogServiceRequest(codename, password, response.Jwt, DateTimeHelper.ParseDateOrMin(response.JwtExpiresUtc));
                     // Passes result.Data, the raw reply, rather than the processed response used
                     // in the other steps.
                     DispatchLoginContent(result.Data);
@@ -243,7 +243,7 @@ namespace App
             TraceWriter.WriteTrace(ProgramTraceType.OtherServiceRequest, StringTable.GetString(1085132));
             ApplyLogToken(response);
             SaveCredentials(username, password, response);
-            AppContext.Api.StoreToken(username, password, response.Jwt, DateTimeHelper.ParseDateOrMin(response.JwtExpiresUtc));
+            AppContext.Api.LogServiceRequest(username, password, response.Jwt, DateTimeHelper.ParseDateOrMin(response.JwtExpiresUtc));
             DispatchLoginContent(response);
             ApplyMissionActions(response);
         }
@@ -286,31 +286,31 @@ namespace App
             {
                 bool changed = false;
 
-                if (AppContext.Services.MapSettings.Settings.DisableCustomMapServerOverride != response.DisableGoogleMapsOnIos)
+                if (AppContext.Services.Profile.Settings.DisableCustomMapServerOverride != response.DisableGoogleMapsOnIos)
                 {
-                    AppContext.Services.MapSettings.Settings.DisableCustomMapServerOverride = response.DisableGoogleMapsOnIos;
+                    AppContext.Services.Profile.Settings.DisableCustomMapServerOverride = response.DisableGoogleMapsOnIos;
                     changed = true;
                 }
 
-                if (AppContext.Services.MapSettings.Settings.RecentPruchaseMade != response.RecentPruchaseMade)
+                if (AppContext.Services.Profile.Settings.RecentPruchaseMade != response.RecentPruchaseMade)
                 {
-                    AppContext.Services.MapSettings.Settings.RecentPruchaseMade = response.RecentPruchaseMade;
+                    AppContext.Services.Profile.Settings.RecentPruchaseMade = response.RecentPruchaseMade;
                     changed = true;
                 }
 
                 // The player id is copied only when the codename or password changed. A null
                 // username makes Equals throw, which leads to the alert below and no save.
-                if (!username.Equals(AppContext.Services.MapSettings.Settings.Username) || !password.Equals(AppContext.Services.MapSettings.Settings.Password))
+                if (!username.Equals(AppContext.Services.Profile.Settings.Username) || !password.Equals(AppContext.Services.Profile.Settings.Password))
                 {
-                    AppContext.Services.MapSettings.Settings.PlayerId = response.HUD.PlayerId;
-                    AppContext.Services.MapSettings.Settings.Username = username;
-                    AppContext.Services.MapSettings.Settings.Password = password;
+                    AppContext.Services.Profile.Settings.PlayerId = response.HUD.PlayerId;
+                    AppContext.Services.Profile.Settings.Username = username;
+                    AppContext.Services.Profile.Settings.Password = password;
                     changed = true;
                 }
 
                 if (changed)
                 {
-                    AppContext.Services.MapSettings.Save();
+                    AppContext.Services.Profile.ClearFormations();
                 }
             }
             catch (Exception)
@@ -558,7 +558,7 @@ namespace App
             }
             catch (Exception ex)
             {
-                AppContext.Services.ErrorReporter.ReportError(StringTable.GetString(1084424), ex);
+                AppContext.Services.Errors.ReportError(StringTable.GetString(1084424), ex);
             }
         }
 
@@ -578,7 +578,7 @@ namespace App
                     return;
                 }
 
-                AppContext.Services.Dispatcher.StopTimer(refreshTimer);
+                AppContext.Services.PropertyNotifier.CancelAction(refreshTimer);
                 refreshTimer = null;
                 refreshAttempts = 0;
                 return;
@@ -594,7 +594,7 @@ namespace App
             AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.CacheEntry12Text, null);
             // The interval arguments are passed straight to the dispatcher, whose units are its
             // own.
-            refreshTimer = AppContext.Services.Dispatcher.StartTimer(10, 0, StringTable.GetString(1084461));
+            refreshTimer = AppContext.Services.PropertyNotifier.CreateAction(10, 0, StringTable.GetString(1084461));
             refreshTimer.IsRepeating = true;
             refreshTimer.Schedule(new Action(LoadRootHud));
             // Sets the counter to 1 so that later loads take the counting branch above.

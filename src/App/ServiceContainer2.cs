@@ -13,14 +13,14 @@ namespace App
         internal ServiceContainer2(ApiClientBase apiClient)
         {
             this.Connection = apiClient;
-            AppContext.Services.ObjectTracker.Register(this);
+            AppContext.Services.Logger.Track(this);
         }
 
         /// <summary>
         /// Runs on the finalizer thread at a time the garbage collector picks, so the tracker may
         /// still list this instance long after its last use.
         /// </summary>
-        ~ServiceContainer2() { AppContext.Services.ObjectTracker.Unregister(this); }
+        ~ServiceContainer2() { AppContext.Services.Logger.Release(this); }
 
         internal ApiClientBase Connection { get; private set; }
 
@@ -75,7 +75,7 @@ namespace App
             {
                 if ((sessionClient == null))
                 {
-                    sessionClient = new ZoneService(this.Connection, AppContext.GameState.Communication, AppContext.Services.MapDefaults, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    sessionClient = new ZoneService(this.Connection, AppContext.GameState.Communication, AppContext.Services.PlayerState, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return sessionClient;
             }
@@ -99,7 +99,7 @@ namespace App
             {
                 if ((profileClient == null))
                 {
-                    profileClient = new ServiceClient(this.Connection, AppContext.GameState.Communication, AppContext.Services.MapDefaults, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    profileClient = new ServiceClient(this.Connection, AppContext.GameState.Communication, AppContext.Services.PlayerState, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return profileClient;
             }
@@ -119,7 +119,7 @@ namespace App
             {
                 if ((zoneClient == null))
                 {
-                    zoneClient = new LaunchService(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    zoneClient = new LaunchService(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return zoneClient;
             }
@@ -139,7 +139,7 @@ namespace App
             {
                 if ((depotClient == null))
                 {
-                    depotClient = new FortRequestHandler(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    depotClient = new FortRequestHandler(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return depotClient;
             }
@@ -159,7 +159,7 @@ namespace App
             {
                 if ((messageClient == null))
                 {
-                    messageClient = new MessagingClient(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    messageClient = new MessagingClient(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return messageClient;
             }
@@ -180,7 +180,7 @@ namespace App
                 if ((commandClient == null))
                 {
                     // Unlike the other clients this one gets null in place of the error reporter.
-                    commandClient = new FortLogger(this.Connection, AppContext.GameState.Communication, null, AppContext.Services.ScreenInfo, false);
+                    commandClient = new FortLogger(this.Connection, AppContext.GameState.Communication, null, AppContext.Services.Session, false);
                 }
                 return commandClient;
             }
@@ -200,7 +200,7 @@ namespace App
             {
                 if ((missionClient == null))
                 {
-                    missionClient = new StoreClient(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    missionClient = new StoreClient(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return missionClient;
             }
@@ -220,7 +220,7 @@ namespace App
             {
                 if ((fortClient == null))
                 {
-                    fortClient = new NotificationService(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    fortClient = new NotificationService(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return fortClient;
             }
@@ -240,7 +240,7 @@ namespace App
             {
                 if ((deploymentClient == null))
                 {
-                    deploymentClient = new PlayerApi(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    deploymentClient = new PlayerApi(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return deploymentClient;
             }
@@ -260,7 +260,7 @@ namespace App
             {
                 if ((leaderboardClient == null))
                 {
-                    leaderboardClient = new PlayerService(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    leaderboardClient = new PlayerService(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return leaderboardClient;
             }
@@ -280,7 +280,7 @@ namespace App
             {
                 if ((itemClient == null))
                 {
-                    itemClient = new AtlantisService(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    itemClient = new AtlantisService(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return itemClient;
             }
@@ -300,7 +300,7 @@ namespace App
             {
                 if ((memorialClient == null))
                 {
-                    memorialClient = new ChatService(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    memorialClient = new ChatService(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return memorialClient;
             }
@@ -324,7 +324,7 @@ namespace App
             {
                 if ((receiptClient == null))
                 {
-                    receiptClient = new MissionService(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    receiptClient = new MissionService(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return receiptClient;
             }
@@ -338,7 +338,7 @@ namespace App
             {
                 if ((this.skinClient == null))
                 {
-                    this.skinClient = new SkinService(this.Connection, AppContext.GameState.Communication, AppContext.Services.ErrorReporter, AppContext.Services.ScreenInfo, false);
+                    this.skinClient = new SkinService(this.Connection, AppContext.GameState.Communication, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return this.skinClient;
             }

@@ -31,6 +31,7 @@ internal class ServiceContainer3 : IAppServices
     private IPropertyRaiser _propertyNotifier;
     private IZoneLoaderFactory _zoneLoaders;
     private ILocalNotifications _notifications;
+    private ITelemetrySink _analytics;
     private IMessageBus _messages;
     private IDeviceInfo _deviceInfo;
     private SkinManager _tutorial;
@@ -256,6 +257,22 @@ internal class ServiceContainer3 : IAppServices
             }
 
             return _notifications;
+        }
+    }
+
+    /// <summary>
+    /// A reporter of its own for spend events, created on first use like Storage.
+    /// </summary>
+    public ITelemetrySink Analytics
+    {
+        get
+        {
+            if (_analytics == null)
+            {
+                _analytics = new AnalyticsReporter(Session, DeviceInfo, _mainActivity);
+            }
+
+            return _analytics;
         }
     }
 

@@ -40,12 +40,12 @@ namespace App
 			RunInline = runInline;
 			// Registered for tracking here and removed in the finalizer, so each instance stays
 			// listed until it is collected.
-			AppContext.Services.ObjectTracker.AddInstance(this);
+			AppContext.Services.Logger.Track(this);
 		}
 
 		~ServiceHandlerBase()
 		{
-			AppContext.Services.ObjectTracker.RemoveInstance(this);
+			AppContext.Services.Logger.Release(this);
 		}
 
 		static private string _AuthToken;
@@ -105,7 +105,7 @@ namespace App
 			if ((int)statusCode == 401)
 			{
 				// User Unauthorized
-				AppContext.Services.Dispatcher.Notify<NullRecord>(new Action<NullRecord>(AppContext.Services.ObjectSerializer.Inflate), new NullRecord(), StringTable.GetString(1089462));
+				AppContext.Services.PropertyNotifier.Notify<NullRecord>(new Action<NullRecord>(AppContext.Services.Messages.Publish), new NullRecord(), StringTable.GetString(1089462));
 
 				var unauthorized = new ResponseBase() { AuthorizationFailed = true };
 				unauthorized.ResponseStatuses = new List<CommandResult>();
@@ -117,7 +117,7 @@ namespace App
 					// carries no statuses, only AuthorizationFailed.
 					if (first.CodeType == ResultCodes.BannedUserOrDevice)
 					{
-						AppContext.Services.Dispatcher.Notify<TextModel>(new Action<TextModel>(AppContext.Services.ObjectSerializer.Inflate), new TextModel() { Text = first.Message }, StringTable.GetString(1089462));
+						AppContext.Services.PropertyNotifier.Notify<TextModel>(new Action<TextModel>(AppContext.Services.Messages.Publish), new TextModel() { Text = first.Message }, StringTable.GetString(1089462));
 						return unauthorized;
 					}
 					unauthorized.ResponseStatuses.AddRange(response.ResponseStatuses);
@@ -171,12 +171,12 @@ namespace App
 				{
 					// Zone Status /////////////////////////////////////////////////
 					if (response.HUD != null && response.HUD.FactionId > 0)
-					  AppContext.Services.ObjectSerializer.Inflate(response.HUD);
+					  AppContext.Services.Messages.Publish(response.HUD);
 
 					if (response.CurrentZone != null)
 					{
 						response.CurrentZone.IsCurrent = true;
-						AppContext.Services.ObjectSerializer.Inflate(response.CurrentZone);
+						AppContext.Services.Messages.Publish(response.CurrentZone);
 					}
 
 					// A 403 whose body reports success is turned into a failure by adding a
@@ -314,7 +314,7 @@ namespace App
 			{
 				try 
 				{ 
-					AppContext.Services.ObjectSerializer.Inflate(data);
+					AppContext.Services.Messages.Publish(data);
 				}
 				catch (Exception e)
 				{
@@ -340,7 +340,7 @@ namespace App
 				response.ResponseStatuses.Add(new CommandResult() { Code = -6, Message = descriptionPrefix, MessageType = MessageTypes.Failure });
 			}
 
-			AppContext.Services.Gate.Log(LogSeverityEnum.ERROR, message + StringTable.GetString(1088570) + (e != null ? e.Message : null ?? string.Empty), e);
+			AppContext.Services.Storage.Log(LogSeverityEnum.Error, message + StringTable.GetString(1088570) + (e != null ? e.Message : null ?? string.Empty), e);
 		}
 
 		public virtual void OnReset()

@@ -19,12 +19,12 @@ namespace App
     {
       try
       {
-        if (!AppContext.Services.MapSettings.IsLoaded)
+        if (!AppContext.Services.Profile.IsReady)
         {
-          await AppContext.Services.MapSettings.LoadAsync();
+          await AppContext.Services.Profile.LoadAsync();
         }
 
-        string strLanguage = AppContext.Services.MapSettings.Current.SelectedCulture;
+        string strLanguage = AppContext.Services.Profile.Settings.SelectedCulture;
 
         // Returning here skips the device-culture fallback; an empty saved culture falls through
         // to it instead.

@@ -9,11 +9,6 @@ namespace App
 	public partial class SettingsStore
 	{
 		/// <summary>
-		/// This is set only at construction; there is no setter.
-		/// </summary>
-		public string Owner { get; }
-
-		/// <summary>
 		/// Every NamedAmount property in this class follows the same pattern. It looks up one key,
 		/// falls back on failure or a missing name, and returns a fresh default object each time
 		/// the fallback is taken. Because of that, callers should not rely on reference equality
@@ -961,13 +956,13 @@ namespace App
 		}
 
 		/// <summary>
-		/// Reloading is simply an awaited LoadAsync. Exceptions from the load propagate to the
-		/// caller of this method. The getters are not affected by them, since they catch their own
-		/// failures.
+		/// Reloading is the same load as LoadSync; StartLoad already runs this method on the
+		/// thread pool. LoadSync reports a failed load as a status instead of throwing, and the
+		/// getters catch their own failures.
 		/// </summary>
 		private async Task RefreshAsync()
 		{
-			await LoadAsync();
+			LoadSync();
 		}
 	}
 }

@@ -510,7 +510,7 @@ namespace App
 
 				new ItemCatalog2(),
 
-				new LocaleTable(),
+				new ItemCatalog3(),
 
 				new LocaleCatalog()
 			};

@@ -49,7 +49,7 @@ namespace App {
 
 			viewModel.refreshCommSettings();
 			IsVisible = true;
-			AppContext.Services.Navigator.SetCurrentPage(NavPages.Chat_Settings);
+			AppContext.Services.Navigation.ShowPage(NavPages.Chat_Settings);
 		}
 
 		private void BuildLayout() {
@@ -351,7 +351,7 @@ namespace App {
 
 		private void OpenMessageReport(string messageId) {
 			var page = new MessageReportPage(messageId);
-			AppContext.Services.Navigator.PushPage(page);
+			AppContext.Services.Navigation.SetContext(page);
 		}
 
 		/// <summary>
@@ -373,7 +373,7 @@ namespace App {
 
 		private void RefreshCommSettings() { viewModel.refreshCommSettings(); }
 
-		private void GoBack() { AppContext.Services.Navigator.GoBack(); }
+		private void GoBack() { AppContext.Services.Navigation.ScheduleLaunchCheck(); }
 
 		private void OnRefreshingCommSettingsChanged() { commSettingsRefreshingLabel.IsVisible = viewModel.RefreshingCommSettings; }
 

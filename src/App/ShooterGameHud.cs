@@ -601,7 +601,7 @@ namespace App
     {
       get
       {
-        return "GPS Time is behind server by " + ((int) AppContext.GameState.HudState.CurrentServerTimeUtc.Subtract(AppContext.Services.MapDefaults.StartedAt).TotalSeconds).ToString() + " seconds";
+        return "GPS Time is behind server by " + ((int) AppContext.GameState.Hud.CurrentServerTimeUtc.Subtract(AppContext.Services.PlayerState.StartedAt).TotalSeconds).ToString() + " seconds";
       }
     }
 
@@ -609,7 +609,7 @@ namespace App
     {
       get
       {
-        return "Since last move " + ((int) AppContext.GameState.HudState.CurrentServerTimeUtc.Subtract(AppContext.Services.MapDefaults.EndedAt).TotalSeconds).ToString() + " seconds ago";
+        return "Since last move " + ((int) AppContext.GameState.Hud.CurrentServerTimeUtc.Subtract(AppContext.Services.PlayerState.EndedAt).TotalSeconds).ToString() + " seconds ago";
       }
     }
 
@@ -1320,7 +1320,7 @@ namespace App
       {
         // The local player is found by the HUD player id and the partner by the joined player's
         // id; either may be absent, and that side's values are then left unchanged.
-        GameOverPlayerStats player1 = stats.PlayerStats.Where<GameOverPlayerStats>((Func<GameOverPlayerStats, bool>) (player => player.PlayerId == AppContext.GameState.HudState.PlayerId)).FirstOrDefault<GameOverPlayerStats>();
+        GameOverPlayerStats player1 = stats.PlayerStats.Where<GameOverPlayerStats>((Func<GameOverPlayerStats, bool>) (player => player.PlayerId == AppContext.GameState.Hud.PlayerId)).FirstOrDefault<GameOverPlayerStats>();
         GameOverPlayerStats player2 = stats.PlayerStats.Where<GameOverPlayerStats>((Func<GameOverPlayerStats, bool>) (player => player.PlayerId == this.JoinGamePlayerId)).FirstOrDefault<GameOverPlayerStats>();
         if (player1 != null)
         {
@@ -1397,7 +1397,7 @@ namespace App
       // The timer stops before the disconnect is awaited, so no ping is sent on a connection that
       // is being closed.
       this.StopPongTimer();
-      await AppContext.Services.ShooterHandler.Disconnect();
+      await AppContext.Services.Social.Disconnect();
       this.CurrentGameStatus = GameStatusEnum.None;
       this.RaiseStatusProperties();
     }
@@ -1410,7 +1410,7 @@ namespace App
     {
       if (this.pongTimer != null)
         return;
-      this.pongTimer = AppContext.Services.Dispatcher.CreateTimer(1, 0, "PongTimer");
+      this.pongTimer = AppContext.Services.PropertyNotifier.CreateAction(1, 0, "PongTimer");
       this.pongTimer.Schedule(new Action(this.OnPongTimer));
     }
 
@@ -1456,7 +1456,7 @@ namespace App
       {
         // On first assignment the local player takes the bottom slot; otherwise a known bottom id
         // is used, and with no id at all the first listed player is taken.
-        bottomPlayer = state.Players.Where<ShooterPlayerResponse>((Func<ShooterPlayerResponse, bool>) (player => player.PlayerId == AppContext.GameState.HudState.PlayerId)).FirstOrDefault<ShooterPlayerResponse>();
+        bottomPlayer = state.Players.Where<ShooterPlayerResponse>((Func<ShooterPlayerResponse, bool>) (player => player.PlayerId == AppContext.GameState.Hud.PlayerId)).FirstOrDefault<ShooterPlayerResponse>();
         if (bottomPlayer == null)
         {
           if (this.BottomPlayerId > 0)
@@ -1703,19 +1703,19 @@ namespace App
     {
       ShooterJoinGameRequest sr = new ShooterJoinGameRequest()
       {
-        Codename = AppContext.GameState.HudState.Codename,
+        Codename = AppContext.GameState.Hud.Codename,
         JoinCodename = this.JoinGameCodename,
-        Version = AppContext.Services.ScreenInfo.Version
+        Version = AppContext.Services.Session.UserId
       };
       // The join is tagged so its reply measures round-trip time like a ping.
       this.TagRequestForPing(sr);
-      bool ok = await AppContext.Services.ShooterHandler.JoinGame(sr);
+      bool ok = await AppContext.Services.Social.JoinGame(sr);
       if (ok)
       {
         this.startRequestedAt = DateTime.UtcNow;
         this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.StartInProgress));
         this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.ShowStartButton));
-        AppContext.Services.Dispatcher.RunOnce(5, 0, new Action(this.OnStartTimerExpired), "StartGameOverlayOnTimerExpired", false);
+        AppContext.Services.PropertyNotifier.ScheduleAction(5, 0, new Action(this.OnStartTimerExpired), "StartGameOverlayOnTimerExpired", false);
       }
       else
         this.DisconnectGame();
@@ -1791,7 +1791,7 @@ namespace App
       this.PrecheckSeparateByMetersText = SettingsStore.Instance.SettingText244 + StringTable.GetString(870) + string.Format(SettingsStore.Instance.Setting76Value3, (object) response.AdditionalSeparationMetersAfterPenaltiesRequired);
       // Both players are matched by codename rather than id; an absent player keeps the previous
       // text.
-      PlayerDistanceStats playerDistanceStats1 = response.PlayerStats.Where<PlayerDistanceStats>((Func<PlayerDistanceStats, bool>) (stats => stats.Codename == AppContext.GameState.HudState.Codename)).FirstOrDefault<PlayerDistanceStats>();
+      PlayerDistanceStats playerDistanceStats1 = response.PlayerStats.Where<PlayerDistanceStats>((Func<PlayerDistanceStats, bool>) (stats => stats.Codename == AppContext.GameState.Hud.Codename)).FirstOrDefault<PlayerDistanceStats>();
       if (playerDistanceStats1 != null)
       {
         this.PrecheckMyAccuracyText = ShooterGpsQualityConverter.GetText(ShooterGpsQualityConverter.GetEnum(playerDistanceStats1.GpsAccuracyStatusId));
@@ -1805,7 +1805,7 @@ namespace App
         this.PrecheckJoinLatencyText = ShooterGpsQualityConverter.GetText(ShooterGpsQualityConverter.GetEnum(playerDistanceStats2.GpsAgeStatusId));
         this.PrecheckJoinLatencySecText = string.Format(SettingsStore.Instance.SettingText254, (object) playerDistanceStats2.GpsAgeSeconds);
       }
-      DateTime utcNow = AppContext.GameState.HudState.CurrentServerTimeUtc;
+      DateTime utcNow = AppContext.GameState.Hud.CurrentServerTimeUtc;
       // The deadline uses server time so it matches the server-time clock read in
       // RefreshGpsStatus.
       this.distanceCheckDeadline = utcNow.AddSeconds((double) response.CountDown);
@@ -1833,7 +1833,7 @@ namespace App
 
     public void RefreshGpsStatus()
     {
-      IEnergyState gps = AppContext.Services.MapDefaults;
+      IEnergyState gps = AppContext.Services.PlayerState;
       // Each threshold is an exclusive upper bound checked from best to worst; a value equal to a
       // bound falls into the next lower grade.
       this.GpsAccuracyM = (int) gps.Speed;
@@ -1849,7 +1849,7 @@ namespace App
       else
         this.GpsAccuracyScore = SettingsStore.Instance.Setting55Value3 + StringTable.GetString(880) + SettingsStore.Instance.Setting52Value3;
       // The absolute age counts a fix stamped ahead of server time as being that many seconds old.
-      long gpsAgeSeconds = (long) Math.Abs(AppContext.GameState.HudState.CurrentServerTimeUtc.Subtract(this.GpsTimeStamp).TotalSeconds);
+      long gpsAgeSeconds = (long) Math.Abs(AppContext.GameState.Hud.CurrentServerTimeUtc.Subtract(this.GpsTimeStamp).TotalSeconds);
       if (gpsAgeSeconds < ShooterGpsQualityConverter.GetMaxSecondsForQuality(ShooterGpsQualityEnum.Excellent))
         this.GpsTimeScore = SettingsStore.Instance.Setting56Value3 + StringTable.GetString(880) + SettingsStore.Instance.Setting53Value3;
       else if (gpsAgeSeconds < ShooterGpsQualityConverter.GetMaxSecondsForQuality(ShooterGpsQualityEnum.Good))
@@ -1860,7 +1860,7 @@ namespace App
         this.GpsTimeScore = SettingsStore.Instance.Setting56Value3 + StringTable.GetString(880) + SettingsStore.Instance.Setting52Value3;
       this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.GpsDebugTimeBehindServer));
       this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.GpsDebugTimeSinceNewLocation));
-      int totalSeconds = (int) this.distanceCheckDeadline.Subtract(AppContext.GameState.HudState.CurrentServerTimeUtc).TotalSeconds;
+      int totalSeconds = (int) this.distanceCheckDeadline.Subtract(AppContext.GameState.Hud.CurrentServerTimeUtc).TotalSeconds;
       // The countdown appears on the abort button only while 0 to 599 seconds remain; past the
       // deadline, or with the MaxValue default, the label is left unchanged.
       if (totalSeconds < 0 || totalSeconds >= 600)
@@ -1894,11 +1894,11 @@ namespace App
       ShooterRequestBase sr = new ShooterRequestBase()
       {
         GameKey = this.lastGameState?.GameKey ?? string.Empty,
-        Codename = AppContext.GameState.HudState.Codename,
-        Version = AppContext.Services.ScreenInfo.Version
+        Codename = AppContext.GameState.Hud.Codename,
+        Version = AppContext.Services.Session.UserId
       };
       this.TagRequestForPing(sr);
-      await AppContext.Services.ShooterHandler.SendRequest(sr);
+      await AppContext.Services.Social.SendRequest(sr);
     }
 
     private void SelectWeapon(ShooterWeaponEnum weapon)
@@ -1926,11 +1926,11 @@ namespace App
       {
         WeaponTypeId = ShooterWeaponConverter.GetId(weapon),
         GameKey = this.lastGameState?.GameKey ?? string.Empty,
-        Codename = AppContext.GameState.HudState.Codename,
-        Version = AppContext.Services.ScreenInfo.Version
+        Codename = AppContext.GameState.Hud.Codename,
+        Version = AppContext.Services.Session.UserId
       };
       this.TagRequestForPing((ShooterRequestBase) weaponRequest);
-      await AppContext.Services.ShooterHandler.SendWeaponRequest(weaponRequest);
+      await AppContext.Services.Social.SendWeaponRequest(weaponRequest);
     }
 
     public void SelectShieldCannon()
@@ -1998,11 +1998,11 @@ namespace App
       ShooterRequestBase sr = new ShooterRequestBase()
       {
         GameKey = this.lastGameState?.GameKey ?? string.Empty,
-        Codename = AppContext.GameState.HudState.Codename,
-        Version = AppContext.Services.ScreenInfo.Version
+        Codename = AppContext.GameState.Hud.Codename,
+        Version = AppContext.Services.Session.UserId
       };
       this.TagRequestForPing(sr);
-      await AppContext.Services.ShooterHandler.SendMoveRequest(sr);
+      await AppContext.Services.Social.SendMoveRequest(sr);
     }
 
     public void AbortGame()
@@ -2015,11 +2015,11 @@ namespace App
       ShooterRequestBase shooterRequestBase = new ShooterRequestBase()
       {
         GameKey = this.lastGameState?.GameKey ?? string.Empty,
-        Codename = AppContext.GameState.HudState.Codename,
-        Version = AppContext.Services.ScreenInfo.Version
+        Codename = AppContext.GameState.Hud.Codename,
+        Version = AppContext.Services.Session.UserId
       };
       this.TagRequestForPing(shooterRequestBase);
-      await AppContext.Services.ShooterHandler.SendActionRequest(shooterRequestBase);
+      await AppContext.Services.Social.SendActionRequest(shooterRequestBase);
     }
   }
 }

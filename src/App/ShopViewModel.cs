@@ -217,7 +217,7 @@ namespace App
 		{
 			int consumableItemId = ConsumableConverter.GetConsumableId(consumableEnum);
 
-			PlayerInventoryEntry playerInventoryEntry = AppContext.Services.MapSettings.Inventory
+			PlayerInventoryEntry playerInventoryEntry = AppContext.Services.Profile.Inventory
 				.Where(w => w.ConsumableItemId == consumableItemId)
 				.FirstOrDefault();
 
@@ -287,7 +287,7 @@ namespace App
 
 					// The two antivirus consumables are never listed. Price lookups for them
 					// return 0, and purchases of them do nothing.
-					List<ConsumableItem> consumableItems = AppContext.Services.MapSettings.Consumables
+					List<ConsumableItem> consumableItems = AppContext.Services.Profile.Consumables
 						.Where(w => w.ConsumableType != ConsumableEnum.Sync1DayAntiVirus &&
 								w.ConsumableType != ConsumableEnum.Sync30DayAntiVirus)
 						.OrderBy(o => o.DisplayOrder)
@@ -337,7 +337,7 @@ namespace App
 		public string GetInventoryQuantityText(int consumableItemId)
 		{
 			int qty = 0;
-			PlayerInventoryEntry playerInventoryEntry = AppContext.Services.MapSettings.Inventory
+			PlayerInventoryEntry playerInventoryEntry = AppContext.Services.Profile.Inventory
 				.Where(w => w.ConsumableItemId == consumableItemId)
 				.FirstOrDefault();
 
@@ -375,7 +375,7 @@ namespace App
 				return;
 			}
 
-			AppContext.Api.Store.BuyConsumable(consumableItemId, quantity, purchaseType, (response) =>
+			AppContext.Api.MissionClient.PurchaseConsumable(consumableItemId, quantity, purchaseType, (response) =>
 			{
 				string reason;
 
@@ -402,12 +402,12 @@ namespace App
 					// walkthrough step.
 					if (consumableItemId == 10)
 					{
-						AppContext.Tutorials.Walkthrough.CompleteStep(WalkthroughEnum.PurchaseRefreshFinalStep);
+						AppContext.Tutorial.Walkthrough.MarkStepDone(WalkthroughEnum.PurchaseRefreshFinalStep);
 					}
 
-					AppContext.Services.InventoryCache.Update(response.PlayerInventory);
+					AppContext.Services.Messages.Publish(response.PlayerInventory);
 
-					AppContext.GameState.Overlay.UpdateDetailedMessages(response.ResponseStatuses);
+					AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
 					LastPurchaseBackgroundSkinColor = SkinColors.Success;
 					LastPurchaseStatus = SettingsStore.Instance.Value21;
 				}
@@ -557,7 +557,7 @@ namespace App
 		{
 			// Items are cast to ScopeUpgradesContentResponse; an element of another type throws
 			// here.
-			List<ScopeUpgradesContentResponse> allUpgrades = AppContext.Services.MapSettings.ScopeUpgradeItems
+			List<ScopeUpgradesContentResponse> allUpgrades = AppContext.Services.Profile.ScopeUpgradeItems
 				.Select(s => (ScopeUpgradesContentResponse)s)
 				.ToList();
 
@@ -566,7 +566,7 @@ namespace App
 				upgrade.SetUpgradeContent(allUpgrades);
 			}
 
-			string botRegenUpgradeExpiresUtc = AppContext.Services.MapSettings.ScopeUpgrades.BotRegenUpgradeExpiresUtc;
+			string botRegenUpgradeExpiresUtc = AppContext.Services.Profile.ScopeUpgrades.BotRegenUpgradeExpiresUtc;
 
 			// If the expiry string is empty or fails to parse, the previous expiry text is kept,
 			// not cleared.
@@ -581,9 +581,9 @@ namespace App
 				}
 			}
 
-			this.BotRegenBonusPercent = AppContext.Services.MapSettings.ScopeUpgrades.BonusScopeRegenDayPct;
+			this.BotRegenBonusPercent = AppContext.Services.Profile.ScopeUpgrades.BonusScopeRegenDayPct;
 
-			this.ApplyScopeUpgradeEntries(AppContext.Services.MapSettings.ScopeUpgrades.Entries, AppContext.GameState.Hud.CurrentLevel);
+			this.ApplyScopeUpgradeEntries(AppContext.Services.Profile.ScopeUpgrades.Entries, AppContext.GameState.Hud.CurrentLevel);
 		}
 
 		/// <summary>
@@ -706,7 +706,7 @@ namespace App
 		{
 			this.PurchaseInProgress = true;
 
-			AppContext.Api.Store.BuyUpgrade(upgradeId, purchaseType, (response) =>
+			AppContext.Api.MissionClient.PurchaseUpgrade(upgradeId, purchaseType, (response) =>
 			{
 				ScopeUpgradeItem purchasedUpgrade;
 				string reason;
@@ -717,7 +717,7 @@ namespace App
 				{
 					this.LastUpgradePurchaseSuccessful = true;
 
-					List<ScopeUpgradeItem> allUpgrades = AppContext.Services.MapSettings.ScopeUpgradeItems;
+					List<ScopeUpgradeItem> allUpgrades = AppContext.Services.Profile.ScopeUpgradeItems;
 					ConsumableItemViewModel consumableInfo;
 
 					purchasedUpgrade = allUpgrades
@@ -768,8 +768,8 @@ namespace App
 
 					this.LastPurchaseBackgroundSkinColor = SkinColors.Success;
 					this.LastPurchaseStatus = SettingsStore.Instance.Value21;
-					AppContext.Services.InventoryCache.Update(response.PlayerUpgrades);
-					AppContext.GameState.Overlay.UpdateDetailedMessages(response.ResponseStatuses);
+					AppContext.Services.Messages.Publish(response.PlayerUpgrades);
+					AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
 				}
 				else
 				{

@@ -153,7 +153,7 @@ namespace App
 
         public async Task<SkinDefinitionResponse> FetchSkinDefinitionAsync(string skinName)
         {
-            var temp = await AppContext.Api.SkinApiClient.DownloadSkinDefinitionAsync(skinName);
+            var temp = await AppContext.Api.SkinClient.GetSkinDefinition(skinName);
             if (temp.Success)
             {
                 // This must run before the definition is written. The reset deletes every cached
@@ -170,17 +170,17 @@ namespace App
 
         public async Task ResetSkinStateAsync()
         {
-            if (AppContext.Services.AssetLoader.SkinDefinition != null)
+            if (AppContext.Services.Tutorial.SkinDefinition != null)
             {
                 // Shared loader and map state is cleared only when a definition was loaded. Cached
                 // files are deleted either way.
-                AppContext.Services.AssetLoader.SkinDefinition = null;
-                AppContext.Services.MapSettings.CpuInfo.SelectedSkin = null;
+                AppContext.Services.Tutorial.SkinDefinition = null;
+                AppContext.Services.Profile.Settings.SelectedSkin = null;
 
-                AppContext.Services.MapSettings.Reset();
+                AppContext.Services.Profile.Reset();
             }
 
-            await AppContext.Services.AssetLoader.ClearCachedSkinsAsync();
+            await AppContext.Services.Tutorial.ClearCachedSkinsAsync();
         }
 
         public async Task WriteCachedBytesAsync(string skinNameHash, byte[] data)

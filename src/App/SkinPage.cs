@@ -98,7 +98,7 @@ namespace App
 
 			grid.Children.Add(new ThemedLabel
 			{
-				Text = SettingsStore.Strings.Setting05Value3.ToUpper(),
+				Text = SettingsStore.Instance.Setting05Value3.ToUpper(),
 				NamedFontSize = Xamarin.Forms.NamedSize.Large,
 				ForegroundTheme = SkinColors.Primary1,
 				VerticalTextAlignment = TextAlignment.Center,
@@ -114,14 +114,14 @@ namespace App
 
 			Children.Add(new ThemedLabel
 			{
-				Text = SettingsStore.Strings.SettingText784,
+				Text = SettingsStore.Instance.SettingText784,
 				NamedFontSize = Xamarin.Forms.NamedSize.Default,
 				Margin = new Thickness(0, 0, 0, 15),
 			}, 0, 2);
 
 			var hintLabel = new ThemedLabel()
 			{
-				Text = SettingsStore.Strings.SettingThreeText,
+				Text = SettingsStore.Instance.SettingThreeText,
 				NamedFontSize = Xamarin.Forms.NamedSize.Default,
 				Margin = new Thickness(0, 0, 0, 5)
 			};
@@ -139,7 +139,7 @@ namespace App
 
 			var downloadLabel = new ThemedLabel
 			{
-				Text = SettingsStore.Strings.Setting08Value3,
+				Text = SettingsStore.Instance.Setting08Value3,
 				NamedFontSize = Xamarin.Forms.NamedSize.Medium,
 				HorizontalTextAlignment = TextAlignment.Start,
 				TextColor = SkinColorPalette.GetSkinColor(SkinColors.Primary1),
@@ -154,7 +154,7 @@ namespace App
 
 			var downloadButton = new ActionButton
 			{
-				Content = SettingsStore.Strings.Setting06Value3,
+				Content = SettingsStore.Instance.Setting06Value3,
 				HorizontalOptions = LayoutOptions.Center,
 				Margin = new Thickness(30, 0, 30, 20),
 				ClickCommand = new RelayCommand(StringTable.GetString(24734), OnDownloadClicked, null, null)
@@ -172,7 +172,7 @@ namespace App
 
 			var currentSkinTitle = new ThemedLabel
 			{
-				Text = SettingsStore.Strings.SettingText792,
+				Text = SettingsStore.Instance.SettingText792,
 				NamedFontSize = Xamarin.Forms.NamedSize.Medium,
 				HorizontalTextAlignment = TextAlignment.Center,
 				TextColor = SkinColorPalette.GetSkinColor(SkinColors.Primary1),
@@ -195,7 +195,7 @@ namespace App
 
 			var applyButton = new ActionButton
 			{
-				Content = SettingsStore.Strings.ConfigValue222,
+				Content = SettingsStore.Instance.ConfigValue222,
 				HorizontalOptions = LayoutOptions.Center,
 				Margin = new Thickness(30, 10),
 				ClickCommand = new RelayCommand(StringTable.GetString(24707), OnApplyClicked, null, null)
@@ -227,7 +227,7 @@ namespace App
 		public void OnNavigateClicked()
 		{
 			// Leaves this panel through the shared navigator; no state on this page is reset here.
-			AppContext.Services.Navigator.GoBack();
+			AppContext.Services.Navigation.ScheduleLaunchCheck();
 		}
 	}
 }

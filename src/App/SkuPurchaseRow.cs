@@ -165,7 +165,7 @@ namespace App
                 return;
             }
 
-            AppContext.Services.Navigator.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText393, context.Quantity), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, new System.Action<bool>(context.OnConfirmed)));
+            AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText393, context.Quantity), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, new System.Action<bool>(context.OnConfirmed)));
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace App
 
             internal void OnConfirmed(bool confirmed)
             {
-                var navigator = AppContext.Services.Navigator;
+                var navigator = AppContext.Services.Navigation;
                 // The dialog is dismissed before the answer is checked, so it closes whether the
                 // player confirms or cancels.
                 navigator.aj();

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using static App.AppContext.Services;
 
 namespace App
 {
@@ -81,17 +80,17 @@ namespace App
 
         private void OpenPrivacyPolicy()
         {
-            Navigator.ba(Zennorio.Client.Events.NavPages.PrivacyPolicy, 0, null);
+            AppContext.Services.Navigation.NavigateTo(Zennorio.Client.Events.NavPages.PrivacyPolicy, 0, null);
         }
 
         private void OpenTermsOfUse()
         {
-            Navigator.ba(Zennorio.Client.Events.NavPages.TermsOfUse, 0, null);
+            AppContext.Services.Navigation.NavigateTo(Zennorio.Client.Events.NavPages.TermsOfUse, 0, null);
         }
 
         private void OnCloseClicked(Object parameter)
         {
-            Navigator.aj();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         private void OnPurchaseClicked(Object parameter)
@@ -104,8 +103,8 @@ namespace App
 
         private async Task PurchaseAsync()
         {
-            // The store call is made only when Navigator.ak returns true.
-            if (await Navigator.ak())
+            // The store call is made only when CheckLaunchAsync returns true.
+            if (await AppContext.Services.Navigation.CheckLaunchAsync())
             {
                 AppContext.GameState.Store.h(storeSku.PaymentProviderSkuId);
             }

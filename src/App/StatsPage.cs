@@ -47,11 +47,11 @@ namespace App
 
             try
             {
-                await AppContext.Services.MapSettings.InitializeAsync();
-                var selectedCulture = AppContext.Services.MapSettings.Current.SelectedCulture;
+                await AppContext.Services.Profile.LoadAsync();
+                var selectedCulture = AppContext.Services.Profile.Settings.SelectedCulture;
 
                 var loader = new SettingsLoader();
-                await loader.LoadAsync();
+                await loader.MakeSureThisLanguageFlows();
                 // The store default must be set before the Instance texts below are read.
                 SettingsStore.SetDefault(loader);
 
@@ -111,7 +111,7 @@ namespace App
             {
                 stack.Children.Add(new ThemedLabel
                 {
-                    Text = StringTable.GetString(19279) + Math.Round(AppContext.Services.ScreenInfo.Width, 2).ToString() + StringTable.GetString(19282) + Math.Round(AppContext.Services.ScreenInfo.Height, 2).ToString(),
+                    Text = StringTable.GetString(19279) + Math.Round(AppContext.Services.Session.Width, 2).ToString() + StringTable.GetString(19282) + Math.Round(AppContext.Services.Session.Height, 2).ToString(),
                     HorizontalTextAlignment = TextAlignment.Center
                 });
             }

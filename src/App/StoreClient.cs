@@ -22,8 +22,8 @@ namespace App
             var response = new SkuResponse();
             var parameters = new List<NamePair>();
             // Both query parameters are built from the same ScreenInfo.au value.
-            parameters.Add(new NamePair(StringTable.GetString(1081524), global::App.AppContext.Services.ScreenInfo.au.ToString()));
-            parameters.Add(new NamePair(StringTable.GetString(1081539), global::App.AppContext.Services.ScreenInfo.au.ToString()));
+            parameters.Add(new NamePair(StringTable.GetString(1081524), global::App.AppContext.Services.Session.au.ToString()));
+            parameters.Add(new NamePair(StringTable.GetString(1081539), global::App.AppContext.Services.Session.au.ToString()));
             var handler = this.SendRequest(StringTable.GetString(1081507), parameters, false, false, null);
 
             // The flag is set after the request is built and before awaiting it.

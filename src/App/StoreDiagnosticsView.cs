@@ -44,7 +44,7 @@ namespace App
 
 		void GoBack(object parameter)
 		{
-			AppContext.Services.Navigator.aj();
+			AppContext.Services.Navigation.ScheduleLaunchCheck();
 		}
 
 		void OnRefreshClicked(object parameter)
@@ -58,7 +58,7 @@ namespace App
 			// at once.
 			store.StoreDiagnostics.Clear();
 			this.RenderDiagnostics();
-			AppContext.Services.da.ed();
+			AppContext.Services.Catalog.Refresh();
 		}
 
 		void OnPlatformInfoClicked(object parameter)

@@ -23,9 +23,9 @@ namespace App
 
         internal void InitializeForCurrency(InGameCurrencyEnum currencyType)
         {
-            if (AppContext.Services.SkuCatalogAvailable)
+            if (AppContext.Services.IsDebug)
             {
-                AppContext.Services.SkuCatalog.Refresh();
+                AppContext.Services.Catalog.Refresh();
             }
 
             currency = currencyType;
@@ -49,7 +49,7 @@ namespace App
                 BindStore();
             }
 
-            AppContext.Services.Navigator.RegisterPage(NavPages.Bank, this);
+            AppContext.Services.Navigation.NavigateWithResult(NavPages.Bank, this, null);
         }
 
         private void BuildLayout()
@@ -211,7 +211,7 @@ namespace App
 
         private void OpenWebDepot()
         {
-            AppContext.Services.Navigator.NavigateTo(NavPages.WebDepot, 0);
+            AppContext.Services.Navigation.NavigateTo(NavPages.WebDepot, 0);
         }
 
         private void HideDepotNotice()
@@ -229,7 +229,7 @@ namespace App
 
         private void GoBack(object parameter)
         {
-            AppContext.Services.Navigator.GoBack();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         private void BindStore()

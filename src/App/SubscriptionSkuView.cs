@@ -161,7 +161,7 @@ namespace App
                 // navigator. Other platforms start the purchase directly.
                 if (Device.RuntimePlatform == DeviceOS.Android)
                 {
-                    AppContext.Services.Navigator.Push(new SkuPurchaseView(attr.ToString()));
+                    AppContext.Services.Navigation.SetContext(new SkuPurchaseView(attr.ToString()));
                 }
                 else
                 {

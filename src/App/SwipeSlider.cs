@@ -629,7 +629,7 @@ namespace App
         {
             // Gesture events are run through the dispatcher because they change views and start
             // animations.
-            global::App.AppContext.Services.Dispatcher.b(
+            global::App.AppContext.Services.PropertyNotifier.Notify(
                 () =>
                 {
                     if (e.IsEnabled)
@@ -715,7 +715,7 @@ namespace App
         {
             // This takes the same dispatch path as the drag handler. The completion logic here
             // mirrors the half-track branch there, so both paths share the isCompleted guard.
-            global::App.AppContext.Services.Dispatcher.b(
+            global::App.AppContext.Services.PropertyNotifier.Notify(
                 () =>
                 {
                     // A release weight above 100 counts as a flick. It completes regardless of how

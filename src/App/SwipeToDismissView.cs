@@ -260,7 +260,7 @@ namespace App
         {
             // The reset runs through the dispatcher. Until it runs, actionInvoked stays set and
             // further swipes do not invoke the action.
-            AppContext.Services.Dispatcher.Notify(ResetPosition, StringTable.GetString(21306));
+            AppContext.Services.PropertyNotifier.Notify(ResetPosition, StringTable.GetString(21306));
         }
 
         /// <summary>
@@ -402,14 +402,14 @@ namespace App
         {
             // The gesture event only schedules ResolveSwipe through the dispatcher, so the drag is
             // resolved there rather than inside the event handler.
-            AppContext.Services.Dispatcher.Notify(() => ResolveSwipe(dragArgs), StringTable.GetString(21321));
+            AppContext.Services.PropertyNotifier.Notify(() => ResolveSwipe(dragArgs), StringTable.GetString(21321));
         }
 
         private void OnGestureSelected(object sender, WeightedToggle flingArgs)
         {
             // A fling is likewise resolved through the dispatcher rather than inside the event
             // handler.
-            AppContext.Services.Dispatcher.Notify(() => ResolveFling(flingArgs), StringTable.GetString(21337));
+            AppContext.Services.PropertyNotifier.Notify(() => ResolveFling(flingArgs), StringTable.GetString(21337));
         }
 
         /// <summary>

@@ -131,7 +131,7 @@ namespace App
     public void Refresh(int zoneId)
     {
       this.IsRefreshing = true;
-      AppContext.Api.Zones.GetTactical(zoneId, new ResultCallback<TacticalResponse>(this.OnTacticalResponse));
+      AppContext.Api.SessionClient.FetchTactical(zoneId, new ResultCallback<TacticalResponse>(this.OnTacticalResponse));
     }
 
     private void OnTacticalResponse(TacticalResponse response)

@@ -2,7 +2,6 @@ using Zennorio.Client.Enums;
 using System;
 using System.Linq.Expressions;
 using Xamarin.Forms;
-using static App.AppContext.Services;
 
 namespace App
 {
@@ -34,7 +33,7 @@ namespace App
             this.IsVisible = true;
             // Runs on every call and passes Dismiss as the callback, so the view can be closed
             // through Navigator as well as by its own close row.
-            Navigator.ag(Zennorio.Client.Events.NavPages.Tactical, this, new Action<int>(this.Dismiss));
+            AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.Tactical, this, new Action<int>(this.Dismiss));
         }
 
         private void BuildLayout()
@@ -138,8 +137,8 @@ namespace App
 
         internal void Dismiss(int value)
         {
-            // Passes this view's hash code to Navigator.ah.
-            Navigator.ah(this.GetHashCode());
+            // Passes this view's hash code to OpenPanel.
+            AppContext.Services.Navigation.OpenPanel(this.GetHashCode());
             this.IsVisible = false;
         }
 

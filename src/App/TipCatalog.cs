@@ -22,7 +22,7 @@ namespace App
             list.Add(new Tip { Text = SettingsStore.Instance.Setting62Text2 });
             list.Add(new Tip { Text = SettingsStore.Instance.Setting73Text2 });
 
-            list.Add(new Tip { Text = SettingsStore.Instance.BackupSettingText });
+            list.Add(new Tip { Text = SettingsStore.Instance.BackupSetting.Name });
             list.Add(new Tip { Text = SettingsStore.Instance.Setting01Value });
 
             list.Add(new Tip { Text = SettingsStore.Instance.Setting02Value2 });

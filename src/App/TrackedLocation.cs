@@ -17,7 +17,7 @@ namespace App
         
         public TrackedLocation()
         {
-            AppContext.Services.ObjectTracker.Register(this);
+            AppContext.Services.Logger.Track(this);
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace App
         /// </summary>
         ~TrackedLocation()
         {
-            AppContext.Services.ObjectTracker.Unregister(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         public Double Latitude

@@ -227,7 +227,7 @@ namespace App
                 // The indicator is read before AdvanceTutorial runs, so the queued dim acts on the
                 // dot of the step being left, not on the new one.
                 var indicator = paginationImages[overlay.CurrentTutorialStepIndex];
-                AppContext.Services.Dispatcher.BeginInvoke(() => DimIndicator(indicator), StringTable.GetString(5295));
+                AppContext.Services.PropertyNotifier.Notify(() => DimIndicator(indicator), StringTable.GetString(5295));
             }
 
             // This must stay after the indicator is captured. Advancing first would make the dim
@@ -243,7 +243,7 @@ namespace App
                 // The leaving step's dot is taken before StepBack changes the index, as in
                 // ShowNextStep.
                 var indicator = paginationImages[overlay.CurrentTutorialStepIndex];
-                AppContext.Services.Dispatcher.BeginInvoke(() => DimIndicator(indicator), StringTable.GetString(5308));
+                AppContext.Services.PropertyNotifier.Notify(() => DimIndicator(indicator), StringTable.GetString(5308));
             }
 
             // StepBack runs even when there is no previous step; only the dimming is skipped in
@@ -274,7 +274,7 @@ namespace App
 
         private void OpenHelp()
         {
-            AppContext.Services.Navigator.OpenHelp();
+            AppContext.Services.Navigation.GoBack();
         }
 
         public void Dispose()
@@ -353,7 +353,7 @@ namespace App
                 && paginationImages.Count > overlay.CurrentTutorialStepIndex) {
                 //Change the image of the current step to hightlighted
                 var image = this.paginationImages[this.overlay.CurrentTutorialStepIndex];
-                AppContext.Services.Dispatcher.BeginInvoke(() => this.HighlightIndicator(image), StringTable.GetString(5327));
+                AppContext.Services.PropertyNotifier.Notify(() => this.HighlightIndicator(image), StringTable.GetString(5327));
             }
 
             this.previousButton.IsVisible = overlay.HasPreviousTutorialStep;

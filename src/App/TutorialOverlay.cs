@@ -342,7 +342,7 @@ namespace App
 				_tapHint.IsVisible = false;
 				// With animations disabled, the text and the matching control appear at once, with
 				// no typing, sound or fade.
-				if (AppContext.Services.MapSettings.Current.DisableAnimations)
+				if (AppContext.Services.Profile.Settings.DisableAnimations)
 				{
 					_text.Text = _textFull;
 					if (IsActive)
@@ -358,7 +358,7 @@ namespace App
 					return;
 				}
 
-				AppContext.Services.Dispatcher.BeginInvoke(RevealText, StringTable.GetString(4873));
+				AppContext.Services.PropertyNotifier.Notify(RevealText, StringTable.GetString(4873));
 			}
 		}
 
@@ -370,7 +370,7 @@ namespace App
 		{
 			_isShown = false;
 			_tesla.Opacity = 0;
-			AppContext.Services.TypingSound.Stop();
+			AppContext.Services.Animations.Glow();
 			_otherPlayer.TranslationX = -App2.LayoutScale;
 		}
 
@@ -393,17 +393,17 @@ namespace App
 
 		private async Task OnDismissAsync()
 		{
-			await AppContext.Services.Navigator.AdvanceTutorialAsync(ShowHintFlag, OnDismissed);
+			await AppContext.Services.Navigation.ShowAndWaitAsync(ShowHintFlag, OnDismissed);
 		}
 
 		private async Task OnCancelAsync()
 		{
-			await AppContext.Services.Navigator.AdvanceTutorialAsync(ShowHintFlag, OnHidden);
+			await AppContext.Services.Navigation.ShowAndWaitAsync(ShowHintFlag, OnHidden);
 		}
 
 		private async Task OnContinueAsync()
 		{
-			await AppContext.Services.Navigator.AdvanceTutorialAsync(ShowHintFlag, OnConfirmed);
+			await AppContext.Services.Navigation.ShowAndWaitAsync(ShowHintFlag, OnConfirmed);
 		}
 
 		private void RevealText()
@@ -434,8 +434,8 @@ namespace App
 			_isBusy = true;
 			// The sound is stopped before starting so that a new message restarts it instead of
 			// overlapping a running one.
-			AppContext.Services.TypingSound.Stop();
-			AppContext.Services.TypingSound.Start();
+			AppContext.Services.Animations.Glow();
+			AppContext.Services.Animations.Rise();
 
 			while (index <= _textFull.Length)
 			{
@@ -447,7 +447,7 @@ namespace App
 				await Task.Delay(15);
 			}
 
-			AppContext.Services.TypingSound.Stop();
+			AppContext.Services.Animations.Glow();
 			_isBusy = false;
 		}
 

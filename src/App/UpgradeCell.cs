@@ -1,4 +1,5 @@
 using System;
+using Xamarin.Forms;
 using Zennorio.Client.Enums;
 
 namespace App

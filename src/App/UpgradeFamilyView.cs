@@ -446,7 +446,7 @@ namespace App
         {
             if (viewModel.NextUpgradeUnlocked)
             {
-                AppContext.Services.Navigator.ShowPopup(new CurrencyPurchaseView(InGameCurrencyEnum.Qredits));
+                AppContext.Services.Navigation.SetContext(new CurrencyPurchaseView(InGameCurrencyEnum.Qredits));
                 return;
             }
             this.statusLabel.TextColor = SkinColorPalette.GetSkinColor(SkinColors.Alert1);
@@ -458,7 +458,7 @@ namespace App
         {
             if (viewModel.NextUpgradeUnlocked)
             {
-                AppContext.Services.Navigator.ShowPopup(new CurrencyPurchaseView(InGameCurrencyEnum.Cubes));
+                AppContext.Services.Navigation.SetContext(new CurrencyPurchaseView(InGameCurrencyEnum.Cubes));
                 return;
             }
             this.statusLabel.TextColor = SkinColorPalette.GetSkinColor(SkinColors.Alert1);
@@ -470,7 +470,7 @@ namespace App
         {
             if (viewModel.NextUpgradeUnlocked)
             {
-                AppContext.Services.Navigator.ShowPopup(new CurrencyPurchaseView(InGameCurrencyEnum.Coins));
+                AppContext.Services.Navigation.SetContext(new CurrencyPurchaseView(InGameCurrencyEnum.Coins));
                 return;
             }
             this.statusLabel.TextColor = SkinColorPalette.GetSkinColor(SkinColors.Alert1);
@@ -499,7 +499,7 @@ namespace App
                 this.shop.PurchaseUpgrade((int) parameter, InGameCurrencyEnum.Cubes);
                 return;
             }
-            AppContext.Services.Navigator.ShowPopup(
+            AppContext.Services.Navigation.SetContext(
                 new ConfirmDialog(
                     string.Format(SettingsStore.Instance.SettingText393, viewModel.CubePriceForNextUpgradeFormatted),
                     SettingsStore.Instance.Text109, SettingsStore.Instance.Text93,
@@ -507,7 +507,7 @@ namespace App
                     {
                         // The popup is closed before the answer is checked, so it closes for both
                         // confirm and cancel.
-                        AppContext.Services.Navigator.ClosePopup();
+                        AppContext.Services.Navigation.ScheduleLaunchCheck();
                         if (!confirmed)
                         {
                             return;
@@ -527,13 +527,13 @@ namespace App
         {
             if (parameter is int)
             {
-                AppContext.Services.Navigator.ShowPopup(
+                AppContext.Services.Navigation.SetContext(
                     new ConfirmDialog(
                         string.Format(SettingsStore.Instance.Setting25Text3, viewModel.CoinPriceForNextUpgradeFormatted),
                         SettingsStore.Instance.Text109, SettingsStore.Instance.Text93,
                         delegate(bool confirmed)
                         {
-                            AppContext.Services.Navigator.ClosePopup();
+                            AppContext.Services.Navigation.ScheduleLaunchCheck();
                             if (!confirmed)
                             {
                                 return;
@@ -542,6 +542,33 @@ namespace App
                             this.statusLabel.Text = SettingsStore.Instance.Value20;
                             this.ShowStatus();
                             this.shop.PurchaseUpgrade((int) parameter, InGameCurrencyEnum.Coins);
+                        }));
+            }
+        }
+
+        /// <summary>
+        /// Qredit purchases ask for confirmation like coin purchases. A non-int parameter does
+        /// nothing.
+        /// </summary>
+        private void OnQreditsPressed(object parameter)
+        {
+            if (parameter is int)
+            {
+                AppContext.Services.Navigation.SetContext(
+                    new ConfirmDialog(
+                        string.Format(SettingsStore.Instance.SettingText403, viewModel.QreditPriceForNextUpgradeFormatted),
+                        SettingsStore.Instance.Text109, SettingsStore.Instance.Text93,
+                        delegate(bool confirmed)
+                        {
+                            AppContext.Services.Navigation.ScheduleLaunchCheck();
+                            if (!confirmed)
+                            {
+                                return;
+                            }
+                            this.statusLabel.TextColor = SkinColorPalette.GetSkinColor(SkinColors.Foreground1);
+                            this.statusLabel.Text = SettingsStore.Instance.Value20;
+                            this.ShowStatus();
+                            this.shop.PurchaseUpgrade((int) parameter, InGameCurrencyEnum.Qredits);
                         }));
             }
         }

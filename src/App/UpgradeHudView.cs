@@ -155,7 +155,7 @@ namespace App
 
             var lblHeading = new ThemedLabel
             {
-                Text = SettingsStore.Strings.ConfigValue452.ToUpper(),
+                Text = SettingsStore.Instance.ConfigValue452.ToUpper(),
                 NamedFontSize = NamedSize.Large,
                 ForegroundTheme = SkinColors.Primary1,
                 VerticalTextAlignment = TextAlignment.Center,
@@ -192,7 +192,7 @@ namespace App
             // consumable headers.
             gridContent.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1), HeightRequest = 1, VerticalOptions = LayoutOptions.Start }, 0, 0);
             gridContent.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1), HeightRequest = 1, VerticalOptions = LayoutOptions.End }, 0, 0);
-            gridContent.Children.Add(new ThemedLabel { Text = SettingsStore.Strings.SettingText703.ToUpper(), NamedFontSize = NamedSize.Medium, VerticalTextAlignment = TextAlignment.Center }, 0, 0);
+            gridContent.Children.Add(new ThemedLabel { Text = SettingsStore.Instance.SettingText703.ToUpper(), NamedFontSize = NamedSize.Medium, VerticalTextAlignment = TextAlignment.Center }, 0, 0);
 
             // Pushes the top corner blocks down and the bottom corner blocks up by 10, keeping
             // them off the edges of the 150-unit area.
@@ -207,7 +207,7 @@ namespace App
             BorderLastWeekKC = new CachedImageView(false) { ImageKind = RepoHud.LastWeekKillCountBorderEnum, HeightRequest = 50, RotationY = 180, Margin = new Thickness(0, topOffset, 0, 0), BindingContext = RepoHud };
             killStats.Children.Add(BorderLastWeekKC, new Rectangle(0, 0, AbsoluteLayout.AutoSize, 50), AbsoluteLayoutFlags.None);
 
-            var lblLastWeek = new ThemedLabel { Text = SettingsStore.Strings.SettingText693.ToUpper(), NamedFontSize = NamedSize.Micro, Margin = new Thickness(10, 8 + topOffset, 0, 0) };
+            var lblLastWeek = new ThemedLabel { Text = SettingsStore.Instance.SettingText693.ToUpper(), NamedFontSize = NamedSize.Micro, Margin = new Thickness(10, 8 + topOffset, 0, 0) };
             killStats.Children.Add(lblLastWeek, new Rectangle(0, 0, AbsoluteLayout.AutoSize, 50), AbsoluteLayoutFlags.None);
 
             // Places the icon just below the title: the Micro font size plus 12, plus the top
@@ -226,7 +226,7 @@ namespace App
             BorderAtlKC = new CachedImageView(false) { ImageKind = RepoHud.AtlantisKillCountBorderEnum, HeightRequest = 50, Margin = new Thickness(0, topOffset, 0, 0), BindingContext = RepoHud };
             killStats.Children.Add(BorderAtlKC, new Rectangle(1, 0, AbsoluteLayout.AutoSize, 50), AbsoluteLayoutFlags.XProportional);
 
-            var lblAtlKills = new ThemedLabel { Text = SettingsStore.Strings.Text65.ToUpper(), NamedFontSize = NamedSize.Micro };
+            var lblAtlKills = new ThemedLabel { Text = SettingsStore.Instance.Text65.ToUpper(), NamedFontSize = NamedSize.Micro };
             lblAtlKills.Margin = new Thickness(0, 8 + topOffset, 10, 0);
             killStats.Children.Add(lblAtlKills, new Rectangle(1, 0, AbsoluteLayout.AutoSize, 50), AbsoluteLayoutFlags.XProportional);
 
@@ -243,7 +243,7 @@ namespace App
 
             // Bottom labels are anchored from the bottom edge, so the title gets a fixed 42
             // height. That keeps its text near the top of the 50 band.
-            var lblWeekKills = new ThemedLabel { Text = SettingsStore.Strings.SettingText723.ToUpper(), NamedFontSize = NamedSize.Micro, HeightRequest = 42, Margin = new Thickness(10, 0, 0, bottomOffset) };
+            var lblWeekKills = new ThemedLabel { Text = SettingsStore.Instance.SettingText723.ToUpper(), NamedFontSize = NamedSize.Micro, HeightRequest = 42, Margin = new Thickness(10, 0, 0, bottomOffset) };
             killStats.Children.Add(lblWeekKills, new Rectangle(0, 1, AbsoluteLayout.AutoSize, 50), AbsoluteLayoutFlags.YProportional);
 
             // The icon's bottom margin of 15 + bottomOffset lifts it off the bottom to sit beside
@@ -262,7 +262,7 @@ namespace App
             BorderHeat = new CachedImageView(false) { ImageKind = RepoHud.OverheatBorderEnum, HeightRequest = 50, Margin = new Thickness(0, 0, 0, bottomOffset), BindingContext = RepoHud };
             killStats.Children.Add(BorderHeat, new Rectangle(1, 1, AbsoluteLayout.AutoSize, 50), AbsoluteLayoutFlags.PositionProportional);
 
-            var lblHeat = new ThemedLabel { Text = SettingsStore.Strings.Setting26Text3.ToUpper(), NamedFontSize = NamedSize.Micro, HeightRequest = 42, Margin = new Thickness(0, 0, 10, bottomOffset) };
+            var lblHeat = new ThemedLabel { Text = SettingsStore.Instance.Setting26Text3.ToUpper(), NamedFontSize = NamedSize.Micro, HeightRequest = 42, Margin = new Thickness(0, 0, 10, bottomOffset) };
             killStats.Children.Add(lblHeat, new Rectangle(1, 1, AbsoluteLayout.AutoSize, 50), AbsoluteLayoutFlags.PositionProportional);
 
             var lblHeatVal = new ThemedLabel { NamedFontSize = NamedSize.Small, HeightRequest = 50 - ThemedLabel.ResolveFontSize(NamedSize.Micro) - 12, Margin = new Thickness(0, 0, 10, bottomOffset), BindingContext = RepoHud };
@@ -299,12 +299,12 @@ namespace App
             };
             // The caption is text-aligned to the bottom of the top half so it hugs the count
             // beneath it.
-            gridDeploy.Children.Add(new ThemedLabel { Text = SettingsStore.Strings.SettingText753.ToUpper(), NamedFontSize = NamedSize.Micro, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.End }, 0, 0);
+            gridDeploy.Children.Add(new ThemedLabel { Text = SettingsStore.Instance.SettingText753.ToUpper(), NamedFontSize = NamedSize.Micro, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.End }, 0, 0);
 
             var lblDeployCount = new ThemedLabel { NamedFontSize = NamedSize.Large, ForegroundTheme = SkinColors.Primary1, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center, BindingContext = RepoHud };
             lblDeployCount.SetBinding(Label.TextProperty, PropertyNames.NameOf<PlayerState>(vm => vm.DeployCountTodayUtcText));
             gridDeploy.Children.Add(lblDeployCount, 0, 1);
-            gridDeploy.Children.Add(new ThemedLabel { Text = SettingsStore.Strings.SettingText773.ToUpper(), NamedFontSize = NamedSize.Micro, HorizontalTextAlignment = TextAlignment.Center }, 0, 2);
+            gridDeploy.Children.Add(new ThemedLabel { Text = SettingsStore.Instance.SettingText773.ToUpper(), NamedFontSize = NamedSize.Micro, HorizontalTextAlignment = TextAlignment.Center }, 0, 2);
             killStats.Children.Add(gridDeploy, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
 
             gridContent.Children.Add(killStats, 0, 1);
@@ -312,7 +312,7 @@ namespace App
             //upgrades
             gridContent.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1), HeightRequest = 1, VerticalOptions = LayoutOptions.Start, Margin = new Thickness(0, 25, 0, 0) }, 0, 2);
             gridContent.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1), HeightRequest = 1, VerticalOptions = LayoutOptions.End }, 0, 2);
-            gridContent.Children.Add(new ThemedLabel { Text = SettingsStore.Strings.CacheEntry59Text.ToUpper(), NamedFontSize = NamedSize.Medium, VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(0, 25, 0, 0) }, 0, 2);
+            gridContent.Children.Add(new ThemedLabel { Text = SettingsStore.Instance.CacheEntry59Text.ToUpper(), NamedFontSize = NamedSize.Medium, VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(0, 25, 0, 0) }, 0, 2);
 
             var gridUpgradesButton = new Grid { Margin = new Thickness(10, 0) };
             gridUpgradesButton.ColumnDefinitions = new ColumnDefinitionCollection
@@ -326,7 +326,7 @@ namespace App
             };
             // The text is followed by a fixed 30-wide icon column, so the button's width follows
             // the label text.
-            gridUpgradesButton.Children.Add(new ThemedLabel { Text = SettingsStore.Strings.Setting04Text2.ToUpper() + StringTable.GetString(25255), VerticalTextAlignment = TextAlignment.Center }, 0, 0);
+            gridUpgradesButton.Children.Add(new ThemedLabel { Text = SettingsStore.Instance.Setting04Text2.ToUpper() + StringTable.GetString(25255), VerticalTextAlignment = TextAlignment.Center }, 0, 0);
             gridUpgradesButton.Children.Add(new CachedImageView(false) { ImageKind = ImageEnum.ICN_CHAT_OPEN, VerticalOptions = LayoutOptions.Center }, 1, 0);
 
             var btnUpgrades = new ActionButton
@@ -411,7 +411,7 @@ namespace App
             gridBotRegen.RowDefinitions[3].SetBinding(RowDefinition.HeightProperty, PropertyNames.NameOf<ShopViewModel>(vm => vm.ShowBotRegenExpires), converter: new BoolToDoubleConverter(ThemedLabel.ResolvePaddedFontSize(NamedSize.Default)));
 
             gridBotRegen.Children.Add(new CachedImageView(false) { ImageKind = ImageEnum.ICN_UP_REGEN_SM }, 0, 0);
-            gridBotRegen.Children.Add(new ThemedLabel { Text = SettingsStore.Strings.Setting28Value2, NamedFontSize = NamedSize.Medium, VerticalTextAlignment = TextAlignment.Center }, 1, 0);
+            gridBotRegen.Children.Add(new ThemedLabel { Text = SettingsStore.Instance.Setting28Value2, NamedFontSize = NamedSize.Medium, VerticalTextAlignment = TextAlignment.Center }, 1, 0);
 
             var regenLight = new HighlightOverlay { FillColor = SkinColorPalette.GetSkinColor(SkinColors.Primary1), HeightRequest = 10, VerticalOptions = LayoutOptions.Center, Margin = new Thickness(4, 0) };
             // The light only gets the first panel as context when one exists. Otherwise it
@@ -424,7 +424,7 @@ namespace App
             regenLight.SetBinding(HighlightOverlay.OutlineColorProperty, PropertyNames.NameOf<UpgradePanel>(panel => panel.LightColor), converter: new SkinColorConverter3());
             gridBotRegen.Children.Add(regenLight, 0, 1);
 
-            var lblRegenTitle = new ThemedLabel { Text = SettingsStore.Strings.Setting30Value2, VerticalTextAlignment = TextAlignment.Center };
+            var lblRegenTitle = new ThemedLabel { Text = SettingsStore.Instance.Setting30Value2, VerticalTextAlignment = TextAlignment.Center };
             if (Device.RuntimePlatform == StringTable.GetString(25269))
             {
                 HeightRequest = 20;
@@ -435,7 +435,7 @@ namespace App
             lblRegenEquipped.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShopViewModel>(vm => vm.BotRegenEquippedText));
             gridBotRegen.Children.Add(lblRegenEquipped, 2, 1);
 
-            var lblRegenBonus = new ThemedLabel { Text = SettingsStore.Strings.Setting30Value2, TextColor = SkinColorPalette.GetSkinColor(SkinColors.Success), VerticalTextAlignment = TextAlignment.Start };
+            var lblRegenBonus = new ThemedLabel { Text = SettingsStore.Instance.Setting30Value2, TextColor = SkinColorPalette.GetSkinColor(SkinColors.Success), VerticalTextAlignment = TextAlignment.Start };
             // Visibility and the row height above are bound to the same flag, so the label and its
             // row appear together.
             lblRegenBonus.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShopViewModel>(vm => vm.ShowBotRegenBonusPercent));
@@ -451,7 +451,7 @@ namespace App
             //consumables
             gridContent.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1), HeightRequest = 1, VerticalOptions = LayoutOptions.Start, Margin = new Thickness(0, 25, 0, 0) }, 0, 5);
             gridContent.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1), HeightRequest = 1, VerticalOptions = LayoutOptions.End }, 0, 5);
-            gridContent.Children.Add(new ThemedLabel { Text = SettingsStore.Strings.SettingText763.ToUpper(), NamedFontSize = NamedSize.Medium, VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(0, 25, 0, 0) }, 0, 5);
+            gridContent.Children.Add(new ThemedLabel { Text = SettingsStore.Instance.SettingText763.ToUpper(), NamedFontSize = NamedSize.Medium, VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(0, 25, 0, 0) }, 0, 5);
 
             var gridPurchaseButton = new Grid { Margin = new Thickness(10, 0) };
             gridPurchaseButton.ColumnDefinitions = new ColumnDefinitionCollection
@@ -463,7 +463,7 @@ namespace App
             {
                 new RowDefinition { Height = new GridLength(32, GridUnitType.Absolute) },
             };
-            gridPurchaseButton.Children.Add(new ThemedLabel { Text = SettingsStore.Strings.CacheEntry17Text.ToUpper() + StringTable.GetString(25255), VerticalTextAlignment = TextAlignment.Center }, 0, 0);
+            gridPurchaseButton.Children.Add(new ThemedLabel { Text = SettingsStore.Instance.CacheEntry17Text.ToUpper() + StringTable.GetString(25255), VerticalTextAlignment = TextAlignment.Center }, 0, 0);
             gridPurchaseButton.Children.Add(new CachedImageView(false) { ImageKind = ImageEnum.ICN_CHAT_OPEN, VerticalOptions = LayoutOptions.Center }, 1, 0);
 
             var btnPurchase = new ActionButton
@@ -557,12 +557,12 @@ namespace App
         {
             // The 0 argument passed to UpgradePage is a fixed value. The same applies to
             // PurchaseBannerView below.
-            AppContext.Services.Navigator.PushPage(new UpgradePage(0));
+            AppContext.Services.Navigation.SetContext(new UpgradePage(0));
         }
 
         private void OpenPurchases(object parameter)
         {
-            AppContext.Services.Navigator.PushPage(new PurchaseBannerView(0));
+            AppContext.Services.Navigation.SetContext(new PurchaseBannerView(0));
         }
 
         /// <summary>

@@ -226,7 +226,7 @@ namespace App
 
 		private void GoBack(object parameter)
 		{
-			AppContext.Services.Navigator.GoBack();
+			AppContext.Services.Navigation.ScheduleLaunchCheck();
 		}
 
 		private void OnLastUpgradePurchaseChanged()

@@ -89,15 +89,15 @@ namespace App
       viewModel.StatusTextColor = SkinColors.Primary1;
       viewModel.Status1 = SettingsStore.Instance.SettingText454;
       // The server's nonce is needed first; without it no token can be made.
-      NumberResponse numberResponse = await AppContext.Api.Verification.GetNonceAsync();
+      NumberResponse numberResponse = await AppContext.Api.ZoneClient.GetNumberAsync();
       if (numberResponse.Success)
       {
         try
         {
           viewModel.Status1 = SettingsStore.Instance.SettingText444;
           // The nonce goes into the token, which binds it to this check.
-          string token = await AppContext.Services.ScreenInfo.CreateTokenAsync(numberResponse.Number.ToString(), true);
-          ResponseBase responseBase = await AppContext.Api.Verification.VerifyAsync(token);
+          string token = await AppContext.Services.Session.CreateTokenAsync(numberResponse.Number.ToString(), true);
+          ResponseBase responseBase = await AppContext.Api.ZoneClient.SubmitAsync(token);
           viewModel.VerificationPassed = responseBase.Success;
           // On success the button stays disabled, so the check cannot be run again.
           if (viewModel.VerificationPassed)

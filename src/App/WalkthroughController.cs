@@ -34,10 +34,10 @@ namespace App
             switch (_walkthroughModel.Step)
             {
                 case WalkthroughEnum.CreateBaseDoneCreate:
-                    AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.CreateBase);
+                    AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.CreateBase);
                     break;
                 case WalkthroughEnum.PurchaseRefreshFinalStep:
-                    AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.PurchaseRefresh);
+                    AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.PurchaseRefresh);
                     break;
             }
 
@@ -99,7 +99,7 @@ namespace App
         /// </summary>
         private void ShowElementForStep(WalkthroughStep currentStep)
         {
-            AppContext.Services.Navigator.ShowTip(
+            AppContext.Services.Navigation.ShowDialog(
                 currentStep.Text,
                 currentStep.Image,
                 currentStep.IsBlocking,
@@ -118,9 +118,9 @@ namespace App
             // GlobalDisable also blocks the family, which lets new-player chat run after the
             // player has turned walkthroughs off.
             return overrideWalkthroughEnabled
-                ? !AppContext.Services.MapSettings.WalkthroughFamilyAlreadySeen(familyEnum)
-                : !AppContext.Services.MapSettings.WalkthroughFamilyAlreadySeen(familyEnum) &&
-                  !AppContext.Services.MapSettings.WalkthroughFamilyAlreadySeen(WalkthroughFamilyEnum.GlobalDisable);
+                ? !AppContext.Services.Profile.IsWalkthroughCompleted(familyEnum)
+                : !AppContext.Services.Profile.IsWalkthroughCompleted(familyEnum) &&
+                  !AppContext.Services.Profile.IsWalkthroughCompleted(WalkthroughFamilyEnum.GlobalDisable);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace App
                 // sequences never start together.
                 if (CanStart(WalkthroughFamilyEnum.GameIntro))
                 {
-                    AppContext.Services.Navigator.ShowDialog(
+                    AppContext.Services.Navigation.ShowConfirm(
                         SettingsStore.Instance.ConfigValue33,
                         WalkupListGameIntroAddStepsPart2,
                         DismissWalkupFamilyGameIntro);
@@ -170,8 +170,8 @@ namespace App
         /// </summary>
         private void DismissWalkupFamilyGameIntro()
         {
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.GameIntro);
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.GlobalDisable);
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.GameIntro);
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.GlobalDisable);
             ShowElementForStep(
                 new WalkthroughStep(
                     WalkthroughFamilyEnum.GlobalDisable,
@@ -193,8 +193,8 @@ namespace App
                 return;
             }
 
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.GameTips);
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.GameTips);
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue562,
                 ShowMenuButtonTip,
                 null);
@@ -221,7 +221,7 @@ namespace App
         /// </summary>
         public void Finish()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue54,
                 SettingsStore.Instance.ConfigValue602,
                 SettingsStore.Instance.Setting5Text,
@@ -233,7 +233,7 @@ namespace App
 
         private void ShowIntroPage1()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.CacheEntry43Text,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -245,7 +245,7 @@ namespace App
 
         private void ShowIntroPage2()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.CacheEntry44Text,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -257,7 +257,7 @@ namespace App
 
         private void ShowIntroPage3()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.Setting12Text,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -269,7 +269,7 @@ namespace App
 
         private void ShowIntroPage4()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.Setting13Text,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -281,7 +281,7 @@ namespace App
 
         private void ShowIntroPage5()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.Setting52Text,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -293,7 +293,7 @@ namespace App
 
         private void ShowIntroSummary()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.Setting53Text + StringTable.GetString(1172509) + SettingsStore.Instance.ConfigValue582,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -305,7 +305,7 @@ namespace App
 
         private void ShowIntroSkipped()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue582,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -320,7 +320,7 @@ namespace App
         /// </summary>
         private void ShowGuidePage1()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue44,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -332,7 +332,7 @@ namespace App
 
         private void ShowGuidePage2()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue46,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -344,7 +344,7 @@ namespace App
 
         private void ShowGuidePage3()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue47,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -356,7 +356,7 @@ namespace App
 
         private void ShowGuidePage4()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue48,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -368,7 +368,7 @@ namespace App
 
         private void ShowGuidePage5()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue49,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -380,7 +380,7 @@ namespace App
 
         private void ShowGuidePage6()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue50,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -392,7 +392,7 @@ namespace App
 
         private void ShowGuidePage7()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue51,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -404,7 +404,7 @@ namespace App
 
         private void ShowGuidePage8()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue52,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -416,7 +416,7 @@ namespace App
 
         private void ShowGuidePage9()
         {
-            AppContext.Services.Navigator.ShowDialog(
+            AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue53,
                 SettingsStore.Instance.ConfigValue42,
                 SettingsStore.Instance.Text93,
@@ -444,7 +444,7 @@ namespace App
         /// </summary>
         private void WalkupListGameIntroAddStepsPart2()
         {
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.GameIntro);
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.GameIntro);
             ShowNextWalkthrough(false);
         }
 
@@ -463,7 +463,7 @@ namespace App
 
                 if (starFromUpdate)
                 {
-                    AppContext.Services.Navigator.ShowDialog(
+                    AppContext.Services.Navigation.ShowConfirm(
                         SettingsStore.Instance.ConfigValue39,
                         AddCreateBaseWalkthroughSteps,
                         ExecuteTurfPartyWalkthrough_6_17_End);
@@ -474,7 +474,7 @@ namespace App
                 }
             }
             else
-                AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.CreateBase);
+                AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.CreateBase);
         }
 
         /// <summary>
@@ -482,8 +482,8 @@ namespace App
         /// </summary>
         private void ExecuteTurfPartyWalkthrough_6_17_End()
         {
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.CreateBase);
-            AppContext.Services.Navigator.ShowCheckInMessage();
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.CreateBase);
+            AppContext.Services.Navigation.ShowCheckInMessage();
         }
 
         private void AddCreateBaseWalkthroughSteps()
@@ -549,7 +549,7 @@ namespace App
 		        return;
 	        }
 
-	        AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.CreateBase);
+	        AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.CreateBase);
 	        // Clears the queue so that later MarkStepDone calls find no head step and do nothing,
 	        // while a closing tip is still shown.
 	        Steps = new List<WalkthroughStep>();
@@ -580,7 +580,7 @@ namespace App
 
         private void ClearCreateBaseWalkthroughSteps()
         {
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.CreateBase);
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.CreateBase);
             Steps = new List<WalkthroughStep>();
         }
 
@@ -595,7 +595,7 @@ namespace App
                 // a refresh.
                 if (CanStart(WalkthroughFamilyEnum.PurchaseRefresh) && AppContext.GameState.Hud.Cubes > 0)
                 {
-                    AppContext.Services.Navigator.ShowDialog(
+                    AppContext.Services.Navigation.ShowConfirm(
                         SettingsStore.Instance.ConfigValue40,
                         BeginPurchaseRefreshSteps,
                         DismissPurchaseRefresh);
@@ -604,7 +604,7 @@ namespace App
             }
             else
             {
-                AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.PurchaseRefresh);
+                AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.PurchaseRefresh);
             }
 
             return false;
@@ -612,8 +612,8 @@ namespace App
 
         public void DismissPurchaseRefresh()
         {
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.PurchaseRefresh);
-            AppContext.Services.Navigator.ShowCheckInMessage();
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.PurchaseRefresh);
+            AppContext.Services.Navigation.ShowCheckInMessage();
         }
 
         public void BeginPurchaseRefreshSteps()
@@ -665,7 +665,7 @@ namespace App
 
             // Dismissing the family here also unblocks the use-refresh sequence, which waits until
             // PurchaseRefresh can no longer start.
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.PurchaseRefresh);
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.PurchaseRefresh);
             Steps = new List<WalkthroughStep>();
         }
 
@@ -682,7 +682,7 @@ namespace App
                     if (!CanStart(WalkthroughFamilyEnum.PurchaseRefresh))
                     {
                         // Runs only once the player owns package 10.
-                        if (AppContext.Services.MapSettings.HasPackage(10))
+                        if (AppContext.Services.Profile.HasItem(10))
                         {
                             // A single-step sequence; its callback dismisses the family and
                             // empties the queue.
@@ -696,7 +696,7 @@ namespace App
                                     true,
                                     () =>
                                     {
-                                        AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(
+                                        AppContext.Services.Profile.MarkWalkthroughCompleted(
                                             WalkthroughFamilyEnum.UseRefresh);
                                         Steps = new List<WalkthroughStep>();
                                     })
@@ -710,7 +710,7 @@ namespace App
             }
             else
             {
-                AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.UseRefresh);
+                AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.UseRefresh);
             }
 
             return false;
@@ -721,10 +721,10 @@ namespace App
             if (AppContext.GameState.Hud.CurrentLevel < 20)
             {
                 // Requires a live SignalR connection, since the sequence leads into the chat room.
-                if (AppContext.Services.Navigator.IsSignalRWebSocketConnected &&
+                if (AppContext.Services.Navigation.IsSignalRWebSocketConnected &&
                     CanStart(WalkthroughFamilyEnum.NewPlayerChat))
                 {
-                    AppContext.Services.Navigator.ShowDialog(
+                    AppContext.Services.Navigation.ShowConfirm(
                         SettingsStore.Instance.SettingText623,
                         BeginNewPlayerChatSteps,
                         DismissNewPlayerChat);
@@ -733,15 +733,15 @@ namespace App
             }
             else
             {
-                AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.NewPlayerChat);
+                AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.NewPlayerChat);
             }
             return false;
         }
 
         public void DismissNewPlayerChat()
         {
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.NewPlayerChat);
-            AppContext.Services.Navigator.ShowCheckInMessage();
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.NewPlayerChat);
+            AppContext.Services.Navigation.ShowCheckInMessage();
         }
 
         public void BeginNewPlayerChatSteps()
@@ -782,7 +782,7 @@ namespace App
 
         private void ClearNewPlayerChatWalkthroughSteps()
         {
-            AppContext.Services.MapSettings.PerformDismissWalkthroughFamily(WalkthroughFamilyEnum.NewPlayerChat);
+            AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.NewPlayerChat);
             Steps = new List<WalkthroughStep>();
         }
 

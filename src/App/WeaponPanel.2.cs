@@ -11,7 +11,7 @@ namespace App
 		{
 			// The delegates below are all assigned before BindingContext is set and before f()
 			// runs, so any of them raised from that point onward already has a handler.
-			anchor = AppContext.GameState.e();
+			anchor = AppContext.GameState.CreateShooter();
 			anchor.JoinGameCodename = joinCodename;
 			anchor.JoinGameImageUrl = joinImageUrl;
 			anchor.JoinGamePlayerId = joinPlayerId;
@@ -33,8 +33,8 @@ namespace App
 			controller = new PropertyBinder(anchor);
 			BindingContext = anchor;
 			anchor.f();
-			AppContext.Services.AppNavigation.v();
-			AppContext.Services.cy.hx();
+			AppContext.Services.Theme.v();
+			AppContext.Services.Social.hx();
 
 			// The three column fractions add up to 1.0, so the columns fill LayoutScale exactly.
 			// With LayoutScale 360 they are 118.8, 122.4 and 118.8.
@@ -163,7 +163,7 @@ namespace App
 				BorderColor = SkinColorPalette.GetSkinColor(SkinColors.Secondary1),
 				HorizontalOptions = LayoutOptions.End,
 				VerticalOptions = LayoutOptions.End,
-				ClickCommand = new RelayCommand(StringTable.GetString(26061), anchor.ac, null, null)
+				ClickCommand = new RelayCommand(StringTable.GetString(26061), anchor.ShowAbortConfirmation, null, null)
 			};
 			firstSideButton.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(26053));
 			Children.Add(firstSideButton, 2, turretMiddleRow);
@@ -175,7 +175,7 @@ namespace App
 				BorderColor = SkinColorPalette.GetSkinColor(SkinColors.Secondary1),
 				HorizontalOptions = LayoutOptions.End,
 				VerticalOptions = LayoutOptions.End,
-				ClickCommand = new RelayCommand(StringTable.GetString(26061), anchor.ae, null, null)
+				ClickCommand = new RelayCommand(StringTable.GetString(26061), anchor.BeginAbort, null, null)
 			};
 			secondSideButton.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(26022));
 			Children.Add(secondSideButton, 2, turretTopRow);
@@ -185,7 +185,7 @@ namespace App
 				Content = SettingsStore.Strings.bl,
 				HorizontalOptions = LayoutOptions.End,
 				VerticalOptions = LayoutOptions.End,
-				ClickCommand = new RelayCommand(StringTable.GetString(26061), anchor.ad, null, null)
+				ClickCommand = new RelayCommand(StringTable.GetString(26061), anchor.CancelAbortConfirmation, null, null)
 			};
 			thirdSideButton.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(26022));
 			Children.Add(thirdSideButton, 2, turretMiddleRow);
@@ -444,7 +444,7 @@ namespace App
 			overlay1.Margin = 5;
 			Children.Add(overlay1, 0, 1, topPlayerRow, topLaneRow + 1);
 
-			var hud = AppContext.GameState.HudState;
+			var hud = AppContext.GameState.Hud;
 			overlay2 = new UnitStatusPanel(hud.Codename, hud.ImageUrl, hud.FactionId, availableHeight * 0.25, App2.LayoutScale * 0.3, panelSize, false);
 			overlay2.VerticalOptions = LayoutOptions.End;
 			overlay2.HorizontalOptions = LayoutOptions.Start;
@@ -481,7 +481,7 @@ namespace App
 			// Each button receives its own label and bar, so keep the band and marker pairs
 			// matched to their button.
 			var shieldCannonButton = BuildWeaponButton(ImageEnum.BTN_SHIELD_CANNON, buttonRowHeight, leftWidth, StringTable.GetString(26106), band4, marker4,
-				new RelayCommand(StringTable.GetString(31232), anchor.w, null, null));
+				new RelayCommand(StringTable.GetString(31232), anchor.SelectShieldCannon, null, null));
 			Children.Add(shieldCannonButton, 0, shieldRow);
 
 			band5 = new ThemedLabel
@@ -499,7 +499,7 @@ namespace App
 				InputTransparent = true
 			};
 			var shieldLaserButton = BuildWeaponButton(ImageEnum.BTN_SHIELD_LASER, buttonRowHeight, leftWidth, StringTable.GetString(31236), band5, marker5,
-				new RelayCommand(StringTable.GetString(31275), anchor.x, null, null));
+				new RelayCommand(StringTable.GetString(31275), anchor.SelectShieldLaser, null, null));
 			Children.Add(shieldLaserButton, 1, shieldRow);
 
 			band6 = new ThemedLabel
@@ -517,7 +517,7 @@ namespace App
 				InputTransparent = true
 			};
 			var shieldElectButton = BuildWeaponButton(ImageEnum.BTN_SHIELD_ELECT, buttonRowHeight, leftWidth, StringTable.GetString(26071), band6, marker6,
-				new RelayCommand(StringTable.GetString(26061), anchor.y, null, null));
+				new RelayCommand(StringTable.GetString(26061), anchor.SelectShieldElect, null, null));
 			Children.Add(shieldElectButton, 2, shieldRow);
 			#endregion
 
@@ -537,7 +537,7 @@ namespace App
 				InputTransparent = true
 			};
 			var gunCannonButton = BuildWeaponButton(ImageEnum.BTN_GUN_CANNON, buttonRowHeight, leftWidth, StringTable.GetString(31311), band1, gunCannonBar,
-				new RelayCommand(StringTable.GetString(31312), anchor.z, null, null));
+				new RelayCommand(StringTable.GetString(31312), anchor.Refresh, null, null));
 			Children.Add(gunCannonButton, 0, gunRow);
 
 			band2 = new ThemedLabel
@@ -555,7 +555,7 @@ namespace App
 				InputTransparent = true
 			};
 			var gunLaserButton = BuildWeaponButton(ImageEnum.BTN_GUN_LASER, buttonRowHeight, leftWidth, StringTable.GetString(31337), band2, gunLaserBar,
-				new RelayCommand(StringTable.GetString(31355), anchor.aa, null, null));
+				new RelayCommand(StringTable.GetString(31355), anchor.SelectGunLaser, null, null));
 			Children.Add(gunLaserButton, 1, gunRow);
 
 			band3 = new ThemedLabel
@@ -573,7 +573,7 @@ namespace App
 				InputTransparent = true
 			};
 			var gunElectButton = BuildWeaponButton(ImageEnum.BTN_GUN_ELECT, buttonRowHeight, leftWidth, StringTable.GetString(31401), band3, gunElectBar,
-				new RelayCommand(StringTable.GetString(31419), anchor.ab, null, null));
+				new RelayCommand(StringTable.GetString(31419), anchor.SelectGunElect, null, null));
 			Children.Add(gunElectButton, 2, gunRow);
 			#endregion
 
@@ -700,7 +700,7 @@ namespace App
 			controller.BindProperty(StringTable.GetString(31413), RefreshGameStatus, true);
 			controller.BindProperty(StringTable.GetString(31431), UpdateErrorDisplay, true);
 			// The page is handed to the navigator last, once layout and bindings are complete.
-			AppContext.Services.Navigator.ag(Zennorio.Client.Events.NavPages.SyncLock_MiniGame, this, null);
+			AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.SyncLock_MiniGame, this, null);
 		}
 		#endregion
 	}

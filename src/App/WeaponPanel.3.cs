@@ -15,7 +15,7 @@ namespace App
             // The refresher carries the owner and stats as fields so the dispatched Refresh works
             // on the values captured here, not on whatever the panel holds when the notification
             // fires.
-            AppContext.Services.Dispatcher.Notify(new Action(refresher.Refresh), StringTable.GetString(31442));
+            AppContext.Services.PropertyNotifier.Notify(new Action(refresher.Refresh), StringTable.GetString(31442));
         }
 
         private void RunStartupTasks()
@@ -30,7 +30,7 @@ namespace App
             var applier = new StatsApplier();
             applier.Owner = this;
             applier.Stats = stats;
-            AppContext.Services.Dispatcher.Notify(new Action(applier.Apply), StringTable.GetString(31461));
+            AppContext.Services.PropertyNotifier.Notify(new Action(applier.Apply), StringTable.GetString(31461));
         }
 
         private void SubscribeElectEvents(ShooterStats stats)
@@ -38,7 +38,7 @@ namespace App
             var applier = new StatusApplier();
             applier.Owner = this;
             applier.Stats = stats;
-            AppContext.Services.Dispatcher.Notify(new Action(applier.Apply), StringTable.GetString(31500));
+            AppContext.Services.PropertyNotifier.Notify(new Action(applier.Apply), StringTable.GetString(31500));
         }
 
         private Grid BuildWeaponPanel(int iconSize)
@@ -139,7 +139,7 @@ namespace App
 
         private void ShowNextLevelPrompt()
         {
-            AppContext.Services.Dispatcher.Notify(new Action(RunOverlayAnimations), StringTable.GetString(31532));
+            AppContext.Services.PropertyNotifier.Notify(new Action(RunOverlayAnimations), StringTable.GetString(31532));
         }
 
         private void ApplyWeaponImage(CachedImageView image, ShooterWeaponEnum weapon)
@@ -183,7 +183,7 @@ namespace App
             var animator = new WeaponFireAnimator();
             animator.Owner = this;
             animator.Shot = shot;
-            AppContext.Services.Dispatcher.Notify(new Action(animator.HandleShot), StringTable.GetString(31522));
+            AppContext.Services.PropertyNotifier.Notify(new Action(animator.HandleShot), StringTable.GetString(31522));
         }
 
         private void SubscribeElectMessages(ShooterRoundResult shot)
@@ -191,7 +191,7 @@ namespace App
             var animations = new FadeOutAnimations();
             animations.Owner = this;
             animations.Shot = shot;
-            AppContext.Services.Dispatcher.Notify(new Action(animations.HandleWeaponShot), StringTable.GetString(31563));
+            AppContext.Services.PropertyNotifier.Notify(new Action(animations.HandleWeaponShot), StringTable.GetString(31563));
         }
 
         private void UpdateHealthBars(int health, double healthPct, int weapon, double weaponPct)
@@ -209,7 +209,7 @@ namespace App
             var animations = new SlideAnimations();
             animations.Panel = this;
             animations.Choice = choice;
-            AppContext.Services.Dispatcher.Notify(new Action(animations.ApplyWeapon), StringTable.GetString(31573));
+            AppContext.Services.PropertyNotifier.Notify(new Action(animations.ApplyWeapon), StringTable.GetString(31573));
         }
 
         private void SubscribeSwapMessages(ShooterRoundResult result)
@@ -217,7 +217,7 @@ namespace App
             var animator = new DamageAnimator();
             animator.Panel = this;
             animator.Result = result;
-            AppContext.Services.Dispatcher.Notify(new Action(animator.PlayDamageAnimations), StringTable.GetString(31608));
+            AppContext.Services.PropertyNotifier.Notify(new Action(animator.PlayDamageAnimations), StringTable.GetString(31608));
         }
 
         private void SetBlinkFlag(bool isReversed)
@@ -225,12 +225,12 @@ namespace App
             var animation = new VisibilityAnimation();
             animation.Panel = this;
             animation.IsReversed = isReversed;
-            AppContext.Services.Dispatcher.Notify(new Action(animation.AnimateVisibility), StringTable.GetString(31617));
+            AppContext.Services.PropertyNotifier.Notify(new Action(animation.AnimateVisibility), StringTable.GetString(31617));
         }
 
         private void RegisterAhandler()
         {
-            AppContext.Services.Dispatcher.Notify(new Action(ResetLayout), StringTable.GetString(31663));
+            AppContext.Services.PropertyNotifier.Notify(new Action(ResetLayout), StringTable.GetString(31663));
         }
 
         private void SubscribeImageMessages(ShooterRoundResult weaponInfo)
@@ -238,7 +238,7 @@ namespace App
             var animation = new WeaponSwitchAnimation();
             animation.Owner = this;
             animation.WeaponInfo = weaponInfo;
-            AppContext.Services.Dispatcher.Notify(new Action(animation.PlaySwitch), StringTable.GetString(31695));
+            AppContext.Services.PropertyNotifier.Notify(new Action(animation.PlaySwitch), StringTable.GetString(31695));
         }
 
         private void SubscribeStatusMessages(ShooterRoundResult stats)
@@ -246,7 +246,7 @@ namespace App
             var context = new AnimationContext();
             context.Owner = this;
             context.Stats = stats;
-            AppContext.Services.Dispatcher.Notify(new Action(context.RunDamageSequence), StringTable.GetString(31703));
+            AppContext.Services.PropertyNotifier.Notify(new Action(context.RunDamageSequence), StringTable.GetString(31703));
         }
 
         private void UpdateWeaponStatus(ShooterStats stats)
@@ -303,7 +303,7 @@ namespace App
         {
             // The unsubscribe key is this panel's hash code, so it must match the key used when
             // the panel subscribed.
-            AppContext.Services.Navigator.Unsubscribe(GetHashCode());
+            AppContext.Services.Navigation.OpenPanel(GetHashCode());
             AppContext.GameState.ResetShooter();
             // The game state is reset before anchor is released; controller is unbound and then
             // set to null so later calls cannot reach the released controller.

@@ -12,6 +12,14 @@ namespace App
     {
         private partial struct ImageFlashStateMachine : IAsyncStateMachine
         {
+            public int State;
+
+            public WeaponPanel Owner;
+
+            public AsyncTaskMethodBuilder Builder;
+
+            private TaskAwaiter awaiter;
+
             /// <summary>
             /// Resumes from State: 0 means the delay is being awaited and execution continues after
             /// it; any other value starts from the top, hiding both images before the wait.
@@ -106,7 +114,7 @@ namespace App
 
             internal void Apply()
             {
-                Owner.overlay2.b(this.Stats);
+                Owner.overlay2.UpdateFromState(this.Stats);
                 Owner.UpdateWeaponStatus(this.Stats);
             }
         }
@@ -119,7 +127,7 @@ namespace App
 
             internal void Apply()
             {
-                Owner.overlay1.b(this.Stats);
+                Owner.overlay1.UpdateFromState(this.Stats);
             }
         }
 
@@ -187,7 +195,7 @@ namespace App
                     }
                 }
                 Owner.UpdateHealthBars(Shot.ResultingHealth, Shot.ResultingHealthPct, Shot.ResultingWeaponHealth, Shot.ResultingWeaponHealthPct);
-                Owner.overlay1.b(Shot.PlayerStats);
+                Owner.overlay1.UpdateFromState(Shot.PlayerStats);
                 // Health damage takes priority. If it is negative, only it is shown in Primary1
                 // and weapon damage is skipped. Zero or positive values show nothing.
                 if (Shot.HealthDamage < 0)
@@ -324,7 +332,7 @@ namespace App
                         Debugger.Break();
                     }
                 }
-                Owner.overlay2.b(Shot.PlayerStats);
+                Owner.overlay2.UpdateFromState(Shot.PlayerStats);
                 Owner.UpdateWeaponStatus(Shot.PlayerStats);
                 Owner.UpdateHealthBars(Shot.ResultingHealth, Shot.ResultingHealthPct, Shot.ResultingWeaponHealth, Shot.ResultingWeaponHealthPct);
                 if (Shot.HealthDamage < 0)

@@ -84,7 +84,7 @@ namespace App
         this.Panel.band7.Opacity = 1.0;
         SafeTaskRunner.RunSafelyWithFallback(
           this.IdleTask ?? (this.IdleTask = new Func<Task>(this.IdleAsync)),
-          this.SettleTask ?? (this.SettleTask = new Func<Task>(this.SettleAsync)));
+          this.SettleTask ?? (this.SettleTask = new Func<Task>(this.AnimateTime)));
       }
 
       internal async Task RunExitAsync()

@@ -80,7 +80,7 @@ namespace App
 
                 SafeTaskRunner.RunSafelyWithFallback(
                     TertiaryFunc ?? (TertiaryFunc = AnimateWeaponAsync),
-                    FinalStep ?? (FinalStep = RunFinalAnimationAsync));
+                    FinalStep ?? (FinalStep = AncimateDelay));
             }
 
             /// <summary>Float the health damage text up and fade it out.</summary>

@@ -54,7 +54,7 @@ internal class WebRequestFactory : ApiClientBase
 
             if (request != null)
             {
-                string clientToken = global::App.AppContext.Services.ScreenInfo.ClientToken;
+                string clientToken = global::App.AppContext.Services.Session.RefreshToken;
                 if (!string.IsNullOrEmpty(clientToken))
                 {
                     httpWebRequest.Headers[ApiClientBase.ConstantString22] = clientToken;
@@ -74,7 +74,7 @@ internal class WebRequestFactory : ApiClientBase
             }
 
             httpWebRequest.UserAgent = UserAgent;
-            string selectedCulture = global::App.AppContext.Services.MapSettings.Current.SelectedCulture;
+            string selectedCulture = global::App.AppContext.Services.Profile.Settings.SelectedCulture;
             if (!string.IsNullOrEmpty(selectedCulture))
             {
                 httpWebRequest.Headers[ApiClientBase.ConstantString01] = selectedCulture;
@@ -82,7 +82,7 @@ internal class WebRequestFactory : ApiClientBase
 
             httpWebRequest.Headers[ApiClientBase.ConstantString02] = DeviceId;
             httpWebRequest.Headers[ApiClientBase.ConstantString03] = OperatingSystemVersion;
-            httpWebRequest.Headers[ApiClientBase.ConstantString04] = global::App.AppContext.Services.ScreenInfo.AppOwnership.ToString();
+            httpWebRequest.Headers[ApiClientBase.ConstantString04] = global::App.AppContext.Services.Session.AppOwnership.ToString();
             // The same timestamp string given to CreateRequest is hashed here, so the two must not
             // be read separately.
             string text2 = this.ComputeTimestampHash(text);
@@ -91,7 +91,7 @@ internal class WebRequestFactory : ApiClientBase
                 httpWebRequest.Headers[ApiClientBase.ConstantString05] = Uri.EscapeDataString(text2);
             }
 
-            string platformAccountId = global::App.AppContext.Services.MapSettings.Current.PlatformAccountId;
+            string platformAccountId = global::App.AppContext.Services.Profile.Settings.PlatformAccountId;
             if (!string.IsNullOrEmpty(platformAccountId))
             {
                 httpWebRequest.Headers[ApiClientBase.ConstantString06] = Uri.EscapeDataString(platformAccountId);
@@ -176,8 +176,8 @@ internal class WebRequestFactory : ApiClientBase
         {
             // A cached token is used only if it stays valid for more than one more minute, so it
             // cannot expire while the request is in flight.
-            bool flag = base.Context.AuthToken != null
-                && base.Context.AuthTokenExpires > DateTime.UtcNow.AddMinutes(1.0);
+            bool flag = base.Context.DeviceId != null
+                && base.Context.ExpiresAt > DateTime.UtcNow.AddMinutes(1.0);
             if (
                 !string.IsNullOrEmpty(text)
                 && !string.IsNullOrEmpty(text2)
@@ -191,7 +191,7 @@ internal class WebRequestFactory : ApiClientBase
                     request.PreAuthenticate = true;
                     request.Headers.Add(
                         StringTable.GetString(1167777),
-                        StringTable.GetString(1167807) + base.Context.AuthToken
+                        StringTable.GetString(1167807) + base.Context.DeviceId
                     );
                 }
                 else
@@ -200,18 +200,18 @@ internal class WebRequestFactory : ApiClientBase
                 }
             }
             else if (
-                base.Context.UserName != null
-                && base.Context.Password != null
+                base.Context.Token != null
+                && base.Context.RefreshToken != null
             )
             {
-                request.Headers[ApiClientBase.ConstantString07] = base.Context.UserName;
-                request.Headers[ApiClientBase.ConstantString08] = base.Context.Password;
+                request.Headers[ApiClientBase.ConstantString07] = base.Context.Token;
+                request.Headers[ApiClientBase.ConstantString08] = base.Context.RefreshToken;
                 if (flag)
                 {
                     request.PreAuthenticate = true;
                     request.Headers.Add(
                         StringTable.GetString(1167777),
-                        StringTable.GetString(1167807) + base.Context.AuthToken
+                        StringTable.GetString(1167807) + base.Context.DeviceId
                     );
                 }
             }

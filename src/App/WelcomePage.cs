@@ -46,7 +46,7 @@ namespace App
             }
             this.IsVisible = true;
             // Reports the screen on every Show, including repeats, not only on the first build.
-            AppContext.Services.Navigator.Navigated(NavPages.WelcomeOne, this, null);
+            AppContext.Services.Navigation.NavigateWithResult(NavPages.WelcomeOne, this, null);
         }
 
         private void BuildLayout()

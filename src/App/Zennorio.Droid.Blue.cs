@@ -19,10 +19,10 @@ namespace App
         /// finalizer, so the tracker sees creation and collection of each instance.
         /// </summary>
         public FortMarkerBase() {
-            AppContext.Services.ObjectTracker.i(this);
+            AppContext.Services.Logger.Track(this);
         }
         ~FortMarkerBase() {
-            AppContext.Services.ObjectTracker.Release(this);
+            AppContext.Services.Logger.Release(this);
         }
         public static string FormatKey(int zoneId)
         {
@@ -127,10 +127,10 @@ namespace App
 
         private bool _changed;
         public ZoneMarkerBase() {
-            AppContext.Services.ObjectTracker.i(this);
+            AppContext.Services.Logger.Track(this);
         }
         ~ZoneMarkerBase() {
-            AppContext.Services.ObjectTracker.Release(this);
+            AppContext.Services.Logger.Release(this);
         }
         public static string FormatZoneKey(int zoneId)
         {
@@ -200,7 +200,7 @@ namespace App
             // showing. Otherwise the image depends on control state, the three faction counts,
             // whether a tunnel zone id is positive, highlight, pin size, and whether this zone
             // matches the one held in MapSettings.ae. A null ae never matches.
-            Zennorio.Client.Enums.ImageEnum bk = (hidePin ? Zennorio.Client.Enums.ImageEnum.None : PinImages2.GetImageForState(_zone.ControlState, _zone.LegionCount, _zone.SwarmCount, _zone.FacelessCount, _zone.TunnelZoneId > 0, _highlighted, showingSmallPins, _zone.ZoneId == AppContext.Services.MapSettings.ae?.ZoneId));
+            Zennorio.Client.Enums.ImageEnum bk = (hidePin ? Zennorio.Client.Enums.ImageEnum.None : PinImages2.GetImageForState(_zone.ControlState, _zone.LegionCount, _zone.SwarmCount, _zone.FacelessCount, _zone.TunnelZoneId > 0, _highlighted, showingSmallPins, _zone.ZoneId == AppContext.Services.Profile.CurrentZone?.ZoneId));
             // Changed must be computed before Image is overwritten; swapping these two lines would
             // make it always false.
             ZoneChanged = (bk != ZoneImage);
@@ -350,7 +350,7 @@ namespace Zennorio.Droid.Blue
             // and result arrays are not consulted.
             if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(Android.App.Application.Context, StringTable.GetString(1175972)) == Android.Content.PM.Permission.Granted)
             {
-                AppContext.Services.MapDefaults.dw();
+                AppContext.Services.PlayerState.Resume();
             }
         }
 
@@ -405,25 +405,25 @@ namespace Zennorio.Droid.Blue
                 var launchDuration = System.DateTime.UtcNow - launchDurationStopwatch;
                 int convertedInt = System.Convert.ToInt32(launchDuration.TotalMilliseconds);
 
-                AppContext.Services.ObjectTracker.RecordSample(convertedInt, StringTable.GetString(1176028));
+                AppContext.Services.Logger.RecordSample(convertedInt, StringTable.GetString(1176028));
 
                 SetupScreenDimensions();
 
                 // The fixed values 8 to 11 are recorded under the same key as the duration,
                 // marking which start-up step was reached.
-                AppContext.Services.ObjectTracker.RecordSample(8, StringTable.GetString(1176028));
+                AppContext.Services.Logger.RecordSample(8, StringTable.GetString(1176028));
 
                 LoadApplication(new App2());
 
-                AppContext.Services.ObjectTracker.RecordSample(9, StringTable.GetString(1176028));
+                AppContext.Services.Logger.RecordSample(9, StringTable.GetString(1176028));
 
                 Microsoft.AppCenter.AppCenter.Start(StringTable.GetString(1176023), typeof(Microsoft.AppCenter.Analytics.Analytics), typeof(Microsoft.AppCenter.Crashes.Crashes));
 
-                AppContext.Services.ObjectTracker.RecordSample(10, StringTable.GetString(1176028));
+                AppContext.Services.Logger.RecordSample(10, StringTable.GetString(1176028));
 
                 Microsoft.AppCenter.Crashes.Crashes.GetErrorAttachments = (Microsoft.AppCenter.Crashes.ErrorReport report) => GetCrashErrorAttachments(report);
 
-                AppContext.Services.ObjectTracker.RecordSample(11, StringTable.GetString(1176028));
+                AppContext.Services.Logger.RecordSample(11, StringTable.GetString(1176028));
 
                 CreateNotificationFromIntent(Intent);
 
@@ -622,7 +622,7 @@ namespace Zennorio.Droid.Blue
 
                 // Navigation is handed over as a deferred action rather than run here, so it goes
                 // through the property notifier instead of the activity callback.
-                AppContext.Services.PropertyNotifier.b(new System.Action(payload.SaveData), StringTable.GetString(1177362));
+                AppContext.Services.PropertyNotifier.Notify(new System.Action(payload.SaveData), StringTable.GetString(1177362));
             }
             catch (System.Exception)
             {
@@ -638,7 +638,7 @@ namespace Zennorio.Droid.Blue
             if (task?.Result != null && tokenResult?.Token == null)
             {
                 var token = task.Result as Java.Lang.String;
-                AppContext.Services.Notifications.ej(token.ToString());
+                AppContext.Services.Notifications.ShowNow(token.ToString());
             }
         }
 
@@ -648,7 +648,7 @@ namespace Zennorio.Droid.Blue
 
             internal void SaveData()
             {
-                AppContext.Services.Navigator.bq(data);
+                AppContext.Services.Navigation.SetParameters(data);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace App
 
 		private void AttachView()
 		{
-			var emptyList = LabelFactory.CreateNamedLabel(SettingsStore.Strings.Setting09Text2.ToUpper(), NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+			var emptyList = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting09Text2.ToUpper(), NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
 			emptyList.HorizontalTextAlignment = TextAlignment.Center;
 			emptyList.VerticalTextAlignment = TextAlignment.Center;
 
@@ -120,7 +120,7 @@ namespace App
 					{
 						if (zone != null)
 						{
-							AppContext.Services.Navigator.bf(zone.ZoneId, true);
+							AppContext.Services.Navigation.ShowProgress(zone.ZoneId, true);
 						}
 
 						break;

@@ -84,9 +84,9 @@ namespace App
 		{
 			// The fade is passed to the dispatcher, each call with its own string-table label.
 			if (ZoneList.SyncingFavoriteZones)
-				AppContext.Services.Dispatcher.b(Show, StringTable.GetString(28766));
+				AppContext.Services.PropertyNotifier.Notify(Show, StringTable.GetString(28766));
 			else
-				AppContext.Services.Dispatcher.b(Hide, StringTable.GetString(28773));
+				AppContext.Services.PropertyNotifier.Notify(Hide, StringTable.GetString(28773));
 		}
 
 		internal void Show()
@@ -128,7 +128,7 @@ namespace App
 					{
 						if (zone != null)
 						{
-							AppContext.Services.Navigator.bf(zone.ZoneId, true);
+							AppContext.Services.Navigation.ShowProgress(zone.ZoneId, true);
 						}
 
 						break;

@@ -15,7 +15,7 @@ namespace App
         {
             // Created is paired with Destroyed in the finalizer, so every constructed cell is
             // tracked even when layout fails.
-            AppContext.Services.ObjectTracker.Created(this);
+            AppContext.Services.Logger.Track(this);
 
             try
             {
@@ -30,7 +30,7 @@ namespace App
                 this.View = new ContentView { Content = new Label { Text = "ERROR: Unable to load cell." } };
             }
         }
-        ~ZoneHeaderCell() => AppContext.Services.ObjectTracker.Destroyed(this);
+        ~ZoneHeaderCell() => AppContext.Services.Logger.Release(this);
 
         void SetupPageLayout()
         {
@@ -112,7 +112,7 @@ namespace App
 
         public ZoneItemCell()
         {
-            AppContext.Services.ObjectTracker.Created(this);
+            AppContext.Services.Logger.Track(this);
 
             try
             {
@@ -126,7 +126,7 @@ namespace App
                 View = new ContentView { Content = new Label { Text = "ERROR: Unable to load cell." } };
             }
         }
-        ~ZoneItemCell() => AppContext.Services.ObjectTracker.Destroyed(this);
+        ~ZoneItemCell() => AppContext.Services.Logger.Release(this);
 
         void SetupPageLayout()
         {

@@ -66,7 +66,7 @@ namespace App
                 return;
             }
 
-            AppContext.Services.Navigator.bf(zone.ZoneId, true);
+            AppContext.Services.Navigation.ShowProgress(zone.ZoneId, true);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ using Zennorio.Client.Models.Svc;
 namespace App {
     public class ZoneListViewModel : DateParser {
         ~ZoneListViewModel() {
-            AppContext.Services.ObjectTracker.Untrack(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         private bool syncingFavoriteZones;
@@ -22,10 +22,10 @@ namespace App {
         ///     Last zone tab user has selected visiting zone lists
         /// </summary>
         public int LastZoneTabIndex {
-            get => AppContext.Services.MapSettings.CpuInfo.LastZoneTab;
+            get => AppContext.Services.Profile.Settings.LastZoneTab;
             set {
-                AppContext.Services.MapSettings.CpuInfo.LastZoneTab = value;
-                AppContext.Services.MapSettings.SaveSettings();
+                AppContext.Services.Profile.Settings.LastZoneTab = value;
+                AppContext.Services.Profile.ClearFormations();
             }
         }
 
@@ -43,14 +43,14 @@ namespace App {
         ///     Add a single zone to the history and update the history collection
         /// </summary>
         public void RecordZoneHistory(Zone zone) {
-            UpdateHistoryCollection(AppContext.Services.MapSettings.AddToZoneHistory(zone));
+            UpdateHistoryCollection(AppContext.Services.Profile.GetConnectedZones(zone));
         }
 
         /// <summary>
         ///     Update the zone history collection
         /// </summary>
         public void RebuildHistory() {
-            UpdateHistoryCollection(AppContext.Services.MapSettings.ZoneHistory);
+            UpdateHistoryCollection(AppContext.Services.Profile.Zones);
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace App {
         /// </summary>
         public void RefreshFavorites() {
             SyncingFavoriteZones = true;
-            AppContext.Api.ZoneService.GetFavoriteZones(RefreshFavoritesComplete);
+            AppContext.Api.SessionClient.FetchZoneList(RefreshFavoritesComplete);
         }
 
         private int pendingFavoriteZoneId;
@@ -104,11 +104,11 @@ namespace App {
             // sent.
             if (ZoneFavoritesCollection.Count < 10) {
                 SyncingFavoriteZones = true;
-                AppContext.Api.ZoneService.UpdateFavoriteZone(zoneId, delegate(ZoneListResponse resp) {
+                AppContext.Api.SessionClient.SaveFavoriteZone(zoneId, delegate(ZoneListResponse resp) {
                     if (resp.Success)
                         UpdateFavoritesCollection(resp.Zones);
 
-                    AppContext.GameState.Overlay.ShowStatuses(resp.ResponseStatuses);
+                    AppContext.GameState.Overlay.DisplayResults(resp.ResponseStatuses);
 
                     SyncingFavoriteZones = false;
                 });
@@ -120,7 +120,7 @@ namespace App {
 
                 // Index 9 is the tenth favorite. It always exists in this branch, because the
                 // count is at least ten here.
-                AppContext.Services.Navigator.ShowMessage(
+                AppContext.Services.Navigation.ShowMessage(
                     string.Format(SettingsStore.Strings.FavoriteZonesFull, ZoneFavoritesCollection[9].ZoneFullName));
             }
         }
@@ -132,7 +132,7 @@ namespace App {
             SyncingFavoriteZones = true;
             // This sends the stored pending id even if LoadZoneFavorite has never stored one, in
             // which case the field still holds its default of zero.
-            AppContext.Api.ZoneService.UpdateFavoriteZone(pendingFavoriteZoneId, ReloadFavoritesComplete);
+            AppContext.Api.SessionClient.SaveFavoriteZone(pendingFavoriteZoneId, ReloadFavoritesComplete);
         }
 
         /// <summary>
@@ -148,11 +148,11 @@ namespace App {
             // listed.
             zone.Pinned = false;
             SyncingFavoriteZones = true;
-            AppContext.Api.ZoneService.RemoveFavoriteZone(zoneId, delegate(ZoneListResponse resp) {
+            AppContext.Api.SessionClient.DeleteFavoriteZone(zoneId, delegate(ZoneListResponse resp) {
                 if (resp.Success)
                     UpdateFavoritesCollection(resp.Zones);
 
-                AppContext.GameState.Overlay.ShowStatuses(resp.ResponseStatuses);
+                AppContext.GameState.Overlay.DisplayResults(resp.ResponseStatuses);
 
                 SyncingFavoriteZones = false;
             });
@@ -168,7 +168,7 @@ namespace App {
             // History items are changed in place in the stored MapSettings list, so
             // SaveZoneHistory below saves the new control state. The on-screen history holds
             // copies and is rebuilt to show the change.
-            var historyItem = AppContext.Services.MapSettings.ZoneHistory.FirstOrDefault(znHist => znHist.ZoneId == zone.ZoneId);
+            var historyItem = AppContext.Services.Profile.Zones.FirstOrDefault(znHist => znHist.ZoneId == zone.ZoneId);
             if (historyItem != null && historyItem.ControlState != zone.ControlState) {
                 historyItem.ControlState = zone.ControlState;
                 historyChanged           = true;
@@ -184,8 +184,8 @@ namespace App {
                 // Rebuilding before saving means the screen reflects the change even if the save
                 // has side effects. The history is only rebuilt and saved when at least one item
                 // actually changed.
-                UpdateHistoryCollection(AppContext.Services.MapSettings.ZoneHistory);
-                AppContext.Services.MapSettings.SaveZoneHistory();
+                UpdateHistoryCollection(AppContext.Services.Profile.Zones);
+                AppContext.Services.Profile.ClearRankings();
             }
 
             if (!favoritesChanged) return;
@@ -393,7 +393,7 @@ namespace App {
         ///     Make a request to the service to get a Zone by zone id
         /// </summary>
         private void SearchByZoneIdRequest(int zoneId) {
-            AppContext.Api.ZoneService.SearchZoneById(zoneId, ZoneByIdResponse);
+            AppContext.Api.SessionClient.FetchZoneDetails(zoneId, ZoneByIdResponse);
         }
 
         /// <summary>
@@ -401,7 +401,7 @@ namespace App {
         /// </summary>
         private void SearchByZoneSearchCriteria() {
             var zoneSearch = ZoneSearchCriteria.Trim().Replace(StringTable.GetString(1922), StringTable.GetString(1924));
-            AppContext.Api.ZoneService.LookupZonesByCountryRegion(zoneSearch, SelectedRegionId, SelectedCountryId, SearchZonesComplete);
+            AppContext.Api.SessionClient.SearchZones(zoneSearch, SelectedRegionId, SelectedCountryId, SearchZonesComplete);
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace App {
         private MapPinControllerBase mapControl;
 
         private MapPinControllerBase MapControl {
-            get => mapControl ??= AppContext.Services.AppNavigation;
+            get => mapControl ??= AppContext.Services.Theme;
         }
 
         /// <summary>
@@ -536,7 +536,7 @@ namespace App {
             if (resp.Success)
                 UpdateFavoritesCollection(resp.Zones);
 
-            AppContext.GameState.Overlay.ShowStatuses(resp.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(resp.ResponseStatuses);
 
             SyncingFavoriteZones = false;
         }
@@ -559,7 +559,7 @@ namespace App {
                     AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.NoZonesFound, null);
             }
 
-            AppContext.GameState.Overlay.ShowStatuses(resp.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(resp.ResponseStatuses);
         }
 
         /// <summary>
@@ -581,7 +581,7 @@ namespace App {
                     AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.NoZonesFound, null);
             }
 
-            AppContext.GameState.Overlay.ShowStatuses(resp.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(resp.ResponseStatuses);
         }
     }
 }

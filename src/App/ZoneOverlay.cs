@@ -225,7 +225,7 @@ namespace App
     private void OnRequestSupportClicked()
     {
       this.mainGrid.IsVisible = false;
-      AppContext.Services.Dispatcher.RunOnMainThread(new Action(this.ShowSupportInfo), StringTable.GetString(5990));
+      AppContext.Services.PropertyNotifier.Notify(new Action(this.ShowSupportInfo), StringTable.GetString(5990));
       // When the flag is set, support is requested for the pending launch target. Otherwise it is
       // requested for the zone currently shown on the map overlay, so the displayed zone id may
       // differ from the one requested.
@@ -289,7 +289,7 @@ namespace App
       else
         this.resultLabel.TextColor = SkinColorPalette.GetSkinColor(SkinColors.Alert1);
       this.resultLabel.Text = this.profile.RequestSupportMessage;
-      AppContext.Services.Dispatcher.RunOnMainThread(new Action(this.ShowResult), StringTable.GetString(6020));
+      AppContext.Services.PropertyNotifier.Notify(new Action(this.ShowResult), StringTable.GetString(6020));
     }
 
     /// <summary>

@@ -625,7 +625,7 @@ namespace App
             ZoneViewModel tunnelZone = this.tactical.TunnelZone;
             if (tunnelZone != null && this.tactical.TunnelZone.ZoneId > 0)
             {
-                AppContext.Services.Navigator.bf(this.tactical.TunnelZone.ZoneId, true);
+                AppContext.Services.Navigation.ShowProgress(this.tactical.TunnelZone.ZoneId, true);
             }
         }
 
@@ -655,7 +655,7 @@ namespace App
         {
             if (this.tactical.Zone != null)
             {
-                AppContext.Services.Navigator.bc(SocialMessageTypeEnum.Recruit, this.tactical.Zone.ZoneId);
+                AppContext.Services.Navigation.SendSocialMessage(SocialMessageTypeEnum.Recruit, this.tactical.Zone.ZoneId);
             }
         }
 
@@ -672,7 +672,7 @@ namespace App
         {
             this.HideTunnelPanel();
             this.HideFormationsPanel();
-            AppContext.Services.Navigator.aj();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         /// <summary>

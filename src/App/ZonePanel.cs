@@ -96,7 +96,7 @@ namespace App
                 AppContext.GameState.Atlantis.RefreshIfStale();
             }
 
-            AppContext.GameState.ZoneSearch.a();
+            AppContext.GameState.ZoneSearch.SyncSelectionFromActiveZone();
             TrackNavigation();
             base.IsVisible = true;
         }
@@ -221,15 +221,15 @@ namespace App
             int navbarTabIndex = carousel.SelectedIndex;
             if (navbarTabIndex == 0)
             {
-                AppContext.Services.Navigator.af(NavPages.ZoneList_Search);
+                AppContext.Services.Navigation.ShowPage(NavPages.ZoneList_Search);
             }
             else if (navbarTabIndex == 1)
             {
-                AppContext.Services.Navigator.af(NavPages.ZoneList);
+                AppContext.Services.Navigation.ShowPage(NavPages.ZoneList);
             }
             else if (navbarTabIndex == 4)
             {
-                AppContext.Services.Navigator.af(NavPages.Atlantis);
+                AppContext.Services.Navigation.ShowPage(NavPages.Atlantis);
             }
         }
 

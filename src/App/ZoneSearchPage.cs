@@ -234,7 +234,7 @@ namespace App
             // Only Zone items open details, and any other item type is ignored.
             if (args.Item is Zone _zone)
             {
-                AppContext.Services.Navigator.ShowExtraZoneInfo(_zone.ZoneId, true);
+                AppContext.Services.Navigation.ShowProgress(_zone.ZoneId, true);
             }
         }
 
@@ -245,7 +245,7 @@ namespace App
                 Items = _viewModel.RegionList,
                 SelectedCallback = OnRegionSelected
             };
-            AppContext.Services.Navigator.ShowPopup(page);
+            AppContext.Services.Navigation.SetContext(page);
         }
 
         private void OnRegionSelected(LinkItem item)
@@ -262,7 +262,7 @@ namespace App
                 Items = _viewModel.CountryList,
                 SelectedCallback = OnCountrySelected
             };
-            AppContext.Services.Navigator.ShowPopup(_page);
+            AppContext.Services.Navigation.SetContext(_page);
         }
 
         /// <summary>

@@ -156,12 +156,12 @@ namespace App
             selectedCountryId = AppContext.GameState.MapOverlay.ActiveZone.CountryId;
             selectedRegionId = AppContext.GameState.MapOverlay.ActiveZone.RegionId;
             Zones = new ObservableCollection<Zone>();
-            AppContext.Services.ObjectTracker.Register(this);
+            AppContext.Services.Logger.Track(this);
         }
 
         ~ZoneSearchViewModel()
         {
-            AppContext.Services.ObjectTracker.Unregister(this);
+            AppContext.Services.Logger.Release(this);
         }
 
         public void SyncSelectionFromActiveZone()
@@ -199,7 +199,7 @@ namespace App
 
         private void SearchById(int zoneId)
         {
-            AppContext.Api.ZoneService.GetZone(zoneId, new ResultCallback<Zone>(OnZoneReceived));
+            AppContext.Api.SessionClient.FetchZone(zoneId, new ResultCallback<Zone>(OnZoneReceived));
         }
 
         internal void Search()
@@ -224,7 +224,7 @@ namespace App
                 }
                 // The text is trimmed and one string-table entry is replaced by another before it
                 // is sent, together with the region and country ids.
-                AppContext.Api.ZoneService.SearchZones(ZoneSearchCriteria.Trim().Replace(StringTable.GetString(1047), StringTable.GetString(1065)), SelectedRegionId, SelectedCountryId, new ResultCallback<ZoneListResponse>(OnZonesReceived));
+                AppContext.Api.SessionClient.SearchZones(ZoneSearchCriteria.Trim().Replace(StringTable.GetString(1047), StringTable.GetString(1065)), SelectedRegionId, SelectedCountryId, new ResultCallback<ZoneListResponse>(OnZonesReceived));
             }
         }
 
@@ -252,7 +252,7 @@ namespace App
             // Recorded whether or not the lookup succeeded; the statuses are always shown to the
             // user.
             LastSearchUtc = DateTime.UtcNow;
-            AppContext.GameState.Overlay.ShowResponseStatuses(zone.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(zone.ResponseStatuses);
         }
 
         private void OnZonesReceived(ZoneListResponse response)
@@ -263,7 +263,7 @@ namespace App
             if (response.Zones == null || !response.Success)
             {
                 LastSearchUtc = DateTime.UtcNow;
-                AppContext.GameState.Overlay.ShowResponseStatuses(response.ResponseStatuses);
+                AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
                 return;
             }
             foreach (Zone zone in response.Zones)
@@ -273,7 +273,7 @@ namespace App
             // Set after the list is filled, so anything watching the timestamp sees the complete
             // result set.
             LastSearchUtc = DateTime.UtcNow;
-            AppContext.GameState.Overlay.ShowResponseStatuses(response.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
         }
     }
 }

@@ -165,7 +165,7 @@ public class ZoneSelectorView : Xamarin.Forms.AbsoluteLayout
     private void ConfirmSelection()
     {
         this.zoneList.ReloadFavorites();
-        AppContext.Services.Navigator.ClosePopup();
+        AppContext.Services.Navigation.ScheduleLaunchCheck();
     }
     
     /// <summary>
@@ -174,6 +174,6 @@ public class ZoneSelectorView : Xamarin.Forms.AbsoluteLayout
     /// </summary>
     private void Close()
     {
-        AppContext.Services.Navigator.ClosePopup();
+        AppContext.Services.Navigation.ScheduleLaunchCheck();
     }
 }

@@ -51,7 +51,7 @@ namespace App
             }
 
             this.IsVisible = true;
-            AppContext.Services.Navigator.Register(NavPages.WelcomeThree, this, this.OnBackRequested);
+            AppContext.Services.Navigation.NavigateWithResult(NavPages.WelcomeThree, this, this.OnBackRequested);
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace App
         if (value != null)
         {
           this.SetValue(ZoneSummaryGrid.ZoneProperty, (object) value);
-          AppServices.Dispatcher.Invoke(new Action(this.RefreshDisplay), StringTable.GetString(23293));
+          AppContext.Services.PropertyNotifier.Notify(new Action(this.RefreshDisplay), StringTable.GetString(23293));
         }
       }
     }

@@ -68,7 +68,7 @@ namespace App
 		/// </summary>
 		~ZoneViewModel()
 		{
-			AppContext.Services.ObjectTracker.RemoveListeners(this);
+			AppContext.Services.Logger.Release(this);
 		}
 		
 		public void RaiseIsCurrentZoneChanged()
@@ -113,8 +113,8 @@ namespace App
 			{
 				unit = ImportMode.Replace;
 			}
-			double latitude = AppContext.Services.MapDefaults.Latitude;
-			double longitude = AppContext.Services.MapDefaults.Longitude;
+			double latitude = AppContext.Services.PlayerState.Volume;
+			double longitude = AppContext.Services.PlayerState.Pitch;
 			// A negative zone id returns 0, which sorts first under the Nearest sort.
 			if (ZoneId < 0)
 				return 0;
@@ -127,7 +127,7 @@ namespace App
 					return 999999;
 				}
 			}
-			if (!AppContext.Services.MapDefaults.HasLocation)
+			if (!AppContext.Services.PlayerState.IsComplete)
 			{
 				return 999999;
 			}
@@ -304,7 +304,7 @@ namespace App
 		{
 			get
 			{
-				return AppContext.Services.MapSettings.CurrentZone != null && this.ZoneId == AppContext.Services.MapSettings.CurrentZone.ZoneId;
+				return AppContext.Services.Profile.CurrentZone != null && this.ZoneId == AppContext.Services.Profile.CurrentZone.ZoneId;
 			}
 		}
 
@@ -649,7 +649,7 @@ namespace App
 				if (this.SetProperty(ref _captureDateUtc, value, StringTable.GetString(1354)))
 				{
 					this.RaisePropertyChanged(() => this.CaptureDateFullText);
-					this.RaisePropertyChanged(() => this.CaptureDateLocalDateTimeText);
+					this.RaisePropertyChanged(() => this.CaptureDateFullText);
 				}
 			}
 		}
@@ -774,7 +774,7 @@ namespace App
 		{
 			get
 			{
-				return this.ZoneId == 0 && AppContext.Services.MapDefaults.HasLocation;
+				return this.ZoneId == 0 && AppContext.Services.PlayerState.IsComplete;
 			}
 		}
 		
@@ -972,7 +972,7 @@ namespace App
 			_latestZLReq = DateTime.UtcNow;
 			_zoneLeaderIdLastLoad = ZoneId;
 			LoadingZoneLeaders = true;
-			AppContext.Api.ZoneService.GetZoneLeaderboard(ZoneId, new ResultCallback<LeaderboardResponse>(this.OnZoneLeadersResponse));
+			AppContext.Api.SessionClient.FetchLeaderboard(ZoneId, new ResultCallback<LeaderboardResponse>(this.OnZoneLeadersResponse));
 		}
 
 		#endregion
@@ -1098,7 +1098,7 @@ namespace App
 			_latestRLReq = DateTime.UtcNow;
 			_regionLeaderIdLastLoad = RegionId;
 			LoadingRegionLeaders = true;
-			AppContext.Api.ZoneService.GetRegionLeaderboard(RegionId, new ResultCallback<LeaderboardResponse>(this.OnRegionLeadersResponse));
+			AppContext.Api.SessionClient.FetchLeaderboardRank(RegionId, new ResultCallback<LeaderboardResponse>(this.OnRegionLeadersResponse));
 		}
 
 		#endregion
@@ -1214,7 +1214,7 @@ namespace App
 			_latestCLReq = DateTime.UtcNow;
 			_countryLeaderIdLastLoad = CountryId;
 			LoadingCountryLeaders = true;
-			AppContext.Api.ZoneService.GetCountryLeaderboard(CountryId, new ResultCallback<LeaderboardResponse>(this.OnCountryLeadersResponse));
+			AppContext.Api.SessionClient.InvokeCallback(CountryId, new ResultCallback<LeaderboardResponse>(this.OnCountryLeadersResponse));
 		}
 
 		#endregion
@@ -1275,7 +1275,7 @@ namespace App
 			this.RaisePropertyChanged(() => this.Distance);
 			this.RaisePropertyChanged(() => this.DistanceMi);
 			this.RaisePropertyChanged(() => this.DistanceAndUom);
-			AppContext.Services.ObjectTracker.TrackElapsed(start, StringTable.GetString(6863));
+			AppContext.Services.Logger.RecordMethodTiming(start, StringTable.GetString(6863));
 		}
 		
 		public void ApplyFactionCounts(int controlState, int facelessCount, int legionCount, int swarmCount)
@@ -1426,7 +1426,7 @@ namespace App
 		public void LoadZone()
 		{
 			IsLoading = true;
-			AppContext.Api.ZoneService.GetZone(this.ZoneId, new ResultCallback<global::Zennorio.Client.Models.Svc.Zone>(this.OnZoneLoaded));
+			AppContext.Api.SessionClient.FetchZone(this.ZoneId, new ResultCallback<global::Zennorio.Client.Models.Svc.Zone>(this.OnZoneLoaded));
 		}
 
 		/// <summary>
@@ -1440,7 +1440,7 @@ namespace App
 			// fine within the 999999 distance cap.
 			switch (AppContext.GameState.ZoneList.ListSort)
 			{
-			    case ZoneListSort.Nearest:
+			    case ZoneListSort.Dist:
 			        return Distance - other.Distance;
 
 			    case ZoneListSort.Faction:

@@ -37,7 +37,7 @@ internal class ProfilePanel : Grid
             searchPage.Initialize();
         }
         base.IsVisible = true;
-        AppContext.Services.Navigator.NavigateWithResult(NavPages.Profile_SignalHelp, this, new Action<int>(HandleHelpSignal));
+        AppContext.Services.Navigation.NavigateWithResult(NavPages.Profile_SignalHelp, this, new Action<int>(HandleHelpSignal));
     }
 
     private void BuildLayout()
@@ -112,7 +112,7 @@ internal class ProfilePanel : Grid
     /// </summary>
     internal void HandleHelpSignal(int signal)
     {
-        AppContext.Services.Navigator.OpenPanel(GetHashCode());
+        AppContext.Services.Navigation.OpenPanel(GetHashCode());
         if (overlay != null)
         {
             overlay.IsVisible = false;

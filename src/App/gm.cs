@@ -78,7 +78,7 @@ namespace App
 					try
 					{
 						string fileName = ImageFileNames.GetFileName(img);
-						string colorTint = AppServices.AssetLoader.GetColorTint(fileName, "ColorTint");
+						string colorTint = AppContext.Services.Tutorial.GetImage(fileName, "ColorTint");
 
 						if (!string.IsNullOrEmpty(colorTint))
 						{
@@ -86,16 +86,16 @@ namespace App
 							// only when none is set and the file is not excluded from tinting.
 							SetTransformations(colorTint);
 						}
-						else if (!AppServices.AssetLoader.IsTintExcluded(fileName, "NoTint"))
+						else if (!AppContext.Services.Tutorial.IsImageUnset(fileName, "NoTint"))
 						{
-							string globalTint = AppServices.AssetLoader.Manifest?.GlobalColorTint;
+							string globalTint = AppContext.Services.Tutorial.SkinDefinition?.GlobalColorTint;
 							if (!string.IsNullOrEmpty(globalTint))
 							{
 								SetTransformations(globalTint);
 							}
 						}
 
-						var buff = await AppServices.AssetLoader.LoadBytesAsync(fileName);
+						var buff = await AppContext.Services.Tutorial.GetImageBytesAsync(fileName);
 						if (buff != null && buff.Length != 0)
 						{
 							Source = ImageSource.FromStream(() => new MemoryStream(buff));
@@ -327,7 +327,7 @@ namespace App
 
 		public void ReloadImage()
 		{
-			AppServices.Dispatcher.Post(RunPulseSafely, "CachedImageView.ReloadImage");
+			AppContext.Services.PropertyNotifier.Notify(RunPulseSafely, "CachedImageView.ReloadImage");
 		}
 
 		private void RunPulseSafely()
@@ -350,7 +350,7 @@ namespace App
 
 		public async Task RunPulseAnimationAsync()
 		{
-			if (AppServices.AnimationSettings.CpuInfo.DisableAnimations || AppServices.Defaults.IsPreview)
+			if (AppContext.Services.Profile.Settings.DisableAnimations || AppContext.Services.Session.IsTrial)
 			{
 				return;
 			}

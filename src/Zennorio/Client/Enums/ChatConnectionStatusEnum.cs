@@ -7,6 +7,7 @@ namespace Zennorio.Client.Enums
     {
         Disconnected,
         Connecting,
-        Connected
+        Connected,
+        Init
     }
 }

@@ -9,6 +9,7 @@ namespace Zennorio.Client.Enums
         Room,
         Personal,
         Region,
-        Country
+        Country,
+        Invite
     }
 }

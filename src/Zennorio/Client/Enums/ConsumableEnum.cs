@@ -26,5 +26,8 @@ namespace Zennorio.Client.Enums
         SyncLockPacket = 401,
         Sync1DayAntiVirus = 402,
         Sync30DayAntiVirus = 403,
+        Keycard = 404,
+        Lockpick = 405,
+        Price = 406,
     }
 }

@@ -15,5 +15,7 @@ namespace Zennorio.Client.Enums
         ErrorSilent,
         // Send the exception and show an alert and exit
         ErrorAlert,
+        InnerConsoleMessage,
+        DirectConsoleMessage,
     }
 }

@@ -61,7 +61,7 @@ namespace Zennorio.Client.Enums
                 case FormationFamilyEnum.Boosters:
                     return SettingsStore.Instance.FormationTypeDisplayNameBoosters;
 
-                case FormationFamilyEnum.Deflector:
+                case FormationFamilyEnum.Deflection:
                     return SettingsStore.Instance.FormationTypeDisplayNameDeflector;
 
                 case FormationFamilyEnum.Nanomissile:

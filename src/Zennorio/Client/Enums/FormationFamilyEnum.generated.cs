@@ -25,5 +25,8 @@ namespace Zennorio.Client.Enums
         Strengthen = 302,
         Jammers = 303,
         Weaken = 304,
+        Armor = 305,
+        Battery = 306,
+        Neutralize = 307,
     }
 }

@@ -16,5 +16,6 @@ namespace Zennorio.Client.Enums
         Upgradable = 7,
         Locked = 8,
         GpsTooOld = 9,
+        NotApproachedForDisplay = 10,
     }
 }

@@ -24,5 +24,6 @@ namespace Zennorio.Client.Enums
         GameOver = 200,
         Expired = 300,
         Rejected = 301,
+        Help = 302,
     }
 }

@@ -15,5 +15,7 @@ namespace Zennorio.Client.Enums
         CaptureWith = 7,
         Lead = 8,
         TakePart = 9,
+        Attack = 10,
+        Reinforce = 11,
     }
 }

@@ -144,18 +144,18 @@ namespace Zennorio.Client.Enums
                 case (int)ScopeUpgradeEnum.IonCannon05:
                     return (int)ScopeUpgradeFamilyEnum.IonCannon;
                     
-                case (int)ScopeUpgradeEnum.SequenceReactor1:
-                case (int)ScopeUpgradeEnum.SequenceReactor2:
-                case (int)ScopeUpgradeEnum.SequenceReactor3:
-                case (int)ScopeUpgradeEnum.SequenceReactor4:
-                case (int)ScopeUpgradeEnum.SequenceReactor5:
+                case (int)ScopeUpgradeEnum.SequenceReactor01:
+                case (int)ScopeUpgradeEnum.SequenceReactor02:
+                case (int)ScopeUpgradeEnum.SequenceReactor03:
+                case (int)ScopeUpgradeEnum.SequenceReactor04:
+                case (int)ScopeUpgradeEnum.SequenceReactor05:
                     return (int)ScopeUpgradeFamilyEnum.SequenceReactor;                
 
-                case (int)ScopeUpgradeEnum.MagmaCoil1:
-                case (int)ScopeUpgradeEnum.MagmaCoil2:
-                case (int)ScopeUpgradeEnum.MagmaCoil3:
-                case (int)ScopeUpgradeEnum.MagmaCoil4:
-                case (int)ScopeUpgradeEnum.MagmaCoil5:
+                case (int)ScopeUpgradeEnum.MagmaCoil01:
+                case (int)ScopeUpgradeEnum.MagmaCoil02:
+                case (int)ScopeUpgradeEnum.MagmaCoil03:
+                case (int)ScopeUpgradeEnum.MagmaCoil04:
+                case (int)ScopeUpgradeEnum.MagmaCoil05:
                     return (int)ScopeUpgradeFamilyEnum.MagmaCoil;
                     
                 case (int)ScopeUpgradeEnum.Amplifier01:
@@ -171,8 +171,8 @@ namespace Zennorio.Client.Enums
                     return (int)ScopeUpgradeFamilyEnum.DistortionGenerator;
 
                 // Pinch has only two levels in this mapping.
-                case (int)ScopeUpgradeEnum.Pinch1:
-                case (int)ScopeUpgradeEnum.Pinch2:
+                case (int)ScopeUpgradeEnum.Pinch01:
+                case (int)ScopeUpgradeEnum.Pinch02:
                     return (int)ScopeUpgradeFamilyEnum.Pinch;
                     
                 case (int)ScopeUpgradeEnum.GalvicStryke01:
@@ -181,22 +181,22 @@ namespace Zennorio.Client.Enums
                 case (int)ScopeUpgradeEnum.GalvicStryke04:
                     return (int)ScopeUpgradeFamilyEnum.GalvicStryke;
                     
-                case (int)ScopeUpgradeEnum.HarmonicInverter1:
-                case (int)ScopeUpgradeEnum.HarmonicInverter2:
-                case (int)ScopeUpgradeEnum.HarmonicInverter3:
-                case (int)ScopeUpgradeEnum.HarmonicInverter4:
+                case (int)ScopeUpgradeEnum.HarmonicInverter01:
+                case (int)ScopeUpgradeEnum.HarmonicInverter02:
+                case (int)ScopeUpgradeEnum.HarmonicInverter03:
+                case (int)ScopeUpgradeEnum.HarmonicInverter04:
                     return (int)ScopeUpgradeFamilyEnum.HarmonicInverter;                
 
-                case (int)ScopeUpgradeEnum.XNozzle1:
-                case (int)ScopeUpgradeEnum.XNozzle2:
-                case (int)ScopeUpgradeEnum.XNozzle3:
-                case (int)ScopeUpgradeEnum.XNozzle4:
+                case (int)ScopeUpgradeEnum.XNozzle01:
+                case (int)ScopeUpgradeEnum.XNozzle02:
+                case (int)ScopeUpgradeEnum.XNozzle03:
+                case (int)ScopeUpgradeEnum.XNozzle04:
                     return (int)ScopeUpgradeFamilyEnum.XNozzle;
                     
-                case (int)ScopeUpgradeEnum.QuanticEcho1:
-                case (int)ScopeUpgradeEnum.QuanticEcho2:
-                case (int)ScopeUpgradeEnum.QuanticEcho3:
-                case (int)ScopeUpgradeEnum.QuanticEcho4:
+                case (int)ScopeUpgradeEnum.QuanticEcho01:
+                case (int)ScopeUpgradeEnum.QuanticEcho02:
+                case (int)ScopeUpgradeEnum.QuanticEcho03:
+                case (int)ScopeUpgradeEnum.QuanticEcho04:
                     return (int)ScopeUpgradeFamilyEnum.QuanticEcho;
                     
                 case (int)ScopeUpgradeEnum.DamageEnhancer01:
@@ -215,10 +215,10 @@ namespace Zennorio.Client.Enums
                 case (int)ScopeUpgradeEnum.ShieldEnhancer06:
                     return (int)ScopeUpgradeFamilyEnum.ShieldEnhancer;
                     
-                case (int)ScopeUpgradeEnum.Agitator1:
-                case (int)ScopeUpgradeEnum.Agitator2:
-                case (int)ScopeUpgradeEnum.Agitator3:
-                case (int)ScopeUpgradeEnum.Agitator4:
+                case (int)ScopeUpgradeEnum.Agitator01:
+                case (int)ScopeUpgradeEnum.Agitator02:
+                case (int)ScopeUpgradeEnum.Agitator03:
+                case (int)ScopeUpgradeEnum.Agitator04:
                     return (int)ScopeUpgradeFamilyEnum.Agitator;
 
                 case (int)ScopeUpgradeEnum.RangeEnhancer01:
@@ -241,12 +241,12 @@ namespace Zennorio.Client.Enums
                 case (int)ScopeUpgradeEnum.SurvivabiltyEnhancer04:
                     return (int)ScopeUpgradeFamilyEnum.SurvivabiltyEnhancer;
                     
-                case (int)ScopeUpgradeEnum.ThreatReducer01:
-                case (int)ScopeUpgradeEnum.ThreatReducer02:
-                case (int)ScopeUpgradeEnum.ThreatReducer03:
-                case (int)ScopeUpgradeEnum.ThreatReducer04:
-                case (int)ScopeUpgradeEnum.ThreatReducer05:
-                case (int)ScopeUpgradeEnum.ThreatReducer06:
+                case (int)ScopeUpgradeEnum.ThreatRedcucer01:
+                case (int)ScopeUpgradeEnum.ThreatRedcucer02:
+                case (int)ScopeUpgradeEnum.ThreatRedcucer03:
+                case (int)ScopeUpgradeEnum.ThreatRedcucer04:
+                case (int)ScopeUpgradeEnum.ThreatRedcucer05:
+                case (int)ScopeUpgradeEnum.ThreatRedcucer06:
                     // The family member is spelled ThreatRedcucer in the enum, and the spelling
                     // must match for this to compile.
                     return (int)ScopeUpgradeFamilyEnum.ThreatRedcucer;

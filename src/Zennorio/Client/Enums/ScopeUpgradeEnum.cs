@@ -133,6 +133,7 @@ namespace Zennorio.Client.Enums
         AggressionEnhancer01 = 0x157d,
         AggressionEnhancer02 = 0x157e,
         AggressionEnhancer03 = 0x157f,
-        AggressionEnhancer04 = 0x1580
+        AggressionEnhancer04 = 0x1580,
+        MagmaCoil05 = 0x57d
     }
 }

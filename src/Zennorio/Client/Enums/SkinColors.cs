@@ -42,5 +42,9 @@ namespace Zennorio.Client.Enums
         DisabledBackground,
         Tapper,
         Highlight,
+        Action1,
+        Primary6,
+        SuccessLight,
+        Unclaimed1,
     }
 }

@@ -12,5 +12,6 @@ namespace Zennorio.Client.Enums
         Rank = 4,
         Mission = 5,
         Level = 6,
+        Profile = 7,
     }
 }

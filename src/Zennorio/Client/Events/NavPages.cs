@@ -69,5 +69,10 @@ namespace Zennorio.Client.Events
         MissionCenter,
         SyncLock_MiniGame,
         Memorial,
+        Settings,
+        Home,
+        Help,
+        Splash,
+        WebBrowser,
     }
 }

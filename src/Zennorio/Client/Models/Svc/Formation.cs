@@ -205,13 +205,13 @@ namespace Zennorio.Client.Models.Svc
             {
                 case (int) FormationFamilyEnum.EMP:
                     return null;
-                case (int) FormationFamilyEnum.ShockWave:
+                case (int) FormationFamilyEnum.Shockwave:
                     return SettingsStore.Instance.CacheEntry38Text;
                 case (int) FormationFamilyEnum.PlasmaBeam:
                     return SettingsStore.Instance.CacheEntry11Text;
                 case (int) FormationFamilyEnum.Assault:
                     return SettingsStore.Instance.CacheEntry69Text;
-                case (int) FormationFamilyEnum.NanoMissile:
+                case (int) FormationFamilyEnum.Nanomissile:
                     return SettingsStore.Instance.SettingValue75;
                 case (int) FormationFamilyEnum.Bombard:
                     return null;
@@ -220,9 +220,9 @@ namespace Zennorio.Client.Models.Svc
                     
                 case (int) FormationFamilyEnum.Deflection:
                     return SettingsStore.Instance.Text137;
-                case (int) FormationFamilyEnum.HardenedLattice:
+                case (int) FormationFamilyEnum.Lattice:
                     return SettingsStore.Instance.SettingValue36;
-                case (int) FormationFamilyEnum.HypeScreen:
+                case (int) FormationFamilyEnum.Hype:
                     return null;
                 case (int) FormationFamilyEnum.Absorber:
                     return SettingsStore.Instance.Code;
@@ -259,13 +259,13 @@ namespace Zennorio.Client.Models.Svc
                 {     
                     case (int)FormationFamilyEnum.EMP:
                         return null;
-                    case (int)FormationFamilyEnum.ShockWave:
+                    case (int)FormationFamilyEnum.Shockwave:
                         return SettingsStore.Instance.ConfigValue692;
                     case (int)FormationFamilyEnum.PlasmaBeam:
                         return SettingsStore.Instance.ConfigValue672;
                     case (int)FormationFamilyEnum.Assault:
                         return SettingsStore.Instance.ConfigValue712;
-                    case (int)FormationFamilyEnum.NanoMissile:
+                    case (int)FormationFamilyEnum.Nanomissile:
                         return SettingsStore.Instance.ConfigValue662;
                     case (int)FormationFamilyEnum.Bombard:
                         return null;
@@ -274,9 +274,9 @@ namespace Zennorio.Client.Models.Svc
                     
                     case (int)FormationFamilyEnum.Deflection:
                         return SettingsStore.Instance.ConfigValue632;
-                    case (int)FormationFamilyEnum.HardenedLattice:
+                    case (int)FormationFamilyEnum.Lattice:
                         return SettingsStore.Instance.ConfigValue652;
-                    case (int)FormationFamilyEnum.HypeScreen:
+                    case (int)FormationFamilyEnum.Hype:
                         return null;
                     case (int)FormationFamilyEnum.Absorber:
                         return SettingsStore.Instance.ConfigValue612;
@@ -309,13 +309,13 @@ namespace Zennorio.Client.Models.Svc
                 {     
                     case (int)FormationFamilyEnum.EMP:
                         return null;
-                    case (int)FormationFamilyEnum.ShockWave:
+                    case (int)FormationFamilyEnum.Shockwave:
                         return SettingsStore.Instance.SettingText002;
                     case (int)FormationFamilyEnum.PlasmaBeam:
                         return SettingsStore.Instance.ConfigValue782;
                     case (int)FormationFamilyEnum.Assault:
                         return SettingsStore.Instance.SettingText004;
-                    case (int)FormationFamilyEnum.NanoMissile:
+                    case (int)FormationFamilyEnum.Nanomissile:
                         return SettingsStore.Instance.ConfigValue772;
                     case (int)FormationFamilyEnum.Bombard:
                         return null;
@@ -324,9 +324,9 @@ namespace Zennorio.Client.Models.Svc
                     
                     case (int)FormationFamilyEnum.Deflection:
                         return SettingsStore.Instance.ConfigValue742;
-                    case (int)FormationFamilyEnum.HardenedLattice:
+                    case (int)FormationFamilyEnum.Lattice:
                         return SettingsStore.Instance.ConfigValue762;
-                    case (int)FormationFamilyEnum.HypeScreen:
+                    case (int)FormationFamilyEnum.Hype:
                         return null;
                     case (int)FormationFamilyEnum.Absorber:
                         return SettingsStore.Instance.ConfigValue722;
@@ -359,13 +359,13 @@ namespace Zennorio.Client.Models.Svc
                 {     
                     case (int)FormationFamilyEnum.EMP:
                         return null;
-                    case (int)FormationFamilyEnum.ShockWave:
+                    case (int)FormationFamilyEnum.Shockwave:
                         return SettingsStore.Instance.SettingText013;
                     case (int)FormationFamilyEnum.PlasmaBeam:
                         return SettingsStore.Instance.SettingText011;
                     case (int)FormationFamilyEnum.Assault:
                         return SettingsStore.Instance.SettingText015;
-                    case (int)FormationFamilyEnum.NanoMissile:
+                    case (int)FormationFamilyEnum.Nanomissile:
                         return SettingsStore.Instance.SettingText010;
                     case (int)FormationFamilyEnum.Bombard:
                         return null;
@@ -374,9 +374,9 @@ namespace Zennorio.Client.Models.Svc
                     
                     case (int)FormationFamilyEnum.Deflection:
                         return SettingsStore.Instance.SettingText007;
-                    case (int)FormationFamilyEnum.HardenedLattice:
+                    case (int)FormationFamilyEnum.Lattice:
                         return SettingsStore.Instance.SettingText009;
-                    case (int)FormationFamilyEnum.HypeScreen:
+                    case (int)FormationFamilyEnum.Hype:
                         return null;
                     case (int)FormationFamilyEnum.Absorber:
                         return SettingsStore.Instance.SettingText005;
@@ -409,13 +409,13 @@ namespace Zennorio.Client.Models.Svc
                 {     
                     case (int)FormationFamilyEnum.EMP:
                         return null;
-                    case (int)FormationFamilyEnum.ShockWave:
+                    case (int)FormationFamilyEnum.Shockwave:
                         return SettingsStore.Instance.SettingText024;
                     case (int)FormationFamilyEnum.PlasmaBeam:
                         return SettingsStore.Instance.SettingText022;
                     case (int)FormationFamilyEnum.Assault:
                         return SettingsStore.Instance.SettingText026;
-                    case (int)FormationFamilyEnum.NanoMissile:
+                    case (int)FormationFamilyEnum.Nanomissile:
                         return SettingsStore.Instance.SettingText021;
                     case (int)FormationFamilyEnum.Bombard:
                         return null;
@@ -424,9 +424,9 @@ namespace Zennorio.Client.Models.Svc
                     
                     case (int)FormationFamilyEnum.Deflection:
                         return SettingsStore.Instance.SettingText018;
-                    case (int)FormationFamilyEnum.HardenedLattice:
+                    case (int)FormationFamilyEnum.Lattice:
                         return SettingsStore.Instance.SettingText020;
-                    case (int)FormationFamilyEnum.HypeScreen:
+                    case (int)FormationFamilyEnum.Hype:
                         return null;
                     case (int)FormationFamilyEnum.Absorber:
                         return SettingsStore.Instance.SettingText016;

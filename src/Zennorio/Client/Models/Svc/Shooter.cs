@@ -205,13 +205,13 @@ namespace Zennorio.Client.Models.Svc
         {
             get
             {
-                // Only Shield, Shield2 and ShieldBurst count as shields. Every other weapon type,
-                // including ones added later, returns false.
+                // Only ShieldCannon, ShieldLaser and ShieldElect count as shields. Every other
+                // weapon type, including ones added later, returns false.
                 switch (WeaponType)
                 {
-                    case Enums.ShooterWeaponEnum.Shield:
-                    case Enums.ShooterWeaponEnum.Shield2:
-                    case Enums.ShooterWeaponEnum.ShieldBurst:
+                    case Enums.ShooterWeaponEnum.ShieldCannon:
+                    case Enums.ShooterWeaponEnum.ShieldLaser:
+                    case Enums.ShooterWeaponEnum.ShieldElect:
                         return true;
                     default:
                         return false;

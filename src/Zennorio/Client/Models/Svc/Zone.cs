@@ -262,20 +262,20 @@ namespace Zennorio.Client.Models.Svc
         /// </summary>
         private int GetDistance()
         {
-            var deviceLatitude = AppContext.Services.MapDefaults.Text95;
-            var deviceLongitude = AppContext.Services.MapDefaults.Entry96;
+            var deviceLatitude = AppContext.Services.PlayerState.Volume;
+            var deviceLongitude = AppContext.Services.PlayerState.Pitch;
             if (deviceLatitude == 0 && deviceLongitude == 0)
             {
                 return 999999;
             }
-            if (!AppContext.Services.MapDefaults.Text101)
+            if (!AppContext.Services.PlayerState.IsComplete)
             {
                 return 999999;
             }
             var from = new Vector2D
             {
-                X = this.Latitude,
-                Y = this.Longitude
+                X = (double)this.Latitude,
+                Y = (double)this.Longitude
             };
             var to = new Vector2D
             {
@@ -284,7 +284,7 @@ namespace Zennorio.Client.Models.Svc
             };
             // The result is rounded to whole miles and negatives are clamped to 0 before it is
             // cached.
-            var miles = Convert.ToInt32(GeoDistance.Calculate(from, to, ImportMode.Merge));
+            var miles = Convert.ToInt32(GeoDistance.GetDistance(from, to, ImportMode.Merge));
             if (miles < 0)
             {
                 miles = 0;

@@ -24,16 +24,16 @@ namespace Zennorio.Droid.Blue.Helpers
                 // On a full gain with music volume above zero the music is paused, not resumed;
                 // resuming is left to other callers.
                 case AudioFocus.Gain:
-                    if (global::App.AppContext.Services.SoundPlayer.Speed > 0)
+                    if (global::App.AppContext.Services.Animations.Speed > 0)
                     {
-                        global::App.AppContext.Services.SoundPlayer.Dim();
+                        global::App.AppContext.Services.Animations.Dim();
                     }
                     break;
                 // Any loss, including duckable loss, pauses the music rather than lowering it.
                 case AudioFocus.Loss:
                 case AudioFocus.LossTransient:
                 case AudioFocus.LossTransientCanDuck:
-                    global::App.AppContext.Services.SoundPlayer.Dim();
+                    global::App.AppContext.Services.Animations.Dim();
                     break;
             }
         }
