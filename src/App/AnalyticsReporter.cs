@@ -16,8 +16,8 @@ namespace App;
 public class AnalyticsReporter : AnalyticsLogger
 {
 
-    private Activity _activity;
-    public AnalyticsReporter(IUserSession session, IDeviceInfo deviceInfo, Activity activity) : base(session, deviceInfo) => this._activity = activity;
+    private Android.App.Activity _activity;
+    public AnalyticsReporter(IUserSession session, IDeviceInfo deviceInfo, Android.App.Activity activity) : base(session, deviceInfo) => this._activity = activity;
 
     public override void Notify(string report, bool isError)
     {

@@ -14,7 +14,7 @@ namespace App
 			{
 				try
 				{
-					// Every fx here is paired with fy in the finally block, so it is undone even
+					// Every Rise here is paired with Glow in the finally block, so it is undone even
 					// when the reveal throws.
 					AppContext.Services.Animations.Rise();
 					pageCount = 0;

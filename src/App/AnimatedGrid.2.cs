@@ -267,7 +267,7 @@ namespace App
 
         private void ShowOverlayMessage()
         {
-            AppContext.GameState.Overlay.ShowMessage(SettingsStore.Instance.Setting25Value3, null);
+            AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.Setting25Value3, null);
         }
 
         private void UpdateStatusLabel()

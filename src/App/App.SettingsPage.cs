@@ -32,7 +32,7 @@ namespace App
                 if (this.gestureSequence == null)
                 {
                     int num = 0;
-                    if (int.TryParse(global::App.App3.d, out num))
+                    if (int.TryParse(global::App.App2.d, out num))
                     {
                         // C# % keeps the sign of the dividend, so -3 gives -3, which matches no
                         // case and falls to the default.
@@ -292,7 +292,7 @@ namespace App
                 global::App.ActionButton crashTestButton = new global::App.ActionButton();
                 crashTestButton.Content = strings.SettingText0312;
                 crashTestButton.Margin = new global::Xamarin.Forms.Thickness(0.0, 10.0);
-                crashTestButton.ClickCommand = new global::App.RelayCommand(global::App.StringTable.GetString(24750), delegate
+                crashTestButton.ClickCommand = new global::App.RelayCommand(global::App.StringTable.GetString(24750), delegate ()
                 {
                     // The digit is parsed from a fixed table string, and 1 is divided by it. Parse
                     // or division exceptions propagate from this click handler.
@@ -565,25 +565,25 @@ namespace App
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.Center
             };
-            global::App.ThemedLabel versionPart1 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App3.b + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
+            global::App.ThemedLabel versionPart1 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.b + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
             global::Xamarin.Forms.TapGestureRecognizer tapGestureRecognizer = new global::Xamarin.Forms.TapGestureRecognizer();
             tapGestureRecognizer.Command = new global::App.RelayCommand(global::App.StringTable.GetString(24794), new global::System.Action(this.OnGesture1), null, null);
             versionPart1.GestureRecognizers.Add(tapGestureRecognizer);
             versionRow.Children.Add(versionPart1);
             versionRow.Children.Add(global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24785), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start));
-            global::App.ThemedLabel versionPart2 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App3.c + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
+            global::App.ThemedLabel versionPart2 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.c + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
             tapGestureRecognizer = new global::Xamarin.Forms.TapGestureRecognizer();
             tapGestureRecognizer.Command = new global::App.RelayCommand(global::App.StringTable.GetString(24794), new global::System.Action(this.OnGesture2), null, null);
             versionPart2.GestureRecognizers.Add(tapGestureRecognizer);
             versionRow.Children.Add(versionPart2);
             versionRow.Children.Add(global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24785), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start));
-            global::App.ThemedLabel versionPart3 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App3.d + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
+            global::App.ThemedLabel versionPart3 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.d + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
             tapGestureRecognizer = new global::Xamarin.Forms.TapGestureRecognizer();
             tapGestureRecognizer.Command = new global::App.RelayCommand(global::App.StringTable.GetString(24794), new global::System.Action(this.OnGesture3), null, null);
             versionPart3.GestureRecognizers.Add(tapGestureRecognizer);
             versionRow.Children.Add(versionPart3);
             versionRow.Children.Add(global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24785), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start));
-            global::App.ThemedLabel versionPart4 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App3.e + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
+            global::App.ThemedLabel versionPart4 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.e + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
             tapGestureRecognizer = new global::Xamarin.Forms.TapGestureRecognizer();
             tapGestureRecognizer.Command = new global::App.RelayCommand(global::App.StringTable.GetString(24794), new global::System.Action(this.OnGesture4), null, null);
             versionPart4.GestureRecognizers.Add(tapGestureRecognizer);
@@ -607,7 +607,7 @@ namespace App
             storeDiagnosticsLink.FontSize = global::App.ThemedLabel.ResolveFontSize(NamedSize.Medium);
             storeDiagnosticsLink.TextColor = global::App.SkinColorPalette.GetSkinColor(global::Zennorio.Client.Enums.SkinColors.Primary1);
             storeDiagnosticsLink.ClickAction = new global::System.Action(this.OpenStoreDiagnostics);
-            storeDiagnosticsLink.ClickEnabledFlag = true;
+            storeDiagnosticsLink.IsClickEnabled = true;
             storeDiagnosticsLink.HorizontalOptions = LayoutOptions.Center;
             storeDiagnosticsLink.Margin = new global::Xamarin.Forms.Thickness(0.0, 20.0);
             stackLayout2.Children.Add(storeDiagnosticsLink);
@@ -618,7 +618,7 @@ namespace App
                 mainPageLink.FontSize = global::App.ThemedLabel.ResolveFontSize(NamedSize.Medium);
                 mainPageLink.TextColor = global::App.SkinColorPalette.GetSkinColor(global::Zennorio.Client.Enums.SkinColors.Primary1);
                 mainPageLink.ClickAction = new global::System.Action(this.OpenMainPage);
-                mainPageLink.ClickEnabledFlag = true;
+                mainPageLink.IsClickEnabled = true;
                 mainPageLink.HorizontalOptions = LayoutOptions.Center;
                 mainPageLink.Margin = new global::Xamarin.Forms.Thickness(0.0, 20.0);
                 stackLayout2.Children.Add(mainPageLink);
@@ -628,7 +628,7 @@ namespace App
             this.diagnosticsToggle.FontSize = global::App.ThemedLabel.ResolveFontSize(NamedSize.Medium);
             this.diagnosticsToggle.TextColor = global::App.SkinColorPalette.GetSkinColor(global::Zennorio.Client.Enums.SkinColors.Primary1);
             this.diagnosticsToggle.ClickAction = new global::System.Action(this.ToggleDiagnostics);
-            this.diagnosticsToggle.ClickEnabledFlag = true;
+            this.diagnosticsToggle.IsClickEnabled = true;
             this.diagnosticsToggle.HorizontalOptions = LayoutOptions.Center;
             this.diagnosticsToggle.Margin = new global::Xamarin.Forms.Thickness(0.0, 20.0);
             stackLayout2.Children.Add(this.diagnosticsToggle);
@@ -909,7 +909,7 @@ namespace App
 
         private void OpenMainPage()
         {
-            global::App.AppContext.Services.Navigation.SetContext(new global::App.MainPage2());
+            global::App.AppContext.Services.Navigation.SetContext(new global::App.InfoPage());
         }
 
         private void OpenStoreDiagnostics()
@@ -999,7 +999,7 @@ namespace App
         }
 
         /// <summary>
-        /// Metrics are read on a later pass through cp.bt, after layout has given the sample labels
+        /// Metrics are read on a later pass through ScheduleAction, after layout has given the sample labels
         /// their new Height values. Reading them immediately would show stale heights.
         /// </summary>
         private void ScheduleFontMetricsUpdate()
@@ -1332,7 +1332,7 @@ namespace App
         }
 
         /// <summary>
-        /// The work is queued through cp.b. Only exceptions thrown while queuing are caught here.
+        /// The work is queued through Notify. Only exceptions thrown while queuing are caught here.
         /// Exceptions inside the async lambda are not caught by this try block. The notify argument
         /// is not read.
         /// </summary>
@@ -1344,8 +1344,8 @@ namespace App
                 {
                     await global::App.AppContext.Services.Navigation.CheckLaunchAsync();
                     global::App.AppContext.GameState.ResetSession(global::App.StringTable.GetString(26293), actionId);
-                    global::App.AppContext.Services.dd.d();
-                    global::App.NavigationManager.CurrentSession.cf(true);
+                    global::App.AppContext.Services.Tutorial.ValidateSkin();
+                    global::App.NavigationManager.CurrentSession.Restart(true);
                 }), global::App.StringTable.GetString(25082));
             }
             catch (global::System.Exception ex)
@@ -1360,7 +1360,7 @@ namespace App
 
         private void OnServiceActionClicked()
         {
-            global::App.AppContext.Services.cu.ez();
+            global::App.AppContext.Services.DeviceInfo.Refresh();
         }
 
         private void ShowTrackerSummary()
@@ -1489,7 +1489,7 @@ namespace App
 
         private void OnInfoLinkClicked()
         {
-            global::App.AppContext.Services.Session.du();
+            global::App.AppContext.Services.Session.RenewToken();
         }
 
         private void OpenProfilePicture()

@@ -132,7 +132,7 @@ namespace App
       DateTime lastActive = App2.LastActiveTime;
       // The map position is refreshed only when the app has been active for over 10 seconds, a
       // user is signed in and the map is showing; the return then skips the platform check below.
-      if (lastActive.AddSeconds(10.0) < DateTime.UtcNow && AppContext.Services.IsSignedIn && AppContext.Services.Navigation.IsStackEmpty)
+      if (lastActive.AddSeconds(10.0) < DateTime.UtcNow && AppContext.GameState.Hud.IsAuthenticated && AppContext.Services.Navigation.IsStackEmpty)
       {
         AppContext.GameState.RefreshMapPosition();
         return;

@@ -891,7 +891,7 @@ namespace App
 			Leaderboard leader = viewModel.Faceless3;
 			if(leader != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.Faceless3.PlayerId);
 			}
 		}
@@ -901,7 +901,7 @@ namespace App
 			Leaderboard leader = viewModel.Faceless2;
 			if(leader != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.Faceless2.PlayerId);
 			}
 		}
@@ -911,7 +911,7 @@ namespace App
 			Leaderboard leader = viewModel.Faceless1;
 			if(leader != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.Faceless1.PlayerId);
 			}
 		}
@@ -921,7 +921,7 @@ namespace App
 			Leaderboard leader = viewModel.Legion3;
 			if(leader != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.Legion3.PlayerId);
 			}
 		}
@@ -931,7 +931,7 @@ namespace App
 			Leaderboard leader = viewModel.Legion2;
 			if(leader != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.Legion2.PlayerId);
 			}
 		}
@@ -941,7 +941,7 @@ namespace App
 			Leaderboard leader = viewModel.Legion1;
 			if(leader != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.Legion1.PlayerId);
 			}
 		}
@@ -951,7 +951,7 @@ namespace App
 			Leaderboard leader = viewModel.Swarm3;
 			if(leader != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.Swarm3.PlayerId);
 			}
 		}
@@ -961,7 +961,7 @@ namespace App
 			Leaderboard leader = viewModel.Swarm2;
 			if(leader != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.Swarm2.PlayerId);
 			}
 		}
@@ -971,7 +971,7 @@ namespace App
 			Leaderboard leader = viewModel.Swarm1;
 			if(leader != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.Swarm1.PlayerId);
 			}
 		}
@@ -982,7 +982,7 @@ namespace App
 			PlayerProfile discoverer = viewModel.FirstDiscoveredBy;
 			if(discoverer != null)
 			{
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 				AppContext.Services.Navigation.SelectTab(viewModel.FirstDiscoveredBy.PlayerId);
 			}
 		}

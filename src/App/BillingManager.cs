@@ -40,7 +40,7 @@ namespace App
 				}
 			}
 
-			AppContext.GameState.Store.AddPurchaseSaveResult(detail);
+			AppContext.GameState.Store.OnPurchaseResponse(detail);
 		}
 
 		private void HandlePurchaseError(SkuInfo response)
@@ -62,12 +62,12 @@ namespace App
 				}
 			}
 
-			AppContext.GameState.Store.AddPurchaseResult(response);
+			AppContext.GameState.Store.HandleContentResponse(response);
 		}
 
 		private void HandleSkuCatalog(SkuCatalog response)
 		{
-			AppContext.GameState.Store.SaveCachedSkuResponses(response);
+			AppContext.GameState.Store.ApplyStoreContent(response);
 		}
 
 		public void ReportError(string message)
@@ -75,7 +75,7 @@ namespace App
 			// Status updates must not break billing flows, so any failure here is swallowed.
 			try
 			{
-				AppContext.GameState.Store.SetStatus(new LabelModel { Caption = message });
+				AppContext.GameState.Store.OnStoreDiagnosticReceived(new LabelModel { Caption = message });
 			}
 			catch (Exception)
 			{

@@ -318,7 +318,7 @@ namespace App
                         contentView.GestureRecognizers.Add(
                             new TapGestureRecognizer
                             {
-                                Command = new RelayCommand("CarouselGrid.TabTapped", _popUserIcon, null, null),
+                                Command = new RelayCommand("CarouselGrid.TabTapped", (obj) => MoveTo((int)obj), null, null),
                                 CommandParameter = i
                             });
 
@@ -341,7 +341,7 @@ namespace App
                         contentView.GestureRecognizers.Add(
                             new TapGestureRecognizer
                             {
-                                Command = new RelayCommand("CarouselGrid.TabTapped", _popUserIcon, null, null),
+                                Command = new RelayCommand("CarouselGrid.TabTapped", (obj) => MoveTo((int)obj), null, null),
                                 CommandParameter = i
                             });
 

@@ -41,7 +41,7 @@ public class ChatHubClient : ChatServiceBase
 		if (sessionToken == null || sessionStart < DateTime.UtcNow)
 		{
 			AppContext.GameState.CommCenter.ChatHubConnectionStatus = ChatConnectionStatusEnum.Connecting;
-			await AppContext.GameState.Login.a(false);
+			await AppContext.GameState.Login.LoginAsync(false);
 			if (!AppContext.GameState.Login.LoginSuccess)
 			{
 				AppContext.GameState.CommCenter.ShowChatAuthExpired = true;

@@ -71,7 +71,7 @@ namespace App
 
         protected void ShowNotice(string message)
         {
-            AppContext.GameState.Overlay.SetPopupNotification(message, null);
+            AppContext.GameState.Overlay.ShowInfo(message, null);
         }
 
         public async Task ChangeRoomStatusAsync(string newRoomId, string newStatus)

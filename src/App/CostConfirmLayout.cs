@@ -15,7 +15,7 @@ namespace App
 	internal class CostConfirmLayout : AbsoluteLayout, IDisposable
 	{
 		/// <summary>
-		/// Pairs with the ObjectTracker.i call in the constructor, so every instance is reported on
+		/// Pairs with the Logger.Track call in the constructor, so every instance is reported on
 		/// creation and again on finalization.
 		/// </summary>
 		~CostConfirmLayout()

@@ -148,7 +148,7 @@ public class CurrencyPurchaseView : Xamarin.Forms.AbsoluteLayout
         await AppContext.Services.Navigation.CheckLaunchAsync();
         StorePage storePage = new StorePage();
         AppContext.Services.Navigation.SetContext(storePage);
-        // InitializeForCurrency is called after PushPage, so the store page is already on the
+        // InitializeForCurrency is called after SetContext, so the store page is already on the
         // stack when it is set up for this currency.
         storePage.InitializeForCurrency(this.currency);
     }

@@ -248,7 +248,7 @@ namespace App {
         private void DeleteSelected() {
             // With nothing selected, a notice is shown instead of the confirmation dialog.
             if (this.viewModel.SelectedMessageCount == 0) {
-                AppContext.GameState.Overlay.e(SettingsStore.Instance.Setting34Text2, null);
+                AppContext.GameState.Overlay.ShowError(SettingsStore.Instance.Setting34Text2, null);
             } else {
                 // The selected count is passed to the dialog text as a string.
                 AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.Setting37Text2, (object)this.viewModel.SelectedMessageCount.ToString()), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, new Action<bool>(this.OnDeleteConfirmed)));

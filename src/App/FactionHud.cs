@@ -243,7 +243,7 @@ namespace App
             // typing has finished.
             this.confirmButton.Opacity = 0.0;
             this.confirmButton.IsVisible = false;
-            // fx() is paired with fy() when typing ends. Dispose calls fy() too, so it is also
+            // Rise() is paired with Glow() when typing ends. Dispose calls Glow() too, so it is also
             // called when the panel goes away mid-message.
             AppContext.Services.Animations.Rise();
             this.visibleLength = 1;
@@ -265,7 +265,7 @@ namespace App
         private void FinishTypewriter()
         {
             // This repeats the calls at the end of TypeMessageAsync, so the button, the full text
-            // and the fy() call are in place however the typing task ends.
+            // and the Glow() call are in place however the typing task ends.
             AppContext.Services.Animations.Glow();
             this.confirmButton.IsVisible = true;
             this.messageLabel.Text = this.message;

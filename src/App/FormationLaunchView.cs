@@ -323,7 +323,7 @@ namespace App
 
             // Narrow screens, under 325 units wide on the platform named by this string, get a
             // smaller name font so the name fits in its shared header columns.
-            bool smallName = Device.RuntimePlatform == StringTable.GetString(27151) && AppContext.Services.Session.Width < 325;
+            bool smallName = Device.RuntimePlatform == StringTable.GetString(27151) && App2.LayoutScale < 325;
             formationNameLabel = new ThemedLabel { NamedFontSize = smallName ? NamedSize.Small : NamedSize.Medium };
             formationNameLabel.VerticalOptions = LayoutOptions.Center;
             formationNameLabel.VerticalTextAlignment = TextAlignment.Center;
@@ -854,7 +854,7 @@ namespace App
             // purchase and no dialog follow.
             if (launchState.SelectedToLaunch.HasEnoughBots)
             {
-                AppContext.GameState.Overlay.ShowMessage(SettingsStore.Instance.Owner, null);
+                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.Owner, null);
                 return;
             }
 
@@ -886,7 +886,7 @@ namespace App
             // A recharge is refused with a message when the formation already has enough energy.
             if (launchState.SelectedToLaunch.HasEnoughEnergy)
             {
-                AppContext.GameState.Overlay.ShowMessage(SettingsStore.Instance.Text53, null);
+                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.Text53, null);
                 return;
             }
 

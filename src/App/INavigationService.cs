@@ -93,5 +93,9 @@ namespace App
         /// </summary>
         bool TryAwaitLaunch(int waitSec);
         void ResumeNavigation();
+        /// <summary>
+        /// Clears every active overlay on the top host.
+        /// </summary>
+        void CloseTopPopup();
     }
 }

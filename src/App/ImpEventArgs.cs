@@ -352,7 +352,7 @@ namespace App
 				{
 					dictionary.Add(StringTable.GetString(19837), message);
 				}
-				dictionary.Add(StringTable.GetString(19829), RouteService.a());
+				dictionary.Add(StringTable.GetString(19829), RouteService.GetRecentClientExceptions());
 				this.SendException(exception, dictionary);
 			}
 			catch (Exception ex)

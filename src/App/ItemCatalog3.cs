@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Webkit;
 using Android.Widget;
 using Android.Media;
 using Android.Runtime;

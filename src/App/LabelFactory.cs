@@ -82,7 +82,7 @@ namespace App
 				FontSize = ThemedLabel.ResolveFontSize(size),
 				TextColor = SkinColorPalette.GetSkinColor(foregroundColor),
 				ClickAction = onTapped,
-				ClickEnabledFlag = isClickEnabled,
+				IsClickEnabled = isClickEnabled,
 				LineBreakMode = wordWrap ? LineBreakMode.WordWrap : LineBreakMode.NoWrap
 			};
 		}

@@ -163,7 +163,7 @@ namespace App
                 catch (Exception ex)
                 {
                     AppContext.Services.Errors.ReportError(StringTable.GetString(26731) + this.IsSimplifiedLaunch.ToString(), ex);
-                    AppContext.GameState.Overlay.ShowMessage(SettingsStore.Instance.Setting73Value, null);
+                    AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.Setting73Value, null);
                 }
             }
 
@@ -1638,6 +1638,16 @@ namespace App
         private void ShowPanel()
         {
             this.Opacity = 1;
+        }
+
+        /// <summary>
+        /// Fades the whole panel out, then hides it.
+        /// </summary>
+        internal async Task HideAsync()
+        {
+            await this.FadeTo(0, 250);
+
+            this.IsVisible = false;
         }
 
         /// <summary>

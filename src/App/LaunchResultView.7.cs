@@ -7,7 +7,7 @@ namespace App {
 	internal partial class LaunchResultView : AbsoluteLayout, IDisposable {
 		/// <summary>
 		/// Reveals pageKey into errorLabel, then pageTitle into captionLabel, one character every
-		/// 15 ms, with Connectivity held between BeginUpdate and EndUpdate throughout; an exception
+		/// 15 ms, with the typing sound held between Rise and Glow throughout; an exception
 		/// before the end leaves it unbalanced.
 		/// </summary>
 		private async Task TypewriterTextAsync() {

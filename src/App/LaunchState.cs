@@ -454,6 +454,7 @@ namespace App
 		/// </summary>
 		private void OnLaunchResponse(LaunchResponse response)
 		{
+			bool answered = this.launchAuth != null;
 			this.launchAuth = null;
 			List<CommandResult> statuses = response.ResponseStatuses ?? new List<CommandResult>();
 
@@ -465,7 +466,7 @@ namespace App
 			List<CommandResult> verification = statuses.Where(status => status.CodeType == ResultCodes.MustVerifyHuman || status.CodeType == ResultCodes.VerifyHumanCodeInvalid).ToList();
 			if (verification.Count > 0)
 			{
-				this.StartVerification(verification);
+				this.StartVerification(verification, answered);
 				return;
 			}
 
@@ -475,7 +476,7 @@ namespace App
 				return;
 			}
 
-			if (this.ShowLaunchVerification)
+			if (answered)
 			{
 				this.ShowLaunchVerification = false;
 				this.CancelVerification();
@@ -653,9 +654,11 @@ namespace App
 		/// <summary>
 		/// The pictures come with the human-check statuses, one picture each: the first four are
 		/// the hints in the order to tap, the last four the choices. A reply without new pictures
-		/// keeps the ones shown. An invalid answer's message is shown above the pictures.
+		/// keeps the ones shown. An invalid answer's message is shown above the pictures. The
+		/// verification screen is opened for the reply to a plain launch; the reply to an answer
+		/// comes while it is already open.
 		/// </summary>
-		private void StartVerification(List<CommandResult> statuses)
+		private void StartVerification(List<CommandResult> statuses, bool answered)
 		{
 			List<string> pictures = statuses.Where(status => status.CodeType == ResultCodes.MustVerifyHuman).Select(status => status.ImageURL).ToList();
 			if (pictures.Count == 8)
@@ -676,7 +679,7 @@ namespace App
 			this.ShowVerificationMessage = invalid != null;
 			this.VerificationMessage = invalid?.Message;
 
-			if (!this.ShowLaunchVerification)
+			if (!answered)
 			{
 				this.ShowLaunchVerification = true;
 				AppContext.Services.PropertyNotifier.Notify(AppContext.Services.Navigation.HideAll);

@@ -204,7 +204,7 @@ namespace App
 			{
 				// This check runs before the animation and before navigation. If it throws, the
 				// catch below skips both.
-				AppContext.Services.Animations.CheckConnection();
+				AppContext.Services.Animations.ResetPose();
 
 				// The animation is started without waiting for it, so navigation to the profile
 				// runs while the scale-up is still playing.

@@ -317,7 +317,7 @@ namespace App
         {
             try
             {
-                if (Build.VERSION.SdkInt >= BuildVersionCodes.Oreo)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     NotificationManager notificationManager = (NotificationManager)Android.App.
                         Application.Context.GetSystemService(StringTable.GetString(1171371));
@@ -353,7 +353,7 @@ namespace App
         /// </summary>
         private void CreateNotificationChannel(NotificationManager manager, string channelId, string channelName, string channelDescription)
         {
-            if (Build.VERSION.SdkInt < BuildVersionCodes.Oreo)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.O)
                 return;
 
             // The sound is addressed by resource id within this package. The channel and

@@ -27,6 +27,14 @@ namespace App
         private bool isEnabled;
         private DateTime lastRestartTime;
         #endregion
+
+        public LocationTracker(LocationManager locationManager, global::Android.App.Activity activity)
+        {
+            this.locationManager = locationManager;
+            this.activity = activity;
+            locationListener = new AndroidLocListener(OnLocationReceived);
+        }
+
         #region Properties
 
         public int Index
@@ -437,7 +445,7 @@ namespace App
                     // Start publishes the position when a fix was awaited or when the player moved
                     // more than 0.1 between the old and new coordinates. Smaller moves update the
                     // fields without publishing.
-                    if (isWaitingForFix || GeoDistance.Between(previousPosition, newPosition, ImportMode.Replace) > 0.1)
+                    if (isWaitingForFix || GeoDistance.GetDistance(previousPosition, newPosition, ImportMode.Replace) > 0.1)
                     {
                         Start();
                     }

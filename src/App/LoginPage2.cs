@@ -550,7 +550,7 @@ namespace App {
           ForegroundTheme = SkinColors.Primary1,
           HorizontalTextAlignment = TextAlignment.Center
         },
-        ClickCommand = new RelayCommand (StringTable.GetString (28236), _ => AppContext.Services.Session.du ())
+        ClickCommand = new RelayCommand (StringTable.GetString (28236), _ => AppContext.Services.Session.RenewToken ())
       }, 0, 3, 2, 3);
       return grid;
     }

@@ -238,7 +238,7 @@ namespace App
             {
                 foreach (CommandResult result in content.ResponseStatuses)
                 {
-                    global::App.AppContext.GameState.Overlay.ShowMessage(result.Message, null);
+                    global::App.AppContext.GameState.Overlay.ShowInfo(result.Message, null);
                 }
             });
         }
@@ -301,12 +301,12 @@ namespace App
             global::App.AppContext.Services.Storage.RecordDeployment(response.HUD.PlayerId, response.HUD.Codename, null, null, response.HUD.ImageUrl);
             global::App.AppContext.GameState.Hud.IsAuthenticated = true;
             global::App.AppContext.GameState.Hud.LastLoginDateUtc = DateTime.UtcNow;
-            global::App.AppContext.GameState.Overlay.Close();
+            global::App.AppContext.GameState.Overlay.ClearMessages();
             // Pending diagnostics are sent through the dispatcher after the login finishes, so the
             // login itself does not wait for them.
             global::App.AppContext.Services.PropertyNotifier.ScheduleAction(5, 0, delegate
             {
-                global::App.AppContext.Services.Catalog.SendPending();
+                global::App.AppContext.Services.Catalog.Refresh();
             }, StringTable.GetString(14539), false);
             if (response.LastMessageDateUtc != null)
             {

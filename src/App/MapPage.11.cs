@@ -26,7 +26,7 @@ public partial class MapPage : ContentPage, IPopupHost
 
         internal void InvokeEntry()
         {
-            AppContext.Services.Overlay.Close();
+            AppContext.GameState.Overlay.Close();
         }
 
         internal void InvokeBannerFirst()

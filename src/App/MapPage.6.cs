@@ -148,8 +148,8 @@ namespace App {
         
         private void ResumeMapFlow() {
             if (AppContext.Services.IsReady) {
-                AppContext.Services.Theme.ResumeTracking();
-                AppContext.Services.Navigation.CloseMenus();
+                AppContext.Services.Theme.QueueRestoreOnce();
+                AppContext.Services.Navigation.CloseTopPopup();
             }
         }
         
@@ -166,21 +166,21 @@ namespace App {
         private void UpdateMapToggles() {
             // Map animations are stopped before the forts/bases state is switched, so none runs
             // across the view change.
-            AppContext.Services.Animations.StopMapAnimations();
+            AppContext.Services.Animations.Glow();
             // While forts are showing, this branch pans back to the map. Otherwise it switches to
             // the bases view and shows forts. Each branch fires its own walkthrough step.
             if (AppContext.GameState.MapOverlay.ShowingForts == true) {
                 // Map calls are made only when Services is ready. The walkthrough step and the
                 // panel updates run regardless.
                 if (AppContext.Services.IsReady == true) {
-                    AppContext.Services.Theme.Pan(0, 0, false);
+                    AppContext.Services.Theme.SetPendingViewport(0, 0, false);
                 }
                 AppContext.Tutorial.Walkthrough.MarkStepDone(Zennorio.Client.Enums.WalkthroughEnum.CreateBaseBackToMap);
             }
             else {
                 UpdateNavVisibility();
                 if (AppContext.Services.IsReady == true) {
-                    AppContext.Services.Theme.ShowForts();
+                    AppContext.Services.Theme.RefreshFortsOnTimer();
                 }
                 AppContext.Tutorial.Walkthrough.MarkStepDone(Zennorio.Client.Enums.WalkthroughEnum.CreateBaseToggleMap);
             }
@@ -261,14 +261,14 @@ namespace App {
         private void ToggleMapFollow() {
             if (AppContext.Services.IsReady) {
                 AppContext.Services.Theme.ToggleFollow();
-                AppContext.Services.Navigation.CloseMenus();
+                AppContext.Services.Navigation.CloseTopPopup();
             }
         }
         
         private void ToggleMapRotation() {
             if (AppContext.Services.IsReady) {
                 AppContext.Services.Theme.ToggleRotation();
-                AppContext.Services.Navigation.CloseMenus();
+                AppContext.Services.Navigation.CloseTopPopup();
             }
         }
         
@@ -310,7 +310,7 @@ namespace App {
                     return;
                 }
             }
-            AppContext.Services.Animations.ShowNoZoneHint();
+            AppContext.Services.Animations.FadeIn();
         }
         
         private void ShowTacticalPage() {
@@ -323,7 +323,7 @@ namespace App {
                     return;
                 }
             }
-            AppContext.Services.Animations.ShowNoZoneHint();
+            AppContext.Services.Animations.FadeIn();
         }
         
         private void CloseCurrentPage() {
@@ -369,7 +369,7 @@ namespace App {
         /// background, and a failure is logged as a warning instead of being thrown.
         /// </summary>
         internal void OnPageDismissed(int pageKey) {
-            AppContext.Services.Animations.StopAnimations();
+            AppContext.Services.Animations.Glow();
             AppContext.Services.Navigation.OpenPanel(pageKey);
             AppContext.Services.Navigation.ClearHistory();
             AppContext.Services.Restart();
@@ -392,7 +392,7 @@ namespace App {
         
         private void ResetMapState() {
             AppContext.Services.Notifications.Register();
-            AppContext.Services.Animations.StopAnimations();
+            AppContext.Services.Animations.Glow();
             // The safe-area insets are applied before the left panel hides, so the first reset
             // records ReferenceHeight before its flow starts.
             ApplySafeAreaInsets();
@@ -400,7 +400,7 @@ namespace App {
         }
         
         public void RefreshAll() {
-            AppContext.Services.Animations.StopAnimations();
+            AppContext.Services.Animations.Glow();
             SafeTaskRunner.RunSafelyWithCallback(SlideFirstOutState, SlideOutLeftPanel);
         }
     }

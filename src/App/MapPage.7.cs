@@ -66,7 +66,7 @@ namespace App
                 this.OverlayView.IsSimplifiedLaunch = global::App.AppContext.Services.Profile.Settings.UseSimplifiedLaunch;
             }
 
-            global::App.AppContext.Services.Theme.Refresh();
+            global::App.AppContext.Services.Theme.ResetViewport();
         }
 
         /// <summary>

@@ -163,7 +163,7 @@ namespace App
             // When TlsLevel is 1 the button label set just above is replaced with an empty string.
             if (ApiClientBase.TlsLevel == 1)
                 this.addPinButton.Text = string.Empty;
-            AppContext.Services.Theme.Refresh();
+            AppContext.Services.Theme.ResetViewport();
         }
 
         private void ToggleOverlayPanel()

@@ -342,7 +342,7 @@ namespace App
             }
 
             if (AppContext.Services.IsReady)
-                AppContext.Services.Theme.Refresh();
+                AppContext.Services.Theme.ResetViewport();
 
             this.RunStartupChecks();
             AppContext.Services.Storage.Save(App3.Current, true);

@@ -794,7 +794,7 @@ namespace App
                 }
 
                 locationWarningScheduled = true;
-                AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.LocationServicesDisabled, null);
+                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Strings.LocationServicesDisabled, null);
             }
         }
 
@@ -1309,7 +1309,7 @@ namespace App
             center.Longitude = center.Longitude + random.Next(100) / 100d * 0.4 - 0.2;
 
             // A coordinate pushed past the limit is pulled back by 1 degree. This changes the
-            // location object that AppNavigation returned.
+            // location object that Theme returned.
             if (center.Longitude > 180d)
             {
                 center.Longitude = center.Longitude - 1d;

@@ -1203,7 +1203,7 @@ namespace App
         {
             if (forcCreated != null && forcCreated.Count(x => x.IsHQ) > 0)
             {
-                AppContext.GameState.Overlay.ShowMessage(SettingsStore.Instance.Setting32Value3, null);
+                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.Setting32Value3, null);
                 return;
             }
 

@@ -84,7 +84,7 @@ namespace App
 
         private void Close()
         {
-            AppContext.GameState.Overlay.Hide();
+            AppContext.GameState.Overlay.ClearMessages();
 
             AppContext.Services.Navigation.ScheduleLaunchCheck();
         }

@@ -99,7 +99,7 @@ namespace App {
         /// already gone.
         /// </summary>
         private void Close() {
-            AppContext.GameState.Overlay.h();
+            AppContext.GameState.Overlay.ClearMessages();
             AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 

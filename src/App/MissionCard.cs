@@ -379,7 +379,7 @@ namespace App
 				
 				// The status is shown before the request is made, so the user gets feedback right
 				// away.
-				AppContext.GameState.Missions.e(this.missionId);
+				AppContext.GameState.Missions.CancelMission(this.missionId);
 			}
 		}
 		
@@ -390,7 +390,7 @@ namespace App
 			
 			// No confirmation is asked for a debrief. The request goes out right after the status
 			// is queued.
-			AppContext.GameState.Missions.f(this.missionId);
+			AppContext.GameState.Missions.CollectMission(this.missionId);
 		}
 		
 		private void ShowStatus()

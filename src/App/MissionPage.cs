@@ -332,13 +332,14 @@ namespace App
                     {
                         qreditConfirmShown = true;
 
-                        // The dialog callback runs navigator.aj() before collecting, whether or
-                        // not the player confirmed. A decline only skips CollectCurrentMission.
+                        // The dialog callback runs navigator.ScheduleLaunchCheck() before
+                        // collecting, whether or not the player confirmed. A decline only skips
+                        // CollectCurrentMission.
                         AppContext.Services.Navigation.SetContext(new ConfirmDialog(SettingsStore.Instance.SettingText383, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
                         {
                             INavigationService navigator = AppContext.Services.Navigation;
 
-                            navigator.aj();
+                            navigator.ScheduleLaunchCheck();
 
                             if (confirmed)
                             {

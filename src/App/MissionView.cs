@@ -425,7 +425,7 @@ namespace App
                     this.ShowDebrief();
                 },
                 "Mission Claim Button");
-            AppContext.GameState.Missions.f(1);
+            AppContext.GameState.Missions.CollectMission(1);
         }
 
         private void ShowDebrief()

@@ -286,7 +286,7 @@ namespace App
             // a list shown earlier stays in place.
             if (slqr.Count <= 0)
             {
-                AppContext.GameState.Overlay.ShowMessage(SettingsStore.Instance.SettingText442, null);
+                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.SettingText442, null);
                 return;
             }
 

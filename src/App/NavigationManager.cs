@@ -115,7 +115,7 @@ namespace App
 
             // Help is offered only for pages that have help and whose help the player has not
             // hidden in the map settings.
-            if (AppServices.Tutorials.IsHelp(page))
+            if (AppServices.Tutorials.ShowPageOverlay(page))
             {
                 var hideHelp = AppContext.Services.Profile.CanNavigateTo(page);
                 AppContext.GameState.Overlay.HelpAvailable = !hideHelp;
@@ -170,7 +170,7 @@ namespace App
                 {
                     ShowPage(NavPages.MapBattle);
                     AppContext.Services.PropertyNotifier.Dispatch(
-                        () => AppContext.Services.Theme.ClearCache(),
+                        () => AppContext.Services.Theme.MarkStaleIfOld(),
                         StringTable.GetString(17179));
                     if (AppContext.Services.IsDebug)
                     {
@@ -346,7 +346,7 @@ namespace App
                     ActivePage = NavPages.MapBattle;
                     ShowPage(NavPages.MapBattle);
                     AppContext.Services.PropertyNotifier.Dispatch(
-                        () => AppContext.Services.Theme.ClearCache(),
+                        () => AppContext.Services.Theme.MarkStaleIfOld(),
                         StringTable.GetString(18121));
                     if (AppContext.Services.IsDebug)
                     {

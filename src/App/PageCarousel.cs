@@ -192,7 +192,7 @@ namespace App
                                         {
                                             new TapGestureRecognizer
                                             {
-                                                Command = new RelayCommand("pro", (obj) => this.OnItemTapped(obj)),
+                                                Command = new RelayCommand("pro", (obj) => this.SelectItem((int)obj, true)),
                                                 CommandParameter = index,
                                             },
                                         },
@@ -213,7 +213,7 @@ namespace App
                                         {
                                             new TapGestureRecognizer
                                             {
-                                                Command = new RelayCommand("pro", (obj) => this.OnItemTapped(obj)),
+                                                Command = new RelayCommand("pro", (obj) => this.SelectItem((int)obj, true)),
                                                 CommandParameter = index,
                                             },
                                         },
@@ -231,7 +231,7 @@ namespace App
                                 var label = LabelFactory.CreateNamedLabel(this.items[index].ResourceName, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
                                 label.HorizontalTextAlignment = TextAlignment.Center;
                                 label.VerticalTextAlignment = TextAlignment.Center;
-                                label.GestureRecognizers.Add(new TapGestureRecognizer { Command = new RelayCommand("pro", (obj) => this.OnItemTapped(obj)), CommandParameter = index });
+                                label.GestureRecognizers.Add(new TapGestureRecognizer { Command = new RelayCommand("pro", (obj) => this.SelectItem((int)obj, true)), CommandParameter = index });
                                 indicatorLayout.Children.Add(label, new Rectangle(index * itemWidth, 0, itemWidth, 1), AbsoluteLayoutFlags.HeightProportional);
                             }
 

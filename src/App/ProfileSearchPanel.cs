@@ -91,7 +91,7 @@ internal class ProfileSearchPanel : Grid
 		};
 		item.GestureRecognizers.Add(new TapGestureRecognizer
 		{
-			Command = new RelayCommand(StringTable.GetString(27726), delegate
+			Command = new RelayCommand(StringTable.GetString(27726), delegate ()
 			{
 				ClosePanel();
 			}, null, null)
@@ -100,7 +100,7 @@ internal class ProfileSearchPanel : Grid
 		// Added after the mask so it draws above everything but the profile page.
 		base.Children.Add(new CloseButtonView
 		{
-			ClickCommand = new RelayCommand(StringTable.GetString(27721), delegate
+			ClickCommand = new RelayCommand(StringTable.GetString(27721), delegate ()
 			{
 				ClosePanel();
 			}, null, null)
@@ -118,7 +118,7 @@ internal class ProfileSearchPanel : Grid
 		// A null selection is ignored and leaves the profile page hidden.
 		if (profile != null)
 		{
-			AppContext.GameState.Profile.f(profile);
+			AppContext.GameState.Profile.ApplyPlayerProfile(profile);
 			profilePage.Open(null);
 		}
 	}

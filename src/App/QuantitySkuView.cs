@@ -149,7 +149,7 @@ namespace App
             // Purchases always go directly through the store here, with no platform check.
             void OnBuyClick(object attr)
 			{
-				AppContext.GameState.Store.TryPurchase(attr.ToString());
+				AppContext.GameState.Store.BeginPurchase(attr.ToString());
 			}
 		}
     }

@@ -143,7 +143,7 @@ namespace App
             if (!string.IsNullOrEmpty(target))
             {
                 // Only this one StringTable value goes to the in-app password-change page. Every
-                // other non-empty target is handed to bd as it stands.
+                // other non-empty target is handed to NavigateToUrl as it stands.
                 if (target == StringTable.GetString(23144))
                 {
                     AppContext.Services.Navigation.NavigateTo(NavPages.WebChangePassword, 0, null);

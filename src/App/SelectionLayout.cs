@@ -265,7 +265,7 @@ namespace App
 			// On UWP the keep-alive call is skipped.
 			if (Device.RuntimePlatform != Device.UWP)
 			{
-				AppContext.Services.Animations.KeepRn();
+				AppContext.Services.Animations.ResetPose();
 			}
 
 			try

@@ -295,7 +295,7 @@ internal class ServiceContainer3 : IAppServices
         {
             if (_deviceInfo == null)
             {
-                _deviceInfo = new PlatformDeviceInfo(Logger);
+                _deviceInfo = new MemoryReporter(Logger);
             }
 
             return _deviceInfo;

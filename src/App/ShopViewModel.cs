@@ -793,6 +793,46 @@ namespace App
 			});
 		}
 
+		/// <summary>
+		/// Asks the player to confirm buying the next upgrade of the family whose next upgrade is
+		/// upgradeId, at that upgrade's price in the given currency, and buys it on confirmation.
+		/// The dialog closes for both answers.
+		/// </summary>
+		public void OpenPurchaseConfirmation(int upgradeId,
+			InGameCurrencyEnum purchaseType)
+		{
+			UpgradeFamilyViewModel upgrade = this.allUpgrades
+				.Where(w => w.NextUpgradeId == upgradeId)
+				.FirstOrDefault();
+
+			string message;
+			if (purchaseType == InGameCurrencyEnum.Cubes)
+			{
+				message = string.Format(SettingsStore.Instance.SettingText393, upgrade.CubePriceForNextUpgradeFormatted);
+			}
+			else if (purchaseType == InGameCurrencyEnum.Coins)
+			{
+				message = string.Format(SettingsStore.Instance.Setting25Text3, upgrade.CoinPriceForNextUpgradeFormatted);
+			}
+			else
+			{
+				message = string.Format(SettingsStore.Instance.SettingText403, upgrade.QreditPriceForNextUpgradeFormatted);
+			}
+
+			AppContext.Services.Navigation.SetContext(new ConfirmDialog(
+				message,
+				SettingsStore.Instance.Text109,
+				SettingsStore.Instance.Text93,
+				(confirmed) =>
+				{
+					AppContext.Services.Navigation.ScheduleLaunchCheck();
+					if (confirmed)
+					{
+						this.PurchaseUpgrade(upgradeId, purchaseType);
+					}
+				}));
+		}
+
 		public int TotalUpgradePercent
 		{
 			get => this._totalUpgradePercent;

@@ -45,7 +45,7 @@ public class SkinDownloadViewModel : DateParser {
 
 	internal void StartDownload() {
 		if (string.IsNullOrEmpty(SkinNameToDownload)) {
-			AppContext.GameState.Overlay.ShowMessage(SettingsStore.Instance.Setting08Value3, null);
+			AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.Setting08Value3, null);
 		} else {
 			SafeTaskRunner.FireAndForget(DownloadSelectedSkinAsync, StringTable.GetString(172), Zennorio.Client.Enums.LogSeverityEnum.Error);
 		}

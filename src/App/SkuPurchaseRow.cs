@@ -161,7 +161,7 @@ namespace App
             // be confirmed first.
             if (context.Quantity < 5)
             {
-                AppContext.GameState.Store.j(context.Quantity);
+                AppContext.GameState.Store.ExchangeCubesForQredits(context.Quantity);
                 return;
             }
 
@@ -186,7 +186,7 @@ namespace App
                 {
                     return;
                 }
-                AppContext.GameState.Store.j(Quantity);
+                AppContext.GameState.Store.ExchangeCubesForQredits(Quantity);
             }
         }
     }

@@ -106,7 +106,7 @@ namespace App
             // The store call is made only when CheckLaunchAsync returns true.
             if (await AppContext.Services.Navigation.CheckLaunchAsync())
             {
-                AppContext.GameState.Store.h(storeSku.PaymentProviderSkuId);
+                AppContext.GameState.Store.BeginPurchase(storeSku.PaymentProviderSkuId);
             }
         }
     }

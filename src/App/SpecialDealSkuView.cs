@@ -118,7 +118,7 @@ namespace App
             // starts without the separate purchase screen.
             void OnBuyClick(object attr)
 			{
-				AppContext.GameState.Store.TryPurchase(attr.ToString());
+				AppContext.GameState.Store.BeginPurchase(attr.ToString());
 			}
 		}
     }

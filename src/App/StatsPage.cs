@@ -111,7 +111,7 @@ namespace App
             {
                 stack.Children.Add(new ThemedLabel
                 {
-                    Text = StringTable.GetString(19279) + Math.Round(AppContext.Services.Session.Width, 2).ToString() + StringTable.GetString(19282) + Math.Round(AppContext.Services.Session.Height, 2).ToString(),
+                    Text = StringTable.GetString(19279) + Math.Round(App2.LayoutScale, 2).ToString() + StringTable.GetString(19282) + Math.Round(App2.ReferenceWidth, 2).ToString(),
                     HorizontalTextAlignment = TextAlignment.Center
                 });
             }

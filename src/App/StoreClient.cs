@@ -21,9 +21,9 @@ namespace App
             var route = StringTable.GetString(1081515);
             var response = new SkuResponse();
             var parameters = new List<NamePair>();
-            // Both query parameters are built from the same ScreenInfo.au value.
-            parameters.Add(new NamePair(StringTable.GetString(1081524), global::App.AppContext.Services.Session.au.ToString()));
-            parameters.Add(new NamePair(StringTable.GetString(1081539), global::App.AppContext.Services.Session.au.ToString()));
+            // Both query parameters are built from the same Session.RetryCount value.
+            parameters.Add(new NamePair(StringTable.GetString(1081524), global::App.AppContext.Services.Session.RetryCount.ToString()));
+            parameters.Add(new NamePair(StringTable.GetString(1081539), global::App.AppContext.Services.Session.RetryCount.ToString()));
             var handler = this.SendRequest(StringTable.GetString(1081507), parameters, false, false, null);
 
             // The flag is set after the request is built and before awaiting it.

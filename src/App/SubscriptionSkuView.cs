@@ -159,13 +159,13 @@ namespace App
             {
                 // On Android the purchase goes through a separate SkuPurchaseView pushed on the
                 // navigator. Other platforms start the purchase directly.
-                if (Device.RuntimePlatform == DeviceOS.Android)
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     AppContext.Services.Navigation.SetContext(new SkuPurchaseView(attr.ToString()));
                 }
                 else
                 {
-                    AppContext.GameState.Store.TryPurchase(attr.ToString());
+                    AppContext.GameState.Store.BeginPurchase(attr.ToString());
                 }
             }
         }

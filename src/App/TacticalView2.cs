@@ -32,7 +32,7 @@ namespace App
             this.copyEditor.TextColor = Xamarin.Forms.Color.White;
             this.IsVisible = true;
             // Runs on every call and passes Dismiss as the callback, so the view can be closed
-            // through Navigator as well as by its own close row.
+            // through Navigation as well as by its own close row.
             AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.Tactical, this, new Action<int>(this.Dismiss));
         }
 

@@ -721,7 +721,7 @@ namespace App
             if (AppContext.GameState.Hud.CurrentLevel < 20)
             {
                 // Requires a live SignalR connection, since the sequence leads into the chat room.
-                if (AppContext.Services.Navigation.IsSignalRWebSocketConnected &&
+                if (AppContext.GameState.CommCenter.ChatHubConnectionStatus == ChatConnectionStatusEnum.Connected &&
                     CanStart(WalkthroughFamilyEnum.NewPlayerChat))
                 {
                     AppContext.Services.Navigation.ShowConfirm(

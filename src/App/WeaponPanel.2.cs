@@ -9,8 +9,9 @@ namespace App
 		#region Constructors
 		public WeaponPanel(int joinPlayerId, string joinCodename, string joinImageUrl, int joinFactionId)
 		{
-			// The delegates below are all assigned before BindingContext is set and before f()
-			// runs, so any of them raised from that point onward already has a handler.
+			// The delegates below are all assigned before BindingContext is set and before
+			// StartGameConnection() runs, so any of them raised from that point onward already
+			// has a handler.
 			anchor = AppContext.GameState.CreateShooter();
 			anchor.JoinGameCodename = joinCodename;
 			anchor.JoinGameImageUrl = joinImageUrl;
@@ -32,8 +33,8 @@ namespace App
 			// instance.
 			controller = new PropertyBinder(anchor);
 			BindingContext = anchor;
-			anchor.f();
-			AppContext.Services.Theme.v();
+			anchor.StartGameConnection();
+			AppContext.Services.Theme.DelayReset();
 			AppContext.Services.Social.hx();
 
 			// The three column fractions add up to 1.0, so the columns fill LayoutScale exactly.

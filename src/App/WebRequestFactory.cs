@@ -82,7 +82,7 @@ internal class WebRequestFactory : ApiClientBase
 
             httpWebRequest.Headers[ApiClientBase.ConstantString02] = DeviceId;
             httpWebRequest.Headers[ApiClientBase.ConstantString03] = OperatingSystemVersion;
-            httpWebRequest.Headers[ApiClientBase.ConstantString04] = global::App.AppContext.Services.Session.AppOwnership.ToString();
+            httpWebRequest.Headers[ApiClientBase.ConstantString04] = global::App.AppContext.Services.Session.RetryCount.ToString();
             // The same timestamp string given to CreateRequest is hashed here, so the two must not
             // be read separately.
             string text2 = this.ComputeTimestampHash(text);

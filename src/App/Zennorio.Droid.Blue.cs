@@ -78,7 +78,7 @@ namespace App
 
         public int UpdateImage()
         {
-            Zennorio.Client.Enums.ImageEnum bj = IMarkerIconProvider.a(CurrentFort.IsHQ, CurrentFort.ZoneControlState, _highlighted);
+            Zennorio.Client.Enums.ImageEnum bj = IMarkerIconProvider.GetImageNumberForServer(CurrentFort.IsHQ, CurrentFort.ZoneControlState, _highlighted);
             // Same ordering as above: comparing against the old Image before assigning the new one
             // is what lets callers redraw only markers that return 1.
             Changed = (bj != Image);
@@ -199,7 +199,7 @@ namespace App
             // The pin is blanked to ImageEnum.None only when small pins are off and forts are
             // showing. Otherwise the image depends on control state, the three faction counts,
             // whether a tunnel zone id is positive, highlight, pin size, and whether this zone
-            // matches the one held in MapSettings.ae. A null ae never matches.
+            // matches the one held in Profile.CurrentZone. A null CurrentZone never matches.
             Zennorio.Client.Enums.ImageEnum bk = (hidePin ? Zennorio.Client.Enums.ImageEnum.None : PinImages2.GetImageForState(_zone.ControlState, _zone.LegionCount, _zone.SwarmCount, _zone.FacelessCount, _zone.TunnelZoneId > 0, _highlighted, showingSmallPins, _zone.ZoneId == AppContext.Services.Profile.CurrentZone?.ZoneId));
             // Changed must be computed before Image is overwritten; swapping these two lines would
             // make it always false.
@@ -530,7 +530,7 @@ namespace Zennorio.Droid.Blue
                 // empty, unless the lookup itself throws.
                 properties.Add(StringTable.GetString(1177266), codename);
 
-                rid = RouteService.a();
+                rid = RouteService.GetRecentClientExceptions();
                 properties.Add(StringTable.GetString(1177293), rid);
             }
             catch (System.Exception)
@@ -556,7 +556,7 @@ namespace Zennorio.Droid.Blue
                     codename = AppContext.GameState.Hud.Codename ?? StringTable.GetString(1177282);
                 }
 
-                rid = RouteService.a();
+                rid = RouteService.GetRecentClientExceptions();
             }
             catch (System.Exception)
             {

@@ -356,7 +356,7 @@ namespace App {
         /// </summary>
         public void SearchZones() {
             if (string.IsNullOrWhiteSpace(ZoneSearchCriteria)) {
-                AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.EnterSearchCriteria, null);
+                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Strings.EnterSearchCriteria, null);
                 return;
             }
 
@@ -367,14 +367,14 @@ namespace App {
                 if (int.TryParse(ZoneSearchCriteria, out var zoneId))
                     SearchByZoneIdRequest(zoneId);
                 else
-                    AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.InvalidZoneId, null);
+                    AppContext.GameState.Overlay.ShowInfo(SettingsStore.Strings.InvalidZoneId, null);
             } else {
                 // A name search needs a country. A region is optional: a SelectedRegionId of zero
                 // is passed on as it is.
                 if (SelectedCountryId > 0)
                     SearchByZoneSearchCriteria();
                 else
-                    AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.SelectCountry, null);
+                    AppContext.GameState.Overlay.ShowInfo(SettingsStore.Strings.SelectCountry, null);
             }
         }
 
@@ -556,7 +556,7 @@ namespace App {
                     ZoneSearchResults.Add(CreateSearchResultOne(resp));
                     LastZoneListModifiedUtc = DateTime.UtcNow;
                 } else
-                    AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.NoZonesFound, null);
+                    AppContext.GameState.Overlay.ShowInfo(SettingsStore.Strings.NoZonesFound, null);
             }
 
             AppContext.GameState.Overlay.DisplayResults(resp.ResponseStatuses);
@@ -578,7 +578,7 @@ namespace App {
                     ZoneSearchResults       = results;
                     LastZoneListModifiedUtc = DateTime.UtcNow;
                 } else
-                    AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.NoZonesFound, null);
+                    AppContext.GameState.Overlay.ShowInfo(SettingsStore.Strings.NoZonesFound, null);
             }
 
             AppContext.GameState.Overlay.DisplayResults(resp.ResponseStatuses);

@@ -218,7 +218,7 @@ namespace App
                 // the attempt.
                 if (SelectedCountryId <= 0)
                 {
-                    AppContext.GameState.Overlay.ShowMessage(SettingsStore.Strings.SelectCountryPrompt, null);
+                    AppContext.GameState.Overlay.ShowInfo(SettingsStore.Strings.SelectCountryPrompt, null);
                     LastSearchUtc = DateTime.UtcNow;
                     return;
                 }

@@ -66,6 +66,13 @@ namespace App
 			set { SetValue(ImageKindProperty, value); }
 		}
 
+		private static void OnImageKindChanged(BindableObject bindable, object oldValue, object newValue)
+		{
+			// A new kind loads its image into Source; the load is not awaited, so a file image
+			// arrives after the setter returns, while None clears Source at once.
+			_ = ((CachedImageView)bindable).LoadImageSourceAsync((ImageEnum)newValue);
+		}
+
 		public async Task LoadImageSourceAsync(ImageEnum img)
 		{
 			switch (img)
