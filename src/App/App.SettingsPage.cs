@@ -950,7 +950,7 @@ namespace App
                 this.isInitializing = true;
                 this.simplifiedLaunchSwitch.IsToggled = true;
                 this.isInitializing = false;
-                global::App.AppContext.GameState.Overlay.g(global::App.SettingsStore.Instance.Setting27Value3, null);
+                global::App.AppContext.GameState.Overlay.ShowInfo(global::App.SettingsStore.Instance.Setting27Value3, null);
                 return;
             }
             this.settings.UseSimplifiedLaunch = this.simplifiedLaunchSwitch.IsToggled;
@@ -1446,11 +1446,11 @@ namespace App
             // for the new language may throw, and in that case only the first message is shown.
             global::App.AppContext.Services.PropertyNotifier.ScheduleAction(0, 200, new global::System.Action(delegate
             {
-                global::App.AppContext.GameState.Overlay.g(global::App.SettingsStore.Instance.Setting54Text, null);
+                global::App.AppContext.GameState.Overlay.ShowInfo(global::App.SettingsStore.Instance.Setting54Text, null);
                 try
                 {
                     string text = global::App.SettingsStore.GetValue(global::App.StringTable.GetString(26260), language.Value, true);
-                    global::App.AppContext.GameState.Overlay.g(text, null);
+                    global::App.AppContext.GameState.Overlay.ShowInfo(text, null);
                 }
                 catch (global::System.Exception)
                 {

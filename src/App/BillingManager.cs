@@ -145,7 +145,7 @@ namespace App
 						c => c.State == PaymentStatus.Authorized).Count() > 0)
 				{
 					restoredPurchase = true;
-					AppContext.GameState.Overlay.Notify(SettingsStore.Instance.SettingThirtyOneText, null);
+					AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.SettingThirtyOneText, null);
 				}
 
 				consumablePurchases = consumablePurchases.Where(
@@ -178,7 +178,7 @@ namespace App
 							c => c.State == PaymentStatus.Authorized).Count() > 0
 						&& !restoredPurchase)
 					{
-						AppContext.GameState.Overlay.Notify(SettingsStore.Instance.SettingThirtyOneText, null);
+						AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.SettingThirtyOneText, null);
 					}
 					else
 					{
@@ -265,7 +265,7 @@ namespace App
 			{
 				if (!await _payment.ConnectAsync(true))
 				{
-					AppContext.GameState.Overlay.Toast(SettingsStore.Instance.SettingText452, null);
+					AppContext.GameState.Overlay.ShowError(SettingsStore.Instance.SettingText452, null);
 
 					return;
 				}
@@ -392,7 +392,7 @@ namespace App
 
 				if (sku == null)
 				{
-					AppContext.GameState.Overlay.Toast(SettingsStore.Instance.SettingText502, null);
+					AppContext.GameState.Overlay.ShowError(SettingsStore.Instance.SettingText502, null);
 
 					return;
 				}
@@ -401,7 +401,7 @@ namespace App
 				{
 					if (!await _payment.ConnectAsync(true))
 					{
-						AppContext.GameState.Overlay.Toast(SettingsStore.Instance.SettingText452, null);
+						AppContext.GameState.Overlay.ShowError(SettingsStore.Instance.SettingText452, null);
 
 						return;
 					}
@@ -424,7 +424,7 @@ namespace App
 
 				if (purchased == null)
 				{
-					AppContext.GameState.Overlay.Toast(SettingsStore.Instance.SettingText612, null);
+					AppContext.GameState.Overlay.ShowError(SettingsStore.Instance.SettingText612, null);
 				}
 				else
 				{
@@ -434,7 +434,7 @@ namespace App
 
 					if (!billingResult)
 					{
-						AppContext.GameState.Overlay.Toast(SettingsStore.Instance.SettingText482, null);
+						AppContext.GameState.Overlay.ShowError(SettingsStore.Instance.SettingText482, null);
 					}
 				}
 
@@ -595,7 +595,7 @@ namespace App
 
 				ReportError(SettingsStore.Instance.Setting54Value3);
 
-				AppContext.GameState.Overlay.Toast(SettingsStore.Instance.SettingValue23, null);
+				AppContext.GameState.Overlay.ShowError(SettingsStore.Instance.SettingValue23, null);
 
 				return false;
 			}

@@ -4,6 +4,8 @@ using System;
 using System.Diagnostics;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(App.LimitedEntry), typeof(App.CustomEntryRenderer))]
+
 namespace App
 {
     /// <summary>

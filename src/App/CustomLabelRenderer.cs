@@ -5,6 +5,8 @@ using Zennorio.Client.Enums;
 using System;
 using System.Diagnostics;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(App.ThemedLabel), typeof(App.CustomLabelRenderer))]
+
 namespace App
 {
     /// <summary>

@@ -1,5 +1,7 @@
 using System;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(App.CustomAbsoluteLayout), typeof(App.GestureViewRenderer))]
+
 namespace App
 {
     /// <summary>

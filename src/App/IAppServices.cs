@@ -9,6 +9,10 @@ namespace App
         /// IsOnline is settable, unlike most other members.
         /// </summary>
         bool IsOnline { get; set; }
+        /// <summary>
+        /// True when the services were created again within a running process.
+        /// </summary>
+        bool IsResuming { get; }
         void Initialize();
         void Shutdown();
         void Restart();

@@ -2,6 +2,8 @@ using Android.Gms.Maps;
 using System.Diagnostics;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(App.SpacerView), typeof(App.MapRenderer))]
+
 namespace App
 {
     /// <summary>

@@ -231,7 +231,7 @@ namespace App
             IsCommunicatingWithZennorioServerOrVerifyPurchase = false;
             if (glsrcerr.Name != null)
             {
-                AppContext.GameState.Overlay.ShowResult(new CommandResult
+                AppContext.GameState.Overlay.QueueResult(new CommandResult
                 {
                     Code = 154,
                     CodeType = ResultCodes.ContentLoadFailure,

@@ -15,6 +15,7 @@ internal class ServiceContainer3 : IAppServices
     private Context _context;
     private LocationManager _locationManager;
     private bool _isOnline;
+    private readonly bool _isResuming;
     /// <summary>
     /// This field is static, so one tracker is shared by all containers and survives when a
     /// container is recreated.
@@ -49,6 +50,9 @@ internal class ServiceContainer3 : IAppServices
     public ServiceContainer3(MainActivity mainActivity)
     {
         _mainActivity = mainActivity;
+        // The tracker is static, so one left by an earlier container means the activity was
+        // recreated in a running process rather than started fresh.
+        _isResuming = _playerState != null;
     }
 
     public void Initialize(Context context,
@@ -80,6 +84,8 @@ internal class ServiceContainer3 : IAppServices
         get => _isOnline;
         set => _isOnline = value;
     }
+
+    public bool IsResuming => _isResuming;
 
     /// <summary>
     /// Resumes an existing tracker; otherwise the PlayerState getter creates and resumes one, so

@@ -181,7 +181,7 @@ namespace App
                 var navigator = AppContext.Services.Navigation;
                 // The dialog is dismissed before the answer is checked, so it closes whether the
                 // player confirms or cancels.
-                navigator.aj();
+                navigator.ScheduleLaunchCheck();
                 if (!confirmed)
                 {
                     return;

@@ -1,6 +1,5 @@
 namespace App
 {
-    using FFImageLoading.Extensions;
     using Zennorio.Client.Enums;
     using Zennorio.Client.Models.Svc;
     using System;
