@@ -267,7 +267,7 @@ namespace App
                 if (oldZel == null || (_zone != null && oldZel.ZoneId != _zone.ZoneId))
                 {
                     // Reset some context
-                    AppContext.GameState.MapOverlay.ResetEntryValidation();
+                    AppContext.GameState.MapOverlay.NotifyZoneStatus();
                 }
             }
         }

@@ -165,22 +165,22 @@ namespace App
 					{
 						// A null message or stack trace is replaced by fallback text. The two
 						// parts are joined with no separator.
-						AppContext.GameState.Overlay.f((exception.Message ?? StringTable.GetString(19801)) + (exception.StackTrace ?? StringTable.GetString(19801)), null);
+						AppContext.GameState.Overlay.ShowAlert((exception.Message ?? StringTable.GetString(19801)) + (exception.StackTrace ?? StringTable.GetString(19801)), null);
 					}
 					else
 					{
-						AppContext.GameState.Overlay.f(SettingsStore.Instance.SettingText035, null);
+						AppContext.GameState.Overlay.ShowAlert(SettingsStore.Instance.SettingText035, null);
 					}
 				}
 				else if (reporting == ExceptionReportingEnum.ErrorAlert)
 				{
 					if (ShowsExceptionDetails())
 					{
-						AppContext.GameState.Overlay.f((exception.Message ?? StringTable.GetString(19801)) + (exception.StackTrace ?? StringTable.GetString(19801)), null);
+						AppContext.GameState.Overlay.ShowAlert((exception.Message ?? StringTable.GetString(19801)) + (exception.StackTrace ?? StringTable.GetString(19801)), null);
 					}
 					else
 					{
-						AppContext.GameState.Overlay.f(SettingsStore.Instance.SettingText034, null);
+						AppContext.GameState.Overlay.ShowAlert(SettingsStore.Instance.SettingText034, null);
 					}
 				}
 			}

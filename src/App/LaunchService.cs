@@ -178,7 +178,7 @@ namespace App
           if (AppContext.Services.Profile.ScopeUpgrades.MissileRangeBonusMiles != response.Data.MissileRangeBonusMiles)
           {
             AppContext.Services.Profile.ScopeUpgrades.MissileRangeBonusMiles = response.Data.MissileRangeBonusMiles;
-            AppContext.GameState.NewLaunch.q();
+            AppContext.GameState.NewLaunch.OnMissileRangeChanged();
           }
         }
       }

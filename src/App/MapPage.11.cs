@@ -26,7 +26,7 @@ public partial class MapPage : ContentPage, IPopupHost
 
         internal void InvokeEntry()
         {
-            AppContext.GameState.Overlay.Close();
+            AppContext.GameState.Overlay.ClearMessages();
         }
 
         internal void InvokeBannerFirst()

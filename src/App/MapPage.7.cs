@@ -51,7 +51,7 @@ namespace App
         private void ResetMissionState()
         {
             global::App.AppContext.Tutorial.Walkthrough.Reset();
-            global::App.AppContext.GameState.Missions.Reset();
+            global::App.AppContext.GameState.Missions.RequestMissions();
         }
 
         /// <summary>

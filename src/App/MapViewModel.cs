@@ -1187,7 +1187,7 @@ namespace App
                     // Failure statuses go to the overlay only when at least one is present.
                     if (result.ResponseStatuses.Count() > 0)
                     {
-                        AppContext.GameState.Overlay.ShowResult(result.ResponseStatuses);
+                        AppContext.GameState.Overlay.DisplayResults(result.ResponseStatuses);
                     }
                 }
 
@@ -1226,7 +1226,7 @@ namespace App
                 {
                     if (result.ResponseStatuses.Count() > 0)
                     {
-                        AppContext.GameState.Overlay.ShowResult(result.ResponseStatuses);
+                        AppContext.GameState.Overlay.DisplayResults(result.ResponseStatuses);
                     }
                 }
 
@@ -1377,7 +1377,7 @@ namespace App
                     var frc = result.PlayerForts.Forts;
 
                     if ((frc != null ? frc.Count : 0) == 0)
-                        AppContext.GameState.Overlay.ShowActionMessage(SettingsStore.Instance.SettingText413, null);
+                        AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.SettingText413, null);
 
                     AppContext.Services.PropertyNotifier.ScheduleAction(1, 0, () => LoadPlayerForts(result.PlayerForts), StringTable.GetString(15551), false);
                 }

@@ -2751,7 +2751,7 @@ namespace App
                 {
                     // The contact date is recorded only when the timestamp actually changes. Two
                     // successes in the same tick record it once.
-                    AppContext.GameState.Profile.PlayerContactedDateSet(ToPlayerId, ComEventText);
+                    AppContext.GameState.Profile.OnComEvent(ToPlayerId, ComEventText);
                 }
             }
         }

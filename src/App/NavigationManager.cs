@@ -466,7 +466,7 @@ namespace App
 
         public void SelectTab(int playerId)
         {
-            AppContext.GameState.Profile.LoadPlayer(playerId);
+            AppContext.GameState.Profile.SelectPlayer(playerId);
             var profile = new PlayerProfilePage(false);
             profile.Open(ScheduleLaunchCheck);
             SetContext(profile);
@@ -861,7 +861,7 @@ namespace App
                     AppContext.Services.PropertyNotifier.ScheduleAction(
                         0,
                         200,
-                        () => AppContext.GameState.MapOverlay.SelectZone(zone),
+                        () => AppContext.GameState.MapOverlay.ApplyZoneSelection(zone),
                         StringTable.GetString(18109),
                         false);
                 }

@@ -186,7 +186,7 @@ public class OverlayHost : AbsoluteLayout, IDisposable
 
 				// While this check holds, the weapon panel stays open and disposal and removal are
 				// skipped.
-				case WeaponPanel _ when AppContext.GameState.Shooter.c():
+				case WeaponPanel _ when AppContext.GameState.Shooter.CanAbort():
 					return true;
 			}
 			// A failing Dispose is logged and the overlay is still removed, so it never stays

@@ -25,11 +25,11 @@ namespace App
             {
                 string title, body;
 
-                // A message carrying OverlayView only opens that screen; its notification text and
-                // other data are not passed on.
+                // A message carrying OverlayView only becomes a notice whose text is that value; its
+                // notification text and other data are not passed on.
                 if (message.Data.TryGetValue("OverlayView", out var overlayViewPath))
                 {
-                    AppContext.GameState.Overlay.ShowView(null, overlayViewPath, null);
+                    AppContext.GameState.Overlay.SetNotice(null, overlayViewPath, null);
                     return;
                 }
 

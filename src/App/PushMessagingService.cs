@@ -40,7 +40,7 @@ namespace App
             // messages are ignored.
             if (message.Data.TryGetValue(nameof(message), out var value))
             {
-                AppContext.GameState.Overlay.ShowMessage(null, value, null);
+                AppContext.GameState.Overlay.SetNotice(null, value, null);
             }
         }
 

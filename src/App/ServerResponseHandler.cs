@@ -53,7 +53,7 @@ namespace App
 
                 if (!AppContext.GameState.IsStoreCreated) return;
 
-                AppContext.GameState.Store.HandleNewRate(creR);
+                AppContext.GameState.Store.UpdateExchangeRate(creR);
             }
             else if (message is TextModel cap)
                 HandleMessage(cap);
@@ -112,10 +112,10 @@ namespace App
             // The screens are notified only after the new HUD is stored, so they read the updated
             // values.
             if (AppContext.GameState.IsNewScopeCreated)
-                AppContext.GameState.NewScope.HaveNewHud();
+                AppContext.GameState.NewScope.ResetAllPurchaseState();
 
             if (playerLevelChanged && AppContext.GameState.IsNewScopeCreated)
-                AppContext.GameState.NewScope.TriggerOnLevelChanged(hudResponse.Level);
+                AppContext.GameState.NewScope.UpdateUpgradesForLevel(hudResponse.Level);
 
             // These are read back from the stored HUD, which by now holds the new level.
             if (AppContext.GameState.IsNewLaunchCreated && playerLevelChanged)
@@ -127,7 +127,7 @@ namespace App
                 );
 
             if (AppContext.GameState.IsStoreCreated)
-                AppContext.GameState.Store.OnHudUpdated(hudResponse.Cubes);
+                AppContext.GameState.Store.UpdateCubeExchangeAvailability(hudResponse.Cubes);
         }
 
         private void HandleMessage(PlayerInventoryResponse invResponse)
@@ -140,7 +140,7 @@ namespace App
             AppContext.Services.Profile.Inventory.Clear();
             AppContext.Services.Profile.Inventory.AddRange(invResponse.Entries);
 
-            if (AppContext.GameState.IsNewScopeCreated) AppContext.GameState.NewScope.RefreshInventory();
+            if (AppContext.GameState.IsNewScopeCreated) AppContext.GameState.NewScope.RefreshConsumableQuantities();
             if (AppContext.GameState.IsNewLaunchCreated) AppContext.GameState.NewLaunch.OnInventoryChanged(AppContext.Services.Profile.Inventory, true);
         }
 
@@ -174,25 +174,25 @@ namespace App
                 AppContext.Services.Profile.CurrentZone = message;
 
             if (AppContext.GameState.IsMapOverlayCreated && AppContext.GameState.MapOverlay.ActiveZone?.ZoneId == message.ZoneId)
-                AppContext.GameState.MapOverlay.HandleZoneContentUpdate(message);
+                AppContext.GameState.MapOverlay.SetActiveZone(message);
 
             if (AppContext.GameState.IsTacticalCreated)
             {
                 if (AppContext.GameState.Tactical.Zone.ZoneId == message.ZoneId)
-                    AppContext.GameState.Tactical.Zone.HandleZoneContentUpdate(message);
+                    AppContext.GameState.Tactical.Zone.ApplyZone(message);
                 // A missing tunnel zone compares as id 0.
                 if ((AppContext.GameState.Tactical.TunnelZone?.ZoneId ?? 0) == message.ZoneId)
-                    AppContext.GameState.Tactical.TunnelZone.HandleZoneContentUpdate(message);
+                    AppContext.GameState.Tactical.TunnelZone.ApplyZone(message);
             }
 
             if (AppContext.GameState.IsNewLaunchCreated && AppContext.GameState.NewLaunch.TargetZone.ZoneId == message.ZoneId)
-                AppContext.GameState.NewLaunch.OnTargetZoneChanged(message);
+                AppContext.GameState.NewLaunch.SetZone(message);
 
             if (AppContext.Services.Theme != null)
                 AppContext.Services.Theme.ApplyZoneUpdate(message);
 
             if (AppContext.GameState.IsZoneListCreated)
-                AppContext.GameState.ZoneList.OnZoneUpdated(message);
+                AppContext.GameState.ZoneList.ToggleZonePinned(message);
         }
 
         /// <summary>
@@ -208,13 +208,13 @@ namespace App
                 AppContext.GameState.Registration2.CheckZone();
 
             if (AppContext.GameState.IsShooterCreated)
-                AppContext.GameState.Shooter.OnTransientNotification();
+                AppContext.GameState.Shooter.RefreshGpsStatus();
 
             if (AppContext.Services.IsReady)
                 AppContext.Services.Theme.RestoreSession(message);
 
             if (AppContext.GameState.IsMapOverlayCreated && AppContext.GameState.MapOverlay.ActiveZone != null)
-                AppContext.Services.PropertyNotifier.Notify(AppContext.GameState.MapOverlay.ActiveZone.Action_MapRefresh, StringTable.GetString(1109292));
+                AppContext.Services.PropertyNotifier.Notify(AppContext.GameState.MapOverlay.ActiveZone.RaiseDistanceChanged, StringTable.GetString(1109292));
 
             // Opacity and Scale are passed as latitude and longitude. The location is set before
             // the accuracy rescan below.

@@ -459,7 +459,7 @@ namespace Zennorio.Droid.Blue
                 string message = intent.GetStringExtra(StringTable.GetString(1177139));
                 string title = intent.GetStringExtra(StringTable.GetString(1177161));
 
-                AppContext.GameState.Overlay.g(title, null);
+                AppContext.GameState.Overlay.ShowInfo(title, null);
             }
         }
 

@@ -95,7 +95,7 @@ internal class ProfilePanel : Grid
             case null:
                 break;
             default:
-                AppContext.GameState.Profile.f(profile);
+                AppContext.GameState.Profile.ApplyPlayerProfile(profile);
                 overlay.InitializeView();
                 break;
         }
