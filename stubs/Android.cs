@@ -231,6 +231,17 @@ namespace Android.OS
 
         /// <summary>Host: pumps the queue for the given time.</summary>
         public void RunFor(TimeSpan duration) => RunUntil(() => false, duration);
+
+        /// <summary>Host: drops every queued message (the app's process has ended); returns how many.</summary>
+        public int DropPending()
+        {
+            lock (gate)
+            {
+                var count = queue.Count;
+                queue.Clear();
+                return count;
+            }
+        }
     }
 
     /// <summary>Posts work to a looper's queue.</summary>
@@ -751,6 +762,22 @@ namespace Android.App
         public Android.Views.IWindowManager WindowManager { get; } = new Android.Views.Display.WindowManager();
 
         public void FinishAffinity() => IsFinishing = true;
+
+        /// <summary>
+        /// The back key. On Android 12 it does not finish a root activity: the activity's task moves to
+        /// the background (MoveTaskToBack), and the host pauses and stops the activity.
+        /// </summary>
+        public virtual void OnBackPressed() => MoveTaskToBack(true);
+
+        /// <summary>Moves the activity's task to the background: the host is told (MovedTaskToBack) and stops the activity.</summary>
+        public bool MoveTaskToBack(bool nonRoot)
+        {
+            MovedTaskToBack?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+
+        /// <summary>Host: raised when the activity's task asks to go to the background; pausing and stopping it is the host's to do.</summary>
+        public event EventHandler MovedTaskToBack;
 
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
         {

@@ -34,6 +34,9 @@ namespace Android.Views
         {
         }
 
+        /// <summary>Host: whether the view takes touches (a Touch handler is set).</summary>
+        public bool HasTouchListeners => Touch != null;
+
         /// <summary>Host: hands the view a touch event; the Touch handlers see it.</summary>
         public bool DispatchTouchEvent(MotionEvent e)
         {
@@ -311,17 +314,34 @@ namespace Android.Widget
 
 namespace Android.Graphics
 {
-    /// <summary>An image in memory; here it keeps its encoded bytes and is never drawn.</summary>
+    /// <summary>An image in memory; here it has a size in pixels and no pixels: nothing is drawn.</summary>
     public class Bitmap : Java.Lang.Object
     {
-        internal Bitmap(byte[] data)
+        internal Bitmap(int width, int height)
         {
-            Data = data;
+            Width = width;
+            Height = height;
         }
 
-        internal byte[] Data { get; }
+        public int Width { get; }
 
-        public Bitmap Copy(Config config, bool isMutable) => new Bitmap(Data);
+        public int Height { get; }
+
+        public Bitmap Copy(Config config, bool isMutable) => new Bitmap(Width, Height);
+
+        /// <summary>A bitmap of the given size; as on Android, both sides must be above 0.</summary>
+        public static Bitmap CreateBitmap(int width, int height, Config config)
+        {
+            if (width <= 0 || height <= 0)
+            {
+                throw new ArgumentException("width and height must be > 0");
+            }
+            return new Bitmap(width, height);
+        }
+
+        /// <summary>The source scaled to the given size; as on Android, both sides must be above 0.</summary>
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) =>
+            CreateBitmap(dstWidth, dstHeight, Config.Argb8888);
 
         public sealed class Config : Java.Lang.Object
         {
@@ -335,12 +355,84 @@ namespace Android.Graphics
 
     public static class BitmapFactory
     {
-        /// <summary>An image from encoded bytes; null when there are none.</summary>
-        public static Bitmap DecodeByteArray(byte[] data, int offset, int length) =>
-            length <= 0 ? null : new Bitmap(data.AsSpan(offset, length).ToArray());
+        /// <summary>The side of a drawable in dp: every marker drawable in src/Resources/drawable declares 24dp x 24dp.</summary>
+        private const float DrawableSizeDp = 24f;
 
-        /// <summary>A drawable of the app; the app's resources are not in the source, so an empty image.</summary>
-        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => new Bitmap(Array.Empty<byte>());
+        /// <summary>
+        /// An image from encoded bytes; null when there are none. A PNG has the size its header gives;
+        /// other data is not decoded here, and counts as a drawable's size (DecodeResource).
+        /// </summary>
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
+        {
+            if (length <= 0)
+            {
+                return null;
+            }
+            var bytes = data.AsSpan(offset, length);
+            ReadOnlySpan<byte> pngSignature = new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
+            if (bytes.Length >= 24 && bytes.StartsWith(pngSignature))
+            {
+                // The IHDR chunk comes first: width and height are big-endian ints at bytes 16 and 20.
+                var width = System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(bytes.Slice(16, 4));
+                var height = System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(bytes.Slice(20, 4));
+                if (width > 0 && height > 0)
+                {
+                    return new Bitmap(width, height);
+                }
+            }
+            return DecodeResource(Android.Content.Res.Resources.System, 0);
+        }
+
+        /// <summary>
+        /// A drawable of the app. Its file is not read: every drawable of the app declares 24dp x 24dp,
+        /// so the bitmap is that size in pixels at the resources' density.
+        /// </summary>
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id)
+        {
+            var side = (int)(DrawableSizeDp * res.DisplayMetrics.Density + 0.5f);
+            return new Bitmap(side, side);
+        }
+    }
+
+    /// <summary>Draws into a bitmap; nothing is drawn here, so the bitmap keeps only its size.</summary>
+    public class Canvas : Java.Lang.Object
+    {
+        public Canvas(Bitmap bitmap)
+        {
+        }
+
+        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint)
+        {
+        }
+    }
+
+    /// <summary>How to draw; nothing is drawn here, so a filter set on it changes nothing.</summary>
+    public class Paint : Java.Lang.Object
+    {
+        public ColorFilter SetColorFilter(ColorFilter filter) => filter;
+    }
+
+    public class ColorFilter : Java.Lang.Object
+    {
+    }
+
+    /// <summary>A 4x5 colour matrix: a row per output channel (R, G, B, A), the offset in the last column.</summary>
+    public class ColorMatrix : Java.Lang.Object
+    {
+        private readonly float[] values = new float[20];
+
+        /// <summary>Copies the first 20 values; as on Android, fewer than 20 throw.</summary>
+        public ColorMatrix(float[] src)
+        {
+            Array.Copy(src, values, 20);
+        }
+    }
+
+    public class ColorMatrixColorFilter : ColorFilter
+    {
+        public ColorMatrixColorFilter(ColorMatrix matrix)
+        {
+        }
     }
 
     /// <summary>A colour as Android packs it: alpha, red, green, blue in one int.</summary>

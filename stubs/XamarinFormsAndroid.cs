@@ -269,6 +269,16 @@ namespace Xamarin.Forms.Platform.Android
             base.OnStop();
             Application.Current?.SendSleep();
         }
+
+        /// <summary>The back key goes to the page shown first; a page that does not handle it leaves it to the activity.</summary>
+        public override void OnBackPressed()
+        {
+            if (platform != null && platform.SendBackButtonPressed())
+            {
+                return;
+            }
+            base.OnBackPressed();
+        }
     }
 
     /// <summary>
@@ -299,6 +309,13 @@ namespace Xamarin.Forms.Platform.Android
             {
                 return renderers.TryGetValue(element, out var renderer) ? renderer : null;
             }
+        }
+
+        /// <summary>Hands the back key to the page shown (the top modal page, if any); tells whether it handled it.</summary>
+        internal bool SendBackButtonPressed()
+        {
+            var page = shown?.Navigation.ModalStack.LastOrDefault() ?? shown;
+            return page != null && page.SendBackButtonPressed();
         }
 
         public void Dispose()

@@ -41,32 +41,32 @@ namespace App
         /// </summary>
         protected virtual void OnChatRoomInitialized(InitChatRoomDto data)
         {
-            AppContext.GameState.CommCenter.NotifyChatRoomInitMessageReceived(data);
+            AppContext.GameState.CommCenter.onChatRoomInitialized(data);
         }
 
         protected virtual void OnChatRoomMessage(ChatRoomMessageDto data)
         {
-            AppContext.GameState.CommCenter.NotifyMessageReceived(data);
+            AppContext.GameState.CommCenter.onChatRoomMessageReceived(data);
         }
 
         protected virtual void OnChatMessageModified(ChatMessageModifiedDto data)
         {
-            AppContext.GameState.CommCenter.NotifyChatMessageModified(data);
+            AppContext.GameState.CommCenter.applyMessageLikeUpdate(data);
         }
 
         protected virtual void OnChatMessageDeleted(ChatMessageModifiedDto o)
         {
-            AppContext.GameState.CommCenter.NotifyChatMessageDeleted(o);
+            AppContext.GameState.CommCenter.applyMessageLikedOverride(o);
         }
 
         protected virtual void OnChatMessageEdited(ChatMessageModifiedDto o)
         {
-            AppContext.GameState.CommCenter.NotifyChatMessageEdited(o);
+            AppContext.GameState.CommCenter.applyMessageSuppressed(o);
         }
 
         protected virtual void OnChatMessageHidden(ChatMessageModifiedDto o)
         {
-            AppContext.GameState.CommCenter.NotifyChatMessageHidden(o);
+            AppContext.GameState.CommCenter.applyMessageFlagged(o);
         }
 
         protected void ShowNotice(string message)
@@ -98,7 +98,7 @@ namespace App
 
             // Listeners are notified before persistence is awaited, so they see the new room even
             // if persisting fails.
-            AppContext.GameState.CommCenter.NotifyChatUsernameChanged(newRoomId);
+            AppContext.GameState.CommCenter.setPendingRoomKey(newRoomId);
             await PersistRoomStateAsync(newRoomId, newStatus, oldValue, otherValue);
         }
     }

@@ -163,7 +163,7 @@ namespace App
         /// </summary>
         private void ConfirmDelete()
         {
-            AppContext.Services.Animations.DeleteFort();
+            AppContext.Services.Animations.Pulse();
             confirmGrid.IsVisible = false;
             progressLabel.IsVisible = true;
             viewModel.Refresh();

@@ -205,8 +205,8 @@ namespace App
 
         private void OnRobotSwiped()
         {
-            // The flag is captured before the action is cleared. The ai() call then runs only when
-            // this call actually stopped a live countdown.
+            // The flag is captured before the action is cleared. The ShowInterstitial() call then
+            // runs only when this call actually stopped a live countdown.
             bool flag = countdownAction != null;
             if (flag)
             {
@@ -217,9 +217,9 @@ namespace App
             this.Collapse(0);
             if (flag)
             {
-                AppContext.Services.Navigation.ai();
+                AppContext.Services.Navigation.ShowInterstitial();
             }
-            AppContext.Services.Theme.ap();
+            AppContext.Services.Theme.JitterCenter();
         }
 
         private void OnProfileSwiped()

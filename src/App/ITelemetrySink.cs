@@ -1,6 +1,7 @@
 using System;
 using Zennorio.Client.Enums;
 using Zennorio.Client.Models;
+using Xamarin.Forms;
 
 namespace App
 {
@@ -13,6 +14,11 @@ namespace App
         void Flush();
         void Log(LogSeverityEnum severity, string message, Exception exception);
         void Track(string eventName);
+        /// <summary>
+        /// Reports that the app became active: resumed is false when the map page first starts and
+        /// true when it is refreshed on resume.
+        /// </summary>
+        void Open(Application app, bool resumed);
         void SetLocation(LatLong location);
         void RecordDeployment(int formationId, string formationName, DateTime? timestamp, string zoneName, string detail);
         void SetFlags(bool first, bool second);

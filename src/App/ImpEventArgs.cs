@@ -326,6 +326,10 @@ namespace App
 		{
 		}
 
+		public virtual void Open(Xamarin.Forms.Application app, bool resumed)
+		{
+		}
+
 		public virtual void RecordDeployment(int id, string name, DateTime? time, string source, string target)
 		{
 		}

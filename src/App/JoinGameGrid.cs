@@ -228,7 +228,7 @@ namespace App
         /// </summary>
         private void OnBalance(object parameter)
         {
-            AppContext.Services.Purchases.ShowTokenStore();
+            AppContext.Services.Navigation.ReloadScreen();
         }
 
         private void OnOk(object parameter)

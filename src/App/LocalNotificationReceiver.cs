@@ -267,10 +267,10 @@ namespace App
             {
                 if (!this.isRegistered && IsPlayServicesAvailable())
                 {
-                    // In offline mode no token is requested, but channels are still created and
-                    // the instance is marked registered. As a result, tokens are not fetched by
-                    // later calls on this instance.
-                    if (AppContext.Api.IsOfflineMode == false)
+                    // Without credentials (offline) no token is requested, but channels are still
+                    // created and the instance is marked registered. As a result, tokens are not
+                    // fetched by later calls on this instance.
+                    if (AppContext.Api.IsConnected)
                     {
                         // Firebase must be initialized before the installation and messaging
                         // instances are used.

@@ -208,7 +208,7 @@ namespace App {
         }
 
         private void OnToggleTapped(object parameter) {
-            AppContext.Services.Session.Toggle();
+            AppContext.Services.Session.RenewToken();
         }
 
         private void OnFirstLinkTapped(object parameter) {

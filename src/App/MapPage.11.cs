@@ -31,17 +31,17 @@ public partial class MapPage : ContentPage, IPopupHost
 
         internal void InvokeBannerFirst()
         {
-            AppContext.Services.Navigation.ScheduleLaunchCheck();
+            AppContext.Services.Navigation.ReturnHome();
         }
 
         internal void InvokeBannerSecond()
         {
-            AppContext.Services.Navigation.ScheduleLaunchCheck();
+            AppContext.Services.Navigation.ReturnHome();
         }
 
         internal void InvokeBannerThird()
         {
-            AppContext.Services.Navigation.ScheduleLaunchCheck();
+            AppContext.Services.Navigation.ReturnHome();
         }
     }
 

@@ -118,7 +118,7 @@ public partial class MapPage : Xamarin.Forms.ContentPage, IPopupHost
 		IsRefreshing = true;
 		AppContext.Services.Navigation.ClearParameters();
 		AppContext.Services.PropertyNotifier.ScheduleAction(10, 0, ActionHandlers.FirstAction ?? (ActionHandlers.FirstAction = ActionHandlers.Instance.InvokeEntry), StringTable.GetString(29962), false);
-		AppContext.Services.Storage.Open(App3.Instance, false);
+		AppContext.Services.Storage.Open(App2.Current, false);
 		AppContext.Services.Logger.RecordSample(7, StringTable.GetString(29910));
 	}
 

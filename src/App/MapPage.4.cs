@@ -368,7 +368,7 @@ namespace App
 
         private void OnCheckmarkTapped(object parameter)
         {
-            AppContext.Services.Navigation.Confirm();
+            AppContext.Services.Theme.ScheduleForts();
         }
 
         private void OnMapTapped()

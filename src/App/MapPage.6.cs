@@ -160,7 +160,7 @@ namespace App {
         }
         
         private void CancelSelection() {
-            AppContext.Services.Theme.ClearSelection();
+            AppContext.Services.Theme.ToggleSmallPins();
         }
         
         private void UpdateMapToggles() {
@@ -260,14 +260,14 @@ namespace App {
         
         private void ToggleMapFollow() {
             if (AppContext.Services.IsReady) {
-                AppContext.Services.Theme.ToggleFollow();
+                AppContext.Services.Theme.ShowLayer();
                 AppContext.Services.Navigation.CloseTopPopup();
             }
         }
         
         private void ToggleMapRotation() {
             if (AppContext.Services.IsReady) {
-                AppContext.Services.Theme.ToggleRotation();
+                AppContext.Services.Theme.HideLayer();
                 AppContext.Services.Navigation.CloseTopPopup();
             }
         }

@@ -76,7 +76,7 @@ namespace App
         internal void RunStartupChecks()
         {
             this.EnsureActive();
-            if (global::App.AppContext.Services.Profile.ShowOverlayOnStartup)
+            if (global::App.AppContext.Services.Profile.HasTips)
             {
                 this.ToggleOverlayPanel();
                 SafeTaskRunner.FireAndForget(this.GupAwaitState, StringTable.GetString(30216), LogSeverityEnum.Error);

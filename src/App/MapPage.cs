@@ -345,7 +345,7 @@ namespace App
                 AppContext.Services.Theme.ResetViewport();
 
             this.RunStartupChecks();
-            AppContext.Services.Storage.Save(App3.Current, true);
+            AppContext.Services.Storage.Open(App2.Current, true);
             AppContext.Services.Notifications.CancelAll();
         }
 

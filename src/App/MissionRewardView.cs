@@ -72,10 +72,10 @@ namespace App
             BuildLayout();
             StartSpin();
 
-            // The reward has already been granted by the time this panel opens. These calls
-            // refresh the player's state and inventory so other screens show the new totals.
-            AppContext.Services.Animations.RefreshState();
-            AppContext.Services.Animations.RefreshInventory();
+            // The panel opens with two sounds: the one every reward panel plays, and the one
+            // the mission, prize and level-up panels play.
+            AppContext.Services.Animations.FadeOut();
+            AppContext.Services.Animations.SlideIn();
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace App
             BuildLayout();
             StartSpin();
 
-            AppContext.Services.Animations.RefreshState();
-            AppContext.Services.Animations.RefreshInventory();
+            AppContext.Services.Animations.FadeOut();
+            AppContext.Services.Animations.SlideIn();
         }
 
         /// <summary>
@@ -119,8 +119,8 @@ namespace App
             BuildLayout();
             StartSpin();
 
-            AppContext.Services.Animations.RefreshState();
-            AppContext.Services.Animations.RefreshInventory();
+            AppContext.Services.Animations.FadeOut();
+            AppContext.Services.Animations.SlideIn();
         }
 
         /// <summary>
@@ -148,10 +148,10 @@ namespace App
                 BuildLayout();
                 StartSpin();
 
-                AppContext.Services.Animations.RefreshState();
-                // Combat results change the player's statistics rather than their inventory, so
-                // stats are refreshed here instead of inventory.
-                AppContext.Services.Animations.RefreshStats();
+                AppContext.Services.Animations.FadeOut();
+                // Combat panels play their own second sound instead of the one the mission, prize
+                // and level-up panels play.
+                AppContext.Services.Animations.Bounce();
             }
 
 
@@ -182,8 +182,8 @@ namespace App
                 BuildLayout();
                 StartSpin();
 
-                AppContext.Services.Animations.RefreshState();
-                AppContext.Services.Animations.RefreshStats();
+                AppContext.Services.Animations.FadeOut();
+                AppContext.Services.Animations.Bounce();
             }
             else { throw new InvalidOperationException(StringTable.GetString(5198)); }
         }

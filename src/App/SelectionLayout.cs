@@ -161,7 +161,7 @@ namespace App
 
 		internal void ResetState(int ms)
 		{
-			AppContext.Services.Navigation.RemoveScreenRegister();
+			AppContext.Services.Navigation.ScheduleLaunchCheck();
 		}
 
 		public bool IsActive
@@ -310,7 +310,7 @@ namespace App
 
 			// Runs after every selection event, including null or non-LinkItem selections and
 			// failed callbacks.
-			AppContext.Services.Navigation.RemoveScreenRegister();
+			AppContext.Services.Navigation.ScheduleLaunchCheck();
 		}
 	}
 }

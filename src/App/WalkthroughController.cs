@@ -478,12 +478,12 @@ namespace App
         }
 
         /// <summary>
-        /// Declining base creation dismisses the family and falls back to the check-in message.
+        /// Declining base creation dismisses the family and closes the dialog with one back step.
         /// </summary>
         private void ExecuteTurfPartyWalkthrough_6_17_End()
         {
             AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.CreateBase);
-            AppContext.Services.Navigation.ShowCheckInMessage();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         private void AddCreateBaseWalkthroughSteps()
@@ -613,7 +613,7 @@ namespace App
         public void DismissPurchaseRefresh()
         {
             AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.PurchaseRefresh);
-            AppContext.Services.Navigation.ShowCheckInMessage();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         public void BeginPurchaseRefreshSteps()
@@ -741,7 +741,7 @@ namespace App
         public void DismissNewPlayerChat()
         {
             AppContext.Services.Profile.MarkWalkthroughCompleted(WalkthroughFamilyEnum.NewPlayerChat);
-            AppContext.Services.Navigation.ShowCheckInMessage();
+            AppContext.Services.Navigation.ScheduleLaunchCheck();
         }
 
         public void BeginNewPlayerChatSteps()

@@ -189,5 +189,17 @@ namespace Zennorio.Client.Models.Svc
                 return DateDisplay.FormatDuration(DateTime.UtcNow - StartDate.Value);
             }
         }
+
+        /// <summary>
+        /// The time left from the current UTC time to the next UTC midnight.
+        /// </summary>
+        public string TimeUntilMidnightUtcText
+        {
+            get
+            {
+                DateTime now = DateTime.UtcNow;
+                return DateDisplay.FormatDuration(now.Date.AddDays(1) - now);
+            }
+        }
     }
 }
