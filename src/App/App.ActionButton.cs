@@ -99,6 +99,11 @@ namespace App
 			}
 		}
 
+		public ActionButton()
+		{
+			InitializeLayout();
+		}
+
 		public void InitializeLayout()
 		{
 			ColumnSpacing = 0d;

@@ -128,7 +128,7 @@ namespace App
       AppContext.Services.PlayerState.Pause();
       // The flush is not awaited, so sleep handling continues without waiting for it; it is passed
       // Warning as its log severity.
-      SafeTaskRunner.FireAndForget(new Func<Task>(AppContext.Services.Persistence.SaveAllAsync), StringTable.GetString(7412), LogSeverityEnum.Warning);
+      SafeTaskRunner.FireAndForget(new Func<Task>(AppContext.Services.Profile.SaveAsync), StringTable.GetString(7412), LogSeverityEnum.Warning);
       DateTime lastActive = App2.LastActiveTime;
       // The map position is refreshed only when the app has been active for over 10 seconds, a
       // user is signed in and the map is showing; the return then skips the platform check below.

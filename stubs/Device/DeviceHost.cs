@@ -131,20 +131,24 @@ namespace Zennorio.Device
             return screen.Text;
         });
 
-        /// <summary>The number of the first element on the screen whose line holds the text (the screen is read anew), or 0.</summary>
+        /// <summary>
+        /// Reads the screen anew and finds the first line with the text; returns the number on it or,
+        /// when it has none (a button's label), on the first line after it that has one; 0 if none.
+        /// </summary>
         public int Find(string text)
         {
             var lines = Screen.Split('\n');
-            foreach (var line in lines)
+            var index = Array.FindIndex(lines, line => line.Contains(text, StringComparison.Ordinal));
+            if (index < 0)
+            {
+                return 0;
+            }
+            foreach (var line in lines.Skip(index))
             {
                 var mark = line.IndexOf(" #", StringComparison.Ordinal);
-                if (mark >= 0 && line.Contains(text, StringComparison.Ordinal))
+                if (mark >= 0)
                 {
-                    var digits = new string(line.Skip(mark + 2).TakeWhile(char.IsDigit).ToArray());
-                    if (digits.Length > 0)
-                    {
-                        return int.Parse(digits, CultureInfo.InvariantCulture);
-                    }
+                    return int.Parse(new string(line.Skip(mark + 2).TakeWhile(char.IsDigit).ToArray()), CultureInfo.InvariantCulture);
                 }
             }
             return 0;
@@ -168,7 +172,8 @@ namespace Zennorio.Device
             Environment.SetEnvironmentVariable("ZENNORIO_SERVER", ServerAddress);
             if (options.StartServer)
             {
-                server = GameServerStart.Start(ServerAddress);
+                // Off the main thread: nothing may wait on it for the server's own continuations.
+                server = Task.Run(() => Zennorio.Server.GameServer.StartAsync(ServerAddress)).GetAwaiter().GetResult();
             }
             Android.OS.Looper.PrepareMainLooper();
             Android.OS.Process.KillRequested += OnKillRequested;
@@ -340,8 +345,12 @@ namespace Zennorio.Device
                     {
                         activity.MovedTaskToBack -= OnMovedTaskToBack;
                     }
-                    server?.DisposeAsync().AsTask().GetAwaiter().GetResult();
+                    var stopping = server;
                     server = null;
+                    if (stopping != null)
+                    {
+                        Task.Run(() => stopping.DisposeAsync().AsTask()).GetAwaiter().GetResult();
+                    }
                 });
                 work.CompleteAdding();
                 main.Join(TimeSpan.FromSeconds(10));

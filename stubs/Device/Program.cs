@@ -93,7 +93,7 @@ usage: dotnet run --project stubs/Device [-- OPTIONS]
             }
             catch (Exception e)
             {
-                Console.Error.WriteLine("the app did not start: " + e);
+                Console.Error.WriteLine("the app did not start: " + (log ? e.ToString() : e.GetType().Name + ": " + e.Message));
                 return 1;
             }
             reported = Report(host, reported, log);
