@@ -535,7 +535,8 @@ namespace Zennorio.Device
         }
 
         /// <summary>Runs the function on the main thread and returns its result (or throws what it threw).</summary>
-        private T OnMain<T>(Func<T> function)
+        /// <summary>Runs code on the app's main thread and returns its result (tests drive the app's objects this way).</summary>
+        public T OnMain<T>(Func<T> function)
         {
             if (Thread.CurrentThread == main)
             {
@@ -566,7 +567,8 @@ namespace Zennorio.Device
             return result;
         }
 
-        private void OnMain(Action action) => OnMain(() =>
+        /// <summary>Runs code on the app's main thread.</summary>
+        public void OnMain(Action action) => OnMain(() =>
         {
             action();
             return 0;

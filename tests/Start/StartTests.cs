@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using App;
 using Xunit;
 using Zennorio.Device;
@@ -9,38 +6,17 @@ using Zennorio.Device;
 namespace Zennorio.Tests.Start
 {
     /// <summary>
-    /// The app's process is one per test run (the main looper, Xamarin.Forms' application and AppContext
-    /// are static), so the tests that start it never run side by side.
-    /// </summary>
-    [CollectionDefinition("Device", DisableParallelization = true)]
-    public class DeviceCollection
-    {
-    }
-
-    /// <summary>
     /// The start (issue 15): the device starts the program as Android would (MainApplication, then
     /// MainActivity's OnCreate, OnStart and OnResume) with the game-server stand-in on a free port and
     /// a data folder of its own, shows the first page App2 picks, and runs the app's lifecycle.
     /// </summary>
-    [Collection("Device")]
     public class StartTests : IDisposable
     {
-        private readonly string data = Path.Combine(Path.GetTempPath(), "zennorio-start-" + Guid.NewGuid().ToString("N"));
-        private readonly DeviceHost host;
+        private readonly RunningApp app = new RunningApp(start: false);
 
-        public StartTests()
-        {
-            host = new DeviceHost(new DeviceOptions { DataDir = data, ServerAddress = FreeAddress() });
-        }
+        private DeviceHost host => app.Host;
 
-        public void Dispose()
-        {
-            host.Dispose();
-            if (Directory.Exists(data))
-            {
-                Directory.Delete(data, true);
-            }
-        }
+        public void Dispose() => app.Dispose();
 
         [Fact]
         public void The_program_starts_as_Android_would_and_shows_its_first_page()
@@ -109,15 +85,6 @@ namespace Zennorio.Tests.Start
             Assert.DoesNotContain(" LoginPage2 [hidden]\n", screen);
             Assert.Contains(" LoginPage2\n", screen);
             Assert.Empty(host.Crashes);
-        }
-
-        private static string FreeAddress()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return "http://127.0.0.1:" + port + "/";
         }
     }
 }
