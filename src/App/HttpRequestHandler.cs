@@ -75,7 +75,7 @@ namespace App {
 
             // A body is written only when the method matches this value and a payload exists;
             // other requests go straight to the response phase.
-            if ( StringTable.GetString(1167668).Equals( _request.Method, StringComparison.OrdinalIgnoreCase ) ) {
+            if ( StringTable.GetString(1089121).Equals( _request.Method, StringComparison.OrdinalIgnoreCase ) ) {
                 if ( _payload != null ) {                  
                     _request.ContentType = contentType;
                     try {

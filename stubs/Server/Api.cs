@@ -114,9 +114,12 @@ namespace Zennorio.Server
                         call.StatusCode = 500;
                         response = new ResponseBase().Fail(ResultCodes.UnknownServerException, "The server failed.");
                     }
-                    if (call.StatusCode != 401 && call.Player != null)
+                    if (call.StatusCode != 401)
                     {
-                        response.HUD ??= world.Hud(call.Player);
+                        if (call.Player != null)
+                        {
+                            response.HUD ??= world.Hud(call.Player);
+                        }
                         WorldZone here = world.ZoneAt(call.Latitude, call.Longitude);
                         if (response.CurrentZone == null && here != null)
                         {
@@ -125,6 +128,7 @@ namespace Zennorio.Server
                     }
                 }
             }
+            logger.LogInformation("{Method} {Route} {Status} {Player}", route.Post ? "POST" : "GET", route.Template, call.StatusCode, call.Player?.Codename);
             await WriteAsync(context, call.StatusCode, response);
         }
 

@@ -9,12 +9,14 @@ using System.Net;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.Json.Serialization.Metadata;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace Zennorio.Server
@@ -39,6 +41,9 @@ namespace Zennorio.Server
             });
             builder.WebHost.ConfigureKestrel(kestrel => kestrel.Listen(IPAddress.Loopback, address.Port));
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
+            // The host process (the device start, a test, or Program) owns Ctrl+C and SIGTERM; the
+            // console lifetime would take them over and keep that process from ending.
+            builder.Services.AddSingleton<IHostLifetime, HostOwnedLifetime>();
             builder.Services.AddSingleton(world);
             builder.Services.AddSingleton(services => new SyncLockGames(world, services.GetRequiredService<IHubContext<SyncLockHub>>()));
             builder.Services.AddSignalR().AddJsonProtocol(options =>
@@ -56,6 +61,17 @@ namespace Zennorio.Server
                     await api.HandleAsync(context);
                     return;
                 }
+                // A hub connection (negotiation included) needs the player's JWT.
+                if (context.Request.Path.StartsWithSegments(basePath.TrimEnd('/') + "/" + ChatHub.Path)
+                    || context.Request.Path.StartsWithSegments(basePath.TrimEnd('/') + "/" + ChatHub.LongPollingPath)
+                    || context.Request.Path.StartsWithSegments(basePath.TrimEnd('/') + "/" + SyncLockHub.Path))
+                {
+                    if (HubAuth.Player(world, context) == null)
+                    {
+                        context.Response.StatusCode = 401;
+                        return;
+                    }
+                }
                 await next(context);
             });
             app.MapHub<ChatHub>(basePath + ChatHub.Path);
@@ -69,6 +85,13 @@ namespace Zennorio.Server
 
             await app.StartAsync();
             return new Running(app);
+        }
+
+        private sealed class HostOwnedLifetime : IHostLifetime
+        {
+            public Task WaitForStartAsync(CancellationToken cancellationToken) => Task.CompletedTask;
+
+            public Task StopAsync(CancellationToken cancellationToken) => Task.CompletedTask;
         }
 
         private sealed class Running : IAsyncDisposable

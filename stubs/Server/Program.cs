@@ -1,7 +1,7 @@
 // Stand-in for the game's server, run on its own: `dotnet run --project stubs/Server` serves at
-// ZENNORIO_SERVER (default http://127.0.0.1:5080/) until Ctrl+C.
+// ZENNORIO_SERVER (default http://127.0.0.1:5080/) until Ctrl+C or SIGTERM.
 using System;
-using System.Threading;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 
 namespace Zennorio.Server
@@ -12,16 +12,19 @@ namespace Zennorio.Server
         {
             string url = global::App.StringTable.ServerAddress;
             var stop = new TaskCompletionSource();
-            Console.CancelKeyPress += (sender, e) =>
+            void Stop(PosixSignalContext context)
             {
-                e.Cancel = true;
+                context.Cancel = true;
                 stop.TrySetResult();
-            };
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => stop.TrySetResult();
-            await using (await GameServer.StartAsync(url))
+            }
+            using (PosixSignalRegistration.Create(PosixSignal.SIGINT, Stop))
+            using (PosixSignalRegistration.Create(PosixSignal.SIGTERM, Stop))
             {
-                Console.WriteLine("Zennorio server stand-in at " + url + " (Ctrl+C stops it)");
-                await stop.Task;
+                await using (await GameServer.StartAsync(url))
+                {
+                    Console.WriteLine("Zennorio server stand-in at " + url + " (Ctrl+C stops it)");
+                    await stop.Task;
+                }
             }
         }
     }

@@ -47,17 +47,13 @@ namespace Zennorio.Server
 
         internal static string BearerPrefix => Of(1167807);
 
-        /// <summary>Position headers (ConstantString09, 10, 11), sent when a position is known.</summary>
+        /// <summary>Position headers (ConstantString09, 10), sent when a position is known.</summary>
         internal static string LatitudeHeader => Of(1089251);
 
         internal static string LongitudeHeader => Of(1089380);
 
-        internal static string AccuracyHeader => Of(1089233);
-
-        /// <summary>Device id (ConstantString02) and culture (ConstantString01) headers.</summary>
+        /// <summary>Device id header (ConstantString02).</summary>
         internal static string DeviceIdHeader => Of(1089450);
-
-        internal static string CultureHeader => Of(1089215);
 
         /// <summary>HttpRequestHandler: a response whose content type holds this is read as BSON.</summary>
         internal static string BsonContentType => Of(1167691);

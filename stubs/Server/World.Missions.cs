@@ -152,7 +152,7 @@ namespace Zennorio.Server
             MissionSlot mission = account.Missions[slot.Value];
             if (mission.State != MissionStateEnum.New || DateTime.UtcNow < mission.NextAvailableUtc)
             {
-                return Missions(account).Fail(ResultCodes.FeatureDisabled, "That mission cannot be started now.");
+                return Missions(account).Fail(ResultCodes.FeatureDisabled, mission.State == MissionStateEnum.Active ? "That mission is running already." : "That mission cannot be started now.");
             }
             if (LevelOf(account.Xp) < mission.Parameters.LevelRequirement)
             {

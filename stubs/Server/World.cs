@@ -194,8 +194,6 @@ namespace Zennorio.Server
             Seed();
         }
 
-        internal IEnumerable<Account> Players => Accounts.Values;
-
         internal Account FindAccount(string codename) =>
             string.IsNullOrEmpty(codename) ? null : Accounts.Values.FirstOrDefault(a => string.Equals(a.Codename, codename, StringComparison.OrdinalIgnoreCase));
 
@@ -402,7 +400,7 @@ namespace Zennorio.Server
 
         /// <summary>
         /// The faction with the most bots controls the zone (0 while the zone is empty or tied), and
-        /// the player with the most bots leads it. Returns the player now capturing it, if any.
+        /// the player with the most bots leads it. A launcher whose faction takes control captures it.
         /// </summary>
         internal void UpdateControl(WorldZone zone, Account launcher)
         {
