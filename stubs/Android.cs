@@ -1269,10 +1269,29 @@ namespace Android.Provider
 {
     public static class Settings
     {
-        /// <summary>The secure system settings: this device has none, so every name reads null.</summary>
+        /// <summary>
+        /// The secure system settings. The app asks for them by hidden names, so the stand-in can't
+        /// tell them apart: every name reads as this device's Android id (64 random bits in hex, made
+        /// on first use and kept in the data folder). The settings the app reads as flags don't parse
+        /// from it and so read as unset.
+        /// </summary>
         public static class Secure
         {
-            public static string GetString(Android.Content.ContentResolver resolver, string name) => null;
+            private static readonly object idLock = new object();
+
+            public static string GetString(Android.Content.ContentResolver resolver, string name)
+            {
+                var path = System.IO.Path.Combine(Android.App.Application.Context.ApplicationInfo.DataDir, "android_id");
+                lock (idLock)
+                {
+                    if (!System.IO.File.Exists(path))
+                    {
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+                        System.IO.File.WriteAllText(path, Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8)).ToLowerInvariant());
+                    }
+                    return System.IO.File.ReadAllText(path);
+                }
+            }
         }
     }
 }
@@ -1361,6 +1380,6 @@ namespace Android.Util
     public static class Patterns
     {
         public static Java.Util.Regex.Pattern EmailAddress { get; } =
-            new Java.Util.Regex.Pattern(@"[a-zA-Z0-9\+\.\_\%\-\+]{1,256}\@[a-zA-Z0-9][a-zA-Z0-9\-]{0,64}(\.[a-zA-Z0-9][a-zA-Z0-9\-]{0,25})+");
+            new Java.Util.Regex.Pattern(@"[a-zA-Z0-9+._%\-]{1,256}@[a-zA-Z0-9][a-zA-Z0-9\-]{0,64}(\.[a-zA-Z0-9][a-zA-Z0-9\-]{0,25})+");
     }
 }

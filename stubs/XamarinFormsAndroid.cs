@@ -379,6 +379,11 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             }
             visual.IsPlatformEnabled = true;
+            if (visual is IScrollViewController scroller)
+            {
+                scroller.ScrollToRequested -= OnScrollToRequested;
+                scroller.ScrollToRequested += OnScrollToRequested;
+            }
             var type = Registrar.Registered.GetHandlerType(visual.GetType());
             if (type == null || !typeof(IVisualElementRenderer).IsAssignableFrom(type))
             {
@@ -399,13 +404,28 @@ namespace Xamarin.Forms.Platform.Android
             renderer.SetElement(visual);
         }
 
-        private static void Detach(Element element)
+        /// <summary>A scroll view scrolls at once (nothing is drawn to animate) and reports that it is done.</summary>
+        private static void OnScrollToRequested(object sender, ScrollToRequestedEventArgs e)
+        {
+            var scroller = (IScrollViewController)sender;
+            var target = e.Mode == ScrollToMode.Element
+                ? scroller.GetScrollPositionForElement((VisualElement)e.Element, e.Position)
+                : new Point(e.ScrollX, e.ScrollY);
+            scroller.SetScrolledPosition(target.X, target.Y);
+            scroller.SendScrollFinished();
+        }
+
+                private static void Detach(Element element)
         {
             if (!(element is VisualElement visual))
             {
                 return;
             }
             visual.IsPlatformEnabled = false;
+            if (visual is IScrollViewController scroller)
+            {
+                scroller.ScrollToRequested -= OnScrollToRequested;
+            }
             IVisualElementRenderer renderer;
             lock (renderers)
             {

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using App;
 using Xunit;
 using Zennorio.Device;
 
@@ -24,11 +26,27 @@ namespace Zennorio.Tests
             Host = new DeviceHost(new DeviceOptions { DataDir = data, ServerAddress = FreeAddress() });
             if (start)
             {
-                Host.Start();
+                Start();
             }
         }
 
         public DeviceHost Host { get; }
+
+        /// <summary>
+        /// Starts the app as a fresh process would find it. The app keeps its screen view models
+        /// (AppServices) and its location tracker (ServiceContainer3, for an activity recreated in a
+        /// running process) in static fields, and a test run is one process for every RunningApp, so
+        /// an earlier test's would still be there; they are dropped before the start.
+        /// </summary>
+        public void Start()
+        {
+            foreach (var field in typeof(AppServices).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+            {
+                field.SetValue(null, null);
+            }
+            typeof(ServiceContainer3).GetField("_playerState", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Host.Start();
+        }
 
         public void Dispose()
         {

@@ -61,17 +61,17 @@ namespace App
         {
             if (ChatHubLayout.chatPage.IsVisible)
             {
-                AppContext.Services.Navigation.NavigateTo(ChatHubLayout.chatPage.GetCurrentNavPage());
+                AppContext.Services.Navigation.ShowPage(ChatHubLayout.chatPage.GetCurrentNavPage());
                 return;
             }
             if (ChatHubLayout.chatRoomView.IsVisible)
             {
-                AppContext.Services.Navigation.NavigateTo(NavPages.AcceptRoomInvite);
+                AppContext.Services.Navigation.ShowPage(NavPages.AcceptRoomInvite);
                 return;
             }
             if (this.dispatchesPage.IsVisible)
             {
-                AppContext.Services.Navigation.NavigateTo(NavPages.Wire);
+                AppContext.Services.Navigation.ShowPage(NavPages.Wire);
             }
         }
         private void BuildLayout()

@@ -55,7 +55,7 @@ namespace App
         public int CurrentFormationId
         {
             get => currentFormationId;
-            set => SetProperty(ref currentFormationId, value, StringTable.GetString(8671));
+            set => SetProperty(ref currentFormationId, value);
         }
 
         public int CurrentBotCost
@@ -63,7 +63,7 @@ namespace App
             get => currentBotCost;
             set
             {
-                if (SetProperty(ref currentBotCost, value, StringTable.GetString(8672)))
+                if (SetProperty(ref currentBotCost, value))
                     RaisePropertyChanged(() => BotCostText);
             }
         }
@@ -73,7 +73,7 @@ namespace App
             get => currentEnergyCost;
             set
             {
-                if (SetProperty(ref currentEnergyCost, value, StringTable.GetString(8689)))
+                if (SetProperty(ref currentEnergyCost, value))
                     RaisePropertyChanged(() => EnergyCostText);
             }
         }
@@ -81,7 +81,7 @@ namespace App
         public bool IsSelected
         {
             get => isSelected;
-            set => SetProperty(ref isSelected, value, StringTable.GetString(9731));
+            set => SetProperty(ref isSelected, value);
         }
 
         public bool IsUnlocked => isUnlocked;
@@ -107,7 +107,7 @@ namespace App
             get => requiredOrdnanceQty;
             set
             {
-                if (SetProperty(ref requiredOrdnanceQty, value, StringTable.GetString(9756)))
+                if (SetProperty(ref requiredOrdnanceQty, value))
                     RaisePropertyChanged(() => RequiredOrdnanceQtyString);
             }
         }

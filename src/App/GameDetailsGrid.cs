@@ -8,11 +8,11 @@ namespace App {
         public GameDetailsGrid(ShooterGameHud overlay) {
             this.overlay = overlay;
 
-            // Child bindings below that name overlay properties, such as IsOverlayVisible,
-            // ShowCodenameTextField and TeamVisible, resolve against this context. contentGrid and
-            // its children inherit it through the ScrollView.
+            // Child bindings below that name overlay properties, such as ShowGameOver,
+            // SyncProtectionPassed and GoPassedDistanceCheck, resolve against this context.
+            // contentGrid and its children inherit it through the ScrollView.
             BindingContext = overlay;
-            this.SetBinding(VisualElement.IsVisibleProperty, "IsOverlayVisible");
+            this.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.ShowGameOver));
             PlayerState hud = AppContext.GameState.Hud;
 
             // Both portraits derive their height from the reference width, plus a 20 unit
@@ -228,11 +228,11 @@ namespace App {
                 NamedFontSize = NamedSize.Large,
             };
 
-            // Both status labels share row 2 and read ShowCodenameTextField. Only the second one
+            // Both status labels share row 2 and read SyncProtectionPassed. Only the second one
             // goes through BindingConverter, so each label's visibility is tied to a different
             // form of the same value.
-            SignInNotVisibleLabel.SetBinding(VisualElement.IsVisibleProperty, "ShowCodenameTextField");
-            SignInVisibleLabel.SetBinding(VisualElement.IsVisibleProperty, "ShowCodenameTextField", BindingMode.OneWay, new BindingConverter());
+            SignInNotVisibleLabel.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.SyncProtectionPassed));
+            SignInVisibleLabel.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.SyncProtectionPassed), BindingMode.OneWay, new BindingConverter());
 
             contentGrid.Children.Add(SignInNotVisibleLabel, 0, 5, 2, 3);
             contentGrid.Children.Add(SignInVisibleLabel, 0, 5, 2, 3);
@@ -244,16 +244,15 @@ namespace App {
                 TextColor = SkinColorPalette.GetSkinColor(SkinColors.Primary1),
                 NamedFontSize = NamedSize.Large,
             }, 2, 5, 3, 4);
-            // The icon pair in column 1 of row 3 tracks TeamVisible. The label on row 4 is shown
-            // through the same property passed through BindingConverter.
-            ChooseOnHudButton(contentGrid, "TeamVisible", 1, 3);
+            // The icon pair in column 1 of row 3 tracks GoPassedDistanceCheck. The label on row 4
+            // is shown through the same property passed through BindingConverter.
+            ChooseOnHudButton(contentGrid, PropertyNames.NameOf<ShooterGameHud>(x => x.GoPassedDistanceCheck), 1, 3);
             ThemedLabel chooseHudLabel = new ThemedLabel {
                 HorizontalTextAlignment = TextAlignment.Center,
             };
-            // The binding path comes from the string table rather than a literal. The label stays
-            // empty if the returned text names no property on overlay.
-            chooseHudLabel.SetBinding(Label.TextProperty, StringTable.GetString(26364));
-            chooseHudLabel.SetBinding(VisualElement.IsVisibleProperty, "TeamVisible", BindingMode.Default, new BindingConverter());
+            // The label shows why the distance check failed.
+            chooseHudLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GoDistFailedReason));
+            chooseHudLabel.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GoPassedDistanceCheck), BindingMode.Default, new BindingConverter());
             contentGrid.Children.Add(chooseHudLabel, 0, 5, 4, 5);
 
             contentGrid.Children.Add(new ThemedLabel {
@@ -267,20 +266,20 @@ namespace App {
                 HorizontalTextAlignment = TextAlignment.End,
                 VerticalTextAlignment = TextAlignment.Center,
             };
-            chooseOnMapLabel.SetBinding(Label.TextProperty, StringTable.GetString(25607));
+            chooseOnMapLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GoMeLevel));
 
             // Each settings row below follows one pattern. A right-aligned label goes in column 0
             // with its icon pair in column 1, and a left-aligned label goes in column 4 with its
             // icon pair in column 3, so the two halves mirror around the 20 unit gap.
             contentGrid.Children.Add(chooseOnMapLabel, 0, 6);
-            ChooseOnHudButton(contentGrid, StringTable.GetString(26345), 1, 6);
+            ChooseOnHudButton(contentGrid, PropertyNames.NameOf<ShooterGameHud>(x => x.GoMePassedLevelCheck), 1, 6);
 
             ThemedLabel chooseOnSignInCSRLabel = new ThemedLabel {
                 VerticalTextAlignment = TextAlignment.Center,
             };
-            chooseOnSignInCSRLabel.SetBinding(Label.TextProperty, "CodenameSRTextFieldOnHud");
+            chooseOnSignInCSRLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GoPartnerLevel));
             contentGrid.Children.Add(chooseOnSignInCSRLabel, 4, 6);
-            ChooseOnHudButton(contentGrid, StringTable.GetString(26501), 3, 6);
+            ChooseOnHudButton(contentGrid, PropertyNames.NameOf<ShooterGameHud>(x => x.GoPartnerPassedLevelCheck), 3, 6);
 
             contentGrid.Children.Add(new ThemedLabel {
                 Text = SettingsStore.Instance.Setting59Value3,
@@ -293,16 +292,16 @@ namespace App {
                 HorizontalTextAlignment = TextAlignment.End,
                 VerticalTextAlignment = TextAlignment.Center,
             };
-            chooseOnHudLabel.SetBinding(Label.TextProperty, StringTable.GetString(26391));
+            chooseOnHudLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GoMeDamage));
             contentGrid.Children.Add(chooseOnHudLabel, 0, 8);
-            ChooseOnHudButton(contentGrid, StringTable.GetString(26454), 1, 8);
+            ChooseOnHudButton(contentGrid, PropertyNames.NameOf<ShooterGameHud>(x => x.GoMePassedDamageCheck), 1, 8);
 
             ThemedLabel chooseOnSignInLabel = new ThemedLabel {
                 VerticalTextAlignment = TextAlignment.Center,
             };
-            chooseOnSignInLabel.SetBinding(Label.TextProperty, "ShowCodenameOnHud");
+            chooseOnSignInLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GoPartnerDamage));
             contentGrid.Children.Add(chooseOnSignInLabel, 4, 8);
-            ChooseOnHudButton(contentGrid, StringTable.GetString(26582), 3, 8);
+            ChooseOnHudButton(contentGrid, PropertyNames.NameOf<ShooterGameHud>(x => x.GoPartnerPassedDamageCheck), 3, 8);
 
             contentGrid.Children.Add(new ThemedLabel {
                 Text = SettingsStore.Instance.Setting61Value3,
@@ -315,16 +314,16 @@ namespace App {
                 HorizontalTextAlignment = TextAlignment.End,
                 VerticalTextAlignment = TextAlignment.Center,
             };
-            chooseSRLabel.SetBinding(Label.TextProperty, StringTable.GetString(26530));
+            chooseSRLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GoMeShield));
             contentGrid.Children.Add(chooseSRLabel, 0, 10);
-            ChooseOnHudButton(contentGrid, StringTable.GetString(26611), 1, 10);
+            ChooseOnHudButton(contentGrid, PropertyNames.NameOf<ShooterGameHud>(x => x.GoMePassedStarCheck), 1, 10);
 
             ThemedLabel chooseOnSignInSRLabel = new ThemedLabel {
                 VerticalTextAlignment = TextAlignment.Center,
             };
-            chooseOnSignInSRLabel.SetBinding(Label.TextProperty, "JoinGameCodenameOnHud");
+            chooseOnSignInSRLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GoPartnerShield));
             contentGrid.Children.Add(chooseOnSignInSRLabel, 4, 10);
-            ChooseOnHudButton(contentGrid, StringTable.GetString(26416), 3, 10);
+            ChooseOnHudButton(contentGrid, PropertyNames.NameOf<ShooterGameHud>(x => x.GoPartnerPassedStarCheck), 3, 10);
 
             // The body scrolls vertically only. It fills the star row, so the header stays fixed
             // while the settings rows scroll beneath it.
@@ -338,8 +337,8 @@ namespace App {
         /// <summary>
         /// Puts a check icon and a cancel icon in the same cell, both bound to propertyName. The
         /// cancel icon goes through BindingConverter, so the check icon follows the raw value and
-        /// the cancel icon follows the converted one. Callers pass either a literal property name
-        /// or a StringTable lookup; whatever string arrives is used as the binding path.
+        /// the cancel icon follows the converted one. Callers pass the name of one of overlay's
+        /// pass/fail properties, which is used as the binding path.
         /// </summary>
         void ChooseOnHudButton(Grid grid, string propertyName, int column, int row) {
             CachedImageView checkImage = new CachedImageView(false) {

@@ -116,7 +116,7 @@ namespace App
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Center,
             };
-            gpsLabel.SetBinding(Label.TextProperty, StringTable.GetString(25929));
+            gpsLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GpsAccuracyScore));
             Children.Add(gpsLabel, 0, 2);
 
             var statusLabel = new ThemedLabel()
@@ -125,7 +125,7 @@ namespace App
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Center,
             };
-            statusLabel.SetBinding(Label.TextProperty, StringTable.GetString(26027));
+            statusLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.GpsTimeScore));
             Children.Add(statusLabel, 0, 3);
 
             Children.Add(new ThemedLabel()
@@ -168,7 +168,7 @@ namespace App
                 VerticalTextAlignment = TextAlignment.End,
                 HorizontalTextAlignment = TextAlignment.Center,
             };
-            costLabel.SetBinding(Label.TextProperty, StringTable.GetString(26015));
+            costLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.StatusText1));
             costLayout.Children.Add(costLabel, 0, 0);
 
             var balanceLabel = new ThemedLabel()
@@ -177,7 +177,7 @@ namespace App
                 VerticalTextAlignment = TextAlignment.Start,
                 HorizontalTextAlignment = TextAlignment.Center,
             };
-            balanceLabel.SetBinding(Label.TextProperty, StringTable.GetString(25917));
+            balanceLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.StatusText2));
             costLayout.Children.Add(balanceLabel, 0, 1);
 
             var alertLabel = new ThemedLabel()
@@ -188,7 +188,7 @@ namespace App
                 ForegroundTheme = SkinColors.Alert1,
                 LineBreakMode = LineBreakMode.WordWrap,
             };
-            alertLabel.SetBinding(Label.TextProperty, StringTable.GetString(25975));
+            alertLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.JoinError));
             // The left, right, top and bottom arguments here have exclusive ends. So (0,1,0,2)
             // spans column 0 and rows 0 to 1, laying the alert over both the cost and balance
             // labels.
@@ -219,7 +219,7 @@ namespace App
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Start,
             };
-            okButton.SetBinding(IsVisibleProperty, StringTable.GetString(25944));
+            okButton.SetBinding(IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.ShowStartButton));
             Children.Add(okButton, 0, 10);
         }
 

@@ -106,15 +106,15 @@ namespace App
                 ForegroundTheme = SkinColors.Alert1,
                 NamedFontSize = NamedSize.Large
             };
-            successLabel.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(25781));
-            errorLabel.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(25781), BindingMode.OneWay, new BindingConverter());
-            errorLabel.SetBinding(Label.TextProperty, StringTable.GetString(25833), BindingMode.OneWay, new BindingConverter());
+            successLabel.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckDistancePassed));
+            errorLabel.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckDistancePassed), BindingMode.OneWay, new BindingConverter());
+            errorLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckDistanceCheckStatus), BindingMode.OneWay, new BindingConverter());
             theGrid.Children.Add(successLabel, 0, 3, 0, 1);
             theGrid.Children.Add(errorLabel, 0, 3, 0, 1);
 
             var detailLabel = new ThemedLabel { HorizontalTextAlignment = TextAlignment.Center };
-            detailLabel.SetBinding(Label.TextProperty, StringTable.GetString(25643));
-            detailLabel.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(25781), BindingMode.OneWay, new BindingConverter());
+            detailLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckSeparateByMetersText));
+            detailLabel.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckDistancePassed), BindingMode.OneWay, new BindingConverter());
             theGrid.Children.Add(detailLabel, 0, 3, 1, 2);
 
             theGrid.Children.Add(new ThemedLabel
@@ -144,10 +144,10 @@ namespace App
             }, 0, 3, 4, 5);
 
             var playerDetail1Label = new ThemedLabel { HorizontalTextAlignment = TextAlignment.Center };
-            playerDetail1Label.SetBinding(Label.TextProperty, StringTable.GetString(25772));
+            playerDetail1Label.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckMyAccuracyText));
             theGrid.Children.Add(playerDetail1Label, 0, 5);
             var gameDetail1Label = new ThemedLabel { HorizontalTextAlignment = TextAlignment.Center };
-            gameDetail1Label.SetBinding(Label.TextProperty, StringTable.GetString(25874));
+            gameDetail1Label.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckJoinAccuracyText));
             theGrid.Children.Add(gameDetail1Label, 2, 5);
 
             theGrid.Children.Add(new ThemedLabel
@@ -159,16 +159,16 @@ namespace App
             }, 0, 3, 6, 7);
 
             var playerDetail2Label = new ThemedLabel { HorizontalTextAlignment = TextAlignment.Center };
-            playerDetail2Label.SetBinding(Label.TextProperty, StringTable.GetString(25721));
+            playerDetail2Label.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckMyLatencyText));
             theGrid.Children.Add(playerDetail2Label, 0, 7);
             var gameDetail2Label = new ThemedLabel { HorizontalTextAlignment = TextAlignment.Center };
-            gameDetail2Label.SetBinding(Label.TextProperty, StringTable.GetString(25654));
+            gameDetail2Label.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckJoinLatencyText));
             theGrid.Children.Add(gameDetail2Label, 2, 7);
             var playerDetail3Label = new ThemedLabel { HorizontalTextAlignment = TextAlignment.Center };
-            playerDetail3Label.SetBinding(Label.TextProperty, StringTable.GetString(25694));
+            playerDetail3Label.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckMyLatencySecText));
             theGrid.Children.Add(playerDetail3Label, 0, 8);
             var gameDetail3Label = new ThemedLabel { HorizontalTextAlignment = TextAlignment.Center };
-            gameDetail3Label.SetBinding(Label.TextProperty, StringTable.GetString(25743));
+            gameDetail3Label.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckJoinLatencySecText));
             theGrid.Children.Add(gameDetail3Label, 2, 8);
 
             confirmButton = new ActionButton
@@ -193,7 +193,7 @@ namespace App
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Center,
             };
-            cancelButtonText.SetBinding(Label.TextProperty, StringTable.GetString(25845));
+            cancelButtonText.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PrecheckAbortButtonText));
             cancelButton = new ActionButton
             {
                 HeightRequest = 30,
@@ -209,7 +209,7 @@ namespace App
 
             BindingContext = hud;
 
-            this.SetBinding(IsVisibleProperty, StringTable.GetString(25818));
+            this.SetBinding(IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.IsPreBattle));
         }
 
         private void ShowHelp(object obj)

@@ -182,8 +182,8 @@ namespace App
             try
             {
                 Android.Content.Intent myIntent = new Android.Content.Intent(Android.App.Application.Context, typeof(LocalNotificationReceiver));
-                myIntent.PutExtra("message", message);
-                myIntent.PutExtra("title", title);
+                myIntent.PutExtra(StringTable.GetString(1170709), message);
+                myIntent.PutExtra(StringTable.GetString(1170700), title);
 
                 // Only type values 1000 and 1001 get the payload extra. Every other type is
                 // scheduled without it.

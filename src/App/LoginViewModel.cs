@@ -70,7 +70,7 @@ namespace App
             }
             set
             {
-                SetProperty<bool>(ref isAuthenticating, value, StringTable.GetString(14378));
+                SetProperty<bool>(ref isAuthenticating, value);
             }
         }
         private string errorText;
@@ -92,7 +92,7 @@ namespace App
             }
             set
             {
-                SetProperty<string>(ref errorText, value, StringTable.GetString(14397));
+                SetProperty<string>(ref errorText, value);
                 RaisePropertyChanged<bool>(() => ShowLoginFailedErrors);
             }
         }
@@ -367,7 +367,7 @@ namespace App
             }
             set
             {
-                SetProperty<DateTime>(ref triggerRecoveredLostCodename, value, StringTable.GetString(14419));
+                SetProperty<DateTime>(ref triggerRecoveredLostCodename, value);
             }
         }
         public string CurrentServerTarget

@@ -875,8 +875,9 @@ namespace App
                 bool result = false;
                 if (!string.IsNullOrEmpty(key))
                 {
-                    // Keys are accepted only if they are already a zone or fort pin key. The first
-                    // character then decides which handler runs.
+                    // Keys are accepted only if they are already a zone or fort pin key. The key's
+                    // prefix (ZoneMarkerBase.FormatZoneKey or FortMarkerBase.FormatKey) then
+                    // decides which handler runs.
                     bool found = zonePins.Entries.ContainsKey(key) || fortPins.Entries.ContainsKey(key);
                     if (!found)
                     {
@@ -885,11 +886,11 @@ namespace App
                     }
 
                     AppContext.Services.Animations.ResetPose();
-                    if (key.Substring(0, 1).Equals(StringTable.GetString(1179000), StringComparison.CurrentCultureIgnoreCase))
+                    if (key.StartsWith(StringTable.GetString(1175970), StringComparison.CurrentCultureIgnoreCase))
                     {
                         result = SelectZoneByKey(key);
                     }
-                    else if (key.Substring(0, 1).Equals(StringTable.GetString(1179002), StringComparison.CurrentCultureIgnoreCase))
+                    else if (key.StartsWith(StringTable.GetString(1175968), StringComparison.CurrentCultureIgnoreCase))
                     {
                         result = SelectFortByKey(key);
                     }

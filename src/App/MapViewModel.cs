@@ -52,7 +52,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref memoryUsageMB, value, StringTable.GetString(14660));
+                SetProperty(ref memoryUsageMB, value);
             }
         }
 
@@ -65,7 +65,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref triggerActiveMapSwapButtonUtc, value, StringTable.GetString(14674));
+                SetProperty(ref triggerActiveMapSwapButtonUtc, value);
             }
         }
 
@@ -78,7 +78,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref currentLocationUnknownError, value, StringTable.GetString(14704));
+                SetProperty(ref currentLocationUnknownError, value);
             }
         }
 
@@ -91,7 +91,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref showingForts, value, StringTable.GetString(14748));
+                SetProperty(ref showingForts, value);
             }
         }
 
@@ -104,7 +104,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref showingSmallPins, value, StringTable.GetString(14763));
+                SetProperty(ref showingSmallPins, value);
             }
         }
 
@@ -179,7 +179,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref triggerSettingsUpdatedUtc, value, StringTable.GetString(14778));
+                SetProperty(ref triggerSettingsUpdatedUtc, value);
             }
         }
 
@@ -218,7 +218,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref lastZoneListModifiedUtc, value, StringTable.GetString(14816));
+                SetProperty(ref lastZoneListModifiedUtc, value);
             }
         }
 
@@ -233,7 +233,7 @@ namespace App
             // DisplayMaxPinsReached also depend on visibility but are not raised here.
             set
             {
-                SetProperty(ref isPinLayerVisible, value, StringTable.GetString(15880));
+                SetProperty(ref isPinLayerVisible, value);
                 RaisePropertyChanged(() => IsNotPinLayerVisible);
                 RaisePropertyChanged(() => ActiveZone);
             }
@@ -257,7 +257,7 @@ namespace App
             set
             {
                 // ShowMapStatusMessage is raised only when the text actually changed.
-                if (SetProperty(ref mapStatusMessage, value, StringTable.GetString(15898)))
+                if (SetProperty(ref mapStatusMessage, value))
                 {
                     RaisePropertyChanged(() => ShowMapStatusMessage);
                 }
@@ -325,7 +325,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref latLonText, value, StringTable.GetString(15934));
+                SetProperty(ref latLonText, value);
             }
         }
 
@@ -394,7 +394,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref downloadingPins, value, StringTable.GetString(15947));
+                SetProperty(ref downloadingPins, value);
             }
         }
 
@@ -411,7 +411,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref drawingPins, value, StringTable.GetString(15963));
+                SetProperty(ref drawingPins, value);
             }
         }
 
@@ -432,7 +432,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref maxPinsReached, value, StringTable.GetString(15959));
+                SetProperty(ref maxPinsReached, value);
                 RaisePropertyChanged(() => DisplayMaxPinsReached);
             }
         }
@@ -446,7 +446,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref triggerComButtonUtc, value, StringTable.GetString(15972));
+                SetProperty(ref triggerComButtonUtc, value);
             }
         }
 
@@ -459,7 +459,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref triggerScopeButtonUtc, value, StringTable.GetString(16008));
+                SetProperty(ref triggerScopeButtonUtc, value);
             }
         }
 
@@ -472,7 +472,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref triggerMenuButtonUtc, value, StringTable.GetString(16030));
+                SetProperty(ref triggerMenuButtonUtc, value);
             }
         }
 
@@ -485,7 +485,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref triggerMenuGetStartedUtc, value, StringTable.GetString(16037));
+                SetProperty(ref triggerMenuGetStartedUtc, value);
             }
         }
 
@@ -498,7 +498,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref triggerJumpToZoneUtc, value, StringTable.GetString(16076));
+                SetProperty(ref triggerJumpToZoneUtc, value);
             }
         }
 
@@ -511,7 +511,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref dailyMissionEnum, value, StringTable.GetString(16083));
+                SetProperty(ref dailyMissionEnum, value);
             }
         }
 
@@ -524,7 +524,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref primaryMissionEnum, value, StringTable.GetString(16098));
+                SetProperty(ref primaryMissionEnum, value);
             }
         }
 
@@ -537,7 +537,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref secondaryMissionEnum, value, StringTable.GetString(16119));
+                SetProperty(ref secondaryMissionEnum, value);
             }
         }
 
@@ -550,7 +550,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref dailyMissionComplete, value, StringTable.GetString(16154));
+                SetProperty(ref dailyMissionComplete, value);
             }
         }
 
@@ -563,7 +563,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref primaryMissionComplete, value, StringTable.GetString(16161));
+                SetProperty(ref primaryMissionComplete, value);
             }
         }
 
@@ -576,7 +576,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref secondaryMissionComplete, value, StringTable.GetString(16182));
+                SetProperty(ref secondaryMissionComplete, value);
             }
         }
 
@@ -589,7 +589,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref fortTargeted, value, StringTable.GetString(16209));
+                SetProperty(ref fortTargeted, value);
             }
         }
 
@@ -604,7 +604,7 @@ namespace App
             // follows the selected fort.
             set
             {
-                SetProperty(ref activeFort, value, StringTable.GetString(16236));
+                SetProperty(ref activeFort, value);
                 UpdateCreateBaseState();
             }
         }
@@ -636,7 +636,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref triggerActiveCreateFortButtonUtc, value, StringTable.GetString(16249));
+                SetProperty(ref triggerActiveCreateFortButtonUtc, value);
             }
         }
 
@@ -649,7 +649,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref lastHarvestUtc, value, StringTable.GetString(16280));
+                SetProperty(ref lastHarvestUtc, value);
             }
         }
 
@@ -662,7 +662,7 @@ namespace App
             }
             private set
             {
-                SetProperty(ref harvestMessage, value, StringTable.GetString(16297));
+                SetProperty(ref harvestMessage, value);
             }
         }
 
@@ -675,7 +675,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref lastDeleteFortUtc, value, StringTable.GetString(16294));
+                SetProperty(ref lastDeleteFortUtc, value);
             }
         }
 
@@ -688,7 +688,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref deleteFortSuccess, value, StringTable.GetString(16328));
+                SetProperty(ref deleteFortSuccess, value);
             }
         }
 
@@ -701,7 +701,7 @@ namespace App
             }
             private set
             {
-                SetProperty(ref deleteFortMessage, value, StringTable.GetString(16346));
+                SetProperty(ref deleteFortMessage, value);
             }
         }
 
@@ -870,7 +870,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref showCreateBaseButtonsPanel, value, StringTable.GetString(16352));
+                SetProperty(ref showCreateBaseButtonsPanel, value);
             }
         }
 
@@ -883,7 +883,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref showUpgradeBaseButtons, value, StringTable.GetString(15373));
+                SetProperty(ref showUpgradeBaseButtons, value);
             }
         }
 
@@ -896,7 +896,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref createBaseStatusText, value, StringTable.GetString(15378));
+                SetProperty(ref createBaseStatusText, value);
             }
         }
 
@@ -909,7 +909,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref createBaseCostText, value, StringTable.GetString(15417));
+                SetProperty(ref createBaseCostText, value);
             }
         }
 
@@ -922,7 +922,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref createBaseSummaryText, value, StringTable.GetString(15434));
+                SetProperty(ref createBaseSummaryText, value);
             }
         }
 
@@ -945,7 +945,7 @@ namespace App
             // ends in UpdateCreateBaseState.
             set
             {
-                if (SetProperty(ref isCreatingBase, value, StringTable.GetString(15440)))
+                if (SetProperty(ref isCreatingBase, value))
                     RaisePropertyChanged(() => CanRefresh);
 
                 NotifyFortStats();
@@ -1154,7 +1154,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref lastCreateFortRequestUtc, value, StringTable.GetString(15461));
+                SetProperty(ref lastCreateFortRequestUtc, value);
             }
         }
 
@@ -1275,7 +1275,7 @@ namespace App
             // UpdateCreateBaseState runs on every set, even when the value did not change.
             set
             {
-                if (SetProperty(ref isCheckingCurrentZone, value, StringTable.GetString(15500)))
+                if (SetProperty(ref isCheckingCurrentZone, value))
                     RaisePropertyChanged(() => CanRefresh);
 
                 UpdateCreateBaseState();

@@ -1541,9 +1541,9 @@ namespace App
                     for (int i = initChatRoomResponse.Messages.Count - 1; i >= 0; i--)
                     {
                         var messageRead = GetChatMessage(initChatRoomResponse.Messages[i]);
-                        // The gap is measured against the next-newer message at index i - 1.
+                        // The gap is measured against the next-older message at index i - 1.
                         // Example: entries at 10:00 and 10:07 give 7 minutes, which is over 5, so
-                        // the older message shows its timestamp. Index 0 is never compared and
+                        // the newer message shows its timestamp. Index 0 is never compared and
                         // never gets a timestamp here.
                         if (i > 0)
                         {
@@ -1555,9 +1555,9 @@ namespace App
                         }
                         
 
-                        // Messages arrive newest-first, so walking the index downward builds the
-                        // list oldest-first. A later duplicate of the same reverse-timestamp key
-                        // is dropped and the first copy met is kept.
+                        // Messages arrive oldest-first, so walking the index downward builds the
+                        // list newest-first, the order NewMessageUI keeps. A later duplicate of the
+                        // same reverse-timestamp key is dropped and the first copy met is kept.
                         if (messages.Where(x => x.MessageReverseTimestampKey == initChatRoomResponse.Messages[i].MessageReverseTimestampKey).Any() == false)
                         {
                             messages.Add(messageRead);

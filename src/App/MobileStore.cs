@@ -35,9 +35,9 @@ namespace App
 
         #region propNotation=vzw
 
-        public bool AnotherPlayersHasSubscriptionOnSameGooglePlayAccount { get => _anotherPlayersHasSubscriptionOnSameGooglePlayAccount; private set => SetProperty(ref _anotherPlayersHasSubscriptionOnSameGooglePlayAccount, value, StringTable.GetString(238)); }
-        public int QreditsPerCubeExchangeRate { get => _qreditsPerCubeExchangeRate; private set => SetProperty(ref _qreditsPerCubeExchangeRate, value, StringTable.GetString(277)); }
-        public System.Collections.Generic.List<Sku> MobileStoreSkuList { get => _mobileStoreSkuList; set => SetProperty(ref _mobileStoreSkuList, value, StringTable.GetString(318)); }
+        public bool AnotherPlayersHasSubscriptionOnSameGooglePlayAccount { get => _anotherPlayersHasSubscriptionOnSameGooglePlayAccount; private set => SetProperty(ref _anotherPlayersHasSubscriptionOnSameGooglePlayAccount, value); }
+        public int QreditsPerCubeExchangeRate { get => _qreditsPerCubeExchangeRate; private set => SetProperty(ref _qreditsPerCubeExchangeRate, value); }
+        public System.Collections.Generic.List<Sku> MobileStoreSkuList { get => _mobileStoreSkuList; set => SetProperty(ref _mobileStoreSkuList, value); }
 
         /// <summary>
         /// Every change resets LoadingStatus to the default text and raises IsBusy, which depends
@@ -49,7 +49,7 @@ namespace App
             set
             {
                 LoadingStatus = SettingsStore.Instance.SettingValue62;
-                SetProperty(ref _isLoadingStoreContent, value, StringTable.GetString(323));
+                SetProperty(ref _isLoadingStoreContent, value);
                 RaisePropertyChanged(() => IsBusy);
             }
         }
@@ -58,7 +58,7 @@ namespace App
         /// Like IsLoadingStoreContent, every change resets LoadingStatus and raises IsBusy. Callers
         /// that need their own text must set it after this.
         /// </summary>
-        public bool IsCommunicatingWithZennorioServerOrVerifyPurchase { get => _isCommunicatingWithZennorioServerOrVerifyPurchase; set { LoadingStatus = SettingsStore.Instance.SettingValue62; SetProperty(ref _isCommunicatingWithZennorioServerOrVerifyPurchase, value, StringTable.GetString(361)); RaisePropertyChanged(() => IsBusy); } }
+        public bool IsCommunicatingWithZennorioServerOrVerifyPurchase { get => _isCommunicatingWithZennorioServerOrVerifyPurchase; set { LoadingStatus = SettingsStore.Instance.SettingValue62; SetProperty(ref _isCommunicatingWithZennorioServerOrVerifyPurchase, value); RaisePropertyChanged(() => IsBusy); } }
 
         /// <summary>
         /// True while either the content is loading or a server call or verification is under way.
@@ -381,15 +381,15 @@ namespace App
             AppContext.Services.Catalog.Restore(skuPayId);
         }
 
-        public bool VerifyingPurchase { get => _verifyingPurchase; set => SetProperty(ref _verifyingPurchase, value, StringTable.GetString(461)); }
+        public bool VerifyingPurchase { get => _verifyingPurchase; set => SetProperty(ref _verifyingPurchase, value); }
 
-        public string LoadingStatus { get => _loadingStatus; set => SetProperty(ref _loadingStatus, value, StringTable.GetString(479)); }
+        public string LoadingStatus { get => _loadingStatus; set => SetProperty(ref _loadingStatus, value); }
 
-        public System.DateTime LastPurchaseUtc { get => _lastPurchaseUtc; set => SetProperty(ref _lastPurchaseUtc, value, StringTable.GetString(493)); }
+        public System.DateTime LastPurchaseUtc { get => _lastPurchaseUtc; set => SetProperty(ref _lastPurchaseUtc, value); }
 
-        public SkinColors LastPurchaseBackgroundSkinColor { get => _lastPurchaseBackgroundSkinColor; set => SetProperty(ref _lastPurchaseBackgroundSkinColor, value, StringTable.GetString(509)); }
+        public SkinColors LastPurchaseBackgroundSkinColor { get => _lastPurchaseBackgroundSkinColor; set => SetProperty(ref _lastPurchaseBackgroundSkinColor, value); }
 
-        public string LastPurchaseStatus { get => _lastPurchaseStatus; set => SetProperty(ref _lastPurchaseStatus, value, StringTable.GetString(1565)); }
+        public string LastPurchaseStatus { get => _lastPurchaseStatus; set => SetProperty(ref _lastPurchaseStatus, value); }
         /// <summary>
         /// Sets the colour to Unknown, which is different from the Transparent used after
         /// subscription purchases.
@@ -419,7 +419,7 @@ namespace App
         }
 
         /// <summary>Last date and time the current error list or current store error status was updated.</summary>
-        public System.DateTime StoreDiagnosticsUpdatedUtc { get => _storeDiagnosticsUpdatedUtc; private set => SetProperty(ref _storeDiagnosticsUpdatedUtc, value, StringTable.GetString(1582)); }
+        public System.DateTime StoreDiagnosticsUpdatedUtc { get => _storeDiagnosticsUpdatedUtc; private set => SetProperty(ref _storeDiagnosticsUpdatedUtc, value); }
 
         /// <summary>Diagnostic messages received from the store.</summary>
         public System.Collections.Generic.List<string> StoreDiagnostics => _storeDiagnostics;

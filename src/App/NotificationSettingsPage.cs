@@ -177,10 +177,9 @@ namespace App
 				Margin = new Thickness(30.0, 0.0, 30.0, 20.0),
 				ClickCommand = new RelayCommand(StringTable.GetString(24612), new Action<object>(this.OnSettingsClicked), null, null)
 			};
-			settingsButton.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(24624));
-			// Shares row 5 with saveButton. The save button shows on NotificationsEnabled, while
-			// this button's visibility comes from a binding path read from the string table, so
-			// the pair only avoids overlapping if that path is the opposite state.
+			settingsButton.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf((NotificationSettingsViewModel vm) => vm.NotificationsDisabled));
+			// Shares row 5 with saveButton. The save button shows on NotificationsEnabled and this
+			// button on NotificationsDisabled, so only one of the pair is visible at a time.
 			base.Children.Add(settingsButton, 0, 5);
 			Grid grid3 = new Grid();
 			// The fixed 70-unit second column holds the switches; the label text wraps within the
@@ -252,9 +251,9 @@ namespace App
 			// row definitions.
 			int num = 0;
 			// The whole switch list hides or shows as one unit through this single binding.
-			grid3.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(24659));
+			grid3.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf((NotificationSettingsViewModel vm) => vm.NotificationsEnabled));
 			Switch switch1 = this.CreateSwitch();
-			switch1.SetBinding(Switch.IsToggledProperty, StringTable.GetString(25595));
+			switch1.SetBinding(Switch.IsToggledProperty, PropertyNames.NameOf((NotificationSettingsViewModel vm) => vm.NoticeForums));
 			grid3.Children.Add(new ThemedLabel
 			{
 				Text = SettingsStore.Instance.SettingElevenText,
@@ -273,7 +272,7 @@ namespace App
 			}, 0, num);
 			num++;
 			Switch switch2 = this.CreateSwitch();
-			switch2.SetBinding(Switch.IsToggledProperty, StringTable.GetString(24646));
+			switch2.SetBinding(Switch.IsToggledProperty, PropertyNames.NameOf((NotificationSettingsViewModel vm) => vm.NoticeChat));
 			grid3.Children.Add(new ThemedLabel
 			{
 				Text = SettingsStore.Instance.SettingThirteenText,
@@ -289,7 +288,7 @@ namespace App
 			}, 0, num);
 			num++;
 			Switch switch3 = this.CreateSwitch();
-			switch3.SetBinding(Switch.IsToggledProperty, StringTable.GetString(24690));
+			switch3.SetBinding(Switch.IsToggledProperty, PropertyNames.NameOf((NotificationSettingsViewModel vm) => vm.NoticeWire));
 			grid3.Children.Add(new ThemedLabel
 			{
 				Text = SettingsStore.Instance.SettingFifteenText,
@@ -305,7 +304,7 @@ namespace App
 			}, 0, num);
 			num++;
 			Switch switch4 = this.CreateSwitch();
-			switch4.SetBinding(Switch.IsToggledProperty, StringTable.GetString(24678));
+			switch4.SetBinding(Switch.IsToggledProperty, PropertyNames.NameOf((NotificationSettingsViewModel vm) => vm.NoticeProtect));
 			grid3.Children.Add(new ThemedLabel
 			{
 				Text = SettingsStore.Instance.SettingNineteenText,
@@ -321,7 +320,7 @@ namespace App
 			}, 0, num);
 			num++;
 			Switch switch5 = this.CreateSwitch();
-			switch5.SetBinding(Switch.IsToggledProperty, StringTable.GetString(24581));
+			switch5.SetBinding(Switch.IsToggledProperty, PropertyNames.NameOf((NotificationSettingsViewModel vm) => vm.NoticeScope));
 			grid3.Children.Add(new ThemedLabel
 			{
 				Text = SettingsStore.Instance.SettingSeventeenText,
@@ -337,7 +336,7 @@ namespace App
 			}, 0, num);
 			num++;
 			Switch switch6 = this.CreateSwitch();
-			switch6.SetBinding(Switch.IsToggledProperty, StringTable.GetString(24584));
+			switch6.SetBinding(Switch.IsToggledProperty, PropertyNames.NameOf((NotificationSettingsViewModel vm) => vm.NoticeAtlantis));
 			grid3.Children.Add(new ThemedLabel
 			{
 				Text = SettingsStore.Instance.SettingTwentyOneText,

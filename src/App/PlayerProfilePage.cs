@@ -1086,11 +1086,9 @@ namespace App
                 true
             );
 
-            // The property name comes from the string table, not from PropertyNames, so a rename
-            // of the launching property is not checked by the compiler.
             this.playerBinder.BindProperty
             (
-                StringTable.GetString(27876),
+                PropertyNames.NameOf<PlayerViewModel>(x => x.IsLaunching),
                 this.UpdateLaunchState,
                 true
             );

@@ -77,7 +77,7 @@ namespace App
         /// CurrentLevelText is derived from the level, so it is re-announced only when the level
         /// actually changes.
         /// </summary>
-        public int CurrentLevel { get { return currentLevel; } set { if (SetProperty(ref currentLevel, value, StringTable.GetString(9809))) RaisePropertyChanged(() => CurrentLevelText); } }
+        public int CurrentLevel { get { return currentLevel; } set { if (SetProperty(ref currentLevel, value)) RaisePropertyChanged(() => CurrentLevelText); } }
         public string CurrentLevelText { get { return CurrentLevel.ToString(StringTable.GetString(9836)); } }
 
         private int minXp;
@@ -138,7 +138,7 @@ namespace App
         }
 
         private string codename;
-        public string Codename { get { return codename; } set { SetProperty(ref codename, value, StringTable.GetString(9845)); } }
+        public string Codename { get { return codename; } set { SetProperty(ref codename, value); } }
         private int accessType, qredits, qreditAnimation;
         private bool showQreditAnimation;
 
@@ -156,18 +156,18 @@ namespace App
         public int Qredits
         {
             get { return qredits; }
-            set { if (SetProperty(ref qredits, value, StringTable.GetString(9868))) RaisePropertyChanged(() => QreditsText); }
+            set { if (SetProperty(ref qredits, value)) RaisePropertyChanged(() => QreditsText); }
         }
         public string QreditsText { get { return NumberFormatter.FormatOrDefault(Qredits, 1, StringTable.GetString(9860)); } }
 
         public int QreditAnimation
         {
             get { return qreditAnimation; }
-            set { if (SetProperty(ref qreditAnimation, value, StringTable.GetString(9862))) RaisePropertyChanged(() => QreditAnimationText); }
+            set { if (SetProperty(ref qreditAnimation, value)) RaisePropertyChanged(() => QreditAnimationText); }
         }
         public string QreditAnimationText { get { return NumberFormatter.FormatOrDefault(QreditAnimation, 1, StringTable.GetString(9878)); } }
 
-        public bool ShowQreditAnimation { get { return showQreditAnimation; } set { SetProperty(ref showQreditAnimation, value, StringTable.GetString(9896)); } }
+        public bool ShowQreditAnimation { get { return showQreditAnimation; } set { SetProperty(ref showQreditAnimation, value); } }
 
         /// <summary>
         /// Counts the displayed Qredits up from the last animated base to the target. The base is
@@ -226,14 +226,14 @@ namespace App
         public int Coins
         {
             get { return coins; }
-            set { if (SetProperty(ref coins, value, StringTable.GetString(9916))) RaisePropertyChanged(() => CoinsText); }
+            set { if (SetProperty(ref coins, value)) RaisePropertyChanged(() => CoinsText); }
         }
         public string CoinsText { get { return NumberFormatter.FormatOrDefault(Coins, 1, StringTable.GetString(9906)); } }
 
         public int Cubes
         {
             get { return cubes; }
-            set { if (SetProperty(ref cubes, value, StringTable.GetString(9908))) RaisePropertyChanged(() => CubesText); }
+            set { if (SetProperty(ref cubes, value)) RaisePropertyChanged(() => CubesText); }
         }
         public string CubesText { get { return NumberFormatter.FormatOrDefault(Cubes, 1, StringTable.GetString(9930)); } }
 
@@ -308,15 +308,15 @@ namespace App
         private double heatLevel;
         private string energyText;
 
-        public double BotsPerSecond { get { return BotRate; } set { SetProperty(ref BotRate, value, StringTable.GetString(9932)); } }
-        public int BotBaselineCount { get { return botBaselineCount; } set { SetProperty(ref botBaselineCount, value, StringTable.GetString(9946)); } }
-        public DateTime BotBaselineTime { get { return botBaselineTime; } set { SetProperty(ref botBaselineTime, value, StringTable.GetString(9965)); } }
+        public double BotsPerSecond { get { return BotRate; } set { SetProperty(ref BotRate, value); } }
+        public int BotBaselineCount { get { return botBaselineCount; } set { SetProperty(ref botBaselineCount, value); } }
+        public DateTime BotBaselineTime { get { return botBaselineTime; } set { SetProperty(ref botBaselineTime, value); } }
         public int CurrentBotCount
         {
             get { return currentBotCount; }
             private set
             {
-                if (SetProperty(ref currentBotCount, value, StringTable.GetString(9981)))
+                if (SetProperty(ref currentBotCount, value))
                 {
                     // The text pairs the new count with the current capacity. A capacity change
                     // alone does not rebuild it; the next count change does.
@@ -325,35 +325,35 @@ namespace App
                 }
             }
         }
-        public string BotText { get { return botText; } set { SetProperty(ref botText, value, StringTable.GetString(9987)); } }
-        public int MaxBotCount { get { return maxBotCount; } set { SetProperty(ref maxBotCount, value, StringTable.GetString(10011)); } }
+        public string BotText { get { return botText; } set { SetProperty(ref botText, value); } }
+        public int MaxBotCount { get { return maxBotCount; } set { SetProperty(ref maxBotCount, value); } }
         /// <summary>
         /// This is the fill fraction of current over capacity. A capacity of 0 or less, or a
         /// non-positive ratio, gives 0.
         /// </summary>
         public double BotBarWidth { get { if (MaxBotCount <= 0) return 0d; var value = (double)CurrentBotCount / (double)MaxBotCount; if (value <= 0d) return 0d; return value; } }
-        public int EnergyBaselineCount { get { return energyBaselineCount; } set { SetProperty(ref energyBaselineCount, value, StringTable.GetString(10007)); } }
-        public DateTime EnergyBaselineTime { get { return energyBaselineTime; } set { SetProperty(ref energyBaselineTime, value, StringTable.GetString(10043)); } }
+        public int EnergyBaselineCount { get { return energyBaselineCount; } set { SetProperty(ref energyBaselineCount, value); } }
+        public DateTime EnergyBaselineTime { get { return energyBaselineTime; } set { SetProperty(ref energyBaselineTime, value); } }
         public int CurrentEnergyCount
         {
             get { return currentEnergyCount; }
             private set
             {
-                if (SetProperty(ref currentEnergyCount, value, StringTable.GetString(10060)))
+                if (SetProperty(ref currentEnergyCount, value))
                 {
                     EnergyText = NumberFormatter.FormatOrDefault(CurrentEnergyCount, 1, StringTable.GetString(10065)) + "/" + NumberFormatter.FormatOrDefault(MaxEnergyCount, 1, StringTable.GetString(10065));
                     RaisePropertyChanged(() => EnergyBarWidth);
                 }
             }
         }
-        public int MaxEnergyCount { get { return maxEnergyCount; } set { SetProperty(ref maxEnergyCount, value, StringTable.GetString(10071)); } }
-        public double EnergyPerSecond { get { return EnergyRate; } set { SetProperty(ref EnergyRate, value, StringTable.GetString(10084)); } }
+        public int MaxEnergyCount { get { return maxEnergyCount; } set { SetProperty(ref maxEnergyCount, value); } }
+        public double EnergyPerSecond { get { return EnergyRate; } set { SetProperty(ref EnergyRate, value); } }
         public double HeatLevel
         {
             get { return heatLevel; }
             set
             {
-                if (SetProperty(ref heatLevel, value, StringTable.GetString(10100)))
+                if (SetProperty(ref heatLevel, value))
                 {
                     RaisePropertyChanged(() => HeatText);
                     RaisePropertyChanged(() => HeatOpacity);
@@ -428,7 +428,7 @@ namespace App
                 return value;
             }
         }
-        public string EnergyText { get { return energyText; } set { SetProperty(ref energyText, value, StringTable.GetString(10126)); } }
+        public string EnergyText { get { return energyText; } set { SetProperty(ref energyText, value); } }
 
         public int FactionCode;
         public int ScopeRank;
@@ -438,9 +438,9 @@ namespace App
         /// changes.
         /// </summary>
         public int FactionId
-        { get { return FactionCode; } set { if (SetProperty(ref FactionCode, value, StringTable.GetString(10139))) { RaisePropertyChanged(() => IsLegion); RaisePropertyChanged(() => IsSwarm); RaisePropertyChanged(() => IsFaceless); } } }
-        public int ScopeLevel { get { return ScopeRank; } set { SetProperty(ref ScopeRank, value, StringTable.GetString(10133)); } }
-        public int ScopeTier { get { return ScopeTierValue; } set { SetProperty(ref ScopeTierValue, value, StringTable.GetString(10158)); } }
+        { get { return FactionCode; } set { if (SetProperty(ref FactionCode, value)) { RaisePropertyChanged(() => IsLegion); RaisePropertyChanged(() => IsSwarm); RaisePropertyChanged(() => IsFaceless); } } }
+        public int ScopeLevel { get { return ScopeRank; } set { SetProperty(ref ScopeRank, value); } }
+        public int ScopeTier { get { return ScopeTierValue; } set { SetProperty(ref ScopeTierValue, value); } }
         public bool IsLegion { get { return FactionId == 1; } }
         public bool IsSwarm { get { return FactionId == 2; } }
         public bool IsFaceless { get { return FactionId == 3; } }
@@ -454,11 +454,11 @@ namespace App
         private int experience;
         private bool isInfected;
         private DateTime infectedUntilUtc;
-        public string Email { get { return email; } set { SetProperty(ref email, value, StringTable.GetString(10168)); } }
-        public int Experience { get { return experience; } set { SetProperty(ref experience, value, StringTable.GetString(10174)); } }
-        public string RankName { get { return rankName; } set { SetProperty(ref rankName, value, StringTable.GetString(10187)); } }
-        public bool IsInfected { get { return isInfected; } set { SetProperty(ref isInfected, value, StringTable.GetString(10178)); } }
-        public DateTime InfectedUntilUtc { get { return infectedUntilUtc; } set { SetProperty(ref infectedUntilUtc, value, StringTable.GetString(10207)); } }
+        public string Email { get { return email; } set { SetProperty(ref email, value); } }
+        public int Experience { get { return experience; } set { SetProperty(ref experience, value); } }
+        public string RankName { get { return rankName; } set { SetProperty(ref rankName, value); } }
+        public bool IsInfected { get { return isInfected; } set { SetProperty(ref isInfected, value); } }
+        public DateTime InfectedUntilUtc { get { return infectedUntilUtc; } set { SetProperty(ref infectedUntilUtc, value); } }
         public string FactionName
         {
             get
@@ -467,73 +467,73 @@ namespace App
             }
         }
         private string imageUrl;
-        public string ImageUrl { get { return imageUrl; } set { SetProperty(ref imageUrl, value, StringTable.GetString(10222)); } }
+        public string ImageUrl { get { return imageUrl; } set { SetProperty(ref imageUrl, value); } }
 
         public bool HasPlayerImage => !string.IsNullOrEmpty(ImageUrl);
 
         private int totalZonesCaptured;
         private int zonesCurrentlyLeading;
-        public int TotalZonesCaptured { get { return totalZonesCaptured; } set { SetProperty(ref totalZonesCaptured, value, StringTable.GetString(10233)); } }
+        public int TotalZonesCaptured { get { return totalZonesCaptured; } set { SetProperty(ref totalZonesCaptured, value); } }
         public string TotalZonesCapturedText { get { return TotalZonesCaptured + " " + SettingsStore.Instance.CacheEntry75Text.ToUpper(); } }
-        public int ZonesCurrentlyLeading { get { return zonesCurrentlyLeading; } set { SetProperty(ref zonesCurrentlyLeading, value, StringTable.GetString(9228)); } }
+        public int ZonesCurrentlyLeading { get { return zonesCurrentlyLeading; } set { SetProperty(ref zonesCurrentlyLeading, value); } }
 
         private string gender, birthDate;
         private int playerId;
         private bool isAdmin, isSpy, isDoubleAgent, isRougeAgent;
         public int RankPointsTotal;
 
-        public string Gender { get { return gender; } set { SetProperty(ref gender, value, StringTable.GetString(9234)); } }
-        public string BirthDate { get { return birthDate; } set { SetProperty(ref birthDate, value, StringTable.GetString(9259)); } }
-        public int PlayerId { get { return playerId; } set { SetProperty(ref playerId, value, StringTable.GetString(9253)); } }
+        public string Gender { get { return gender; } set { SetProperty(ref gender, value); } }
+        public string BirthDate { get { return birthDate; } set { SetProperty(ref birthDate, value); } }
+        public int PlayerId { get { return playerId; } set { SetProperty(ref playerId, value); } }
 
-        public bool IsAdmin { get { return isAdmin; } set { SetProperty(ref isAdmin, value, StringTable.GetString(9276)); } }
-        public bool IsSpy { get { return isSpy; } set { SetProperty(ref isSpy, value, StringTable.GetString(9268)); } }
-        public bool IsDoubleAgent { get { return isDoubleAgent; } set { SetProperty(ref isDoubleAgent, value, StringTable.GetString(9290)); } }
-        public bool IsRougeAgent { get { return isRougeAgent; } set { SetProperty(ref isRougeAgent, value, StringTable.GetString(9304)); } }
-        public int RankPoints { get { return RankPointsTotal; } set { SetProperty(ref RankPointsTotal, value, StringTable.GetString(9303)); } }
+        public bool IsAdmin { get { return isAdmin; } set { SetProperty(ref isAdmin, value); } }
+        public bool IsSpy { get { return isSpy; } set { SetProperty(ref isSpy, value); } }
+        public bool IsDoubleAgent { get { return isDoubleAgent; } set { SetProperty(ref isDoubleAgent, value); } }
+        public bool IsRougeAgent { get { return isRougeAgent; } set { SetProperty(ref isRougeAgent, value); } }
+        public int RankPoints { get { return RankPointsTotal; } set { SetProperty(ref RankPointsTotal, value); } }
         public string RankPointsText { get { return SettingsStore.Instance.Text127 + " " + RankPoints; } }
 
         private bool lastWeekIsGoldStatus, thisWeekIsGoldStatus, atlantisIsGoldStatus;
-        public bool LastWeekIsGoldStatus { get { return lastWeekIsGoldStatus; } set { SetProperty(ref lastWeekIsGoldStatus, value, StringTable.GetString(9319)); } }
-        public bool ThisWeekIsGoldStatus { get { return thisWeekIsGoldStatus; } set { SetProperty(ref thisWeekIsGoldStatus, value, StringTable.GetString(9354)); } }
-        public bool AtlantisIsGoldStatus { get { return atlantisIsGoldStatus; } set { SetProperty(ref atlantisIsGoldStatus, value, StringTable.GetString(9361)); } }
+        public bool LastWeekIsGoldStatus { get { return lastWeekIsGoldStatus; } set { SetProperty(ref lastWeekIsGoldStatus, value); } }
+        public bool ThisWeekIsGoldStatus { get { return thisWeekIsGoldStatus; } set { SetProperty(ref thisWeekIsGoldStatus, value); } }
+        public bool AtlantisIsGoldStatus { get { return atlantisIsGoldStatus; } set { SetProperty(ref atlantisIsGoldStatus, value); } }
 
         private bool showElite;
-        public bool ShowElite { get { return showElite; } set { SetProperty(ref showElite, value, StringTable.GetString(9380)); } }
+        public bool ShowElite { get { return showElite; } set { SetProperty(ref showElite, value); } }
 
         private string createdOnUtc;
-        public string CreatedOnUTC { get { return createdOnUtc; } set { SetProperty(ref createdOnUtc, value, StringTable.GetString(9406)); } }
+        public string CreatedOnUTC { get { return createdOnUtc; } set { SetProperty(ref createdOnUtc, value); } }
 
         private int homeZoneId, facebookUserId;
-        public int HomeZoneId { get { return homeZoneId; } set { SetProperty(ref homeZoneId, value, StringTable.GetString(9421)); } }
-        public int FacebookUserId { get { return facebookUserId; } set { SetProperty(ref facebookUserId, value, StringTable.GetString(9414)); } }
+        public int HomeZoneId { get { return homeZoneId; } set { SetProperty(ref homeZoneId, value); } }
+        public int FacebookUserId { get { return facebookUserId; } set { SetProperty(ref facebookUserId, value); } }
 
         private string facebookAuthorizationCode;
-        public string FacebookAuthorizationCode { get { return facebookAuthorizationCode; } set { SetProperty(ref facebookAuthorizationCode, value, StringTable.GetString(9431)); } }
+        public string FacebookAuthorizationCode { get { return facebookAuthorizationCode; } set { SetProperty(ref facebookAuthorizationCode, value); } }
 
         private string referralCode;
         /// <summary>
         /// EditReferralCode and ShowEnterRecruiter both depend on ReferralCode, so both are
         /// re-announced when it changes.
         /// </summary>
-        public string ReferralCode { get { return referralCode; } set { if (SetProperty(ref referralCode, value, StringTable.GetString(9457))) { RaisePropertyChanged(() => EditReferralCode); RaisePropertyChanged(() => ShowEnterRecruiter); } } }
+        public string ReferralCode { get { return referralCode; } set { if (SetProperty(ref referralCode, value)) { RaisePropertyChanged(() => EditReferralCode); RaisePropertyChanged(() => ShowEnterRecruiter); } } }
 
 
         private bool mustShowAds;
-        public bool MustShowAds { get { return mustShowAds; } set { SetProperty(ref mustShowAds, value, StringTable.GetString(9484)); } }
+        public bool MustShowAds { get { return mustShowAds; } set { SetProperty(ref mustShowAds, value); } }
         private string mustShowAdsMessage;
-        public string MustShowAdsMessage { get { return mustShowAdsMessage; } set { SetProperty(ref mustShowAdsMessage, value, StringTable.GetString(9496)); } }
+        public string MustShowAdsMessage { get { return mustShowAdsMessage; } set { SetProperty(ref mustShowAdsMessage, value); } }
 
         private int scopeUpgradePercent;
-        public int ScopeUpgradePercent { get { return scopeUpgradePercent; } set { SetProperty(ref scopeUpgradePercent, value, StringTable.GetString(9517)); } }
+        public int ScopeUpgradePercent { get { return scopeUpgradePercent; } set { SetProperty(ref scopeUpgradePercent, value); } }
 
         public string QRCodeImageURL { get { return ApiClientBase.CurrentHost + $"{Codename}_QR.png"; } }
 
         private int deployCountTodayUtc, weekKillCount;
-        public int DeployCountTodayUtc { get { return deployCountTodayUtc; } set { if (SetProperty(ref deployCountTodayUtc, value, StringTable.GetString(9567))) RaisePropertyChanged(() => DeployCountTodayUtcText); } }
+        public int DeployCountTodayUtc { get { return deployCountTodayUtc; } set { if (SetProperty(ref deployCountTodayUtc, value)) RaisePropertyChanged(() => DeployCountTodayUtcText); } }
         public string DeployCountTodayUtcText { get { return NumberFormatter.FormatOrDefault(DeployCountTodayUtc, 3, StringTable.GetString(9571)); } }
 
-        public int WeekKillCount { get { return weekKillCount; } set { if (SetProperty(ref weekKillCount, value, StringTable.GetString(9573))) { RaisePropertyChanged(() => WeekKillCountText); RaisePropertyChanged(() => WeekKillCountBorderEnum); RaisePropertyChanged(() => CurrentGoldStatusCount); RaisePropertyChanged(() => GoldStatusPercent); } }
+        public int WeekKillCount { get { return weekKillCount; } set { if (SetProperty(ref weekKillCount, value)) { RaisePropertyChanged(() => WeekKillCountText); RaisePropertyChanged(() => WeekKillCountBorderEnum); RaisePropertyChanged(() => CurrentGoldStatusCount); RaisePropertyChanged(() => GoldStatusPercent); } }
         }
         public string WeekKillCountText { get { return NumberFormatter.FormatOrDefault(WeekKillCount, 1, StringTable.GetString(9587)); } }
         /// <summary>
@@ -558,7 +558,7 @@ namespace App
         public double GoldStatusPercent => WeekKillCount/1000000d;
 
         private int lastWeekKillCount;
-        public int LastWeekKillCount { get { return lastWeekKillCount; } set { if (SetProperty(ref lastWeekKillCount, value, StringTable.GetString(9589))) { RaisePropertyChanged(() => LastWeekKillCountText); RaisePropertyChanged(() => LastWeekKillCountBorderEnum); } } }
+        public int LastWeekKillCount { get { return lastWeekKillCount; } set { if (SetProperty(ref lastWeekKillCount, value)) { RaisePropertyChanged(() => LastWeekKillCountText); RaisePropertyChanged(() => LastWeekKillCountBorderEnum); } } }
         public string LastWeekKillCountText { get { return NumberFormatter.FormatOrDefault(LastWeekKillCount, 1, StringTable.GetString(9607)); } }
         public ImageEnum LastWeekKillCountBorderEnum
         {
@@ -570,7 +570,7 @@ namespace App
         }
 
         private int atlantisKillCount;
-        public int AtlantisKillCount { get { return atlantisKillCount; } set { if (SetProperty(ref atlantisKillCount, value, StringTable.GetString(9625))) { RaisePropertyChanged(() => AtlantisKillCountText); RaisePropertyChanged(() => AtlantisKillCountBorderEnum); } } }
+        public int AtlantisKillCount { get { return atlantisKillCount; } set { if (SetProperty(ref atlantisKillCount, value)) { RaisePropertyChanged(() => AtlantisKillCountText); RaisePropertyChanged(() => AtlantisKillCountBorderEnum); } } }
         public string AtlantisKillCountText { get { return NumberFormatter.FormatOrDefault(AtlantisKillCount, 1, StringTable.GetString(9643)); } }
         public ImageEnum AtlantisKillCountBorderEnum
         {
@@ -582,10 +582,10 @@ namespace App
         }
 
         private bool loadingRanksOrAchievements;
-        public bool LoadingRanksOrAchievements { get { return loadingRanksOrAchievements; } set { SetProperty(ref loadingRanksOrAchievements, value, StringTable.GetString(9645)); } }
+        public bool LoadingRanksOrAchievements { get { return loadingRanksOrAchievements; } set { SetProperty(ref loadingRanksOrAchievements, value); } }
 
         private DateTime achievementsLastUpdatedUtc;
-        public DateTime AchievementsLastUpdatedUtc { get { return achievementsLastUpdatedUtc; } set { SetProperty(ref achievementsLastUpdatedUtc, value, StringTable.GetString(9654)); } }
+        public DateTime AchievementsLastUpdatedUtc { get { return achievementsLastUpdatedUtc; } set { SetProperty(ref achievementsLastUpdatedUtc, value); } }
 
         /// <summary>
         /// Formatted with at least two digits. For example, 7 awarded achievements show as "07".
@@ -629,7 +629,7 @@ namespace App
 
 
         private DateTime ranksLastUpdatedUtc;
-        public DateTime RanksLastUpdatedUtc { get { return ranksLastUpdatedUtc; } set { SetProperty(ref ranksLastUpdatedUtc, value, StringTable.GetString(9705)); } }
+        public DateTime RanksLastUpdatedUtc { get { return ranksLastUpdatedUtc; } set { SetProperty(ref ranksLastUpdatedUtc, value); } }
 
         private ObservableCollection<PlayerRank> playerRanks = new ObservableCollection<PlayerRank>();
         public ObservableCollection<PlayerRank> PlayerRanks { get { return playerRanks; } }
@@ -674,7 +674,7 @@ namespace App
 
 
         private bool qreditsWillBeAnimated;
-        public bool QreditsWillBeAnimated { get { return qreditsWillBeAnimated; } set { SetProperty(ref qreditsWillBeAnimated, value, StringTable.GetString(9725)); } }
+        public bool QreditsWillBeAnimated { get { return qreditsWillBeAnimated; } set { SetProperty(ref qreditsWillBeAnimated, value); } }
 
 
         /// <summary>
@@ -800,10 +800,10 @@ namespace App
 
 
         private bool isAuthenticated;
-        public bool IsAuthenticated { get { return isAuthenticated; } set { SetProperty(ref isAuthenticated, value, StringTable.GetString(14905)); } }
+        public bool IsAuthenticated { get { return isAuthenticated; } set { SetProperty(ref isAuthenticated, value); } }
 
         private DateTime lastLoginDateUtc;
-        public DateTime LastLoginDateUtc { get { return lastLoginDateUtc; } set { SetProperty(ref lastLoginDateUtc, value, StringTable.GetString(14921)); } }
+        public DateTime LastLoginDateUtc { get { return lastLoginDateUtc; } set { SetProperty(ref lastLoginDateUtc, value); } }
 
         public bool IsLoggingIn {get; set;}
 
@@ -846,13 +846,13 @@ namespace App
                 else
                     return ReferralCodeDraft;
             }
-            set { SetProperty(ref ReferralCodeDraft, value, StringTable.GetString(14936)); }
+            set { SetProperty(ref ReferralCodeDraft, value); }
         }
 
         public bool ShowEnterRecruiter { get { return string.IsNullOrEmpty(ReferralCode); } }
 
         private DateTime lastReferralRequestUtc;
-        public DateTime LastReferralRequestUtc { get { return lastReferralRequestUtc; } set { SetProperty(ref lastReferralRequestUtc, value, StringTable.GetString(14955)); } }
+        public DateTime LastReferralRequestUtc { get { return lastReferralRequestUtc; } set { SetProperty(ref lastReferralRequestUtc, value); } }
         /// <summary>
         /// Referral submission happens in two steps. The draft is verified first, and only a
         /// successful verification leads to the submit call.
@@ -945,7 +945,7 @@ namespace App
 
         public DateTime LastScopeResetUtc
         {
-            get { return lastScopeResetUtc; } private set { SetProperty(ref lastScopeResetUtc, value, StringTable.GetString(15026)); } }
+            get { return lastScopeResetUtc; } private set { SetProperty(ref lastScopeResetUtc, value); } }
 
         public void ResetRunTimers()
         {
@@ -1005,6 +1005,6 @@ namespace App
         }
 
         private bool isCommunicating;
-        public bool IsCommunicating { get { return isCommunicating; } set { SetProperty(ref isCommunicating, value, StringTable.GetString(15044)); } }
+        public bool IsCommunicating { get { return isCommunicating; } set { SetProperty(ref isCommunicating, value); } }
     }
 }

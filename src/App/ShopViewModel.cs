@@ -73,7 +73,7 @@ namespace App
 			set
 			{
 				// The formatted text is raised only when the quantity actually changed.
-				if (this.SetProperty(ref this._botRefreshQty, value, StringTable.GetString(13934)))
+				if (this.SetProperty(ref this._botRefreshQty, value))
 				{
 					this.RaisePropertyChanged(() => this.BotRefreshQtyFormatted);
 				}
@@ -85,7 +85,7 @@ namespace App
 			get => this._energyRechargeQty;
 			set
 			{
-				if (this.SetProperty(ref this._energyRechargeQty, value, StringTable.GetString(13948)))
+				if (this.SetProperty(ref this._energyRechargeQty, value))
 				{
 					this.RaisePropertyChanged(() => this.EnergyRechargeQtyFormatted);
 				}
@@ -97,7 +97,7 @@ namespace App
 			get => this._nanomissileQty;
 			set
 			{
-				if (this.SetProperty(ref this._nanomissileQty, value, StringTable.GetString(13966)))
+				if (this.SetProperty(ref this._nanomissileQty, value))
 				{
 					this.RaisePropertyChanged(() => this.NanomissileQtyFormatted);
 				}
@@ -109,7 +109,7 @@ namespace App
 			get => this._dpfCoreQty;
 			set
 			{
-				if (this.SetProperty(ref this._dpfCoreQty, value, StringTable.GetString(13983)))
+				if (this.SetProperty(ref this._dpfCoreQty, value))
 				{
 					this.RaisePropertyChanged(() => this.DPFCoreQtyFormatted);
 				}
@@ -121,7 +121,7 @@ namespace App
 			get => this._absorberQty;
 			set
 			{
-				if (this.SetProperty(ref this._absorberQty, value, StringTable.GetString(13992)))
+				if (this.SetProperty(ref this._absorberQty, value))
 				{
 					this.RaisePropertyChanged(() => this.AbsorberQtyFormatted);
 				}
@@ -133,7 +133,7 @@ namespace App
 			get => this._crystallizerQty;
 			set
 			{
-				if (this.SetProperty(ref this._crystallizerQty, value, StringTable.GetString(13988)))
+				if (this.SetProperty(ref this._crystallizerQty, value))
 				{
 					this.RaisePropertyChanged(() => this.CrystallizerQtyFormatted);
 				}
@@ -145,7 +145,7 @@ namespace App
 			get => this._stealthChromaQty;
 			set
 			{
-				if (this.SetProperty(ref this._stealthChromaQty, value, StringTable.GetString(14004)))
+				if (this.SetProperty(ref this._stealthChromaQty, value))
 				{
 					this.RaisePropertyChanged(() => this.StealthChromaQtyFormatted);
 				}
@@ -157,7 +157,7 @@ namespace App
 			get => this._ampFuseQty;
 			set
 			{
-				if (this.SetProperty(ref this._ampFuseQty, value, StringTable.GetString(14023)))
+				if (this.SetProperty(ref this._ampFuseQty, value))
 				{
 					this.RaisePropertyChanged(() => this.AmpFuseQtyFormatted);
 				}
@@ -169,7 +169,7 @@ namespace App
 			get => this._galvanizerQty;
 			set
 			{
-				if (this.SetProperty(ref this._galvanizerQty, value, StringTable.GetString(14032)))
+				if (this.SetProperty(ref this._galvanizerQty, value))
 				{
 					this.RaisePropertyChanged(() => this.GalvanizerQtyFormatted);
 				}
@@ -440,7 +440,7 @@ namespace App
 			get => this._lastPurchaseSuccessful;
 			set
 			{
-				this.SetProperty(ref this._lastPurchaseSuccessful, value, StringTable.GetString(14066));
+				this.SetProperty(ref this._lastPurchaseSuccessful, value);
 			}
 		}
 
@@ -449,7 +449,7 @@ namespace App
 			get => this._lastPurchaseUtc;
 			set
 			{
-				this.SetProperty(ref this._lastPurchaseUtc, value, StringTable.GetString(14101));
+				this.SetProperty(ref this._lastPurchaseUtc, value);
 			}
 		}
 		#endregion
@@ -461,7 +461,7 @@ namespace App
 			get => this._lastUpgradePurchaseSuccessful;
 			set
 			{
-				this.SetProperty(ref this._lastUpgradePurchaseSuccessful, value, StringTable.GetString(14143));
+				this.SetProperty(ref this._lastUpgradePurchaseSuccessful, value);
 			}
 		}
 
@@ -470,7 +470,7 @@ namespace App
 			get => this._lastUpgradePurchaseUtc;
 			set
 			{
-				this.SetProperty(ref this._lastUpgradePurchaseUtc, value, StringTable.GetString(14173));
+				this.SetProperty(ref this._lastUpgradePurchaseUtc, value);
 			}
 		}
 
@@ -479,7 +479,7 @@ namespace App
 			get => this._lastPurchasedUpgradeFamilyId;
 			set
 			{
-				this.SetProperty(ref this._lastPurchasedUpgradeFamilyId, value, StringTable.GetString(14178));
+				this.SetProperty(ref this._lastPurchasedUpgradeFamilyId, value);
 			}
 		}
 
@@ -488,7 +488,7 @@ namespace App
 			get => this._lastPurchaseBackgroundSkinColor;
 			set
 			{
-				this.SetProperty(ref this._lastPurchaseBackgroundSkinColor, value, StringTable.GetString(14209));
+				this.SetProperty(ref this._lastPurchaseBackgroundSkinColor, value);
 			}
 		}
 
@@ -497,7 +497,7 @@ namespace App
 			get => this._lastPurchaseStatus;
 			set
 			{
-				this.SetProperty(ref this._lastPurchaseStatus, value, StringTable.GetString(14241));
+				this.SetProperty(ref this._lastPurchaseStatus, value);
 			}
 		}
 
@@ -506,7 +506,7 @@ namespace App
 			get => this._purchaseInProgress;
 			set
 			{
-				this.SetProperty(ref this._purchaseInProgress, value, StringTable.GetString(14258));
+				this.SetProperty(ref this._purchaseInProgress, value);
 			}
 		}
 
@@ -838,7 +838,7 @@ namespace App
 			get => this._totalUpgradePercent;
 			set
 			{
-				if (this.SetProperty(ref this._totalUpgradePercent, value, StringTable.GetString(14294)))
+				if (this.SetProperty(ref this._totalUpgradePercent, value))
 				{
 					this.RaisePropertyChanged(() => this.TotalUpgradePercentText);
 				}
@@ -868,7 +868,7 @@ namespace App
 			get => this._botRegenBonusPercent;
 			set
 			{
-				if (this.SetProperty(ref this._botRegenBonusPercent, value, StringTable.GetString(14330)))
+				if (this.SetProperty(ref this._botRegenBonusPercent, value))
 				{
 					this.RaisePropertyChanged(() => this.ShowBotRegenBonusPercent);
 					this.RaisePropertyChanged(() => this.BotRegenPercentText);
@@ -882,7 +882,7 @@ namespace App
 			// ShowBotRegenExpires is raised even when the value did not change.
 			set
 			{
-				this.SetProperty(ref this._botRegenUpgradeExpiresText, value, StringTable.GetString(13313));
+				this.SetProperty(ref this._botRegenUpgradeExpiresText, value);
 				this.RaisePropertyChanged(() => this.ShowBotRegenExpires);
 			}
 		}

@@ -18,7 +18,7 @@ public class SkinDownloadViewModel : DateParser {
 			return downloadStatus;
 		}
 		set {
-			SetProperty(ref downloadStatus, value, StringTable.GetString(191));
+			SetProperty(ref downloadStatus, value);
 		}
 	}
 
@@ -27,7 +27,7 @@ public class SkinDownloadViewModel : DateParser {
 			return skinNameToDownload;
 		}
 		set {
-			SetProperty(ref skinNameToDownload, value, StringTable.GetString(204));
+			SetProperty(ref skinNameToDownload, value);
 		}
 	}
 

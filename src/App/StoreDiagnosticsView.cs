@@ -25,7 +25,7 @@ namespace App
 			binder=new PropertyBinder(store);
 			// The final true is passed so the binding is set up at construction alongside
 			// RenderDiagnostics; later store changes redraw through it.
-			binder.BindProperty(StringTable.GetString(5333),RenderDiagnostics,true);
+			binder.BindProperty(PropertyNames.NameOf<MobileStore>(s=>s.StoreDiagnosticsUpdatedUtc),RenderDiagnostics,true);
 			base.Padding=10;
 			base.BackgroundColor=SkinColorPalette.GetSkinColor(SkinColors.Background3);
 			base.ColumnDefinitions=new ColumnDefinitionCollection(){ new ColumnDefinition{ Width=new GridLength(1,GridUnitType.Star)}  };

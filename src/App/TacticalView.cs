@@ -11,7 +11,7 @@ namespace App
   /// </summary>
   public class TacticalView : DateParser
   {
-    private ZoneViewModel zone;
+    private ZoneViewModel zone = new ZoneViewModel();
     private double zoneDamagePct;
     private double zoneShieldPct;
     private int boostersMaxBots;
@@ -171,7 +171,7 @@ namespace App
     {
       get
       {
-        // Stays empty when no zone is loaded.
+        // Stays empty when the zone has been set to null.
         string str = string.Empty;
         if (this.Zone != null)
           str = this.Zone.ZoneRegionCountryName + Environment.NewLine + SettingsStore.Instance.Text95 + ": " + this.Zone.CapturedByCodenameText + Environment.NewLine + SettingsStore.Instance.Setting09Value2 + ": " + this.Zone.LeaderCodenameText + Environment.NewLine + this.Zone.CaptureDateFullText + Environment.NewLine + Environment.NewLine + SettingsStore.Instance.CacheEntry70Text + ": " + this.Zone.ZoneId.ToString() + Environment.NewLine + SettingsStore.Instance.SettingText573 + ": " + this.Zone.Latitude.ToString() + Environment.NewLine + SettingsStore.Instance.SettingText583 + ": " + this.Zone.Longitude.ToString() + Environment.NewLine + Environment.NewLine + SettingsStore.Instance.Value66 + Environment.NewLine + SettingsStore.Instance.CacheEntry47Text.ToUpper() + ": " + this.Zone.SwarmBotCountText + Environment.NewLine + SettingsStore.Instance.SettingValue59.ToUpper() + ": " + this.Zone.LegionBotCountText + Environment.NewLine + SettingsStore.Instance.SettingValue26.ToUpper() + ": " + this.Zone.FacelessBotCountText;

@@ -35,7 +35,7 @@ namespace App
 			BindingContext = anchor;
 			anchor.StartGameConnection();
 			AppContext.Services.Theme.DelayReset();
-			AppContext.Services.Social.LeaveGame();
+			AppContext.Services.Social.Disconnect();
 
 			// The three column fractions add up to 1.0, so the columns fill LayoutScale exactly.
 			// With LayoutScale 360 they are 118.8, 122.4 and 118.8.
@@ -151,7 +151,7 @@ namespace App
 			// Grid.Children.Add with four numbers takes exclusive right and bottom bounds. This
 			// panel spans turretBottomRow and bottomLaneRow in the right column.
 			var weaponPanel = BuildWeaponPanel(panelSize);
-			weaponPanel.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(26053));
+			weaponPanel.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.ShowAbort));
 			Children.Add(weaponPanel, 2, 3, turretBottomRow, turretBottomRow + 2);
 
 			// The first and third side buttons share the right cell of turretMiddleRow. They are
@@ -166,7 +166,7 @@ namespace App
 				VerticalOptions = LayoutOptions.End,
 				ClickCommand = new RelayCommand(StringTable.GetString(26061), anchor.ShowAbortConfirmation, null, null)
 			};
-			firstSideButton.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(26053));
+			firstSideButton.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.ShowAbort));
 			Children.Add(firstSideButton, 2, turretMiddleRow);
 
 			var secondSideButton = new ActionButton
@@ -178,7 +178,7 @@ namespace App
 				VerticalOptions = LayoutOptions.End,
 				ClickCommand = new RelayCommand(StringTable.GetString(26061), anchor.BeginAbort, null, null)
 			};
-			secondSideButton.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(26022));
+			secondSideButton.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.ShowAbortConfirm));
 			Children.Add(secondSideButton, 2, turretTopRow);
 
 			var thirdSideButton = new ActionButton
@@ -188,7 +188,7 @@ namespace App
 				VerticalOptions = LayoutOptions.End,
 				ClickCommand = new RelayCommand(StringTable.GetString(26061), anchor.CancelAbortConfirmation, null, null)
 			};
-			thirdSideButton.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(26022));
+			thirdSideButton.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.ShowAbortConfirm));
 			Children.Add(thirdSideButton, 2, turretMiddleRow);
 			#endregion
 
@@ -481,7 +481,7 @@ namespace App
 			};
 			// Each button receives its own label and bar, so keep the band and marker pairs
 			// matched to their button.
-			var shieldCannonButton = BuildWeaponButton(ImageEnum.BTN_SHIELD_CANNON, buttonRowHeight, leftWidth, StringTable.GetString(26106), band4, marker4,
+			var shieldCannonButton = BuildWeaponButton(ImageEnum.BTN_SHIELD_CANNON, buttonRowHeight, leftWidth, PropertyNames.NameOf<ShooterGameHud>(x => x.IsShieldCannonEnabled), band4, marker4,
 				new RelayCommand(StringTable.GetString(31232), anchor.SelectShieldCannon, null, null));
 			Children.Add(shieldCannonButton, 0, shieldRow);
 
@@ -499,7 +499,7 @@ namespace App
 				Progress = 1,
 				InputTransparent = true
 			};
-			var shieldLaserButton = BuildWeaponButton(ImageEnum.BTN_SHIELD_LASER, buttonRowHeight, leftWidth, StringTable.GetString(31236), band5, marker5,
+			var shieldLaserButton = BuildWeaponButton(ImageEnum.BTN_SHIELD_LASER, buttonRowHeight, leftWidth, PropertyNames.NameOf<ShooterGameHud>(x => x.IsShieldLaserEnabled), band5, marker5,
 				new RelayCommand(StringTable.GetString(31275), anchor.SelectShieldLaser, null, null));
 			Children.Add(shieldLaserButton, 1, shieldRow);
 
@@ -517,7 +517,7 @@ namespace App
 				Progress = 1,
 				InputTransparent = true
 			};
-			var shieldElectButton = BuildWeaponButton(ImageEnum.BTN_SHIELD_ELECT, buttonRowHeight, leftWidth, StringTable.GetString(26071), band6, marker6,
+			var shieldElectButton = BuildWeaponButton(ImageEnum.BTN_SHIELD_ELECT, buttonRowHeight, leftWidth, PropertyNames.NameOf<ShooterGameHud>(x => x.IsShieldElectEnabled), band6, marker6,
 				new RelayCommand(StringTable.GetString(26061), anchor.SelectShieldElect, null, null));
 			Children.Add(shieldElectButton, 2, shieldRow);
 			#endregion
@@ -537,7 +537,7 @@ namespace App
 				Progress = 1,
 				InputTransparent = true
 			};
-			var gunCannonButton = BuildWeaponButton(ImageEnum.BTN_GUN_CANNON, buttonRowHeight, leftWidth, StringTable.GetString(31311), band1, gunCannonBar,
+			var gunCannonButton = BuildWeaponButton(ImageEnum.BTN_GUN_CANNON, buttonRowHeight, leftWidth, PropertyNames.NameOf<ShooterGameHud>(x => x.IsGunCannonEnabled), band1, gunCannonBar,
 				new RelayCommand(StringTable.GetString(31312), anchor.Refresh, null, null));
 			Children.Add(gunCannonButton, 0, gunRow);
 
@@ -555,7 +555,7 @@ namespace App
 				Progress = 1,
 				InputTransparent = true
 			};
-			var gunLaserButton = BuildWeaponButton(ImageEnum.BTN_GUN_LASER, buttonRowHeight, leftWidth, StringTable.GetString(31337), band2, gunLaserBar,
+			var gunLaserButton = BuildWeaponButton(ImageEnum.BTN_GUN_LASER, buttonRowHeight, leftWidth, PropertyNames.NameOf<ShooterGameHud>(x => x.IsGunLaserEnabled), band2, gunLaserBar,
 				new RelayCommand(StringTable.GetString(31355), anchor.SelectGunLaser, null, null));
 			Children.Add(gunLaserButton, 1, gunRow);
 
@@ -573,7 +573,7 @@ namespace App
 				Progress = 1,
 				InputTransparent = true
 			};
-			var gunElectButton = BuildWeaponButton(ImageEnum.BTN_GUN_ELECT, buttonRowHeight, leftWidth, StringTable.GetString(31401), band3, gunElectBar,
+			var gunElectButton = BuildWeaponButton(ImageEnum.BTN_GUN_ELECT, buttonRowHeight, leftWidth, PropertyNames.NameOf<ShooterGameHud>(x => x.IsGunElectEnabled), band3, gunElectBar,
 				new RelayCommand(StringTable.GetString(31419), anchor.SelectGunElect, null, null));
 			Children.Add(gunElectButton, 2, gunRow);
 			#endregion
@@ -646,7 +646,7 @@ namespace App
 			{
 				BackgroundColor = SkinColorPalette.GetSkinColor(SkinColors.Background1)
 			};
-			bossCover.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(31373));
+			bossCover.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.ShowBigGameText));
 			var bossCountdown = new ThemedLabel
 			{
 				FontSize = 80,
@@ -654,8 +654,8 @@ namespace App
 				HorizontalTextAlignment = TextAlignment.Center,
 				VerticalTextAlignment = TextAlignment.Center
 			};
-			bossCountdown.SetBinding(Label.TextProperty, StringTable.GetString(31389));
-			bossCountdown.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(31373));
+			bossCountdown.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.BigGameText));
+			bossCountdown.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.ShowBigGameText));
 			bossCover.Children.Add(bossCountdown, new Xamarin.Forms.Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize),
 				AbsoluteLayoutFlags.PositionProportional);
 			Children.Add(bossCover, 0, ColumnDefinitions.Count, 0, RowDefinitions.Count - 1);
@@ -666,12 +666,12 @@ namespace App
 			// the boss cover, so they sit above it. The details grid is topmost.
 			palette = new JoinGamePage(anchor);
 			palette.BindingContext = anchor;
-			palette.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(31345));
+			palette.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.IsPreBattle));
 			Children.Add(palette, 0, ColumnDefinitions.Count, 0, RowDefinitions.Count - 1);
 
 			theme = new JoinGameGrid(anchor);
 			theme.BindingContext = anchor;
-			theme.SetBinding(VisualElement.IsVisibleProperty, StringTable.GetString(31278));
+			theme.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.ShowStartGameOverlay));
 			Children.Add(theme, 0, ColumnDefinitions.Count, 0, RowDefinitions.Count - 1);
 
 			var footerLabel = new ThemedLabel
@@ -679,7 +679,7 @@ namespace App
 				NamedFontSize = NamedSize.Small,
 				VerticalTextAlignment = TextAlignment.End
 			};
-			footerLabel.SetBinding(Label.TextProperty, StringTable.GetString(31285));
+			footerLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.PingStats));
 			Children.Add(footerLabel, 0, footerRow);
 
 			// band11 starts hidden. It spans the whole footer row, over footerLabel, which covers
@@ -698,8 +698,8 @@ namespace App
 			#endregion
 
 			// Both property watchers are bound only after every control they touch exists.
-			controller.BindProperty(StringTable.GetString(31413), RefreshGameStatus, true);
-			controller.BindProperty(StringTable.GetString(31431), UpdateErrorDisplay, true);
+			controller.BindProperty(PropertyNames.NameOf<ShooterGameHud>(x => x.CurrentGameStatus), RefreshGameStatus, true);
+			controller.BindProperty(PropertyNames.NameOf<ShooterGameHud>(x => x.ErrorMessage), UpdateErrorDisplay, true);
 			// The page is handed to the navigator last, once layout and bindings are complete.
 			AppContext.Services.Navigation.NavigateWithResult(Zennorio.Client.Events.NavPages.SyncLock_MiniGame, this, null);
 		}

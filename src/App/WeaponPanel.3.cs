@@ -75,7 +75,7 @@ namespace App
             gridStatus.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary2) }, gridStatus.ColumnDefinitions.Count - 1, gridStatus.ColumnDefinitions.Count, 0, gridStatus.RowDefinitions.Count);
 
             var lblStatus = new ThemedLabel { NamedFontSize = NamedSize.Large, ForegroundTheme = SkinColors.Primary1, HorizontalTextAlignment = TextAlignment.End };
-            lblStatus.SetBinding(Label.TextProperty, StringTable.GetString(31506));
+            lblStatus.SetBinding(Label.TextProperty, PropertyNames.NameOf<ShooterGameHud>(x => x.LevelText));
 
             marker7 = new SplitProgressBar(SplitProgressBar.Placement.Right);
             marker7.FillColor = SkinColorPalette.GetSkinColor(SkinColors.Primary1);

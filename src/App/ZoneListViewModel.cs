@@ -15,7 +15,7 @@ namespace App {
 
         public bool SyncingFavoriteZones {
             get => syncingFavoriteZones;
-            set => SetProperty(ref syncingFavoriteZones, value, StringTable.GetString(1822));
+            set => SetProperty(ref syncingFavoriteZones, value);
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace App {
         /// <summary>
         ///     List of zones from history tracking
         /// </summary>
-        private ObservableCollection<Zone> zoneHistoryCollection;
+        private ObservableCollection<Zone> zoneHistoryCollection = new ObservableCollection<Zone>();
 
         public ObservableCollection<Zone> ZoneHistoryCollection {
             get => zoneHistoryCollection;
@@ -74,7 +74,7 @@ namespace App {
         /// <summary>
         ///     List of zones that user has selected as favorites
         /// </summary>
-        private ObservableCollection<Zone> zoneFavoritesCollection;
+        private ObservableCollection<Zone> zoneFavoritesCollection = new ObservableCollection<Zone>();
 
         public ObservableCollection<Zone> ZoneFavoritesCollection {
             get => zoneFavoritesCollection;
@@ -223,7 +223,7 @@ namespace App {
 
         public bool SearchByZoneId {
             get => searchByZoneId;
-            set => SetProperty(ref searchByZoneId, value, StringTable.GetString(1829));
+            set => SetProperty(ref searchByZoneId, value);
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace App {
 
         public string ZoneSearchCriteria {
             get => zoneSearchCriteria;
-            set => SetProperty(ref zoneSearchCriteria, value, StringTable.GetString(1842));
+            set => SetProperty(ref zoneSearchCriteria, value);
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace App {
         public int SelectedRegionId {
             get => selectedRegionId;
             set {
-                SetProperty(ref selectedRegionId, value, StringTable.GetString(1863));
+                SetProperty(ref selectedRegionId, value);
                 RaisePropertyChanged(() => SelectedRegionListItem);
             }
         }
@@ -334,11 +334,11 @@ namespace App {
         /// <summary>
         ///     The zone search results
         /// </summary>
-        private ObservableCollection<ZoneViewModel> zoneSearchResults;
+        private ObservableCollection<ZoneViewModel> zoneSearchResults = new ObservableCollection<ZoneViewModel>();
 
         public ObservableCollection<ZoneViewModel> ZoneSearchResults {
             get => zoneSearchResults;
-            set => SetProperty(ref zoneSearchResults, value, StringTable.GetString(1878));
+            set => SetProperty(ref zoneSearchResults, value);
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace App {
 
         public DateTime LastZoneListModifiedUtc {
             get => lastZoneListModifiedUtc;
-            set => SetProperty(ref lastZoneListModifiedUtc, value, StringTable.GetString(1912));
+            set => SetProperty(ref lastZoneListModifiedUtc, value);
         }
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace App {
 
         public bool ShowResults {
             get => showResults;
-            set => SetProperty(ref showResults, value, StringTable.GetString(1926));
+            set => SetProperty(ref showResults, value);
         }
 
         /// <summary>
@@ -434,11 +434,11 @@ namespace App {
                 // reset to 2 when it is read. Values set outside the range are kept until the next
                 // read.
                 if (listCurrentProximityScale < 1 || listCurrentProximityScale > 4)
-                    SetProperty(ref listCurrentProximityScale, 2, StringTable.GetString(1938));
+                    SetProperty(ref listCurrentProximityScale, 2);
 
                 return listCurrentProximityScale;
             }
-            set => SetProperty(ref listCurrentProximityScale, value, StringTable.GetString(1980));
+            set => SetProperty(ref listCurrentProximityScale, value);
         }
 
         /// <summary>
@@ -449,7 +449,7 @@ namespace App {
         public ZoneListSort ListSort {
             get => listSort;
             set {
-                SetProperty(ref listSort, value, StringTable.GetString(1990));
+                SetProperty(ref listSort, value);
 
                 // The list is sorted again on every assignment, even if the value is unchanged.
                 ApplySort();
@@ -492,7 +492,7 @@ namespace App {
             }
         }
 
-        public ObservableCollection<Zone> sortedZones;
+        public ObservableCollection<Zone> sortedZones = new ObservableCollection<Zone>();
 
         /// <summary>
         ///     Get the sort indicator text based on requested sort type

@@ -649,7 +649,7 @@ namespace App
         }
 
         /// <summary>
-        /// Does nothing until a zone has been loaded into the tactical view.
+        /// Does nothing when the tactical view has no zone.
         /// </summary>
         private void ShareRecruitMessage()
         {

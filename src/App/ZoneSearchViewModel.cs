@@ -34,7 +34,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref zoneSearchCriteria, value, StringTable.GetString(2003));
+                SetProperty(ref zoneSearchCriteria, value);
             }
         }
 
@@ -54,7 +54,7 @@ namespace App
             }
             set
             {
-                if (SetProperty(ref selectedCountryId, value, StringTable.GetString(2020)))
+                if (SetProperty(ref selectedCountryId, value))
                 {
                     // Drops the cached region list so RegionList is rebuilt for the new country,
                     // then raises change notices so bound pickers re-read it.
@@ -114,7 +114,7 @@ namespace App
             }
             set
             {
-                if (SetProperty(ref selectedRegionId, value, StringTable.GetString(2038)))
+                if (SetProperty(ref selectedRegionId, value))
                 {
                     RaisePropertyChanged(() => SelectedRegionListItem);
                 }
@@ -193,7 +193,7 @@ namespace App
             }
             set
             {
-                SetProperty(ref lastSearchUtc, value, StringTable.GetString(1049));
+                SetProperty(ref lastSearchUtc, value);
             }
         }
 

@@ -127,7 +127,7 @@ namespace App
 					return 999999;
 				}
 			}
-			if (!AppContext.Services.PlayerState.IsComplete)
+			if (!AppContext.Services.PlayerState.IsRunning)
 			{
 				return 999999;
 			}
@@ -164,7 +164,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _zoneId, value, StringTable.GetString(1069)))
+				if (this.SetProperty(ref _zoneId, value))
 				{
 					this.RaisePropertyChanged(() => this.ZoneIdText);
 					this.RaisePropertyChanged(() => this.IsCurrentZone);
@@ -182,7 +182,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _regionId, value, StringTable.GetString(1058));
+				this.SetProperty(ref _regionId, value);
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _countryId, value, StringTable.GetString(1085));
+				this.SetProperty(ref _countryId, value);
 			}
 		}
 
@@ -210,7 +210,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _regionCode, value, StringTable.GetString(1079));
+				this.SetProperty(ref _regionCode, value);
 			}
 		}
 
@@ -222,7 +222,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _countryCode, value, StringTable.GetString(1088));
+				this.SetProperty(ref _countryCode, value);
 			}
 		}
 
@@ -236,7 +236,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _zoneName, value, StringTable.GetString(1116)))
+				if (this.SetProperty(ref _zoneName, value))
 				{
 					this.RaisePropertyChanged(() => this.ZoneRegionName);
 				}
@@ -251,7 +251,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _regionName, value, StringTable.GetString(1111)))
+				if (this.SetProperty(ref _regionName, value))
 				{
 					this.RaisePropertyChanged(() => this.ZoneRegionName);
 				}
@@ -272,7 +272,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _countryName, value, StringTable.GetString(1120));
+				this.SetProperty(ref _countryName, value);
 			}
 		}
 
@@ -316,7 +316,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _controlState, value, StringTable.GetString(1165)))
+				if (this.SetProperty(ref _controlState, value))
 				{
 					this.RaisePropertyChanged(() => this.FactionId);
 					this.RaisePropertyChanged(() => this.FactionName);
@@ -337,7 +337,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _legionBotCount, value, StringTable.GetString(1176)))
+				if (this.SetProperty(ref _legionBotCount, value))
 				{
 					this.RaisePropertyChanged(() => this.LegionBotCountText);
 				}
@@ -352,7 +352,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _swarmBotCount, value, StringTable.GetString(1193)))
+				if (this.SetProperty(ref _swarmBotCount, value))
 				{
 					this.RaisePropertyChanged(() => this.SwarmBotCountText);
 				}
@@ -367,7 +367,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _facelessBotCount, value, StringTable.GetString(1191)))
+				if (this.SetProperty(ref _facelessBotCount, value))
 				{
 					this.RaisePropertyChanged(() => this.FacelessBotCountText);
 				}
@@ -435,7 +435,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _tunnelZoneId, value, StringTable.GetString(1221)))
+				if (this.SetProperty(ref _tunnelZoneId, value))
 				{
 					this.RaisePropertyChanged(() => this.IsTunnelActive);
 					this.RaisePropertyChanged(() => this.IsTunnelPending);
@@ -451,7 +451,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _tunnelStartUtc, value, StringTable.GetString(1232)))
+				if (this.SetProperty(ref _tunnelStartUtc, value))
 				{
 					this.RaisePropertyChanged(() => this.IsTunnelActive);
 					this.RaisePropertyChanged(() => this.IsTunnelPending);
@@ -494,7 +494,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _tunnelEndUtc, value, StringTable.GetString(1272)))
+				if (this.SetProperty(ref _tunnelEndUtc, value))
 				{
 					this.RaisePropertyChanged(() => this.IsTunnelActive);
 					this.RaisePropertyChanged(() => this.IsTunnelPending);
@@ -576,7 +576,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _capturedBy, value, StringTable.GetString(1294)))
+				if (this.SetProperty(ref _capturedBy, value))
 				{
 					this.RaisePropertyChanged(() => this.CapturedByCodenameText);
 				}
@@ -599,7 +599,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _leaderCodename, value, StringTable.GetString(1307)))
+				if (this.SetProperty(ref _leaderCodename, value))
 				{
 					this.RaisePropertyChanged(() => this.LeaderCodenameText);
 				}
@@ -622,7 +622,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _capturedByPlayerId, value, StringTable.GetString(1320));
+				this.SetProperty(ref _capturedByPlayerId, value);
 			}
 		}
 
@@ -634,7 +634,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _leaderPlayerId, value, StringTable.GetString(1341));
+				this.SetProperty(ref _leaderPlayerId, value);
 			}
 		}
 
@@ -646,7 +646,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _captureDateUtc, value, StringTable.GetString(1354)))
+				if (this.SetProperty(ref _captureDateUtc, value))
 				{
 					this.RaisePropertyChanged(() => this.CaptureDateFullText);
 					this.RaisePropertyChanged(() => this.CaptureDateFullText);
@@ -662,7 +662,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _leaderSinceDateUtc, value, StringTable.GetString(1371)))
+				if (this.SetProperty(ref _leaderSinceDateUtc, value))
 				{
 					this.RaisePropertyChanged(() => this.LeaderSinceFullText);
 				}
@@ -678,7 +678,7 @@ namespace App
 
 			set
 			{
-				if (this.SetProperty(ref _isActive, value, StringTable.GetString(1388)))
+				if (this.SetProperty(ref _isActive, value))
 				{
 					this.RaisePropertyChanged(() => this.ZonePinBackgroundState);
 				}
@@ -774,7 +774,7 @@ namespace App
 		{
 			get
 			{
-				return this.ZoneId == 0 && AppContext.Services.PlayerState.IsComplete;
+				return this.ZoneId == 0 && AppContext.Services.PlayerState.IsRunning;
 			}
 		}
 		
@@ -794,7 +794,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _latitude, value, StringTable.GetString(1418));
+				this.SetProperty(ref _latitude, value);
 			}
 		}
 
@@ -806,7 +806,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _longitude, value, StringTable.GetString(1413));
+				this.SetProperty(ref _longitude, value);
 			}
 		}
 
@@ -818,7 +818,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _distanceOffsetMiles, value, StringTable.GetString(1439));
+				this.SetProperty(ref _distanceOffsetMiles, value);
 			}
 		}
 
@@ -870,7 +870,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _zoneMinutesSinceLastUpdate, value, StringTable.GetString(1443));
+				this.SetProperty(ref _zoneMinutesSinceLastUpdate, value);
 			}
 		}
 
@@ -927,7 +927,7 @@ namespace App
 
 			set
 			{
-				this.SetProperty(ref _zoneLeaders, value, StringTable.GetString(1484));
+				this.SetProperty(ref _zoneLeaders, value);
 			}
 		}
 		
@@ -939,7 +939,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _lastZoneLeaderboardRefreshUtc, value, StringTable.GetString(1496));
+				this.SetProperty(ref _lastZoneLeaderboardRefreshUtc, value);
 			}
 		}
 		
@@ -951,7 +951,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _loadingZoneLeaders, value, StringTable.GetString(1510)))
+				if (this.SetProperty(ref _loadingZoneLeaders, value))
 				{
 					this.RaisePropertyChanged(() => this.ShowLoading);
 				}
@@ -987,7 +987,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _regionMinutesSinceLastUpdate, value, StringTable.GetString(6667));
+				this.SetProperty(ref _regionMinutesSinceLastUpdate, value);
 			}
 		}
 
@@ -1033,7 +1033,7 @@ namespace App
 
 			set
 			{
-				this.SetProperty(ref _regionLeaders, value, StringTable.GetString(6678));
+				this.SetProperty(ref _regionLeaders, value);
 			}
 		}
 
@@ -1048,7 +1048,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _loadingRegionLeaders, value, StringTable.GetString(6692)))
+				if (this.SetProperty(ref _loadingRegionLeaders, value))
 				{
 					this.RaisePropertyChanged(() => this.ShowLoading);
 				}
@@ -1066,7 +1066,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _lastRegionLeaderboardRefreshUtc, value, StringTable.GetString(6731));
+				this.SetProperty(ref _lastRegionLeaderboardRefreshUtc, value);
 			}
 		}
 
@@ -1113,7 +1113,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _countryMinutesSinceLastUpdate, value, StringTable.GetString(6763));
+				this.SetProperty(ref _countryMinutesSinceLastUpdate, value);
 			}
 		}
 
@@ -1158,7 +1158,7 @@ namespace App
 
 			set
 			{
-				this.SetProperty(ref _countryLeaders, value, StringTable.GetString(6793));
+				this.SetProperty(ref _countryLeaders, value);
 			}
 		}
 
@@ -1173,7 +1173,7 @@ namespace App
 			}
 			set
 			{
-				if (this.SetProperty(ref _loadingCountryLeaders, value, StringTable.GetString(6790)))
+				if (this.SetProperty(ref _loadingCountryLeaders, value))
 				{
 					this.RaisePropertyChanged(() => this.ShowLoading);
 				}
@@ -1191,7 +1191,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _lastCountryLeaderboardRefreshUtc, value, StringTable.GetString(6828));
+				this.SetProperty(ref _lastCountryLeaderboardRefreshUtc, value);
 			}
 		}
 		
@@ -1295,7 +1295,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _suppressCaptureLeaderText, value, StringTable.GetString(6867));
+				this.SetProperty(ref _suppressCaptureLeaderText, value);
 			}
 		}
 
@@ -1409,7 +1409,7 @@ namespace App
 			}
 			set
 			{
-				this.SetProperty(ref _isLoading, value, StringTable.GetString(7259));
+				this.SetProperty(ref _isLoading, value);
 			}
 		}
 

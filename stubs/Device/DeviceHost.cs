@@ -169,6 +169,11 @@ namespace Zennorio.Device
                 Directory.CreateDirectory(options.DataDir);
                 Android.App.Application.Context.ApplicationInfo.DataDir = options.DataDir;
             }
+            // On Android the app's documents folder (SpecialFolder.MyDocuments) is its own files folder;
+            // here too, so the app never reads or clears (SkinManager.ClearCachedSkinsAsync) the user's.
+            var files = Path.Combine(Android.App.Application.Context.ApplicationInfo.DataDir, "files");
+            Directory.CreateDirectory(files);
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", files);
             Environment.SetEnvironmentVariable("ZENNORIO_SERVER", ServerAddress);
             if (options.StartServer)
             {

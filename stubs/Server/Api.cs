@@ -96,7 +96,12 @@ namespace Zennorio.Server
             lock (world.Sync)
             {
                 Account player = world.Authenticate(call.Header);
-                if (route.Login && player == null)
+                if (player != null && player.Banned)
+                {
+                    call.StatusCode = 401;
+                    response = new ResponseBase { AuthorizationFailed = true }.Fail(ResultCodes.BannedUserOrDevice, World.Banned);
+                }
+                else if (route.Login && player == null)
                 {
                     call.StatusCode = 401;
                     response = new ResponseBase { AuthorizationFailed = true }.Fail(ResultCodes.UsernamePasswordFailure, "Sign in again.");

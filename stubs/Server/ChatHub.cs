@@ -1,6 +1,8 @@
 // Stand-in for the game server's chat hub (the client's ChatHubClient): joining, monitoring and
 // leaving rooms, sending messages, likes and flags. The hub's path and its method and event names
-// are hidden strings on the client, so they are tokens here.
+// are hidden strings on the client, so they are tokens here. A room is joined by the full key the
+// room list gives, or by the key the country and region pickers give ("Country:5"); its events go
+// out under each key it is joined by, so that every client hears them under its own key.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -108,6 +110,7 @@ namespace Zennorio.Server
             {
                 InitChatRoomDto init = null;
                 string refusal = null;
+                string group = null;
                 lock (world.Sync)
                 {
                     Room room = world.FindRoomByFullKey(key);
@@ -124,9 +127,21 @@ namespace Zennorio.Server
                         }
                         present.Add(Player.PlayerId);
                         Joined.Add(room.FullRoomKey);
+                        // A room joined by another key than its full key (the pickers' form) hears
+                        // its events under that key.
+                        group = string.Equals(key, room.FullRoomKey, StringComparison.OrdinalIgnoreCase) ? room.FullRoomKey : key;
+                        if (group != room.FullRoomKey)
+                        {
+                            if (!world.RoomKeys.TryGetValue(room.FullRoomKey, out HashSet<string> keys))
+                            {
+                                keys = new HashSet<string>(StringComparer.Ordinal);
+                                world.RoomKeys[room.FullRoomKey] = keys;
+                            }
+                            keys.Add(group);
+                        }
                         if (string.Equals(key, rooms.CurrentRoomFullKey, StringComparison.OrdinalIgnoreCase))
                         {
-                            init = new InitChatRoomDto { FullRoomKey = room.FullRoomKey, Messages = world.History(room) };
+                            init = new InitChatRoomDto { FullRoomKey = key, Messages = world.History(room).Select(m => WithKey(m, group)).ToList() };
                         }
                     }
                 }
@@ -135,7 +150,7 @@ namespace Zennorio.Server
                     await Clients.Caller.SendAsync(Notice, refusal);
                     continue;
                 }
-                await Groups.AddToGroupAsync(Context.ConnectionId, key.ToLowerInvariant());
+                await Groups.AddToGroupAsync(Context.ConnectionId, group);
                 if (init != null)
                 {
                     await Clients.Caller.SendAsync(RoomInitialized, init);
@@ -145,22 +160,56 @@ namespace Zennorio.Server
 
         private async Task LeaveAsync(string key)
         {
+            string group = key;
             lock (world.Sync)
             {
-                Joined.Remove(key);
-                if (world.RoomPresence.TryGetValue(key, out HashSet<int> present))
+                Room room = world.FindRoomByFullKey(key);
+                if (room != null)
                 {
-                    present.Remove(Player.PlayerId);
+                    Joined.Remove(room.FullRoomKey);
+                    if (world.RoomPresence.TryGetValue(room.FullRoomKey, out HashSet<int> present))
+                    {
+                        present.Remove(Player.PlayerId);
+                    }
+                    group = string.Equals(key, room.FullRoomKey, StringComparison.OrdinalIgnoreCase) ? room.FullRoomKey : key;
                 }
             }
-            await Groups.RemoveFromGroupAsync(Context.ConnectionId, key.ToLowerInvariant());
+            await Groups.RemoveFromGroupAsync(Context.ConnectionId, group);
+        }
+
+        /// <summary>The message as it goes out under one of its room's keys (a copy: the world's copy changes under the lock).</summary>
+        private static ChatRoomMessageDto WithKey(ChatRoomMessageDto message, string key) => new ChatRoomMessageDto
+        {
+            FullRoomKey = key,
+            EntryTimeStampUtc = message.EntryTimeStampUtc,
+            MessageReverseTimestampKey = message.MessageReverseTimestampKey,
+            Codename = message.Codename,
+            PlayerId = message.PlayerId,
+            Message = message.Message,
+            Foreground = message.Foreground,
+            Background = message.Background,
+            Font = message.Font,
+            AbuseBy = message.AbuseBy,
+            LikedBy = message.LikedBy,
+            OverrideMessage = message.OverrideMessage,
+            Broken = message.Broken,
+        };
+
+        /// <summary>Tells everyone in the room, under each key the room is joined by.</summary>
+        private async Task ToRoomAsync(List<(string Key, object Payload)> sends, string method)
+        {
+            foreach ((string key, object payload) in sends)
+            {
+                await Clients.Group(key).SendAsync(method, payload);
+            }
         }
 
         /// <summary>ChatHubClient.RegisterRoomAsync: a new message for everyone in the room.</summary>
         [HubMethodName(SendMessageMethod)]
         public async Task SendMessage(ChatRoomMessageDto message)
         {
-            ChatRoomMessageDto posted = null;
+            List<(string, object)> sends = null;
+            ChatRoomMessageDto toCaller = null;
             string refusal = null;
             lock (world.Sync)
             {
@@ -176,7 +225,9 @@ namespace Zennorio.Server
                 }
                 else
                 {
-                    posted = world.PostChat(room, Player, text, message.Foreground, message.Background);
+                    ChatRoomMessageDto posted = world.PostChat(room, Player, text, message.Foreground, message.Background);
+                    sends = world.JoinKeys(room).Select(k => (k, (object)WithKey(posted, k))).ToList();
+                    toCaller = Joined.Contains(room.FullRoomKey) ? null : WithKey(posted, message.FullRoomKey);
                 }
             }
             if (refusal != null)
@@ -184,10 +235,10 @@ namespace Zennorio.Server
                 await Clients.Caller.SendAsync(Notice, refusal);
                 return;
             }
-            await Clients.Group(posted.FullRoomKey.ToLowerInvariant()).SendAsync(MessageReceived, posted);
-            if (!Joined.Contains(posted.FullRoomKey))
+            await ToRoomAsync(sends, MessageReceived);
+            if (toCaller != null)
             {
-                await Clients.Caller.SendAsync(MessageReceived, posted);
+                await Clients.Caller.SendAsync(MessageReceived, toCaller);
             }
         }
 
@@ -195,18 +246,18 @@ namespace Zennorio.Server
         [HubMethodName(LikeMethod)]
         public async Task Like(ChatMessageModifiedDto like)
         {
-            ChatMessageModifiedDto changed = null;
+            List<(string, object)> sends = null;
             lock (world.Sync)
             {
                 Room room = world.FindRoomByFullKey(like?.FullRoomKey);
                 if (room != null && World.CanTalk(world.Standing(room, Player)) && world.Like(Player, room, world.FindChatMessage(room, like.MessageReverseTimestampKey)))
                 {
-                    changed = new ChatMessageModifiedDto { FullRoomKey = room.FullRoomKey, ByCodename = Player.Codename, MessageReverseTimestampKey = like.MessageReverseTimestampKey };
+                    sends = world.JoinKeys(room).Select(k => (k, (object)new ChatMessageModifiedDto { FullRoomKey = k, ByCodename = Player.Codename, MessageReverseTimestampKey = like.MessageReverseTimestampKey })).ToList();
                 }
             }
-            if (changed != null)
+            if (sends != null)
             {
-                await Clients.Group(changed.FullRoomKey.ToLowerInvariant()).SendAsync(MessageModified, changed);
+                await ToRoomAsync(sends, MessageModified);
             }
         }
 
@@ -217,24 +268,24 @@ namespace Zennorio.Server
         [HubMethodName(FlagMethod)]
         public async Task Flag(ChatMessageModifiedDto flag)
         {
-            ChatMessageModifiedDto changed = null;
+            List<(string, object)> sends = null;
             bool hidden = false;
             lock (world.Sync)
             {
                 Room room = world.FindRoomByFullKey(flag?.FullRoomKey);
                 if (room != null && World.CanTalk(world.Standing(room, Player)) && world.Flag(Player, world.FindChatMessage(room, flag.MessageReverseTimestampKey), out hidden))
                 {
-                    changed = new ChatMessageModifiedDto { FullRoomKey = room.FullRoomKey, ByCodename = Player.Codename, MessageReverseTimestampKey = flag.MessageReverseTimestampKey };
+                    sends = world.JoinKeys(room).Select(k => (k, (object)new ChatMessageModifiedDto { FullRoomKey = k, ByCodename = Player.Codename, MessageReverseTimestampKey = flag.MessageReverseTimestampKey })).ToList();
                 }
             }
-            if (changed == null)
+            if (sends == null)
             {
                 return;
             }
-            await Clients.Group(changed.FullRoomKey.ToLowerInvariant()).SendAsync(MessageHidden, changed);
+            await ToRoomAsync(sends, MessageHidden);
             if (hidden)
             {
-                await Clients.Group(changed.FullRoomKey.ToLowerInvariant()).SendAsync(MessageEdited, changed);
+                await ToRoomAsync(sends, MessageEdited);
             }
         }
     }

@@ -23,6 +23,9 @@ namespace Zennorio.Server
 {
     public static class GameServer
     {
+        /// <summary>The world of the server started last in this process (the tests read its state).</summary>
+        internal static World Current { get; private set; }
+
         /// <summary>
         /// Starts a server with a freshly seeded world at the given address (its path, if any, is
         /// the base of every route); disposing the result stops it.
@@ -33,6 +36,7 @@ namespace Zennorio.Server
             var address = new Uri(url);
             string basePath = address.AbsolutePath.EndsWith("/", StringComparison.Ordinal) ? address.AbsolutePath : address.AbsolutePath + "/";
             var world = new World(address.GetLeftPart(UriPartial.Authority) + basePath);
+            Current = world;
 
             WebApplicationBuilder builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions
             {

@@ -50,6 +50,9 @@ namespace Zennorio.Server
             return account;
         }
 
+        /// <summary>What a banned player is told, on sign-in and on every other request.</summary>
+        internal const string Banned = "This account is banned.";
+
         internal string IssueJwt(Account account, DateTime expiresUtc)
         {
             string header = Base64Url(Encoding.UTF8.GetBytes("{\"alg\":\"HS256\",\"typ\":\"JWT\"}"));
@@ -117,6 +120,11 @@ namespace Zennorio.Server
             {
                 call.StatusCode = 401;
                 return new LoginResponse { AuthorizationFailed = true }.Fail(ResultCodes.UsernamePasswordFailure, "Wrong codename or password.");
+            }
+            if (account.Banned)
+            {
+                call.StatusCode = 401;
+                return new LoginResponse { AuthorizationFailed = true }.Fail(ResultCodes.BannedUserOrDevice, Banned);
             }
             call.Player = account;
             return FillLogin(new LoginResponse(), account, lastContentSync);
@@ -231,6 +239,7 @@ namespace Zennorio.Server
             if (!string.IsNullOrEmpty(request?.TempPassword) && account.Password == request.TempPassword)
             {
                 response.TempPassword = account.Password;
+                account.MustChangePassword = true;
             }
             return response;
         }
@@ -238,7 +247,11 @@ namespace Zennorio.Server
         internal Account FindByReferralCode(string code) =>
             Accounts.Values.FirstOrDefault(a => string.Equals(ReferralCode(a), code?.Trim(), StringComparison.OrdinalIgnoreCase));
 
-        internal static string ReferralCode(Account account) => "R" + account.PlayerId.ToString(CultureInfo.InvariantCulture);
+        /// <summary>
+        /// A recruiter's code is the codename: the client fills the recruiter entry with the codename of
+        /// the player picked in its search (ProfileView.OnPlayerSelected), and the recruit link carries it.
+        /// </summary>
+        internal static string ReferralCode(Account account) => account.Codename;
 
         /// <summary>ServiceClient.VerifyReferralCode: before registration, so no login.</summary>
         internal ReferralVerificationResponse VerifyReferral(VerifyReferralCodeRequest request)
@@ -340,7 +353,8 @@ namespace Zennorio.Server
                 Level = level,
                 RankName = Rank(account).Name,
                 RankPoints = RankPoints(account),
-                ReferralCode = ReferralCode(account),
+                // The recruiter's code once one is set: the client offers the recruiter entry while it is empty.
+                ReferralCode = account.RecruiterId != 0 ? ReferralCode(FindAccount(account.RecruiterId)) : null,
                 AllowPublicDispatches = account.AllowPublicDispatches,
                 BotCapacity = BotCapacity(account),
                 BotsPerSecond = (decimal)BotsPerSecond,

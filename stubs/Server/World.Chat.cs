@@ -18,8 +18,47 @@ namespace Zennorio.Server
         /// <summary>Players connected to the chat hub, per full room key.</summary>
         internal readonly Dictionary<string, HashSet<int>> RoomPresence = new Dictionary<string, HashSet<int>>(StringComparer.OrdinalIgnoreCase);
 
-        internal Room FindRoomByFullKey(string fullRoomKey) =>
-            string.IsNullOrEmpty(fullRoomKey) ? null : Rooms.FirstOrDefault(r => string.Equals(r.FullRoomKey, fullRoomKey, StringComparison.OrdinalIgnoreCase));
+        /// <summary>
+        /// The keys clients joined each room under (by the room's full key): the pickers' form next
+        /// to the full key. Events for a room go out under each of them.
+        /// </summary>
+        internal readonly Dictionary<string, HashSet<string>> RoomKeys = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// A room by the full key ChatRoom.BuildRoomKey makes, or by the form the country and region
+        /// pickers join with: the kind, ':' and the id (LinkItem.Value of MessagingViewModel.CountryList
+        /// and RegionList).
+        /// </summary>
+        internal Room FindRoomByFullKey(string fullRoomKey)
+        {
+            if (string.IsNullOrEmpty(fullRoomKey))
+            {
+                return null;
+            }
+            Room room = Rooms.FirstOrDefault(r => string.Equals(r.FullRoomKey, fullRoomKey, StringComparison.OrdinalIgnoreCase));
+            int colon = fullRoomKey.IndexOf(':');
+            if (room != null || colon < 0 || !int.TryParse(fullRoomKey.Substring(colon + 1), NumberStyles.None, CultureInfo.InvariantCulture, out int id) || id == 0)
+            {
+                return room;
+            }
+            string kind = fullRoomKey.Substring(0, colon);
+            if (kind.Equals(global::App.ChatRoom.CountryKind, StringComparison.OrdinalIgnoreCase))
+            {
+                return AreaRoom(ChatRoomTypeEnum.Country, id);
+            }
+            return kind.Equals(global::App.ChatRoom.RegionKind, StringComparison.OrdinalIgnoreCase) ? AreaRoom(ChatRoomTypeEnum.Region, id) : null;
+        }
+
+        /// <summary>The keys a room's events go out under: its full key and the other keys it was joined under.</summary>
+        internal List<string> JoinKeys(Room room)
+        {
+            var keys = new List<string> { room.FullRoomKey };
+            if (RoomKeys.TryGetValue(room.FullRoomKey, out HashSet<string> others))
+            {
+                keys.AddRange(others.Where(k => k != room.FullRoomKey));
+            }
+            return keys;
+        }
 
         internal Room FindRoomByKey(string roomKey) =>
             string.IsNullOrEmpty(roomKey) ? null : Rooms.FirstOrDefault(r => string.Equals(r.RoomKey, roomKey, StringComparison.OrdinalIgnoreCase));
@@ -141,7 +180,9 @@ namespace Zennorio.Server
 
         internal ResponseBase ChatInvite(Account account, ChatInviteRequest request)
         {
-            Room room = FindRoomByFullKey(request?.FullRoomKey);
+            // The profile page's room picker sends the room's own key (MessagingViewModel.ChatRoomList
+            // values are RoomKey), the chat pages the full key.
+            Room room = FindRoomByFullKey(request?.FullRoomKey) ?? FindRoomByKey(request?.FullRoomKey);
             if (room == null || room.RoomType != (int)ChatRoomTypeEnum.Invite)
             {
                 return new ResponseBase().Fail(ResultCodes.ChatMemberChangeFailure, "Players can only be invited to private rooms.");
@@ -183,9 +224,13 @@ namespace Zennorio.Server
         private static bool Listed(string list, string codename) =>
             !string.IsNullOrEmpty(list) && list.Split(',').Any(c => string.Equals(c, codename, StringComparison.OrdinalIgnoreCase));
 
-        /// <summary>The newest messages of a room, newest first (ascending reverse timestamp keys).</summary>
+        /// <summary>
+        /// The newest messages of a room (the first by ascending reverse timestamp key), oldest first:
+        /// MessagingViewModel.onChatRoomInitialized walks them from the last down to show the newest
+        /// on top, where later messages are inserted.
+        /// </summary>
         internal List<ChatRoomMessageDto> History(Room room) =>
-            room.Messages.OrderBy(m => m.MessageReverseTimestampKey, StringComparer.Ordinal).Take(50).ToList();
+            room.Messages.OrderBy(m => m.MessageReverseTimestampKey, StringComparer.Ordinal).Take(50).Reverse().ToList();
 
         internal ChatRoomMessageDto FindChatMessage(Room room, string key) =>
             room?.Messages.FirstOrDefault(m => m.MessageReverseTimestampKey == key);

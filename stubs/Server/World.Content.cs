@@ -222,7 +222,10 @@ namespace Zennorio.Server
         internal PlayerScopeUpgradesResponse UpgradesModel(Account account)
         {
             var upgrades = new PlayerScopeUpgradesResponse { MissileRangeBonusMiles = MissileRangeBonusMiles(account) };
-            upgrades.Entries.AddRange(account.Upgrades.Select(e => new PlayerScopeUpgradeEntry { UpgradeFamilyId = e.Key, UpgradeId = e.Value }));
+            // One entry per upgrade family, id 0 while none of it is owned: the client shows a
+            // family's first upgrade as the next one only for such an entry (UpgradeFamilyViewModel.ApplyCurrentUpgrade).
+            upgrades.Entries.AddRange(ScopeUpgrades.Select(u => (int)u.Family).Distinct()
+                .Select(family => new PlayerScopeUpgradeEntry { UpgradeFamilyId = family, UpgradeId = account.Upgrades.GetValueOrDefault(family) }));
             return upgrades;
         }
     }

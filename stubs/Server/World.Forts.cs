@@ -41,13 +41,19 @@ namespace Zennorio.Server
                         FortTypeId = f.TypeId,
                     };
                 }).ToList(),
-                TotalFortsUnused = Math.Max(0, MaxForts(account) - forts.Count),
+                // The HQ takes no fort slot (MapViewModel.HasFortAvailableOrHqToCreate: a first
+                // HQ can always be created).
+                TotalFortsUnused = Math.Max(0, MaxForts(account) - forts.Count(f => f.TypeId != (int)FortTypeEnum.HQ)),
             };
         }
 
         internal PlayerFortsRootResponse PlayerForts(Account account) => new PlayerFortsRootResponse { PlayerForts = FortsModel(account) };
 
-        /// <summary>FortRequestHandler.CreateFort / CreateFortWithRetry (the HQ): in the zone the player stands in.</summary>
+        /// <summary>
+        /// FortRequestHandler.CreateFort / CreateFortWithRetry (the HQ): in the zone the player
+        /// stands in. The HQ route also upgrades the player's fort in that zone (BaseMapView's
+        /// upgrade button, MapViewModel.CanUpgradeBaseInCurrentZone), and needs no fort slot.
+        /// </summary>
         internal CreateFortResponse CreateFort(Call call, bool headquarters)
         {
             Account account = call.Player;
@@ -67,12 +73,19 @@ namespace Zennorio.Server
                 response.PlayerForts = FortsModel(account);
                 return response.Fail(ResultCodes.FortExists, "You already have an HQ.");
             }
-            if (mine.Any(f => f.ZoneId == zone.ZoneId))
+            WorldFort here = mine.FirstOrDefault(f => f.ZoneId == zone.ZoneId);
+            if (headquarters && here != null)
+            {
+                here.TypeId = type;
+                response.PlayerForts = FortsModel(account);
+                return response.Info(ResultCodes.FortCreated, "HQ built in " + zone.Name + ".");
+            }
+            if (here != null)
             {
                 response.PlayerForts = FortsModel(account);
                 return response.Fail(ResultCodes.FortExists, "You already have a fort in " + zone.Name + ".");
             }
-            if (mine.Count >= MaxForts(account))
+            if (!headquarters && mine.Count(f => f.TypeId != (int)FortTypeEnum.HQ) >= MaxForts(account))
             {
                 response.PlayerForts = FortsModel(account);
                 return response.Fail(ResultCodes.MaxForts, "No fort slot is free.");

@@ -26,13 +26,20 @@ namespace Zennorio.Server
 
         internal string CheckPicture(string colour) => BaseUrl + "humancheck/" + colour + ".png";
 
-        /// <summary>Picks four colours as the choices and an order of them as the hints; the answer is the choices' digits.</summary>
+        /// <summary>
+        /// Picks four colours as the choices and an order of them as the hints; the answer is the
+        /// choices' digits. A wrong answer gets the same pictures again: the client's verification
+        /// view keeps the pictures it shows and only empties the answer slots (LaunchVerificationView).
+        /// </summary>
         private LaunchResponse HumanCheck(Account account, bool invalid)
         {
-            List<string> choices = CheckColours.Select(c => c.Name).OrderBy(_ => Random.Next()).Take(4).ToList();
-            List<int> order = Enumerable.Range(0, 4).OrderBy(_ => Random.Next()).ToList();
-            account.HumanCheckAnswer = string.Concat(order.Select(i => i.ToString(CultureInfo.InvariantCulture)));
-            account.HumanCheckPictures = order.Select(i => CheckPicture(choices[i])).Concat(choices.Select(CheckPicture)).ToList();
+            if (!invalid || account.HumanCheckPictures == null)
+            {
+                List<string> choices = CheckColours.Select(c => c.Name).OrderBy(_ => Random.Next()).Take(4).ToList();
+                List<int> order = Enumerable.Range(0, 4).OrderBy(_ => Random.Next()).ToList();
+                account.HumanCheckAnswer = string.Concat(order.Select(i => i.ToString(CultureInfo.InvariantCulture)));
+                account.HumanCheckPictures = order.Select(i => CheckPicture(choices[i])).Concat(choices.Select(CheckPicture)).ToList();
+            }
             var response = new LaunchResponse();
             if (invalid)
             {
@@ -59,6 +66,12 @@ namespace Zennorio.Server
             if (account.FactionId < 1 || account.FactionId > 3)
             {
                 return response.Fail(ResultCodes.PlayerMustBelongToAFaction, "Join a faction first.");
+            }
+            // A player signed in with the device's temporary password changes it (on the web) before
+            // launching; the marker in the message makes the client open its password page.
+            if (account.MustChangePassword)
+            {
+                return response.Fail(ResultCodes.PasswordIsInvalid, "Change your password before launching. " + global::App.Constants.ChangePasswordMarker);
             }
 
             // The human check: due at the first launch after sign-in and every few launches after.

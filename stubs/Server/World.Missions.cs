@@ -63,8 +63,10 @@ namespace Zennorio.Server
         {
             MissionSlot mission = account.Missions[slot];
             mission.Parameters = MissionPool[slot][poolIndex % MissionPool[slot].Length];
-            mission.State = MissionStateEnum.New;
-            mission.StartUtc = null;
+            // The daily mission runs from the moment it is offered: the client has no start for it
+            // (MissionPanel shows the daily slot only while Active or CompletePendingDebrief).
+            mission.State = slot == 0 ? MissionStateEnum.Active : MissionStateEnum.New;
+            mission.StartUtc = slot == 0 ? DateTime.UtcNow : (DateTime?)null;
             mission.EndUtc = null;
             mission.Count = 0;
         }
@@ -75,6 +77,10 @@ namespace Zennorio.Server
             int index = Array.IndexOf(MissionPool[slot], mission.Parameters);
             Offer(account, slot, index + 1);
             mission.NextAvailableUtc = DateTime.UtcNow.Add(wait);
+            if (mission.State == MissionStateEnum.Active)
+            {
+                mission.StartUtc = mission.NextAvailableUtc;
+            }
         }
 
         /// <summary>Counts an action towards the active missions that track it.</summary>
@@ -82,7 +88,7 @@ namespace Zennorio.Server
         {
             foreach (MissionSlot mission in account.Missions)
             {
-                if (mission.State != MissionStateEnum.Active || mission.Parameters.ActionEnum != action)
+                if (mission.State != MissionStateEnum.Active || mission.Parameters.ActionEnum != action || DateTime.UtcNow < mission.NextAvailableUtc)
                 {
                     continue;
                 }

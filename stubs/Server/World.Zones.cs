@@ -11,14 +11,22 @@ namespace Zennorio.Server
 {
     internal sealed partial class World
     {
-        /// <summary>ZoneService.FetchZonesInBounds: the zones inside the four bounds.</summary>
-        internal ZoneListResponse ZonesInBounds(double? minLatitude, double? maxLatitude, double? minLongitude, double? maxLongitude)
+        /// <summary>
+        /// ZoneService.FetchZonesInBounds: the zones inside the box of two corners. The map
+        /// (MapPinControllerBase.RequestZoneList) sends its north-west corner, then its south-east
+        /// one, each as latitude then longitude.
+        /// </summary>
+        internal ZoneListResponse ZonesInBounds(double? latitude1, double? longitude1, double? latitude2, double? longitude2)
         {
             var response = new ZoneListResponse();
-            if (!minLatitude.HasValue || !maxLatitude.HasValue || !minLongitude.HasValue || !maxLongitude.HasValue)
+            if (!latitude1.HasValue || !longitude1.HasValue || !latitude2.HasValue || !longitude2.HasValue)
             {
                 return response.Fail(ResultCodes.IllegalLocation, "The map bounds are missing.");
             }
+            double minLatitude = Math.Min(latitude1.Value, latitude2.Value);
+            double maxLatitude = Math.Max(latitude1.Value, latitude2.Value);
+            double minLongitude = Math.Min(longitude1.Value, longitude2.Value);
+            double maxLongitude = Math.Max(longitude1.Value, longitude2.Value);
             response.Zones = Zones.Values
                 .Where(z => z.Latitude >= minLatitude && z.Latitude <= maxLatitude && z.Longitude >= minLongitude && z.Longitude <= maxLongitude)
                 .OrderBy(z => z.ZoneId)
@@ -83,9 +91,15 @@ namespace Zennorio.Server
             return response;
         }
 
-        /// <summary>Favourite zones: at most this many (the client offers to replace one when full).</summary>
+        /// <summary>Favourite zones: at most this many.</summary>
         private const int MaxFavorites = 10;
 
+        /// <summary>
+        /// ZoneService.SaveFavoriteZone. When the list is full the new zone takes the place of the
+        /// last one listed: the client asks the player to replace that one (ZoneListViewModel.
+        /// LoadZoneFavorite names ZoneFavoritesCollection[9]) and then sends only the new zone
+        /// (ReloadFavorites).
+        /// </summary>
         internal ZoneListResponse AddFavorite(Account account, SaveFavoriteZonesRequest request)
         {
             WorldZone zone = FindZone(request?.ZoneId);
@@ -97,7 +111,7 @@ namespace Zennorio.Server
             {
                 if (account.Favorites.Count >= MaxFavorites)
                 {
-                    return Favorites(account).Fail(ResultCodes.PurchaseExceedsMaxQty, "The favourites list is full.");
+                    account.Favorites.RemoveRange(MaxFavorites - 1, account.Favorites.Count - (MaxFavorites - 1));
                 }
                 account.Favorites.Add(zone.ZoneId);
             }
@@ -208,8 +222,9 @@ namespace Zennorio.Server
             return new TacticalResponse
             {
                 Zone = ZoneResponseModel(zone),
-                ZoneDamagePct = Math.Round(100.0 * attack / total, 1),
-                ZoneShieldPct = Math.Round(100.0 * shield / total, 1),
+                // Fractions: the client shows (int)(pct * 100) + "%" (TacticalView.ZoneDamagePctText).
+                ZoneDamagePct = Math.Round((double)attack / total, 3),
+                ZoneShieldPct = Math.Round((double)shield / total, 3),
                 BoostersMaxBots = 5000,
                 BoostersCurrentBots = boosters,
                 StrengthenMaxBots = 5000,

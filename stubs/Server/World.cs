@@ -20,6 +20,8 @@ namespace Zennorio.Server
         public int FactionId;
         public bool IsComputer;
         public int ActiveStatus;
+        /// <summary>A banned player's every request is refused (401, BannedUserOrDevice).</summary>
+        public bool Banned;
         public DateTime CreatedUtc;
         public int Xp;
         public int Qredits;
@@ -52,6 +54,8 @@ namespace Zennorio.Server
         public int LaunchesUntilHumanCheck;
         public string HumanCheckAnswer;
         public List<string> HumanCheckPictures;
+        /// <summary>The password is the device's temporary one (handed back by a lost-codename request): launches wait for a new one.</summary>
+        public bool MustChangePassword;
         public readonly List<string> PushTokens = new List<string>();
         public readonly List<int> DisabledNotifications = new List<int>();
         public string SsoToken;
@@ -477,7 +481,11 @@ namespace Zennorio.Server
             };
         }
 
-        /// <summary>The chat room message with its reverse timestamp key (newest sorts first).</summary>
+        /// <summary>
+        /// The chat room message with its reverse timestamp key (newest sorts first), its colours
+        /// (the client's defaults when none came: ChatPanel reads them unchecked) and its text as the
+        /// parts the client renders (Broken, PostView.Tags; plain text is one part).
+        /// </summary>
         internal ChatRoomMessageDto PostChat(Room room, Account author, string text, string foreground = null, string background = null)
         {
             DateTime now = DateTime.UtcNow;
@@ -489,10 +497,11 @@ namespace Zennorio.Server
                 Codename = author.Codename,
                 PlayerId = author.PlayerId,
                 Message = text,
-                Foreground = foreground,
-                Background = background,
+                Foreground = foreground ?? global::App.GameItem.WhiteHex,
+                Background = background ?? global::App.GameItem.BlackHex,
                 LikedBy = string.Empty,
                 AbuseBy = string.Empty,
+                Broken = new[] { text },
             };
             room.Messages.Add(message);
             if (room.Messages.Count > 100)

@@ -1,0 +1,175 @@
+using System;
+using System.Linq;
+using App;
+using Xunit;
+using Zennorio.Client.Enums;
+using Zennorio.Device;
+using Zennorio.Tests.Account;
+using AppContext = App.AppContext;
+using static Zennorio.Tests.Launch.LaunchSteps;
+
+namespace Zennorio.Tests.Launch
+{
+    /// <summary>
+    /// The launch jobs (jobs.md §1 E) through the program as it is joined: a zone selected on the
+    /// map opens the launch page (LaunchPanel over LaunchState); its launch button sends the
+    /// selected formation to the game server, which may first ask for the human check
+    /// (LaunchVerificationView); the result view shows the battle and shares it on the web; the
+    /// page sells and uses bot refreshes; a temporary password sends the player to change it.
+    /// </summary>
+    public class LaunchTests : IDisposable
+    {
+        private readonly RunningApp app = new RunningApp(start: false);
+
+        private DeviceHost host => app.Host;
+
+        public void Dispose() => app.Dispose();
+
+        [Fact]
+        public void A_launch_passes_the_human_check_takes_the_zone_and_shares_the_capture()
+        {
+            var player = SignedIn(app);
+            var launch = SelectZone(host, EmptyZone);
+            Assert.Equal(FormationReadyStatusEnum.Ready, host.OnMain(() => launch.SelectedFormationReadyState));
+            var formation = host.OnMain(() => launch.SelectedToLaunch.CurrentFormationId);
+
+            // The first launch after sign-in gets the human check: four hints, four choices.
+            TapLaunch(host);
+            Assert.True(Shows(host, "LaunchVerificationView"));
+            var pictures = player.HumanCheckPictures.ToArray();
+            Assert.Contains("image=" + pictures[0], Section(host.Screen, "LaunchVerificationView"));
+
+            // A wrong order (the choices' own, as the choice buttons hand them over) is refused with
+            // the server's message; the same pictures stay for a new try.
+            host.OnMain(() =>
+            {
+                for (var choice = 0; choice < 4; choice++)
+                {
+                    launch.TapVerificationChoice(choice);
+                }
+            });
+            Assert.True(host.WaitUntil(() => launch.ShowVerificationMessage, 5000));
+            Assert.Contains("\"That was not the order shown. Try again.\"", Section(host.Screen, "LaunchVerificationView"));
+            Assert.Equal(-1, host.OnMain(() => launch.TapSequence));
+            Assert.Equal(pictures, player.HumanCheckPictures);
+            Assert.Equal(0, player.Deployments);
+
+            // The right order sends the launch: the check closes and the battle's result shows.
+            AnswerCheck(host);
+            Assert.True(host.WaitUntil(() => launch.LaunchSuccess, 5000));
+            Assert.False(Shows(host, "LaunchVerificationView"));
+            Assert.True(Shows(host, "LaunchResultView"));
+            var zone = World.Zones[EmptyZone];
+            Assert.Equal(1, player.Deployments);
+            Assert.Equal(player.FactionId, zone.ControlState);
+            Assert.Equal(player.PlayerId, zone.LeaderId);
+            Assert.True(zone.Bots[player.PlayerId].Values.Sum() > 0);
+            Assert.Equal(player.FactionId, host.OnMain(() => launch.LaunchResultZone.ControlState));
+            Assert.Equal(Zennorio.Server.World.Formations.Single(f => f.Id == formation).Bots, World.BotCapacity(player) - (int)player.BotsAfterDeploy);
+
+            // The capture (and the lead) are offered for sharing: the capture's opens the zone's page
+            // on the game's site, signed on with a token of the server's.
+            Assert.Equal(2, Section(host.Screen, "LaunchResultView").Split('\n').Count(line => line.Contains("image=icn_share_circle")));
+            var opened = Android.Content.Context.StartedActivities.Count;
+            host.Tap(Number(host, "LaunchResultView", "image=icn_share_circle"));
+            var page = OpenedSince(opened).Single();
+            Assert.StartsWith(host.ServerAddress, page);
+            Assert.EndsWith(player.SsoToken, page);
+            // The capture's path (NavigationManager.SendSocialMessage), then the zone.
+            Assert.Contains(Uri.EscapeDataString("s-16589" + EmptyZone), page);
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void Short_of_bots_the_player_swipes_in_a_bot_refresh_and_buys_the_next_on_the_launch_page()
+        {
+            var player = SignedIn(app);
+            OnServer(() => EmptyBots(player));
+            var launch = SelectZone(host, EmptyZone);
+
+            // Not enough bots, but a refresh in the inventory: its slider takes the launch button's
+            // place, and a swipe uses it.
+            Assert.Equal(FormationReadyStatusEnum.NeedBotsUseRefresh, host.OnMain(() => launch.SelectedFormationReadyState));
+            Assert.DoesNotContain("image=btn_launchs", Section(host.Screen, "LaunchPanel"));
+            host.Swipe(Number(host, "LaunchPanel", "image=icn_ord_bots"), 5, 10, 600, 10);
+            Assert.True(host.WaitUntil(() => launch.SelectedFormationReadyState == FormationReadyStatusEnum.Ready, 5000));
+            Assert.Equal(0, player.Inventory[(int)ConsumableEnum.BotRefresh]);
+            Assert.Equal(World.BotCapacity(player), (int)World.CurrentBots(player));
+            Assert.Contains("image=btn_launchs", Section(host.Screen, "LaunchPanel"));
+
+            // Short again with none left: the page says so, and the formation's info sells one.
+            OnServer(() => EmptyBots(player));
+            host.OnMain(() => AppContext.Api.ProfileClient.GetRootHud());
+            Assert.True(host.WaitUntil(() => launch.SelectedFormationReadyState == FormationReadyStatusEnum.NeedBots, 5000));
+            Assert.Contains("\"" + Text(host, s => s.Text147) + "\"", Section(host.Screen, "LaunchPanel"));
+            var qredits = player.Qredits;
+            host.Tap(Number(host, "FormationLaunchView", "image=btn_tab_info"));
+            host.Tap(Number(host, "FormationLaunchView", "image=icn_ord_bots"));
+            Assert.True(host.WaitUntil(() => launch.SelectedFormationReadyState == FormationReadyStatusEnum.NeedBotsUseRefresh, 5000));
+            Assert.Equal(1, player.Inventory[(int)ConsumableEnum.BotRefresh]);
+            Assert.Equal(qredits - Zennorio.Server.World.Consumables.Single(c => c.Id == ConsumableEnum.BotRefresh).Qredits, player.Qredits);
+            Assert.Contains("image=icn_ord_bots", Section(host.Screen, "SwipeSlider"));
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void A_player_on_a_temporary_password_is_sent_to_change_it_before_launching()
+        {
+            var player = SignedIn(app);
+            OnServer(() => player.MustChangePassword = true);
+            var launch = SelectZone(host, EmptyZone);
+
+            // The server refuses the launch, with its message.
+            TapLaunch(host);
+            Assert.True(host.WaitUntil(() => launch.MustChangePasswordBeforeLaunch, 5000));
+            Assert.Contains("Change your password before launching.", Section(host.Screen, "OverlayHost"));
+            Assert.Equal(0, player.Deployments);
+
+            // The next tap opens the password page, whose link opens the web page to change it.
+            TapLaunch(host);
+            Assert.Contains("\"" + AccountSteps.Password + "\"", Section(host.Screen, "PasswordResetView"));
+            var opened = Android.Content.Context.StartedActivities.Count;
+            host.Tap(Number(host, "PasswordResetView", "\"" + Text(host, s => s.Text97) + "\""));
+            var page = OpenedSince(opened).Single();
+            Assert.StartsWith(host.ServerAddress, page);
+            Assert.EndsWith(player.SsoToken, page);
+            Assert.False(Shows(host, "PasswordResetView"));
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void Out_of_range_no_launch_is_offered_and_one_the_server_refuses_shows_its_reason()
+        {
+            // Standing some fourteen miles north of the zone: the first formations reach ten.
+            var player = SignedIn(app, north: 0.2);
+            OnServer(() => player.LaunchesUntilHumanCheck = 5);
+            var launch = SelectZone(host, EmptyZone);
+            Assert.Equal(FormationReadyStatusEnum.OutOfRange, host.OnMain(() => launch.SelectedFormationReadyState));
+            Assert.True(host.OnMain(() => launch.FormationModels.Where(f => f.IsUnlocked).All(f => f.ReadyState == FormationReadyStatusEnum.OutOfRange)));
+            var page = Section(host.Screen, "LaunchPanel");
+            Assert.Contains("\"" + Text(host, s => s.SettingText037) + "\"", page);
+            Assert.DoesNotContain("image=btn_launchs", page);
+
+            // Moving next to it offers the launch.
+            host.Gps(Zennorio.Server.World.OriginLatitude, Zennorio.Server.World.OriginLongitude);
+            Assert.True(host.WaitUntil(() => launch.IsLaunchPossible, 5000));
+            Assert.Contains("image=btn_launchs", Section(host.Screen, "LaunchPanel"));
+
+            // The energy is spent elsewhere before the app hears of it: the server refuses the
+            // launch with its reason, and no result comes.
+            OnServer(() => player.EnergyAfterDeploy = 0);
+            TapLaunch(host);
+            Assert.True(host.WaitUntil(() => Section(host.Screen, "OverlayHost").Contains("\"Not enough energy.\""), 5000));
+            Assert.False(host.OnMain(() => launch.LaunchSuccess));
+            Assert.Null(host.OnMain(() => launch.LaunchResult));
+            Assert.Equal(0, player.Deployments);
+            Assert.Empty(host.Crashes);
+        }
+
+        private static void EmptyBots(Zennorio.Server.Account player)
+        {
+            player.BotsAfterDeploy = 0;
+            player.LastDeployUtc = DateTime.UtcNow;
+        }
+    }
+}
