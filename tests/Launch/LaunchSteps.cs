@@ -74,13 +74,15 @@ namespace Zennorio.Tests.Launch
 
         /// <summary>
         /// Answers the launch verification as a player does: taps the choice pictures in the order
-        /// of the hint pictures above them, or in the given order of the hints (0-3).
+        /// of the hint pictures above them, or in the given order of the hints (0-3). A picture is
+        /// known by its address without the query: CachedImageView stamps each address it sets
+        /// with the time, so a hint and its choice can differ there.
         /// </summary>
         internal static void AnswerCheck(DeviceHost host, params int[] order)
         {
             var view = Section(host.Screen, "LaunchVerificationView").Split('\n');
             var hints = view.Where((line, i) => line.Contains("image=http") && !view[i - 1].Contains("ActionButton"))
-                .Select(line => Regex.Match(line, "image=(\\S+)").Groups[1].Value).ToArray();
+                .Select(line => Regex.Match(line, "image=([^?\\s]+)").Groups[1].Value).ToArray();
             Assert.Equal(4, hints.Length);
             foreach (var hint in order.Length == 0 ? hints : order.Select(i => hints[i]))
             {
