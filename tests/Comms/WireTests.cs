@@ -110,6 +110,41 @@ namespace Zennorio.Tests.Comms
         }
 
         [Fact]
+        public void Each_inbox_row_shows_the_time_of_a_dispatch_of_today_and_the_date_of_an_older_one()
+        {
+            var me = CommsSteps.SignIn(host, 1);
+            var from = CommsSteps.NewPlayer(1);
+            // Sent (in local time) today at a one- and a two-digit hour, and on older days with a
+            // one- and a two-digit day and month: the row shows "h:mm" for today, else "d/M/yyyy".
+            var sent = new (string Body, DateTime Local, string Shown)[]
+            {
+                ("Dawn patrol", DateTime.Today.AddHours(9).AddMinutes(5), "9:05"),
+                ("Noon patrol", DateTime.Today.AddHours(12).AddMinutes(30), "12:30"),
+                ("Spring orders", new DateTime(2025, 3, 5, 9, 5, 0, DateTimeKind.Local), "5/3/2025"),
+                ("Winter orders", new DateTime(2024, 11, 15, 21, 40, 0, DateTimeKind.Local), "15/11/2024"),
+            };
+            lock (World.Sync)
+            {
+                foreach (var (body, local, _) in sent)
+                {
+                    World.SendDispatch(from, me, MessageCategoryEnum.PlayerToPlayer, body).SentUtc = local.ToUniversalTime();
+                }
+            }
+            CommsSteps.OpenComCenter(host);
+            CommsSteps.OpenWire(host);
+
+            // In each row the date label comes just before the body's.
+            var inbox = CommsSteps.Section(host.Screen, "DispatchesPage").Split('\n');
+            foreach (var (body, _, shown) in sent)
+            {
+                var at = Array.FindIndex(inbox, line => line.EndsWith("ThemedLabel \"" + body + "\"", StringComparison.Ordinal));
+                Assert.EndsWith("ThemedLabel \"" + shown + "\"", inbox[at - 1]);
+            }
+            CommsSteps.CloseComCenter(host);
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
         public void Dispatches_are_deleted_one_at_a_time_or_by_selection()
         {
             var me = CommsSteps.SignIn(host, 1);

@@ -110,13 +110,13 @@ namespace Zennorio.Client.Models.Svc
                     var fullTime = dt.ToString("h:mm d/M/yyyy",
                         CultureInfo.InvariantCulture);
 
-                    return fullTime.Substring(11, (fullTime.Length-4-11));
+                    return fullTime.Split(' ')[0];
                 }
 
                 dt = SentDateUTC;
                 dt = dt.ToLocalTime();
                 return dt.ToString("h:mm d/M/yyyy",
-                    CultureInfo.InvariantCulture).Substring(0, 10);
+                    CultureInfo.InvariantCulture).Split(' ')[1];
             }
         }
         
