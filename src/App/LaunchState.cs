@@ -139,9 +139,10 @@ namespace App
 				model.IsSelected = model == formation;
 			}
 
-			this.SelectedToLaunch = formation;
+			this.selectedToLaunch = formation;
 			this.LaunchEnabled = this.ForcedToLaunchSelected;
 			this.RefreshReadyState();
+			this.RaisePropertyChanged(() => this.SelectedToLaunch);
 		}
 
 		/// <summary>
@@ -449,8 +450,8 @@ namespace App
 
 		/// <summary>
 		/// A reply asking for the human check opens the verification; any other failure shows its
-		/// statuses. On success the verification closes, and the result and the zone after the
-		/// battle are published before LaunchSuccess.
+		/// statuses. On success the verification closes, the result and the zone after the battle
+		/// are published before LaunchSuccess, and the HUD counts the result for a scope reset.
 		/// </summary>
 		private void OnLaunchResponse(LaunchResponse response)
 		{
@@ -491,6 +492,7 @@ namespace App
 			}
 
 			this.LaunchSuccess = true;
+			AppContext.GameState.Hud.CheckScopeRefresh(0);
 		}
 
 		/// <summary>

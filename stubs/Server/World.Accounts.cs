@@ -363,6 +363,7 @@ namespace Zennorio.Server
                 EnergyPerSecond = (decimal)EnergyPerSecond,
                 EnergyCountAfterLastDeployment = (int)account.EnergyAfterDeploy,
                 LastDeployTimeUTC = Wire.Utc(account.LastDeployUtc),
+                HeatLevel = (decimal)account.HeatLevel,
                 ServerTimeUTC = Wire.Utc(now),
                 NewPersonalMessageCount = Dispatches.Count(m => m.ToId == account.PlayerId && !m.Deleted && m.SentUtc > account.InboxReadUtc),
                 DeployCountTodayUtc = account.DeployDayUtc == now.Date ? account.DeploymentsToday : 0,

@@ -49,6 +49,8 @@ namespace Zennorio.Server
         public int QreditsHarvested;
         public int MemorialLaunches;
         public bool RecentPurchase;
+        /// <summary>The player's heat (0 to 1), as the HUD reports it.</summary>
+        public double HeatLevel;
         public readonly MissionSlot[] Missions = { new MissionSlot(), new MissionSlot(), new MissionSlot() };
         /// <summary>The launch human check: due after sign-in and every few launches.</summary>
         public int LaunchesUntilHumanCheck;

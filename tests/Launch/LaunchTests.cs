@@ -166,6 +166,31 @@ namespace Zennorio.Tests.Launch
             Assert.Empty(host.Crashes);
         }
 
+        [Fact]
+        public void A_formation_that_needs_ordnance_shows_its_packs_on_the_launch_page_and_one_buys_it()
+        {
+            var player = SignedIn(app);
+            OnServer(() => player.Xp = Zennorio.Server.World.XpForLevel(4));
+            host.OnMain(() => AppContext.Api.ProfileClient.GetRootHud());
+            Assert.True(host.WaitUntil(() => AppContext.GameState.Hud.CurrentLevel == 4, 5000));
+            var launch = SelectZone(host, EmptyZone);
+
+            // The chevrons turn to the Absorber, whose info shows the Absorber's packs.
+            for (var turns = 0; turns < 9 && host.OnMain(() => launch.SelectedToLaunch.FormationFamily) != FormationFamilyEnum.Absorber; turns++)
+            {
+                host.Tap(Number(host, "FormationLaunchView", "image=icn_chev_lg"));
+            }
+            host.Tap(Number(host, "FormationLaunchView", "image=btn_tab_info"));
+            Assert.Contains("image=icn_ord_absorb", Section(host.Screen, "ConsumablePanel"));
+
+            // The first pack buys one.
+            var qredits = player.Qredits;
+            host.Tap(Number(host, "ConsumablePanel", "ActionButton"));
+            Assert.True(host.WaitUntil(() => player.Inventory.TryGetValue((int)ConsumableEnum.Absorber, out var count) && count == 1, 5000));
+            Assert.Equal(qredits - Zennorio.Server.World.Consumables.Single(c => c.Id == ConsumableEnum.Absorber).Qredits, player.Qredits);
+            Assert.Empty(host.Crashes);
+        }
+
         private static void EmptyBots(Zennorio.Server.Account player)
         {
             player.BotsAfterDeploy = 0;

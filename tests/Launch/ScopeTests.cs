@@ -84,8 +84,8 @@ namespace Zennorio.Tests.Launch
             Assert.True(host.WaitUntil(() => hud.CurrentLevel == 25, 5000));
             Assert.False(Shows(host, "HudOverlay"));
 
-            // A hot scope at level 25 is reset (PlayerState.CheckScopeRefresh has no caller in the
-            // app; this is the reset it schedules): the notice comes up with its countdown.
+            // A hot scope at level 25 is reset (the reset PlayerState.CheckScopeRefresh schedules,
+            // as after a launch result): the notice comes up with its countdown.
             Assert.True(host.OnMain(() =>
             {
                 hud.HeatLevel = 0.6;
@@ -100,6 +100,31 @@ namespace Zennorio.Tests.Launch
             // Swiping the player's choice (not the robot's) closes it.
             host.Swipe(Number(host, "HudOverlay", "image=icn_profile_neg"), 5, 10, 400, 10);
             Assert.True(host.WaitUntil(() => !Shows(host, "HudOverlay"), 3000));
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void A_launch_by_a_hot_player_at_level_25_brings_up_the_scope_reset_notice()
+        {
+            var player = SignedIn(app);
+            OnServer(() =>
+            {
+                player.Xp = Zennorio.Server.World.XpForLevel(25);
+                player.HeatLevel = 0.6;
+                player.LaunchesUntilHumanCheck = 5;
+            });
+            host.OnMain(() => AppContext.Api.ProfileClient.GetRootHud());
+            var hud = host.OnMain(() => AppContext.GameState.Hud);
+            Assert.True(host.WaitUntil(() => hud.CurrentLevel == 25 && hud.HeatLevel == 0.6, 5000));
+            var launch = SelectZone(host, EmptyZone);
+            Assert.False(Shows(host, "HudOverlay"));
+
+            // The launch result is counted for the scope check, which resets the hot scope: the
+            // notice comes up over the result.
+            TapLaunch(host);
+            Assert.True(host.WaitUntil(() => launch.LaunchSuccess, 5000));
+            Assert.True(host.WaitUntil(() => Shows(host, "HudOverlay"), 3000));
+            Assert.True(Shows(host, "LaunchResultView"));
             Assert.Empty(host.Crashes);
         }
 
