@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -21,6 +22,8 @@ namespace Zennorio.Tests
     {
         private readonly string data = Path.Combine(Path.GetTempPath(), "zennorio-test-" + Guid.NewGuid().ToString("N"));
 
+        private readonly List<DeviceHost> closed = new List<DeviceHost>();
+
         public RunningApp(bool start = true)
         {
             Host = new DeviceHost(new DeviceOptions { DataDir = data, ServerAddress = FreeAddress() });
@@ -30,7 +33,7 @@ namespace Zennorio.Tests
             }
         }
 
-        public DeviceHost Host { get; }
+        public DeviceHost Host { get; private set; }
 
         /// <summary>
         /// Starts the app as a fresh process would find it. The app keeps its screen view models
@@ -48,9 +51,22 @@ namespace Zennorio.Tests
             Host.Start();
         }
 
+        /// <summary>
+        /// Closes the app and starts it again on the same device: the same data folder and the same
+        /// game server (the first host keeps it running until Dispose).
+        /// </summary>
+        public void Restart()
+        {
+            Host.Stop();
+            closed.Add(Host);
+            Host = new DeviceHost(new DeviceOptions { DataDir = data, ServerAddress = Host.ServerAddress, StartServer = false });
+            Start();
+        }
+
         public void Dispose()
         {
             Host.Dispose();
+            closed.ForEach(host => host.Dispose());
             if (Directory.Exists(data))
             {
                 Directory.Delete(data, true);

@@ -1154,7 +1154,7 @@ namespace App
                     global::App.AppContext.Services.Animations.Scale = 0.0;
                 }
                 global::App.AppContext.Services.Animations.Stop();
-                this.settings.SoundVolume = 0f;
+                this.settings.SoundVolume = (float)global::App.AppContext.Services.Animations.Scale;
                 global::App.AppContext.Services.Profile.ClearFormations();
             }
         }
@@ -1178,7 +1178,7 @@ namespace App
                     global::App.AppContext.Services.Animations.Speed = 0.0;
                 }
                 global::App.AppContext.Services.Animations.Stop();
-                this.settings.MusicVolume = 0f;
+                this.settings.MusicVolume = (float)global::App.AppContext.Services.Animations.Speed;
                 global::App.AppContext.Services.Profile.ClearFormations();
             }
         }

@@ -127,7 +127,7 @@ namespace App
         public void Initialize(Android.Content.Context ctx, float musicLevel, float effectsLevel)
         {
             context = ctx;
-            effectsVolume = effectsLevel;
+            Scale = effectsLevel;
             musicVolume = musicLevel;
             soundPool = new SoundPool(2, Android.Media.Stream.Music, 0);
             // Load is asynchronous; playing an id before its load completes can be silent.

@@ -359,8 +359,8 @@ namespace App
             {
                 AppContext.Services.Animations.Flash();
                 this.UpdateStatusText();
-                // The tutorial only moves on when it is still on the Home page.
-                if (AppContext.GameState.Overlay.CurrentTutorialPage == NavPages.Home)
+                // The tutorial only moves on when no page has set it yet (Unknown, as after sign-in).
+                if (AppContext.GameState.Overlay.CurrentTutorialPage == NavPages.Unknown)
                     AppServices.Tutorials.ShowPageOverlay(NavPages.MapBattle);
                 if (Xamarin.Forms.Device.RuntimePlatform == StringTable.GetString(30478))
                     SafeTaskRunner.FireAndForget(new Func<Task>(VerificationAsync), StringTable.GetString(30470), LogSeverityEnum.Information);

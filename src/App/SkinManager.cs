@@ -177,7 +177,7 @@ namespace App
                 AppContext.Services.Tutorial.SkinDefinition = null;
                 AppContext.Services.Profile.Settings.SelectedSkin = null;
 
-                AppContext.Services.Profile.Reset();
+                AppContext.Services.Profile.ClearFormations();
             }
 
             await AppContext.Services.Tutorial.ClearCachedSkinsAsync();
