@@ -159,6 +159,7 @@ namespace App
             // Navigation history is cleared here, so after login Back cannot return to screens
             // shown before it.
             AppContext.Services.Navigation.ClearHistory();
+            AppContext.Services.Theme.MarkStaleIfOld();
             this.addPinButton.Text = SettingsStore.Instance.Setting36Text3.ToUpper();
             // When TlsLevel is 1 the button label set just above is replaced with an empty string.
             if (ApiClientBase.TlsLevel == 1)

@@ -84,7 +84,7 @@ namespace App
 				);
 
 			var cell = new DataTemplate(typeof(TextCell));
-			cell.SetBinding(TextCell.TextProperty, "Caption");
+			cell.SetBinding(TextCell.TextProperty, "Display");
 			cell.SetValue(TextCell.TextColorProperty, SkinColorPalette.GetSkinColor(SkinColors.Foreground1));
 
 			this._lv = new ListView

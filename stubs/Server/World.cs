@@ -210,8 +210,8 @@ namespace Zennorio.Server
         private void Seed()
         {
             Countries[1] = "United Kingdom";
-            Regions[10] = "London";
-            Regions[11] = "Surrey";
+            Regions[6] = "London";
+            Regions[7] = "Surrey";
 
             // A 3 by 3 grid of zones about two miles apart around the origin, and two further out.
             string[] names = { "Regent's Park", "Camden", "Islington", "Paddington", "Westminster", "City", "Chelsea", "Lambeth", "Southwark" };
@@ -220,12 +220,12 @@ namespace Zennorio.Server
             {
                 for (int column = 0; column < 3; column++)
                 {
-                    AddZone(id, names[id - 1001], 10, OriginLatitude + (1 - row) * 0.03, OriginLongitude + (column - 1) * 0.045);
+                    AddZone(id, names[id - 1001], 6, OriginLatitude + (1 - row) * 0.03, OriginLongitude + (column - 1) * 0.045);
                     id++;
                 }
             }
-            AddZone(1010, "Richmond", 11, 51.4613, -0.3037);
-            WorldZone atlantis = AddZone(1011, "Atlantis Deep", 11, 51.3700, -0.2100);
+            AddZone(1010, "Richmond", 7, 51.4613, -0.3037);
+            WorldZone atlantis = AddZone(1011, "Atlantis Deep", 7, 51.3700, -0.2100);
             atlantis.IsAtlantis = true;
 
             Account orrin = AddComputerPlayer("Orrin", 1, 12);

@@ -248,6 +248,50 @@ namespace Zennorio.Tests.Map
             Assert.Empty(host.Crashes.Skip(crashes));
         }
 
+        [Fact]
+        public void The_zone_list_sorted_by_distance_lists_the_zones_nearest_first_from_the_players_position()
+        {
+            // The player stands in Southwark: the distance button lists the pinned zones from there
+            // outwards, by their distance in whole miles.
+            WorldZone southwark = Game.Zones[1009];
+            host.Gps(southwark.Latitude, southwark.Longitude);
+            host.Tap(Down(host, "image=btn_zones"));
+            host.Tap(Up(host, "image=icn_zonelists", "ZonePanel"));
+            host.Tap(Down(host, "\"" + global::App.SettingsStore.Instance.Setting60Value3 + "\"", "ZoneListGrid"));
+            var miles = Regex.Matches(Section(host, "ZoneListGrid"), "ThemedLabel \"[^\"]* From (.+) In (London|Surrey)\"")
+                .Select(m => Game.Zones.Values.Single(z => z.Name == m.Groups[1].Value))
+                .Select(z => Convert.ToInt32(global::App.GeoDistance.GetDistance(new global::App.Vector2D { X = z.Latitude, Y = z.Longitude }, new global::App.Vector2D { X = southwark.Latitude, Y = southwark.Longitude }, global::App.ImportMode.Merge)))
+                .ToList();
+            var pinned = Markers(host).Count;
+
+            // Back to the name order the other tests read, and to the origin.
+            host.Tap(Down(host, "\"" + global::App.SettingsStore.Instance.Value38.ToUpper() + "\"", "ZoneListGrid"));
+            host.Gps(World.OriginLatitude, World.OriginLongitude);
+            Assert.Equal(pinned, miles.Count);
+            Assert.Equal(0, miles[0]);
+            Assert.Equal(miles.OrderBy(m => m), miles);
+            Assert.Empty(host.Crashes.Skip(crashes));
+        }
+
+        [Fact]
+        public void The_zone_search_region_picker_lists_the_regions_by_name_and_a_search_finds_the_zones_of_the_region_picked()
+        {
+            // The region label shows the region of the zone on the map; its picker lists the
+            // catalog's regions by name, and Surrey's finds Richmond.
+            WorldZone richmond = Game.Zones[1010];
+            host.Tap(Down(host, "image=btn_zones"));
+            host.Tap(Up(host, "image=icn_menu_searchs", "ZonePanel"));
+            var (here, surrey) = host.OnMain(() => (AppContext.GameState.ZoneSearch.SelectedRegionListItem.Display, AppContext.GameState.ZoneSearch.RegionList.Single(r => r.Num == richmond.RegionId).Display));
+            host.Tap(Down(host, "\"" + here + "\"", "ZoneSearchPage"));
+            host.Tap(Down(host, "\"" + surrey + "\"", "SelectionLayout"));
+            Search("mond", "Richmond In Surrey");
+
+            // Back to the region of the zone on the map, which the other tests search in.
+            host.Tap(Down(host, "\"" + surrey + "\"", "ZoneSearchPage"));
+            host.Tap(Down(host, "\"" + here + "\"", "SelectionLayout"));
+            Assert.Empty(host.Crashes.Skip(crashes));
+        }
+
         /// <summary>Types the text into the zone search (done sends it); the zones found are listed.</summary>
         private void Search(string text, params string[] found)
         {

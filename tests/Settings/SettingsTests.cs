@@ -91,7 +91,7 @@ namespace Zennorio.Tests.Settings
             app.TapAfter("SettingsPage", Quoted(current.Description));
             var rows = app.Overlays.Split('\n').Where(line => line.TrimStart().StartsWith("Row #", StringComparison.Ordinal)).ToArray();
             Assert.Equal(options.Count, rows.Length);
-            Host.Tap(int.Parse(rows[choice].Trim().Substring("Row #".Length)));
+            Host.Tap(int.Parse(rows[choice].Trim().Substring("Row #".Length).Split(' ')[0]));
 
             // The choice is kept on the device, sent to the server, shown on the button, and confirmed.
             Assert.DoesNotContain("SelectionLayout", app.Overlays);

@@ -257,8 +257,8 @@ namespace Zennorio.Client.Models.Svc
         public double SwarmBarPercent => MaxFactionCount > 0 ? SwarmCount / Convert.ToDouble(MaxFactionCount) : 0;
         public double FacelessBarPercent => MaxFactionCount > 0 ? FacelessCount / Convert.ToDouble(MaxFactionCount) : 0;
         /// <summary>
-        /// Returns 999999 when the device position is 0,0 or the flag is off, so those zones sort
-        /// last. Both of these exits leave the cache unset.
+        /// Returns 999999 when the device position is 0,0 or there is no recent location fix, so
+        /// those zones sort last. Both of these exits leave the cache unset.
         /// </summary>
         private int GetDistance()
         {
@@ -268,7 +268,7 @@ namespace Zennorio.Client.Models.Svc
             {
                 return 999999;
             }
-            if (!AppContext.Services.PlayerState.IsComplete)
+            if (!AppContext.Services.PlayerState.IsRunning)
             {
                 return 999999;
             }
