@@ -373,9 +373,9 @@ namespace App
                     SafeTaskRunner.RunSafelyWithCallback(this.SettleExtraPaneAsync, this.OffsetTitleBar);
                     break;
             }
-            // The index is set to 6 whatever stage started, so a later backwards step decrements
-            // to 5 and replays the final stage.
-            this.stepIndex = 6;
+            // The index is set to 5 whatever stage started, so the next tap runs the last step
+            // (the ready check, then the faction card), as the sixth tap does.
+            this.stepIndex = 5;
             // Runs CollapseAsync, with RestoreAsync passed as the fallback to the runner.
             SafeTaskRunner.RunSafelyWithFallback(this.CollapseAsync, this.RestoreAsync);
             // The flag is cleared as soon as the animations are started, not when they finish,

@@ -291,7 +291,12 @@ namespace App
                     // The tip is set before ErrorText, so the tip is already in place when
                     // ShowLoginFailedErrors is raised.
                     TipOfTheDay = SettingsStore.Instance.Setting44Text3;
-                    ErrorText = errors;
+                    // A banned sign-in comes back with no statuses: its message is the error text
+                    // already (ResetSession), so it is kept.
+                    if (!string.IsNullOrEmpty(errors))
+                    {
+                        ErrorText = errors;
+                    }
                     IsAuthenticating = false;
                 }
                 return;

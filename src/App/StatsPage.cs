@@ -20,14 +20,13 @@ namespace App
 
         public StatsPage()
         {
+            // Made before LoadAsync, so a Message set with the constructor reaches it.
+            this.messageLabel = LabelFactory.CreateNamedLabel(StringTable.GetString(19251), NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             // The task is not awaited, so the constructor returns before any content exists and
             // exceptions outside the try block go unobserved.
             this.LoadAsync();
         }
 
-        /// <summary>
-        /// Until LoadAsync creates messageLabel, setting Message throws a NullReferenceException.
-        /// </summary>
         public string Message
         {
             set
@@ -101,7 +100,6 @@ namespace App
 
             // Built with Start alignment and then recentred horizontally; the 30-unit top margin
             // separates it from the texts above.
-            this.messageLabel = LabelFactory.CreateNamedLabel(StringTable.GetString(19251), NamedSize.Default, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             this.messageLabel.HorizontalTextAlignment = TextAlignment.Center;
             this.messageLabel.Margin = new Thickness(0, 30, 0, 0);
             stack.Children.Add(this.messageLabel);

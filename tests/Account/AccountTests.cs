@@ -209,6 +209,100 @@ namespace Zennorio.Tests.Account
             Assert.Empty(host.Crashes);
         }
 
+        [Fact]
+        public void The_tours_skip_leads_on_to_the_faction_card()
+        {
+            AnimationsOff();
+            host.Tap(Number("AnimatedGrid", Text(s => s.Setting56Text3.ToUpper())));
+
+            // After the first step, the skip (the next button) shows the steps' end; the next tap
+            // goes on to the faction card, as the sixth tap does.
+            host.Tap(Number("AnimatedGrid", "ContentView #"));
+            host.Tap(Number("AnimatedGrid", "image=btn_nexts"));
+            host.Tap(Number("AnimatedGrid", "ContentView #"));
+            var card = Text(s => s.ConfigValue602.ToUpper());
+            Assert.True(host.WaitUntil(() => host.Screen.Contains("\"" + card + "\""), 5000), host.Screen);
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void A_banned_sign_in_keeps_the_servers_message_and_the_overlays_buttons()
+        {
+            // Signed out by a failed sign-in at a resume (the password was changed elsewhere), with
+            // the account still stored.
+            var account = World.FindAccount(AccountSteps.SignIn(app));
+            account.Password = "changed9";
+            SleepAndResumeAfterTheRefreshPause(DateTime.UtcNow);
+            Assert.True(host.WaitUntil(() => !AppContext.GameState.Hud.IsAuthenticated && !AppContext.GameState.Login.IsAuthenticating, 10000));
+
+            // The account is banned (its password back); the sign-in overlay's retry (what its
+            // button runs) signs in again and the server refuses it as banned. Once the sign-in has
+            // given up, after its retry pause, the overlay keeps the server's message and its buttons.
+            var failures = host.OnMain(() => AppContext.GameState.Login.LoginRetryCount);
+            host.OnMain(() =>
+            {
+                account.Password = AccountSteps.Password;
+                account.Banned = true;
+                AppContext.GameState.Login.ErrorText = null;
+                NavigationManager.CurrentSession.Restart(true);
+            });
+            Assert.True(host.WaitUntil(() => AppContext.GameState.Login.LoginRetryCount > failures && !AppContext.GameState.Login.IsAuthenticating, 15000));
+            Assert.Equal("This account is banned.", host.OnMain(() => AppContext.GameState.Login.ErrorText));
+            var overlay = Section(host.Screen, "LoginPage");
+            Assert.Contains("\"This account is banned.\"", overlay);
+            Assert.Contains("\"" + Text(s => s.Setting41Text3) + "\"", overlay);
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void The_debug_panels_switch_server_stores_the_target_and_restarts_the_sign_in()
+        {
+            AccountSteps.SignIn(app);
+            // A few seconds after the sign-in the map offers the intro; back closes it.
+            var intro = "\"" + Text(s => s.ConfigValue33) + "\"";
+            Assert.True(host.WaitUntil(() => host.Screen.Contains(intro), 8000));
+            host.Back();
+            Assert.DoesNotContain("TutorialOverlay", host.Screen);
+
+            // The settings page; its version's four parts tapped in the sequence build 0 picks
+            // (1 4 2 1 3 1 3 4) show the debug button, which opens the debug panel.
+            host.Tap(host.Find("image=icn_menu_settingss"));
+            var parts = Regex.Matches(Section(host.Screen, "SettingsPage"), "ThemedLabel #(\\d+) \"s-24787")
+                .Select(match => int.Parse(match.Groups[1].Value)).ToArray();
+            foreach (var part in new[] { 1, 4, 2, 1, 3, 1, 3, 4 })
+            {
+                host.Tap(parts[part - 1]);
+            }
+            host.Tap(Number("SettingsPage", Text(s => s.ConfigValue372.ToUpper())));
+            try
+            {
+                // Action 3: target 3 is stored and the map restarts, which signs in again.
+                var before = DateTime.UtcNow;
+                host.Tap(host.Find("\"" + Text(s => s.ConfigValue402) + "\""));
+                Assert.True(host.WaitUntil(() => AppContext.GameState.Hud.LastLoginDateUtc >= before && !AppContext.GameState.Login.IsAuthenticating, 5000));
+                Assert.Equal(3, host.OnMain(() => AppContext.Services.Profile.Settings.ServerTargetOverride));
+                Assert.True(host.OnMain(() => AppContext.GameState.Hud.IsAuthenticated));
+                // Signed in again, the map offers the intro again a few seconds later.
+                Assert.True(host.WaitUntil(() => host.Screen.Contains(intro), 8000));
+                Assert.Empty(host.Crashes);
+            }
+            finally
+            {
+                // The target is static: the next test's app starts at the default one again.
+                host.OnMain(() => ApiClientBase.TlsLevel = 1);
+            }
+        }
+
+        [Fact]
+        public void The_block_page_shows_its_message()
+        {
+            // This device is never blocked: the page is built as App2's block branch builds it
+            // (s-7292 is the token of its message, StringTable.GetString(7292)).
+            host.OnMain(() => Xamarin.Forms.Application.Current.MainPage = new StatsPage { Message = "s-7292" });
+            Assert.True(host.WaitUntil(() => host.Screen.Contains("\"s-7292\""), 5000), host.Screen);
+            Assert.Empty(host.Crashes);
+        }
+
         /// <summary>
         /// Turns animations off (the settings page's switch). The tour's last card waits on
         /// ScrollView.ScrollToAsync, which the platform stand-in never finishes; with animations off
