@@ -11,6 +11,10 @@
 // fixed by the order of posting and the due times, which keeps a text-screen host and tests
 // deterministic. The main thread's SynchronizationContext posts to the same queue, so an await on
 // the main thread resumes there, as on Android.
+// A process ends with its main thread, and so does the work it left scheduled: each message keeps the
+// main thread its work started from (flowed with the ExecutionContext through tasks, continuations,
+// timers and thread-pool work; an await's continuation keeps the thread that awaited), and one from an
+// earlier main thread (an app closed before a new start in the same host process) is dropped unrun.
 //
 // System services: the app names them by hidden strings (tokens it passes to GetSystemService), which
 // this stand-in cannot read. So each system-service type here is an interface, and the device's one
@@ -119,8 +123,9 @@ namespace Android.OS
     public sealed class Looper : Java.Lang.Object
     {
         private static readonly Looper main = new Looper();
+        private static readonly AsyncLocal<Thread> origin = new AsyncLocal<Thread>();
         private readonly object gate = new object();
-        private readonly List<(long Due, Action Action)> queue = new List<(long, Action)>();
+        private readonly List<(long Due, Action Action, Thread From)> queue = new List<(long, Action, Thread)>();
         private readonly AutoResetEvent posted = new AutoResetEvent(false);
         private Thread thread;
 
@@ -135,7 +140,8 @@ namespace Android.OS
 
         /// <summary>
         /// Host: makes the calling thread the main thread. Preparing again from another thread moves the
-        /// main thread there (a new start of the host, or another test); queued messages stay queued.
+        /// main thread there (a new start of the host, or another test); the earlier main thread's work
+        /// is then dropped (see the top of this file).
         /// </summary>
         public static void PrepareMainLooper()
         {
@@ -143,15 +149,16 @@ namespace Android.OS
             {
                 main.thread = Thread.CurrentThread;
             }
-            SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext(main));
+            origin.Value = Thread.CurrentThread;
+            SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext(main, Thread.CurrentThread));
         }
 
         public bool IsCurrentThread => thread == Thread.CurrentThread;
 
         internal static long Now => Environment.TickCount64;
 
-        /// <summary>Queues the action after those due no later than it.</summary>
-        internal void Post(Action action, long delayMillis)
+        /// <summary>Queues the action after those due no later than it, for the main thread the posting work started from.</summary>
+        internal void Post(Action action, long delayMillis, Thread from = null)
         {
             if (action == null)
             {
@@ -161,7 +168,7 @@ namespace Android.OS
             {
                 var due = Now + Math.Max(0, delayMillis);
                 var index = queue.FindIndex(m => m.Due > due);
-                queue.Insert(index < 0 ? queue.Count : index, (due, action));
+                queue.Insert(index < 0 ? queue.Count : index, (due, action, from ?? origin.Value));
             }
             posted.Set();
         }
@@ -170,13 +177,16 @@ namespace Android.OS
         {
             lock (gate)
             {
-                if (queue.Count == 0 || queue[0].Due > Now)
+                while (queue.Count > 0 && queue[0].Due <= Now)
                 {
-                    return null;
+                    var (_, action, from) = queue[0];
+                    queue.RemoveAt(0);
+                    if (from == null || from == thread)
+                    {
+                        return action;
+                    }
                 }
-                var action = queue[0].Action;
-                queue.RemoveAt(0);
-                return action;
+                return null;
             }
         }
 
@@ -271,13 +281,15 @@ namespace Android.OS
     internal sealed class LooperSynchronizationContext : SynchronizationContext
     {
         private readonly Looper looper;
+        private readonly Thread thread;
 
-        public LooperSynchronizationContext(Looper looper)
+        public LooperSynchronizationContext(Looper looper, Thread thread)
         {
             this.looper = looper;
+            this.thread = thread;
         }
 
-        public override void Post(SendOrPostCallback d, object state) => looper.Post(() => d(state), 0);
+        public override void Post(SendOrPostCallback d, object state) => looper.Post(() => d(state), 0, thread);
 
         public override SynchronizationContext CreateCopy() => this;
     }

@@ -46,15 +46,9 @@ namespace Zennorio.Tests.Settings
             var sound = Quoted(Text.CacheEntry41Text);
             var music = Quoted(Text.SettingValue70);
 
-            // Music on moves its slider from 0 to 1, which schedules a save in 2 s: it runs before
-            // the switches are tried, so no save is pending when the app closes.
-            app.TapAfter(music, "Switch");
-            app.Host.Wait(3000);
-
-            // Sound and music off and on again: each switch takes its slider's volume.
+            // Sound off and on again, and music on: each switch takes its slider's volume.
             app.TapAfter(sound, "Switch");
             app.TapAfter(sound, "Switch");
-            app.TapAfter(music, "Switch");
             app.TapAfter(music, "Switch");
 
             // After a restart both switches are on, each with its slider's volume.
