@@ -28,9 +28,12 @@ namespace App
 
             this.banner.IsVisible = true;
 
-            // The tap host is added again on every call, even when it was created earlier. It
+            // The tap host is added only when it is not already a child. It
             // spans column 0 to 1 and rows 1 to 3.
-            this.Children.Add(this.contentHost, 0, 1, 1, 3);
+            if (!this.Children.Contains(this.contentHost))
+            {
+                this.Children.Add(this.contentHost, 0, 1, 1, 3);
+            }
 
             // The bottom scroll and its label are only built while pendingText is null. A later
             // call with pendingText still null creates and adds another pair.
