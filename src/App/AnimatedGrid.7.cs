@@ -73,7 +73,9 @@ namespace App
                 this.accentBar.Scale = 1;
 
                 this.hintLabel.TranslationX = 0;
+                this.hintLabel.TranslationY = 0;
                 this.accentBar.TranslationX = 0;
+                this.accentBar.TranslationY = 0;
 
                 this.backdrop.Opacity = 1;
             }
@@ -139,6 +141,7 @@ namespace App
                 this.mainGrid.IsVisible = false;
             }
 
+            this.actionGrid.IsVisible = true;
             await ViewExtensions.FadeTo(this.actionGrid, 1, 250);
 
             this.isBusy = false;
