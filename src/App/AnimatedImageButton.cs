@@ -128,8 +128,9 @@ namespace App
             SafeTaskRunner.RunSafelyWithFallback(new Func<Task>(this.FadeAndRotateAsync), new Func<Task>(this.HidePressImageAsync));
             // The action only runs while enabled, yet a disabled tap still flashes the highlight
             // and plays the other feedback call.
-            if (tappedAction != null && IsButtonEnabled)
-                tappedAction();
+            Action action = Tapped;
+            if (action != null && IsButtonEnabled)
+                action();
         }
 
         public Action Tapped
@@ -140,9 +141,8 @@ namespace App
             }
             set
             {
-                // The action is also kept in a field so OnTapped can call it without reading the
-                // bindable property; a value set through a binding reaches TappedProperty but not
-                // this field.
+                // The action is also kept in a field; OnTapped reads the bindable property, so a
+                // value set through a binding is invoked as well.
                 tappedAction = value;
                 SetValue(TappedProperty, value);
             }
@@ -264,7 +264,8 @@ namespace App
 
         private void SetSpinRotation(double rotation)
         {
-            ((VisualElement) innerImage).Rotation = rotation;
+            if (!rotationActive)
+                ((VisualElement) innerImage).Rotation = rotation;
         }
 
         private bool IsSpinActive()
@@ -281,15 +282,16 @@ namespace App
                 rotationActive = true;
                 Animation animation = new Animation((Action<double>) this.SetRotation, 0.0, 360.0, null, null);
                 // This 3-second turn is committed on innerImage under a different handle than the
-                // idle spin; both write innerImage.Rotation, and it repeats until DisableRotation
-                // clears rotationActive.
+                // idle spin; rotationActive decides which of the two writes innerImage.Rotation,
+                // and the turn repeats until DisableRotation clears it.
                 animation.Commit((IAnimatable) innerImage, StringTable.GetString(23375), 16U, 3000U, Easing.Linear, (Action<double, bool>) null, new Func<bool>(this.IsRotationActive));
             }
         }
 
         private void SetRotation(double rotation)
         {
-            ((VisualElement) innerImage).Rotation = rotation;
+            if (rotationActive)
+                ((VisualElement) innerImage).Rotation = rotation;
         }
 
         private bool IsRotationActive()
