@@ -12,8 +12,8 @@ namespace App
     /// </summary>
     internal class AnimatedTapView : ThemedLabel, IDisposable
     {
-        public static readonly BindableProperty ClickActionProperty = BindableProperty.Create("ClickAction", typeof(Action), typeof(AnimatedTapView), null, BindingMode.OneWay, null, null, null, null, null);
-        public static readonly BindableProperty IsClickEnabledProperty = BindableProperty.Create("AllowClicks", typeof(bool), typeof(AnimatedTapView), false, BindingMode.OneWay, null, null, null, null, null);
+        public static readonly BindableProperty ClickActionProperty = BindableProperty.Create("ClickAction", typeof(Action), typeof(AnimatedTapView), null, BindingMode.OneWay, null, (b, o, n) => ((AnimatedTapView)b).ClickHandler = (Action)n, null, null, null);
+        public static readonly BindableProperty IsClickEnabledProperty = BindableProperty.Create("AllowClicks", typeof(bool), typeof(AnimatedTapView), true, BindingMode.OneWay, null, (b, o, n) => ((AnimatedTapView)b).ClickEnabledFlag = (bool)n, null, null, null);
         protected Action ClickHandler;
         protected bool IsAnimating;
         protected bool ClickEnabledFlag;
@@ -78,8 +78,8 @@ namespace App
         {
             set
             {
-                // The handler reads this field, so only a value assigned through this setter is
-                // invoked.
+                // The handler reads this field, which the property-changed callback also keeps in
+                // step with bound values.
                 this.ClickHandler = value;
                 this.SetValue(ClickActionProperty, value);
             }
@@ -93,8 +93,8 @@ namespace App
         {
             set
             {
-                // The handler reads this field, and the constructor sets it to true although the
-                // property defaults to false.
+                // The handler reads this field, and the constructor sets it to true to match the
+                // property default.
                 this.ClickEnabledFlag = value;
                 this.SetValue(IsClickEnabledProperty, value);
             }
