@@ -252,8 +252,8 @@ namespace App
 					Children.Add(contentView, 0, ColumnDefinitions.Count, 0, RowDefinitions.Count);
 				}
 
-				// BuildBorders and SetupClick run on every Content set. BuildBorders does nothing
-				// once borders exist. SetupClick adds another tap target each time.
+				// BuildBorders and SetupClick run on every Content set. BuildBorders only re-adds
+				// missing lines once borders exist. SetupClick reuses the tap target and puts it on top.
 				BuildBorders();
 				SetupClick();
 			}
@@ -280,6 +280,13 @@ namespace App
 			// A full-cell transparent box placed on top of the other children. It carries the tap
 			// recogniser, so taps land on it and not on the content underneath. Its alpha is kept
 			// just above zero.
+			if (tapTarget != null)
+			{
+				Children.Remove(tapTarget);
+				Children.Add(tapTarget, 0, ColumnDefinitions.Count, 0, RowDefinitions.Count);
+				return;
+			}
+
 			tapTarget = new BoxView
 			{
 				Color = Color.FromRgba(0d, 0d, 0d, 0.001)
@@ -304,6 +311,14 @@ namespace App
 			// existing lines and do not recolour them.
 			if ((Borders?.Count ?? 0) != 0)
 			{
+				foreach (BoxView border in Borders)
+				{
+					if (!Children.Contains(border))
+					{
+						Children.Add(border, 0, ColumnDefinitions.Count, 0, RowDefinitions.Count);
+					}
+				}
+
 				return;
 			}
 
