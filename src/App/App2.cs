@@ -137,7 +137,7 @@ namespace App
         AppContext.GameState.RefreshMapPosition();
         return;
       }
-      if (Device.RuntimePlatform != StringTable.GetString(7429))
+      if (Device.RuntimePlatform != StringTable.GetString(7429) && Debugger.IsAttached)
         Debugger.Break();
     }
 
