@@ -739,6 +739,8 @@ namespace App
             // When the server gives no cache time, the local receive time is used, so the "last
             // calculated" text shows about zero.
             LastCachedUtc = DateParser.ParseDateOrNull(mdl.LastCachedUtc) ?? DateTime.UtcNow;
+            RaisePropertyChanged(() => LastCachedUtcText);
+            RaisePropertyChanged(() => LeadersLastCalculatedText);
             DiscoveryDateUtc = DateParser.ParseDateOrNull(mdl.DiscoveryDateUtc);
             // StackingStartDateUtc must be set before AtlantisStatus, because the NotFound branch
             // formats it.
@@ -748,6 +750,7 @@ namespace App
             WinningFactionId = mdl.WinningFactionId;
             AtlantisStatus = AtlantisStatusConverter.GetEnum(mdl.AtlantisStatus);
             FirstDiscoveredBy = mdl.FirstDiscoverdBy;
+            RaisePropertyChanged(() => ShowDiscoveredBy);
             // Nulls are replaced in the response object itself, so the Count checks and sorts
             // below can run without guards.
             if (mdl.LegionTop3 == null)
