@@ -133,6 +133,7 @@ namespace App
 					new RowDefinition {Height = GridLength.Auto},
 					new RowDefinition {Height = GridLength.Auto},
 					new RowDefinition {Height = GridLength.Auto},
+					new RowDefinition {Height = GridLength.Auto},
 					new RowDefinition {Height = GridLength.Auto}
 				}
 			};
@@ -649,7 +650,7 @@ namespace App
 			atlantisGrid.Children.Add(zoneList, 0, 10);
 			// The content scrolls as one page. The AbsoluteLayout hosts the scroll view at full
 			// size.
-			root.Children.Add(atlantisGrid, 0, 3);
+			root.Children.Add(atlantisGrid, 0, 4);
 
 			ScrollView scrollView = new ScrollView
 			{
