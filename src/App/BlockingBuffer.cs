@@ -32,8 +32,9 @@ namespace App {
     public bool TryTake(out T item, int timeout = 50, int attempts = 5) {
       item = default(T);
       int i;
-      for (i = 0; (!this.buffer.TryTake(out item, timeout) && i < attempts); i = i + 1) { }
-      return i < attempts;
+      bool taken;
+      for (i = 0; (!(taken = this.buffer.TryTake(out item, timeout)) && i < attempts); i = i + 1) { }
+      return taken;
     }
 
     public IEnumerable<T> Items => this.buffer;
