@@ -205,7 +205,11 @@ namespace App
 
             // Only a tab whose entry is not null swaps the page; otherwise the current page stays.
             if (_tabElements[_iNewIconIndicatorPos] != null)
+            {
+                if (_tabElements[_iNewIconIndicatorPos].Content != null)
+                    _tabElements[_iNewIconIndicatorPos].Content.Opacity = 1;
                 _narrowContent.Content = _tabElements[_iNewIconIndicatorPos].Content;
+            }
         }
 
         //----------------------------------------------------------------------
@@ -244,8 +248,8 @@ namespace App
         {
             _userIconIndicator.TranslationX = _userIconIndicator.Width * _iNewIconIndicatorPos;
 
-            // The old page is left at zero opacity; if it is shown again without a fade it would
-            // be invisible, so the swipe path always sets it before fading in.
+            // The old page is left at zero opacity; the tap path sets a page back to 1 when it
+            // shows it, and the swipe path sets it before fading in.
             _tabElements[_iOldIconIndicatorPos].Content.Opacity = 0;
             _narrowContent.Content = _tabElements[_iNewIconIndicatorPos].Content;
             _tabElements[_iNewIconIndicatorPos].Content.Opacity = 1;
@@ -351,8 +355,10 @@ namespace App
 
                 _menuBarScroll.Content = _menuBar;
 
-                // Building always shows the first tab's page, while the current index fields keep
-                // their old values.
+                // Building always shows the first tab's page, and the current index fields are
+                // reset to match it.
+                _iNewIconIndicatorPos = 0;
+                _iOldIconIndicatorPos = 0;
                 _narrowContent.Content = _tabElements[0].Content;
             }
             catch (Exception Ex)
