@@ -50,7 +50,7 @@ namespace App {
         private void ApplyPatch(int itemId) {
             // Looks up by item id in the current catalog. An id no longer present after a refresh
             // just does nothing.
-            var patches = _context.ChatUpgradesCatalog.Where ( p => p.GameItemId == itemId ).FirstOrDefault ( );
+            var patches = _context.ChatUpgradesCatalog?.Where ( p => p.GameItemId == itemId ).FirstOrDefault ( );
             if ( patches == null )
                 return;
             var content = new Grid {
