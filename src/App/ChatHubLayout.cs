@@ -259,14 +259,17 @@ namespace App
             base.Children.Add(this.dispatchesPage, new Xamarin.Forms.Rectangle(0.0, 0.0, 1.0, 1.0), AbsoluteLayoutFlags.All);
         }
         /// <summary>
-        /// This only ever hides the list. Nothing in this class makes it visible again once the
-        /// auth-expired state clears.
+        /// The list is hidden while the auth-expired state is set and shown again once it clears.
         /// </summary>
         private void OnChatAuthExpiredChanged()
         {
             if (this.viewModel.ShowChatAuthExpired)
             {
                 this.chatRoomList.IsVisible = false;
+            }
+            else
+            {
+                this.chatRoomList.IsVisible = true;
             }
         }
         private void BindViewModel()
