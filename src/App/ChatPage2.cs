@@ -17,6 +17,7 @@ namespace App
         global::System.Action<string> onClosed;
         global::App.CarouselGrid categoryCarousel;
         global::System.Collections.Generic.List<global::Xamarin.Forms.Grid> categoryGrids;
+        global::System.Collections.Generic.List<int> categoryIndexes;
         global::App.EmoticonPanel emoticonPanel;
         #endregion
         #region Constructors
@@ -421,10 +422,15 @@ namespace App
 
                 this.categoryGrids.Clear();
 
+                this.categoryIndexes = new global::System.Collections.Generic.List<int>();
+                var categoryIndex = -1;
+
                 var rows = new global::System.Collections.Generic.List<global::App.ImageView>();
 
                 foreach (var item in this.messaging.EmoticonCategories)
                 {
+                    ++categoryIndex;
+
                     // Disabled categories, and categories with no icon, get no tab at all.
                     if (this.messaging.isEmoticonCategoryDisabled(item))
                     {
@@ -461,6 +467,7 @@ namespace App
                             new global::Xamarin.Forms.RowDefinition() { Height = new global::Xamarin.Forms.GridLength(1, global::Xamarin.Forms.GridUnitType.Auto) },
                         };
                     this.categoryGrids.Add(thisGridRow);
+                    this.categoryIndexes.Add(categoryIndex);
 
                     rows.Add(new App.ImageView(categoryImage, thisGridRow));
                 }
@@ -502,7 +509,7 @@ namespace App
 
                     if (thisGridRow.Children.Count == 0)
                     {
-                        var emoticons = this.messaging.getEmoticonsByCategory(this.messaging.EmoticonCategories[index], false);
+                        var emoticons = this.messaging.getEmoticonsByCategory(this.messaging.EmoticonCategories[this.categoryIndexes[index]], false);
 
                         if (emoticons != null && emoticons.Count > 0)
                         {
