@@ -88,7 +88,7 @@ namespace App
 
             if (ChatStatus != newRoomId && ChatStatus != newStatus)
             {
-                otherValue = RoomId;
+                otherValue = ChatStatus;
             }
 
             // Overwrite only after the old values are captured above, otherwise the previous room
