@@ -22,6 +22,11 @@ namespace Xamarin.Google.Android.Play.Core.Integrity
         }
     }
 
+    public abstract class IntegrityTokenResponse : Java.Lang.Object
+    {
+        public abstract string Token();
+    }
+
     public sealed class IntegrityTokenRequest : Java.Lang.Object
     {
         private IntegrityTokenRequest(string nonce)

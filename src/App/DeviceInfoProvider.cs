@@ -445,9 +445,9 @@ namespace App
                         var tokenReq = IntegrityTokenRequest.InvokeBuilder().SetNonce(nonce + nonce).Build();
                         var result = await integrityManager.RequestIntegrityToken(tokenReq);
 
-                        // ToString of the response object is returned; a null result gives the
+                        // The token text of the response is returned; a null result gives the
                         // table string.
-                        return result?.ToString() ?? StringTable.GetString(1164306);
+                        return (result as IntegrityTokenResponse)?.Token() ?? StringTable.GetString(1164306);
                     }
                     catch (ApiException apiEx)
                     {
