@@ -519,7 +519,7 @@ namespace App
             (
                 string.Format
                 (
-                    SettingsStore.Instance.SettingText402, this._commCenterVm.SelectedDispatch.FromPlayerName
+                    SettingsStore.Instance.SettingText402, (this._commCenterVm.SelectedDispatch.FromPlayerName ?? string.Empty).Replace("{", "{{").Replace("}", "}}")
                 ),
                 this._commCenterVm.SelectedMessageCount.ToString()
             );
