@@ -18,6 +18,7 @@ namespace App
         private Label _categoryName;
         private CarouselGrid _categorySelector;
         private List<Grid> _categoryGrids;
+        private List<int> _categoryIndexes = new List<int>();
 
         private ActionButton _buyButton;
         private Label _noEmoticonsLabel;
@@ -113,8 +114,8 @@ namespace App
 
             //CategorySelector
             _categorySelector = new CarouselGrid();
-            // ShowCategory receives the carousel index, which must stay aligned with both
-            // _categoryGrids and AllEmoticonCategories.
+            // ShowCategory receives the carousel index, which indexes both _categoryGrids and
+            // _categoryIndexes.
             _categorySelector.IndexChanged = ShowCategory;
 
             Children.Add(_categorySelector, 2, 4, 3, 4);
@@ -176,14 +177,17 @@ namespace App
                 this._categoryGrids = new List<Grid>();
             }
 
-            // One grid is added per category that has a lead emoticon, so a category skipped below
-            // shifts later grids against AllEmoticonCategories indexes.
+            // One grid is added per category that has a lead emoticon; _categoryIndexes records
+            // each grid's position in AllEmoticonCategories.
             this._categoryGrids.Clear();
+            this._categoryIndexes.Clear();
 
             List<ImageView> carouselItems = new List<ImageView>();
 
+            int categoryIndex = -1;
             foreach (string category in this._model.AllEmoticonCategories)
             {
+                categoryIndex++;
                 GameItem emoticon = this._model.findEmoticon(category, true);
 
                 if (emoticon == null) continue;
@@ -215,6 +219,7 @@ namespace App
                 };
 
                 this._categoryGrids.Add(g);
+                this._categoryIndexes.Add(categoryIndex);
 
                 ImageView item = new ImageView(icons, g);
 
@@ -234,9 +239,11 @@ namespace App
             // one is not.
             if (tapped >= _categoryGrids.Count) return;
 
-            this._categoryName.Text = _model.getEmoticonCategoryName(tapped);
+            int index = _categoryIndexes[tapped];
 
-            string category = _model.AllEmoticonCategories[tapped];
+            this._categoryName.Text = _model.getEmoticonCategoryName(index);
+
+            string category = _model.AllEmoticonCategories[index];
 
             // A category counts as owned only when its name appears in EmoticonCategories.
             bool isOwned = _model.EmoticonCategories.Contains(category);
@@ -250,7 +257,7 @@ namespace App
             // on an earlier visit.
             if (g.Children.Count != 0) return;
 
-            List<GameItem> icons = _model.getEmoticonsByCategory(_model.AllEmoticonCategories[tapped], true);
+            List<GameItem> icons = _model.getEmoticonsByCategory(_model.AllEmoticonCategories[index], true);
 
             if (icons == null) return;
 
@@ -294,9 +301,11 @@ namespace App
 
             // Stops when the carousel index lies outside the category list, for example after the
             // list has shrunk.
-            if (_model.AllEmoticonCategories.Count <= _categorySelector.CurrentIndex) return;
+            if (_categoryIndexes.Count <= _categorySelector.CurrentIndex) return;
 
-            GameItem emoticon = _model.findEmoticon(_model.AllEmoticonCategories[_categorySelector.CurrentIndex], true);
+            int categoryIndex = _categoryIndexes[_categorySelector.CurrentIndex];
+
+            GameItem emoticon = _model.findEmoticon(_model.AllEmoticonCategories[categoryIndex], true);
 
             gameItemId = emoticon.GameItemId;
 
@@ -334,7 +343,7 @@ namespace App
             };
             content.Children.Add(icon, 0, 1);
 
-            Label nameLabel = LabelFactory.CreateNamedLabel(_model.getEmoticonCategoryName(_categorySelector.CurrentIndex), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+            Label nameLabel = LabelFactory.CreateNamedLabel(_model.getEmoticonCategoryName(categoryIndex), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
             content.Children.Add(nameLabel, 1, 1);
 
             // A popup left over from an earlier tap is disposed before being replaced, so only one
