@@ -145,7 +145,7 @@ namespace App
 
         private void OnSelectedFactionChanged()
         {
-            this.enlistPanel.ApplyState(this.viewModel.SelectedFaction);
+            this.enlistPanel?.ApplyState(this.viewModel.SelectedFaction);
         }
     }
 }
