@@ -82,6 +82,7 @@ namespace App
 
         private Action closeAction;
         private int lastFamily;
+        private object lastFormation;
         private int botRefreshPrice;
         private int energyRechargePrice;
         private BoxView infoTabLine;
@@ -999,14 +1000,14 @@ namespace App
                 return;
             }
 
-            // Re-entry guard. Everything below runs once per formation family, so a change of
-            // SelectedToLaunch inside the same family leaves the header, texts and progression
-            // rows as they were. lastFamily starts at 0, so a formation whose Family is 0 is never
-            // rendered on first selection.
-            if (formation.Family == this.lastFamily)
+            // Re-entry guard. Everything below runs once per selected formation, so a repeated
+            // notification for the same formation leaves the header, texts and progression rows
+            // as they were.
+            if (ReferenceEquals(formation, this.lastFormation))
             {
                 return;
             }
+            this.lastFormation = formation;
             this.lastFamily = formation.Family;
 
             formationIcon.ImageKind = FormationIcons2.GetIcon(formation.FormationFamily, FormationIconStatusEnum.Ready);
