@@ -475,7 +475,7 @@ namespace App
 
                     // The quantity update does not count toward changed, since only
                     // HasEnoughOrdnance affects ReadyState.
-                    SetProperty(ref requiredOrdnanceQty, quantity, ObservableObject.GetPropertyName(() => RequiredOrdnanceQty));
+                    RequiredOrdnanceQty = quantity;
                     changed |= SetProperty(ref hasEnoughOrdnance, quantity > 0, ObservableObject.GetPropertyName(() => HasEnoughOrdnance));
                 }
                 else
@@ -490,7 +490,7 @@ namespace App
                 // With no consumable requirement, the ordnance check passes even without inventory
                 // data.
                 SetProperty(ref hasEnoughOrdnance, ConsumableRequired <= 0, ObservableObject.GetPropertyName(() => HasEnoughOrdnance));
-                SetProperty(ref requiredOrdnanceQty, 0, ObservableObject.GetPropertyName(() => RequiredOrdnanceQty));
+                RequiredOrdnanceQty = 0;
                 changed = true;
             }
 
