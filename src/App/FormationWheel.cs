@@ -63,8 +63,8 @@ namespace App
 
 				// After building, the wheel is turned silently to the formation already selected
 				// in launchState.
-				SpinnerSettings selected = items.Where(item => item.Target.FormationFamily == launchState.SelectedToLaunch.FormationFamily).FirstOrDefault();
-				if (itemsLayer.Rotation != selected.Delay) {
+				SpinnerSettings selected = items.Where(item => item.Target.FormationFamily == launchState.SelectedToLaunch?.FormationFamily).FirstOrDefault();
+				if (selected != null && itemsLayer.Rotation != selected.Delay) {
 					suppressTick = true;
 					RotateTo(selected, true);
 				}
@@ -456,6 +456,7 @@ namespace App
 
 			double remaining = targetRotation - appliedRotation;
 			itemsLayer.Rotation = itemsLayer.Rotation + remaining;
+			appliedRotation = targetRotation;
 			if (hasWheelImage) {
 				wheelCenterImage.Rotation = itemsLayer.Rotation;
 			}
@@ -544,9 +545,9 @@ namespace App
 				}
 			}
 
-			// A step always turns by exactly one itemAngle relative to the current rotation,
-			// without snapping first.
-			targetRotation = this.itemAngle;
+			// A step always turns by exactly one itemAngle beyond the end of any unfinished
+			// animation, without snapping first.
+			targetRotation = this.itemAngle + (targetRotation - appliedRotation);
 			tickAccumulator = 0;
 			appliedRotation = 0;
 			animationStartUtc = DateTime.UtcNow;
@@ -568,7 +569,7 @@ namespace App
 				}
 			}
 
-			targetRotation = -itemAngle;
+			targetRotation = -itemAngle + (targetRotation - appliedRotation);
 			appliedRotation = 0;
 			tickAccumulator = 0;
 			animationStartUtc = DateTime.UtcNow;
@@ -589,11 +590,11 @@ namespace App
 
 		private void OnForceMoveTriggered()
 		{
-			SpinnerSettings item = items.Where(candidate => candidate.Target.FormationFamily == launchState.SelectedToLaunch.FormationFamily).FirstOrDefault();
+			SpinnerSettings item = items.Where(candidate => candidate.Target.FormationFamily == launchState.SelectedToLaunch?.FormationFamily).FirstOrDefault();
 
 			// The rotation is compared exactly with the item's Delay; any difference triggers a
 			// silent absolute rotation to that item.
-			if (itemsLayer.Rotation != item.Delay) {
+			if (item != null && itemsLayer.Rotation != item.Delay) {
 				suppressTick = true;
 				RotateTo(item, true);
 			}
