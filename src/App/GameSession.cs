@@ -498,6 +498,8 @@ namespace App
                     .Select(f => new Tuple<int, int>(f.Family, f.FamilyOrder))
                     .Distinct()
                     .OrderBy(f =>  f.Item2)  // FamilyOrder (0 = level 1, etc.)
+                    .GroupBy(f => f.Item1)
+                    .Select(g => g.First())
                     .ToList();
 
                 // Loop through each family group we need to process
