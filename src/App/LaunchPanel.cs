@@ -103,6 +103,8 @@ namespace App
                     this.isSimplifiedLaunch = value;
                     this.Children.Clear();
                     this.ReleaseResources();
+                    this.leaderboardPopup = null;
+                    this.zoneOverlayPopup = null;
                     this.isInitialized = false;
                     AppContext.Services.DeviceInfo.Refresh();
                 }
@@ -262,7 +264,6 @@ namespace App
 
             this.screenHeight = portraitHeight;
             this.boardHeight = 111;
-            this.extraTabletOffset = 0;
 
             // Wheel size, button height and padding are fixed by the first non-zero height only.
             // Later heights just shift everything down by the difference, so the wheel never
@@ -270,6 +271,7 @@ namespace App
             if (this.initialHeight == 0)
             {
                 this.initialHeight = portraitHeight;
+                this.extraTabletOffset = 0;
                 this.bottomPadding = 20;
                 this.buttonHeight = this.screenHeight * 0.1;
 
@@ -1145,6 +1147,7 @@ namespace App
             this.messageLabel.IsVisible = false;
             this.messageGrid.IsVisible = false;
             this.energyRechargeSlider.IsVisible = false;
+            this.gpsErrorGrid.IsVisible = false;
             // The swipe state is reset so the slider does not reappear already completed.
             this.botRefreshSlider.ResetOverlay();
             this.botRefreshSlider.Opacity = 0;
@@ -1175,6 +1178,7 @@ namespace App
             this.messageLabel.IsVisible = false;
             this.messageGrid.IsVisible = false;
             this.botRefreshSlider.IsVisible = false;
+            this.gpsErrorGrid.IsVisible = false;
             this.energyRechargeSlider.ResetOverlay();
             this.energyRechargeSlider.Opacity = 0;
             this.energyRechargeSlider.IsVisible = true;
@@ -2016,6 +2020,7 @@ namespace App
             // The leaderboard view is initialized here and also by the continuation above, so it
             // is initialized twice for each slide.
             this.sidePanel.IsVisible = true;
+            this.sidePanel.TranslationX = 0;
             this.leaderboardView.Initialize();
         }
 
@@ -2052,6 +2057,7 @@ namespace App
         private void CompleteTacticalSlideIn()
         {
             this.sidePanel.IsVisible = true;
+            this.sidePanel.TranslationX = 0;
             this.zoneOverlayView.Initialize();
         }
 
@@ -2070,7 +2076,7 @@ namespace App
         /// </summary>
         private void CompleteSidePanelSlideAway()
         {
-            this.sidePanel.TranslationX = 0;
+            this.sidePanel.TranslationX = App2.LayoutScale;
         }
     }
 }
