@@ -303,7 +303,10 @@ namespace App
 					// With the 9-row example, the global legend lands in row 6, the countdown in
 					// row 7, and row 8 stays the closing strip.
 					Int32 rowCount = this.bottomGrid.RowDefinitions.Count;
-					this.bottomGrid.Children.Add(GlobalLegend, 1, this.bottomGrid.ColumnDefinitions.Count - 1, rowCount - 3, rowCount - 2);
+					if (this.launchState.LaunchResult.MinutesUntilScopeFull > 0)
+					{
+						this.bottomGrid.Children.Add(GlobalLegend, 1, this.bottomGrid.ColumnDefinitions.Count - 1, rowCount - 3, rowCount - 2);
+					}
 
 					ThemedLabel boostSummaryLabel = new ThemedLabel()
 					{
@@ -312,7 +315,10 @@ namespace App
 						NamedFontSize = NamedSize.Large,
 						HorizontalTextAlignment = TextAlignment.Center
 					};
-					this.bottomGrid.Children.Add(boostSummaryLabel, 1, this.bottomGrid.ColumnDefinitions.Count - 1, rowCount - 2, rowCount - 1);
+					if (this.launchState.LaunchResult.MinutesUntilScopeFull > 0)
+					{
+						this.bottomGrid.Children.Add(boostSummaryLabel, 1, this.bottomGrid.ColumnDefinitions.Count - 1, rowCount - 2, rowCount - 1);
+					}
 
 					this.bottomGrid.IsVisible = true;
 					if (Device.RuntimePlatform == Device.Android)
