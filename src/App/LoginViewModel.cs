@@ -282,9 +282,9 @@ namespace App
                     TraceWriter.WriteTrace(ProgramTraceType.HUD, StringTable.GetString(14524));
                     global::App.AppContext.GameState.ClearHud();
                     string errors = string.Empty;
-                    // A failed response reaching this point with null ResponseStatuses would throw
-                    // here, because the null case is only guarded on line 238.
-                    foreach (CommandResult responseStatus in response.ResponseStatuses)
+                    // A failed response reaching this point with null ResponseStatuses is treated
+                    // here as having no statuses.
+                    foreach (CommandResult responseStatus in response.ResponseStatuses ?? Enumerable.Empty<CommandResult>())
                     {
                         errors = errors + responseStatus.Message + StringTable.GetString(14518);
                     }
