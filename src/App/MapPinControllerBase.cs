@@ -238,9 +238,9 @@ namespace App
                 zoneTimer.IsRepeating = true;
             }
 
-            // zoneTimer is still null here if the dispatcher was missing, so this line then
-            // throws.
-            if (!zoneTimer.IsCancelled)
+            // zoneTimer is still null here if the dispatcher was missing, so scheduling is then
+            // skipped.
+            if (zoneTimer != null && !zoneTimer.IsCancelled)
             {
                 zoneTimer.Schedule(new Action(OnTimerTick));
             }
@@ -1048,15 +1048,15 @@ namespace App
                 {
                     string key = ZoneMarkerBase.FormatZoneKey(zone.ZoneId);
                     ZoneMarkerBase existingPin = zonePins.Get(key);
-                    // A known zone is queued for redraw only if ZoneChanged is already true before
-                    // the new zone is assigned.
+                    // A known zone is queued for redraw only if ZoneChanged is true after the new
+                    // zone is assigned.
                     if (existingPin != null)
                     {
+                        existingPin.Zone = zone;
                         if (existingPin.ZoneChanged)
                         {
                             pinsToRender.Add(existingPin);
                         }
-                        existingPin.Zone = zone;
                         TraceWriter.WriteTrace(ProgramTraceType.Pins, existingPin.ZoneLabel + StringTable.GetString(1176114));
                     }
                     else
