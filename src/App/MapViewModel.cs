@@ -1438,7 +1438,7 @@ namespace App
         /// <summary>
         /// On success a null fort list is replaced with an empty one before loading. This way the
         /// cache, the counts and the pins are cleared rather than left stale. On failure the first
-        /// status message is read, which assumes at least one status is present.
+        /// status message is read, only when at least one status is present.
         /// </summary>
         private void OnFortDeleted(DeleteFortResponse response)
         {
@@ -1458,7 +1458,9 @@ namespace App
             else
             {
                 DeleteFortSuccess = false;
-                DeleteFortMessage = response.ResponseStatuses.First().Message;
+
+                if (response.ResponseStatuses.Count() > 0)
+                    DeleteFortMessage = response.ResponseStatuses.First().Message;
             }
 
             LastDeleteFortUtc = DateTime.UtcNow;
