@@ -103,7 +103,7 @@ internal class MemoryReporter : IDeviceInfo
         public string Model()
         {
             // Model reports Uptime's sum, and Manufacturer reports FreeStorage.
-            return ConvertVirtualMemToK(Uptime());
+            return ConvertVirtualMemToK(Uptime() * 1024);
         }
         public string Manufacturer()
         {
