@@ -52,15 +52,15 @@ namespace App
 			String apiCall = StringTable.GetString(1082599);
 			String methodName = StringTable.GetString(1082606);
 
-			IResponseHandler deferred = SendRequest(apiCall, null, true, false, request);
+			IResponseHandler deferred = SendRequest(methodName, null, true, false, request);
 			CommunicationStatus.IsCommunicating = true;
 
 			try
 			{
-				deferred.Handle<ResponseBase>(data => ProcessResponse(data, response, methodName, responseCallback, true, null));
+				deferred.Handle<ResponseBase>(data => ProcessResponse(data, response, apiCall, responseCallback, true, null));
 			}
 			catch (Exception e) {
-				ReportFailure(methodName, e, response, null);
+				ReportFailure(apiCall, e, response, null);
 				InvokeCallback(response, responseCallback);
 			}
 		}

@@ -117,7 +117,7 @@ namespace Zennorio.Server
 
             // MessagingClient
             Get(1082578, (w, c) => w.DispatchList(c.Player)),
-            Post(1082599, (w, c) => w.DeleteDispatch(c.Player, c.Body<DispatchRequest>())),
+            Post(1082606, (w, c) => w.DeleteDispatch(c.Player, c.Body<DispatchRequest>())),
             Post(1082649, (w, c) => w.DeleteDispatches(c.Player, c.Body<MultipleMessageDeleteRequest>())),
             Post(1082686, (w, c) => w.SendMessage(c.Player, c.Body<SendMessageRequest>())),
             Post(1082706, (w, c) => w.RequestSupport(c.Player, c.Body<DispatchRequest>())),
