@@ -36,7 +36,7 @@ namespace App
 		/// Default is null, and the setter below ignores null, so a card with no mission keeps its
 		/// empty labels.
 		/// </summary>
-		public static readonly BindableProperty MissionProperty = BindableProperty.Create(StringTable.GetString(23701), typeof (Zennorio.Client.Models.Svc.MissionRecord), typeof (MissionCard), null, BindingMode.OneWay);
+		public static readonly BindableProperty MissionProperty = BindableProperty.Create(StringTable.GetString(23701), typeof (Zennorio.Client.Models.Svc.MissionRecord), typeof (MissionCard), null, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) => ((MissionCard) bindable).Mission = (Zennorio.Client.Models.Svc.MissionRecord) newValue);
 		public Zennorio.Client.Models.Svc.MissionRecord Mission
 		{
 			get
@@ -45,7 +45,12 @@ namespace App
 			}
 			set
 			{
-				// A null value changes nothing, so whatever was shown before stays on screen.
+				if (!Equals(GetValue(MissionCard.MissionProperty), value))
+				{
+					SetValue(MissionCard.MissionProperty, value);
+					return;
+				}
+				// A null value leaves the labels as they are, so whatever was shown before stays on screen.
 				Zennorio.Client.Models.Svc.MissionRecord mission = value;
 				
 				if (mission != null)
@@ -60,6 +65,7 @@ namespace App
 					twoStarTimeLabel.Text = mission.Parameters.TwoStarTimespanText;
 					twoStarRewardIcon.ImageKind = mission.Parameters.TwoStarRewardImageEnum;
 					twoStarRewardLabel.Text = NumberFormatter.FormatOrDefault(mission.Parameters.TwoStarRewardQty, 0, StringTable.GetString(23691));
+					oneStarTimeLabel.Text = mission.Parameters.OneStarTimespanText;
 					oneStarRewardIcon.ImageKind = mission.Parameters.OneStarRewardImageEnum;
 					oneStarRewardLabel.Text = NumberFormatter.FormatOrDefault(mission.Parameters.OneStarRewardQty, 0, StringTable.GetString(23691));
 					progressBar.Progress = mission.MissionProgressPercent;

@@ -19,7 +19,8 @@ namespace App
             typeof(MissionRecord),
             typeof(MissionCard),
             null,
-            BindingMode.OneWay);
+            BindingMode.OneWay,
+            propertyChanged: (bindable, oldValue, newValue) => ((MissionView)bindable).Mission = (MissionRecord)newValue);
 
         private const ImageEnum MissionImage = (ImageEnum)121;
 
@@ -460,8 +461,8 @@ namespace App
         }
 
         /// <summary>
-        /// Bindings write through SetValue directly, so the labels below update only when this CLR
-        /// setter is assigned.
+        /// Bindings write through SetValue directly; the property-changed callback passes their
+        /// value back through this setter, so the labels below update either way.
         /// </summary>
         public MissionRecord Mission
         {
@@ -472,9 +473,13 @@ namespace App
 
             set
             {
-                // The value is stored before the null check. Assigning null clears the property
-                // but leaves the last shown texts in place.
-                this.SetValue(MissionProperty, value);
+                // A new value is stored first, and the callback brings it back here. Assigning null
+                // clears the property but leaves the last shown texts in place.
+                if (!Equals(this.GetValue(MissionProperty), value))
+                {
+                    this.SetValue(MissionProperty, value);
+                    return;
+                }
                 if (value == null)
                     return;
                 this.missionIcon.ImageKind = MissionImage;

@@ -241,6 +241,10 @@ namespace Zennorio.Tests.Missions
             Assert.Contains("\"Lead 2 zones\"", panel);
             Assert.Equal(MissionStateEnum.Active, Host.OnMain(() => Missions.PrimaryMission.MissionState));
 
+            // The card shows each star tier's time: the two- and one-star tiers share theirs.
+            var tiers = Host.OnMain(() => Missions.PrimaryMission.Parameters);
+            Assert.Equal(2, Steps.Section(Host, "MissionCard").Split('\n').Count(l => l.Contains("\"" + tiers.OneStarTimespanText + "\"")));
+
             // Starting it again is refused by the server, and the app shows why.
             Host.OnMain(() => Missions.StartMission(2));
             Assert.True(Host.WaitUntil(() => Steps.Messages(Host).Contains("That mission is running already."), 3000));
