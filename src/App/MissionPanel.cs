@@ -648,6 +648,7 @@ namespace App
 			{
 				secondaryMissionCard.IsVisible = false;
 				secondaryStartGrid.IsVisible = false;
+				unavailableGrid.IsVisible = false;
 				secondaryStatusLabel.Text = missions.SecondaryTimeUntilNextMissionText;
 				secondaryStatusLabel.IsVisible = true;
 
