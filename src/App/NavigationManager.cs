@@ -235,7 +235,9 @@ namespace App
 
         /// <summary>
         /// Closes all overlays on the top host, then repeats single back steps until the stack is
-        /// empty. The result is that of the last step, or false if the stack was already empty.
+        /// empty, or until a step leaves a hidden state, a ScopeReset page or a lone WelcomeOne
+        /// page in place. The result is that of the last step, or false if the stack was already
+        /// empty.
         /// </summary>
         public async Task<bool> ProcessBackStackAsync()
         {
@@ -243,7 +245,15 @@ namespace App
             CloseTopPopup();
             while (!NaviStackEmpty)
             {
+                var count = _PageModalGroup.Count;
                 result = await CheckLaunchAsync();
+                if (_PageModalGroup.Count == count &&
+                    (_AllHidden ||
+                     (count > 1 && _PageModalGroup.Last().Navigation == NavPages.ScopeReset) ||
+                     (count == 1 && _PageModalGroup[0].Navigation == NavPages.WelcomeOne)))
+                {
+                    break;
+                }
             }
 
             return result;
