@@ -41,7 +41,8 @@ namespace App
 
 		/// <summary>
 		/// Cleared while a save is in flight and set again in ProcessSave, so a second save cannot
-		/// start before the first answers.
+		/// start before the first answers. Also cleared while the disabled list failed to load, so
+		/// a save cannot overwrite the server's list with toggles that were never loaded.
 		/// </summary>
 		private bool enable_save = true;
 		public bool EnableSave { get { return enable_save; } set { SetProperty(ref this.enable_save, value); } }
@@ -101,6 +102,15 @@ namespace App
 		{
 			ErrorStatus = null;
 			Status = null;
+
+			if (!response.Success)
+			{
+				EnableSave = false;
+				AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
+				return;
+			}
+
+			EnableSave = true;
 
 			// A null list means nothing is disabled, so every toggle becomes true.
 			var notificationTypes = response.DisabledNotificationTypes ?? new List<int>();
