@@ -134,8 +134,8 @@ namespace App
                         this.messaging
                     );
 
-                // The layout must exist before the bindings are made, because each binding is
-                // registered with a final argument of true and its handlers touch the labels,
+                // The layout must exist before the bindings are made, because most bindings are
+                // registered with a final argument of true and their handlers touch the labels,
                 // lists and carousel built here.
                 this.InitializeLayout();
 
@@ -1049,8 +1049,8 @@ namespace App
         ///<summary>Binds the view model properties.</summary>
         private void BindProperties()
         {
-            // Each binding passes true as its final argument; every handler must cope with
-            // whatever state the view model holds when it is first called.
+            // Most bindings pass true as their final argument; those handlers must cope with
+            // whatever state the view model holds when they are first called.
             this.playerBinder.BindProperty
             (
                 PropertyNames.NameOf<PlayerViewModel>(x => x.LoadingRanksOrAchievements),
@@ -1097,7 +1097,7 @@ namespace App
             (
                 PropertyNames.NameOf<MessagingViewModel>(x => x.LastMessagingStatusUpdatedUtc),
                 this.OnMessagingStatusUpdated,
-                true
+                false
             );
 
             this.messagingBinder.BindProperty
@@ -1322,6 +1322,11 @@ namespace App
                 {
                     this.PlayerScreenViewModel.LoadAchievements();
                 }
+
+                else
+                {
+                    this.achievementsList.IsVisible = true;
+                }
             }
 
             else if (index == 2)
@@ -1329,6 +1334,11 @@ namespace App
                 if (this.PlayerScreenViewModel.PlayerRanks.Count == 0)
                 {
                     this.PlayerScreenViewModel.LoadPlayerRanks();
+                }
+
+                else
+                {
+                    this.ranksList.IsVisible = true;
                 }
             }
 
@@ -1507,7 +1517,7 @@ namespace App
         private void OnAchievementsUpdated()
         {
             // Only the selected tab's list is shown, so a load that finishes after the user
-            // switches tabs stays hidden until that tab is reloaded.
+            // switches tabs stays hidden until that tab is selected again.
             if (this.carousel.SelectedIndex == 1)
             {
                 this.achievementsList.IsVisible = true;
