@@ -240,6 +240,9 @@ namespace App
             SelectedPlayer.ZonesCurrentlyLeading = player.ZonesCurrentlyLeading;
             SelectedPlayer.ActiveStatus = player.ActiveStatus;
             SelectedPlayer.IsInfected = player.IsInfected;
+            SelectedPlayer.IsSpy = player.IsSpy;
+            SelectedPlayer.IsDoubleAgent = player.IsDoubleAgent;
+            SelectedPlayer.IsRougeAgent = player.IsRougeAgent;
             SelectedPlayer.RankPoints = player.RankPoints;
             SelectedPlayer.ScopeUpgradePercent = player.ScopeUpgradePercent;
             SelectedPlayer.LastWeekIsGoldStatus = player.LastWeekIsGoldStatus;
