@@ -496,7 +496,7 @@ namespace App
                     imageList.Add(strArray[2]);
                 }
                 else
-                  imageList.Add(strArray[2]);
+                  imageList.Add(strArray.Length > 2 ? strArray[2] : strArray[strArray.Length - 1]);
               }
               else
               {
