@@ -281,8 +281,8 @@ namespace App
                 // guard caps the loop at 100 steps. At level 0 the index stays 0, so time keeps
                 // accruing at level 0 rates until a stop condition is met.
                 int guard = 0;
-                // The loop stops when either time runs out or both totals reach their maxima.
-                while (remaining > 0 && (primary < maxPrimary || secondary < maxSecondary) && guard < 100)
+                // The loop stops when time runs out; totals are clamped to their maxima afterwards.
+                while (remaining > 0 && guard < 100)
                 {
                     guard++;
                     ProgressionLevel next = _possible.Where(p => p.Index == targetIndex).First();
