@@ -33,11 +33,11 @@ namespace App
                     return;
                 }
 
-                // A data-only message has no notification part, so this can be null; the catch
-                // below then drops the message.
+                // A data-only message has no notification part, so this can be null; title and
+                // body then come only from the data payload.
                 var notification = message.GetNotification();
-                title = notification.Title;
-                body = notification.Body;
+                title = notification?.Title;
+                body = notification?.Body;
 
                 var messageData = new Dictionary<string, string>(message.Data);
 

@@ -124,8 +124,14 @@ namespace Zennorio.Tests.AndroidSide
         [Fact]
         public void Push_messages_without_a_dialog_leave_the_screen_alone_or_set_the_notice()
         {
-            // A data-only message (no notification part) is dropped; so is the ignored action.
-            Assert.True(host.Push(Message("Ignored", "Data only", 17955)));
+            // A data-only message (no notification part) shows its dialog from the data's title and body.
+            Assert.True(host.Push(Message("Orders", "Data only", 17955)));
+            var dialog = Dialog();
+            Assert.NotNull(dialog);
+            Assert.Contains("\"Data only\"", dialog);
+            CloseDialog();
+
+            // The ignored action is dropped.
             Assert.True(host.Push(Message("Ignored", "Quiet", 17965), "Ignored", "Quiet"));
             Assert.Null(Dialog());
 
