@@ -676,6 +676,7 @@ namespace App
             else
             {
                 SelectedFaction = 0;
+                FactionIsLocked = false;
                 ReferralValidated = false;
                 ReferralImageUrl = null;
                 ReferralMessage = string.Empty;
