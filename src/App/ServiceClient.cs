@@ -57,8 +57,11 @@ namespace App
                 {
                     // Puts the caller's url back onto the reply data, so callers get it back
                     // whatever the service returned.
-                    result.Data.Url = url;
-                    if (result.Data.Success)
+                    if (result.Data != null)
+                    {
+                        result.Data.Url = url;
+                    }
+                    if (result.Data != null && result.Data.Success)
                     {
                         // The shared token is replaced only on success, so a failed sign-in leaves
                         // any earlier token in place.
