@@ -17,6 +17,8 @@ namespace App
     /// </summary>
     public async Task MakeSureThisLanguageFlows()
     {
+      Endpoint = null;
+
       try
       {
         if (!AppContext.Services.Profile.IsReady)
@@ -40,13 +42,13 @@ namespace App
         if (System.Diagnostics.Debugger.IsAttached)
           System.Diagnostics.Debugger.Break();
 
-        // Making Endpoint non-empty means the fallback below is skipped once loading settings has
+        // Leaving Endpoint empty lets the fallback below run once loading settings has
         // failed.
-        Endpoint = "Error";
+        Endpoint = null;
       }
 
-      // Also skipped when Endpoint already held a value from an earlier call, so a stale value
-      // survives an empty saved culture.
+      // Endpoint was cleared at the start of this call, so an empty saved culture falls back
+      // to the device culture.
       if (string.IsNullOrEmpty(Endpoint))
       {
         try
