@@ -304,7 +304,7 @@ namespace App
 			// cached at this level.
 			if (candidateName.IndexOf(StringTable.GetString(43814)) > -1)
 			{
-				candidateName = candidateName.Substring(candidateName.IndexOf(StringTable.GetString(43814)));
+				candidateName = candidateName.Substring(0, candidateName.IndexOf(StringTable.GetString(43814)));
 				return SettingsStore.ResolveName(candidateName);
 			}
 			// Names that contain either of these markers are rejected outright, before the
