@@ -1751,16 +1751,18 @@ namespace App
     }
 
     /// <summary>
-    /// Runs five seconds after a join. If no state has moved the status past None, the start
-    /// attempt is dropped and the start button returns; any other status leaves things unchanged.
+    /// Runs five seconds after a join. If no state has moved the status past Connected, the start
+    /// attempt is dropped and the start button returns; a lost connection (None) is also closed.
+    /// Any other status leaves things unchanged.
     /// </summary>
     private void OnStartTimerExpired()
     {
       GameStatusEnum currentGameStatus = this.CurrentGameStatus;
-      if (currentGameStatus != GameStatusEnum.None)
+      if (currentGameStatus != GameStatusEnum.None && currentGameStatus != GameStatusEnum.Connected)
         return;
       this.startRequestedAt = DateTime.MinValue;
-      this.DisconnectGame();
+      if (currentGameStatus == GameStatusEnum.None)
+        this.DisconnectGame();
       this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.StartInProgress));
       this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.ShowStartButton));
     }
