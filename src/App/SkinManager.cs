@@ -74,7 +74,7 @@ namespace App
 
             // Only files listed in the definition's Images keys are read. An unlisted hash returns
             // null without touching disk.
-            if (cache.Images.ContainsKey(skinNameHash))
+            if (cache.Images != null && cache.Images.ContainsKey(skinNameHash))
             {
                 return await ReadCachedBytesAsync(skinNameHash);
             }
