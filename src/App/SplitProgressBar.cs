@@ -318,7 +318,7 @@ namespace App
         {
             if (bindable is SplitProgressBar bar)
             {
-                if (newValue is string)
+                if (newValue is string || newValue == null)
                 {
                     bar.SetPrimaryText((string)newValue);
                 }
@@ -343,7 +343,7 @@ namespace App
         {
             if (bindable is SplitProgressBar bar)
             {
-                if (newValue is string)
+                if (newValue is string || newValue == null)
                 {
                     bar.SetSecondaryText((string)newValue);
                 }
@@ -368,7 +368,7 @@ namespace App
         {
             if (bindable is SplitProgressBar bar)
             {
-                if (newValue is string)
+                if (newValue is string || newValue == null)
                 {
                     bar.SetTertiaryText((string)newValue);
                 }

@@ -491,11 +491,10 @@ namespace App
             object newValue)
         {
             var slider = (SwipeSlider)bindable;
-            // Only string values are applied. Setting null through the binding leaves the previous
-            // text on the label.
-            if (newValue is string text)
+            // String values and null are applied, so setting null clears the label.
+            if (newValue is string || newValue == null)
             {
-                slider.SetText(text);
+                slider.SetText((string)newValue);
             }
         }
 
