@@ -121,7 +121,7 @@ namespace App
         /// <summary>
         /// スワイプ完了時のアクション
         /// </summary>
-        public static readonly BindableProperty SwipeActionProperty = BindableProperty.Create(StringTable.GetString(21416), typeof(Action), typeof(SwipeToDismissView), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)null, (BindableProperty.BindingPropertyChangingDelegate)null, (BindableProperty.CoerceValueDelegate)null, (BindableProperty.CreateDefaultValueDelegate)null);
+        public static readonly BindableProperty SwipeActionProperty = BindableProperty.Create(StringTable.GetString(21416), typeof(Action), typeof(SwipeToDismissView), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (b, o, n) => ((SwipeToDismissView)b).swipeAction = (Action)n, (BindableProperty.BindingPropertyChangingDelegate)null, (BindableProperty.CoerceValueDelegate)null, (BindableProperty.CreateDefaultValueDelegate)null);
 
         /// <summary>
         /// スライド先
@@ -391,8 +391,8 @@ namespace App
             get { return (Action)GetValue(SwipeActionProperty); }
             set
             {
-                // The field used by the gesture handlers is updated only through this setter. A
-                // value set through SetValue alone is not invoked.
+                // The field used by the gesture handlers is also kept in step with values set
+                // through SetValue by the property-changed callback.
                 swipeAction = value;
                 SetValue(SwipeActionProperty, value);
             }
@@ -655,6 +655,7 @@ namespace App
         {
             // The flag is cleared right after the reset is started, which lets the next completed
             // gesture run the action again.
+            slideTarget = 0d;
             SafeTaskRunner.RunSafelyWithCallback(SlideBackAsync, SetContentHome);
             actionInvoked = false;
         }
