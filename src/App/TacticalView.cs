@@ -154,10 +154,9 @@ namespace App
           FamilyId = familyCount.FormationFamilyId,
           Quantity = familyCount.Count
         })).ToList<FormationInfo>();
-        // An existing tunnel zone is updated in place; a new one is never created here, so this
-        // relies on TunnelZone already being set.
+        // An existing tunnel zone is updated in place; a missing one is created first.
         if (response.TunnelZone != null)
-          this.TunnelZone.ApplyZone(response.TunnelZone);
+          (this.TunnelZone ??= new ZoneViewModel()).ApplyZone(response.TunnelZone);
         else
           this.TunnelZone = (ZoneViewModel) null;
         // Stamped only on success, so it records the last good refresh.
