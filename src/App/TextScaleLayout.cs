@@ -95,7 +95,6 @@ namespace App
             }
             set
             {
-                this.Children.Add(this.label, new global::Xamarin.Forms.Rectangle(0.5, 0d, 1d, 1d), global::Xamarin.Forms.AbsoluteLayoutFlags.All);
                 this.label.Text = value;
                 this.SetValue(TextProperty, value);
             }
