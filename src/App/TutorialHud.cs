@@ -223,7 +223,7 @@ namespace App
         private void ShowNextStep()
         {
             var images = paginationImages;
-            if (images != null && paginationImages.Count >= overlay.CurrentTutorialStepIndex) {
+            if (images != null && overlay.CurrentTutorialStepIndex > -1 && paginationImages.Count > overlay.CurrentTutorialStepIndex) {
                 // The indicator is read before AdvanceTutorial runs, so the queued dim acts on the
                 // dot of the step being left, not on the new one.
                 var indicator = paginationImages[overlay.CurrentTutorialStepIndex];
@@ -239,7 +239,7 @@ namespace App
         {
             if (overlay.HasPreviousTutorialStep
                 && paginationImages != null
-                && paginationImages.Count >= overlay.CurrentTutorialStepIndex) {
+                && paginationImages.Count > overlay.CurrentTutorialStepIndex) {
                 // The leaving step's dot is taken before StepBack changes the index, as in
                 // ShowNextStep.
                 var indicator = paginationImages[overlay.CurrentTutorialStepIndex];
