@@ -427,7 +427,7 @@ namespace App
             var lblRegenTitle = new ThemedLabel { Text = SettingsStore.Instance.Setting30Value2, VerticalTextAlignment = TextAlignment.Center };
             if (Device.RuntimePlatform == StringTable.GetString(25269))
             {
-                HeightRequest = 20;
+                lblRegenTitle.HeightRequest = 20;
             }
             gridBotRegen.Children.Add(lblRegenTitle, 1, 1);
 
