@@ -75,15 +75,14 @@ namespace App
 
 		private void AttachEmptyList()
 		{
-			// This follows SyncingFavoriteZones, the same flag the favourites view uses, so this
-			// overlay also fades with favourites syncing.
-			emptyListHelper.BindProperty(PropertyNames.NameOf<ZoneListViewModel>(x => x.SyncingFavoriteZones), OnCollectionChanged, true);
+			// This follows the history collection, so the overlay shows only while history is empty.
+			ZoneList.ZoneHistoryCollection.CollectionChanged += (s, e) => OnCollectionChanged();
 		}
 
 		private void OnCollectionChanged()
 		{
 			// The fade is passed to the dispatcher, each call with its own string-table label.
-			if (ZoneList.SyncingFavoriteZones)
+			if (ZoneList.ZoneHistoryCollection.Count == 0)
 				AppContext.Services.PropertyNotifier.Notify(Show, StringTable.GetString(28766));
 			else
 				AppContext.Services.PropertyNotifier.Notify(Hide, StringTable.GetString(28773));
