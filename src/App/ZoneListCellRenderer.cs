@@ -250,7 +250,7 @@ namespace App
                 if (z.Pinned == true)
                 {
                     // Opacity is set at once for feedback, before the zone list changes. The
-                    // binding on Pinned later sets it again from the model state.
+                    // binding on Pinned is set again when the cell is next bound to a Zone.
                     this.pinnedBtn.Opacity = 0.3;
                     AppContext.GameState.ZoneList.UnpinZone(z.ZoneId);
                 }
@@ -314,6 +314,8 @@ namespace App
                 {
                     bv.Color = zoneColor;
                 }
+
+                this.pinnedBtn.SetBinding(VisualElement.OpacityProperty, PropertyNames.NameOf<Zone>(x => x.Pinned), BindingMode.Default, new BoolToOpacityConverter(), null);
 
                 this.zoneIcon.ImageKind = PinImages.PinImageForZone(zl, false);
                 this.zoneName.Text = zl.ZoneFullName;
