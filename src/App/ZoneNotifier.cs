@@ -24,7 +24,8 @@ internal class ZoneNotifier : IZoneLoader
         {
             // The list is copied with ToList before queuing so later changes by the caller to
             // zonesList do not disturb the worker's enumeration.
-            ThreadPool.QueueUserWorkItem(_ => ZonesListProcessor(zonesList.ToList(), callback, delayInMilliseconds));
+            var zonesCopy = zonesList.ToList();
+            ThreadPool.QueueUserWorkItem(_ => ZonesListProcessor(zonesCopy, callback, delayInMilliseconds));
         }
         else
         {
