@@ -324,7 +324,7 @@ new NamePair(StringTable.GetString(1082943), ApiClientBase.FormatNumber(maxLongi
             {
                 List<NamePair> parameters = new List<NamePair>
                 {
-                    new NamePair(StringTable.GetString(1083236), Uri.EscapeUriString(query)),
+                    new NamePair(StringTable.GetString(1083236), Uri.EscapeDataString(query)),
 new NamePair(StringTable.GetString(1083255), page.ToString()),
 new NamePair(StringTable.GetString(1083268), pageSize.ToString())
                 };
