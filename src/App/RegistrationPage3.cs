@@ -433,6 +433,7 @@ namespace App
 			}
 			this.zoneStatusLabel.TextColor = SkinColorPalette.GetSkinColor(SkinColors.Alert1);
 			this.zoneStatusLabel.Text = SettingsStore.Instance.Setting36Text;
+			this.zoneStatusLabel.IsVisible = true;
 			this.checkZoneButton.IsVisible = true;
 			// On a failed check the next button still appears, but the faction, terms and register
 			// controls stay in whatever visibility they had.

@@ -191,8 +191,8 @@ namespace App
         }
 
         /// <summary>
-        /// On failure only the status text changes and it turns the alert colour. The zone box, pin
-        /// and glory image stay as they were.
+        /// On failure the status text is shown in the alert colour, and the zone box, pin and glory
+        /// image are hidden.
         /// </summary>
         private void OnZoneCheckChanged()
         {
@@ -200,12 +200,17 @@ namespace App
             {
                 this.statusLabel.TextColor = SkinColorPalette.GetSkinColor(SkinColors.Alert1);
                 this.statusLabel.Text = this.viewModel.ZoneCheckErrorMessage;
+                this.statusLabel.IsVisible = true;
+                this.gloryImage.IsVisible = false;
+                this.pinImage.IsVisible = false;
+                this.zoneGrid.IsVisible = false;
                 return;
             }
 
-            // The status label is hidden on success and never shown again here, so a later failure
-            // would set text on a hidden label.
+            // The status label is hidden on success and shown again on a later failure.
             this.statusLabel.IsVisible = false;
+            this.pinImage.IsVisible = true;
+            this.zoneGrid.IsVisible = true;
 
             SkinColors skin;
 
