@@ -33,6 +33,14 @@ namespace Zennorio.Tests.Launch
             Assert.Equal(FormationReadyStatusEnum.Ready, host.OnMain(() => launch.SelectedFormationReadyState));
             var formation = host.OnMain(() => launch.SelectedToLaunch.CurrentFormationId);
 
+            // The leaderboard opened from the launch page brings the side panel onto the screen;
+            // closed with Back, the panel goes off the right edge, the launch page uncovered.
+            var side = host.OnMain(() => Missions.Steps.View<LaunchPanel>(host).Children.OfType<Xamarin.Forms.AbsoluteLayout>().Single(view => view.Children.OfType<LeaderboardView>().Any()));
+            host.Tap(Number(host, "LaunchPanel", "image=btn_leaderboard"));
+            Assert.Equal(0, host.OnMain(() => side.TranslationX));
+            host.Back();
+            Assert.Equal(App2.LayoutScale, host.OnMain(() => side.TranslationX));
+
             // The first launch after sign-in gets the human check: four hints, four choices.
             TapLaunch(host);
             Assert.True(Shows(host, "LaunchVerificationView"));
@@ -174,6 +182,17 @@ namespace Zennorio.Tests.Launch
             host.OnMain(() => AppContext.Api.ProfileClient.GetRootHud());
             Assert.True(host.WaitUntil(() => AppContext.GameState.Hud.CurrentLevel == 4, 5000));
             var launch = SelectZone(host, EmptyZone);
+
+            // A second step of the wheel (the next chevron's action; a tap would settle for as long
+            // as the first step's turn) while the first still turns stops on the chosen formation's slot.
+            var wheel = Missions.Steps.View<FormationWheel>(host);
+            Assert.True(host.WaitUntil(() => wheel.IsLayoutReady, 5000));
+            host.OnMain(() => wheel.MoveNext());
+            host.Wait(300);
+            host.OnMain(() => wheel.MoveNext());
+            var chosen = host.OnMain(() => launch.SelectedToLaunch);
+            host.Wait(2000);
+            Assert.Equal(host.OnMain(() => launch.FormationModels.IndexOf(chosen) * 360.0 / launch.FormationModels.Count), host.OnMain(() => wheel.Children.OfType<Xamarin.Forms.AbsoluteLayout>().First().Rotation), 3);
 
             // The chevrons turn to the Absorber, whose info shows the Absorber's packs.
             for (var turns = 0; turns < 9 && host.OnMain(() => launch.SelectedToLaunch.FormationFamily) != FormationFamilyEnum.Absorber; turns++)
