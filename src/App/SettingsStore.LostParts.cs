@@ -8,22 +8,22 @@ namespace App
 	/// </summary>
 	public partial class SettingsStore
 	{
-		// Head entries of the lost parts. The last text of SettingsStore.3 (SecondaryEntryText),
-		// .5 (FallbackText), .6 (Setting78Value2) and .8 (Setting79Text2) reads the first entry of
-		// the part that followed it. Their keys are lost, so each entry is named after itself,
-		// with amount 0.
+		// Head entries of the lost parts. The last text of SettingsStore.CacheEntries
+		// (SecondaryEntryText), .SettingTexts (FallbackText), .SettingEntries (Setting78Value2) and
+		// .LookupOrDefault (Setting79Text2) reads the first entry of the part that followed it.
+		// Their keys are lost, so each entry is named after itself, with amount 0.
 		public NamedAmount Entry012 => new NamedAmount(nameof(Entry012), 0d);
 		public NamedAmount FallbackEntry2 => new NamedAmount(nameof(FallbackEntry2), 0d);
 		public NamedAmount Setting012 => new NamedAmount(nameof(Setting012), 0d);
 		public NamedAmount Setting78Entry => new NamedAmount(nameof(Setting78Entry), 0d);
 
-		// Further texts of the families of SettingsStore.5 (SettingText{NN}) and .6
-		// (Setting{NN}Value2).
+		// Further texts of the families of SettingsStore.SettingTexts (SettingText{NN}) and
+		// .SettingEntries (Setting{NN}Value2).
 		public string Setting79Value2 => nameof(Setting79Value2);
 		public string SettingText79 => nameof(SettingText79);
 
-		// Family ConfigValue{NN}, written ConfigValue{NN}2 from 56 on (SettingsStore.4 has the
-		// opposite rule).
+		// Family ConfigValue{NN}, written ConfigValue{NN}2 from 56 on (SettingsStore.ConfigSettings
+		// has the opposite rule).
 		public string ConfigValue03 => nameof(ConfigValue03);
 		public string ConfigValue04 => nameof(ConfigValue04);
 		public string ConfigValue05 => nameof(ConfigValue05);
