@@ -1,7 +1,7 @@
 namespace App
 {
 	/// <summary>
-	/// Text constants of CachedImageView (gm.cs): the query parameter and date format that make an
+	/// Text constants of CachedImageView: the query parameter and date format that make an
 	/// uncached image address unique, and the prefix of its image error traces. The text is not in
 	/// the source, so each member returns its own name.
 	/// </summary>
