@@ -1,7 +1,7 @@
 namespace App
 {
     /// <summary>
-    /// The app-wide hub, set up once by MainActivity.OnCreate through a(...): the platform
+    /// The app-wide hub, set up once by MainActivity.OnCreate through Initialize(...): the platform
     /// services, the shared game state, the server API clients and the walkthrough host.
     /// </summary>
     internal static class AppContext
@@ -17,7 +17,7 @@ namespace App
         internal static AppServices GameState { get; private set; }
 
         /// <summary>
-        /// The server API clients, all sharing the connection given to a(...).
+        /// The server API clients, all sharing the connection given to Initialize(...).
         /// </summary>
         internal static ServiceContainer2 Api { get; private set; }
 
@@ -35,7 +35,7 @@ namespace App
         /// Services and the tracking flag are set first, because the AppServices and
         /// ServiceContainer2 constructors register with Services.Logger.
         /// </summary>
-        internal static void a(IAppServices services, IWalkthroughHost walkthroughHost, ApiClientBase apiClient, bool trackingEnabled)
+        internal static void Initialize(IAppServices services, IWalkthroughHost walkthroughHost, ApiClientBase apiClient, bool trackingEnabled)
         {
             Services = services;
             TrackingEnabled = trackingEnabled;

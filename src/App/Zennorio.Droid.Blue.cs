@@ -397,7 +397,7 @@ namespace Zennorio.Droid.Blue
 
                 // Services are registered globally here; every later call that goes through
                 // AppContext.Services depends on this line running first.
-                AppContext.a(services, new ServiceContainer(), webRequestFactory, false);
+                AppContext.Initialize(services, new ServiceContainer(), webRequestFactory, false);
 
                 // This measures only Forms initialisation and service setup, from the timestamp
                 // above to here. Milliseconds are converted to int, which would overflow only
