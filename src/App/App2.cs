@@ -54,19 +54,20 @@ namespace App
       set => App2.referenceDensity = value;
     }
 
-    // The app's version, read once from this assembly: a is the whole "major.minor.build.revision"
-    // text, and b to e are its four numbers, which the settings page shows one by one.
+    // The app's version, read once from this assembly: VersionText is the whole
+    // "major.minor.build.revision" text, and VersionMajor to VersionRevision are its four numbers,
+    // which the settings page shows one by one.
     private static readonly Version version = typeof(App2).Assembly.GetName().Version;
 
-    public static string a => App2.version.ToString();
+    public static string VersionText => App2.version.ToString();
 
-    public static string b => App2.version.Major.ToString();
+    public static string VersionMajor => App2.version.Major.ToString();
 
-    public static string c => App2.version.Minor.ToString();
+    public static string VersionMinor => App2.version.Minor.ToString();
 
-    public static string d => App2.version.Build.ToString();
+    public static string VersionBuild => App2.version.Build.ToString();
 
-    public static string e => App2.version.Revision.ToString();
+    public static string VersionRevision => App2.version.Revision.ToString();
 
     public App2()
     {

@@ -277,7 +277,7 @@ namespace App {
       };
       statusBar.Children.Add (this.bannerLabel, 1, 0);
       ThemedLabel versionLabel = new ThemedLabel {
-        Text = StringTable.GetString (28203) + App2.a,
+        Text = StringTable.GetString (28203) + App2.VersionText,
         NamedFontSize = NamedSize.Micro,
         ForegroundTheme = SkinColors.Foreground1,
         VerticalTextAlignment = TextAlignment.Center

@@ -32,7 +32,7 @@ namespace App
                 if (this.gestureSequence == null)
                 {
                     int num = 0;
-                    if (int.TryParse(global::App.App2.d, out num))
+                    if (int.TryParse(global::App.App2.VersionBuild, out num))
                     {
                         // C# % keeps the sign of the dividend, so -3 gives -3, which matches no
                         // case and falls to the default.
@@ -565,25 +565,25 @@ namespace App
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.Center
             };
-            global::App.ThemedLabel versionPart1 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.b + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
+            global::App.ThemedLabel versionPart1 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.VersionMajor + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
             global::Xamarin.Forms.TapGestureRecognizer tapGestureRecognizer = new global::Xamarin.Forms.TapGestureRecognizer();
             tapGestureRecognizer.Command = new global::App.RelayCommand(global::App.StringTable.GetString(24794), new global::System.Action(this.OnGesture1), null, null);
             versionPart1.GestureRecognizers.Add(tapGestureRecognizer);
             versionRow.Children.Add(versionPart1);
             versionRow.Children.Add(global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24785), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start));
-            global::App.ThemedLabel versionPart2 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.c + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
+            global::App.ThemedLabel versionPart2 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.VersionMinor + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
             tapGestureRecognizer = new global::Xamarin.Forms.TapGestureRecognizer();
             tapGestureRecognizer.Command = new global::App.RelayCommand(global::App.StringTable.GetString(24794), new global::System.Action(this.OnGesture2), null, null);
             versionPart2.GestureRecognizers.Add(tapGestureRecognizer);
             versionRow.Children.Add(versionPart2);
             versionRow.Children.Add(global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24785), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start));
-            global::App.ThemedLabel versionPart3 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.d + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
+            global::App.ThemedLabel versionPart3 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.VersionBuild + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
             tapGestureRecognizer = new global::Xamarin.Forms.TapGestureRecognizer();
             tapGestureRecognizer.Command = new global::App.RelayCommand(global::App.StringTable.GetString(24794), new global::System.Action(this.OnGesture3), null, null);
             versionPart3.GestureRecognizers.Add(tapGestureRecognizer);
             versionRow.Children.Add(versionPart3);
             versionRow.Children.Add(global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24785), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start));
-            global::App.ThemedLabel versionPart4 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.e + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
+            global::App.ThemedLabel versionPart4 = global::App.LabelFactory.CreateNamedLabel(global::App.StringTable.GetString(24787) + global::App.App2.VersionRevision + global::App.StringTable.GetString(24787), NamedSize.Large, global::Zennorio.Client.Enums.SkinColors.Foreground1, global::Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start);
             tapGestureRecognizer = new global::Xamarin.Forms.TapGestureRecognizer();
             tapGestureRecognizer.Command = new global::App.RelayCommand(global::App.StringTable.GetString(24794), new global::System.Action(this.OnGesture4), null, null);
             versionPart4.GestureRecognizers.Add(tapGestureRecognizer);

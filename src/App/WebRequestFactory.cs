@@ -634,7 +634,7 @@ internal class WebRequestFactory : ApiClientBase
         }
     }
 
-    private string OperatingSystemVersion => App2.a;
+    private string OperatingSystemVersion => App2.VersionText;
 
     private RootDetector Detector => rootDetector ?? (rootDetector = new RootDetector());
 

@@ -201,7 +201,7 @@ namespace Zennorio.Tests.Settings
                     labels[part - 1].GestureRecognizers.OfType<TapGestureRecognizer>().Single().Command.Execute(null);
                 }
             });
-            Assert.Equal("0", App2.d);
+            Assert.Equal("0", App2.VersionBuild);
             TapVersion(1, 4, 2, 1, 3, 1, 3, 3);
             Assert.DoesNotContain(Quoted(debug), app.Overlays);
             TapVersion(1, 4, 2, 1, 3, 1, 3, 4);
