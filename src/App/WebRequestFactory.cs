@@ -81,7 +81,7 @@ internal class WebRequestFactory : ApiClientBase
             }
 
             httpWebRequest.Headers[ApiClientBase.ConstantString02] = DeviceId;
-            httpWebRequest.Headers[ApiClientBase.ConstantString03] = OperatingSystemVersion;
+            httpWebRequest.Headers[ApiClientBase.ConstantString03] = AppVersion;
             httpWebRequest.Headers[ApiClientBase.ConstantString04] = global::App.AppContext.Services.Session.RetryCount.ToString();
             // The same timestamp string given to CreateRequest is hashed here, so the two must not
             // be read separately.
@@ -492,9 +492,9 @@ internal class WebRequestFactory : ApiClientBase
         char[] array = timestamp.ToCharArray();
         Array.Reverse(array);
         string @string = new string(array);
-        // The timestamp is reversed and appended to the OS version after one substring is removed
+        // The timestamp is reversed and appended to the app version after one substring is removed
         // from it.
-        string text = OperatingSystemVersion.Replace(StringTable.GetString(1167815), string.Empty) + @string;
+        string text = AppVersion.Replace(StringTable.GetString(1167815), string.Empty) + @string;
         string text2 = DeviceId;
         if (string.IsNullOrEmpty(text))
         {
@@ -612,7 +612,7 @@ internal class WebRequestFactory : ApiClientBase
 
                 return ApiClientBase.ConstantString15
                     + StringTable.GetString(1168911)
-                    + OperatingSystemVersion
+                    + AppVersion
                     + StringTable.GetString(1168897)
                     + ApiClientBase.ConstantString16
                     + StringTable.GetString(1168898)
@@ -634,7 +634,7 @@ internal class WebRequestFactory : ApiClientBase
         }
     }
 
-    private string OperatingSystemVersion => App2.VersionText;
+    private string AppVersion => App2.VersionText;
 
     private RootDetector Detector => rootDetector ?? (rootDetector = new RootDetector());
 
