@@ -26,7 +26,7 @@ namespace App
 			// The tracker registers each command here. The finalizer unregisters it when the
 			// command is collected.
 			AppContext.Services.Logger.Track(this);
-			this.AppHost = name;
+			this.Name = name;
 			executeWithParameter = execute;
 			if (canExecute != null)
 			{
@@ -41,7 +41,7 @@ namespace App
 		public RelayCommand(string name, Action execute, Func<object, bool> canExecute = null, Action<Exception> onError = null)
 		{
 			AppContext.Services.Logger.Track(this);
-			this.AppHost = name;
+			this.Name = name;
 			executeAction = execute;
 			if (canExecute != null)
 			{
@@ -58,7 +58,7 @@ namespace App
 			AppContext.Services.Logger.Release(this);
 		}
 
-		public string AppHost
+		public string Name
 		{
 			get
 			{
@@ -96,7 +96,7 @@ namespace App
 				}
 				// The info report comes before the action runs, so the command name is logged even
 				// when the action then throws.
-				AppContext.Services.Errors.ReportInfo(this.AppHost);
+				AppContext.Services.Errors.ReportInfo(this.Name);
 				if (executeAction != null)
 				{
 					executeAction();
@@ -142,18 +142,18 @@ namespace App
 		{
 			try
 			{
-				TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, this.AppHost + StringTable.GetString(19707));
+				TraceWriter.WriteTrace(ProgramTraceType.UnexpectedProgramException, this.Name + StringTable.GetString(19707));
 				ExceptionReportingEnum reporting = this.ExceptionReporting;
 				// ExceptionReporting values other than these four are neither reported nor shown.
 				switch (reporting)
 				{
 				case ExceptionReportingEnum.WarningAlert:
 				case ExceptionReportingEnum.InnerConsoleMessage:
-					AppContext.Services.Errors.ReportWarning(StringTable.GetString(19728) + this.AppHost, exception);
+					AppContext.Services.Errors.ReportWarning(StringTable.GetString(19728) + this.Name, exception);
 					break;
 				case ExceptionReportingEnum.ErrorAlert:
 				case ExceptionReportingEnum.DirectConsoleMessage:
-					AppContext.Services.Errors.ReportError(StringTable.GetString(19728) + this.AppHost, exception);
+					AppContext.Services.Errors.ReportError(StringTable.GetString(19728) + this.Name, exception);
 					break;
 				}
 				reporting = this.ExceptionReporting;
