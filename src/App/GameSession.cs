@@ -729,15 +729,14 @@ namespace App
             }
 
             // update persistent storage
-            ClearRankings();
+            SaveZoneHistory();
 
             return Zones;
         }
 
-        public void ClearRankings()
+        public void SaveZoneHistory()
         {
-            // Despite its name, this saves a snapshot of the zone history in the background. It
-            // does not clear anything.
+            // Saves a snapshot of the zone history in the background.
             SafeTaskRunner.FireAndForgetWithArg(persistentStorage.SaveZoneHistoryAsync, new ZoneHistoryState
             {
                 Zones = Zones.Select(r => r.GetState()).ToList()

@@ -62,6 +62,6 @@ namespace App
         /// </summary>
         List<Tuple<int, string>> AddRanking(int id, string name);
         List<Tuple<int, string>> GetRanking(int id);
-        void ClearRankings();
+        void SaveZoneHistory();
     }
 }

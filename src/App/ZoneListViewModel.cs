@@ -185,7 +185,7 @@ namespace App {
                 // has side effects. The history is only rebuilt and saved when at least one item
                 // actually changed.
                 UpdateHistoryCollection(AppContext.Services.Profile.Zones);
-                AppContext.Services.Profile.ClearRankings();
+                AppContext.Services.Profile.SaveZoneHistory();
             }
 
             if (!favoritesChanged) return;
