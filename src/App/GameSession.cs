@@ -77,7 +77,7 @@ namespace App
                 );
 
             // Zone history and muted players are never null after a load, which the null checks in
-            // GetConnectedZones and AddRanking depend on. Before LoadAsync they are null and those
+            // GetConnectedZones and AddMutedPlayer depend on. Before LoadAsync they are null and those
             // methods return a fresh empty list.
             _zoneHistory = new List<Zone>();
             if (zoneHistory != null)
@@ -748,7 +748,7 @@ namespace App
 
         private List<Tuple<int, string>> _playerHistory = null;
 
-        public List<Tuple<int, string>> Rankings
+        public List<Tuple<int, string>> MutedPlayers
         {
             get
             {
@@ -761,36 +761,36 @@ namespace App
         /// </summary>
         /// <param name="aPlayerName"></param>
         /// <returns></returns>
-        public List<Tuple<int, string>> AddRanking(int aPlayerId, string aPlayerName)
+        public List<Tuple<int, string>> AddMutedPlayer(int aPlayerId, string aPlayerName)
         {
-            if (Debugger.IsAttached && Rankings == null)
+            if (Debugger.IsAttached && MutedPlayers == null)
                 Debugger.Break();
 
-            if (Rankings == null)
+            if (MutedPlayers == null)
                 return new List<Tuple<int, string>>();
 
             // A player id already in the list is neither added again nor moved to the front, but
             // the list is still saved.
-            if (!Rankings.Any(p => p.Item1 == aPlayerId))
+            if (!MutedPlayers.Any(p => p.Item1 == aPlayerId))
             {
-                this.Rankings.Insert(0, new Tuple<int, string>(aPlayerId, aPlayerName));
+                this.MutedPlayers.Insert(0, new Tuple<int, string>(aPlayerId, aPlayerName));
 
-                if (this.Rankings.Count > MaxMuted)
+                if (this.MutedPlayers.Count > MaxMuted)
                 {
-                    while (this.Rankings.Count > MaxMuted)
+                    while (this.MutedPlayers.Count > MaxMuted)
                     {
                         // remove the last one
-                        this.Rankings.RemoveAt(MaxMuted);
+                        this.MutedPlayers.RemoveAt(MaxMuted);
                     }
                 }
             }
 
             SafeTaskRunner.FireAndForgetWithArg(persistentStorage.SaveMutedPlayersAsync, new MutedPlayersState
             {
-                MutedPlayers = this.Rankings
+                MutedPlayers = this.MutedPlayers
             }, null, LogSeverityEnum.Verbose);
 
-            return this.Rankings;
+            return this.MutedPlayers;
         }
 
         /// <summary>
@@ -798,26 +798,26 @@ namespace App
         /// </summary>
         /// <param name="aPlayerId"></param>
         /// <returns></returns>
-        public List<Tuple<int, string>> GetRanking(int aPlayerId)
+        public List<Tuple<int, string>> RemoveMutedPlayer(int aPlayerId)
         {
-            if (Debugger.IsAttached && Rankings == null)
+            if (Debugger.IsAttached && MutedPlayers == null)
                 Debugger.Break();
 
-            if (Rankings == null)
+            if (MutedPlayers == null)
                 return new List<Tuple<int, string>>();
 
-            var existing = Rankings.Where(p => p.Item1 == aPlayerId).FirstOrDefault();
+            var existing = MutedPlayers.Where(p => p.Item1 == aPlayerId).FirstOrDefault();
             if (existing != null)
             {
-                this.Rankings.Remove(existing);
+                this.MutedPlayers.Remove(existing);
             }
 
             SafeTaskRunner.FireAndForgetWithArg(persistentStorage.SaveMutedPlayersAsync, new MutedPlayersState
             {
-                MutedPlayers = this.Rankings
+                MutedPlayers = this.MutedPlayers
             }, null, LogSeverityEnum.Verbose);
 
-            return Rankings;
+            return MutedPlayers;
         }
 
         #endregion Muted Players

@@ -11,7 +11,7 @@ namespace App
 {
     /// <summary>
     /// Player profile contract holding content, settings, session, inventory, formations, zones,
-    /// walkthroughs and rankings.
+    /// walkthroughs and muted players.
     /// </summary>
     public interface IPlayerProfile2
     {
@@ -56,12 +56,12 @@ namespace App
         void ResetWalkthroughs();
         List<Zone> Zones { get; }
         List<Zone> GetConnectedZones(Zone zone);
-        List<Tuple<int, string>> Rankings { get; }
+        List<Tuple<int, string>> MutedPlayers { get; }
         /// <summary>
-        /// AddRanking returns the ranking list as tuples of id and name.
+        /// AddMutedPlayer returns the muted-player list as tuples of id and name.
         /// </summary>
-        List<Tuple<int, string>> AddRanking(int id, string name);
-        List<Tuple<int, string>> GetRanking(int id);
+        List<Tuple<int, string>> AddMutedPlayer(int id, string name);
+        List<Tuple<int, string>> RemoveMutedPlayer(int id);
         void SaveZoneHistory();
     }
 }

@@ -2982,7 +2982,7 @@ namespace App
                 {
                     // The list is loaded lazily from settings. The mute and unmute calls replace
                     // it with the list the settings store returns.
-                    _mutedPlayers = AppContext.Services.Profile.Rankings;
+                    _mutedPlayers = AppContext.Services.Profile.MutedPlayers;
                 }
                 return _mutedPlayers;
             }
@@ -2992,7 +2992,7 @@ namespace App
         {
             if (SelectedChatMessage != null)
             {
-                MutedPlayers = AppContext.Services.Profile.AddRanking(SelectedChatMessage.PlayerId, SelectedChatMessage.Codename);
+                MutedPlayers = AppContext.Services.Profile.AddMutedPlayer(SelectedChatMessage.PlayerId, SelectedChatMessage.Codename);
             }
         }
 
@@ -3000,7 +3000,7 @@ namespace App
         {
             if (SelectedChatMessage != null)
             {
-                MutedPlayers = AppContext.Services.Profile.GetRanking(SelectedChatMessage.PlayerId);
+                MutedPlayers = AppContext.Services.Profile.RemoveMutedPlayer(SelectedChatMessage.PlayerId);
             }
         }
 

@@ -157,7 +157,7 @@ namespace Zennorio.Tests.Comms
             // Muted: kept on the device, and the author's next message shows as muted.
             MessagePanel(peer);
             host.Tap(CommsSteps.Number(host, "ChatPanel", "\"" + CommsSteps.Text(host, s => s.SettingText433) + "\""));
-            Assert.Contains(host.OnMain(() => AppContext.Services.Profile.Rankings), m => m.Item1 == peer.PlayerId);
+            Assert.Contains(host.OnMain(() => AppContext.Services.Profile.MutedPlayers), m => m.Item1 == peer.PlayerId);
             using (var chat = new PeerChat(host, peer))
             {
                 chat.Say(legion.FullRoomKey, "Did you see that");
