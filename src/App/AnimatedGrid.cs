@@ -782,7 +782,7 @@ namespace App
                 new ActionButton
                 {
                     Content =
-                        SettingsStore.Instance.Text109.ToUpper(),
+                        SettingsStore.Instance.ConfirmText.ToUpper(),
 
                     ClickCommand =
                         new RelayCommand

@@ -534,7 +534,7 @@ public class ConsumablePanel : Grid
 
                 var qreditPriceString = NumberFormatter.FormatOrDefault(totalPurchasePrice, 1, StringTable.GetString(23914));
 
-                AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText403, qreditPriceString), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
+                AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText403, qreditPriceString), SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText, confirmed =>
                 {
                     // The dialog is closed before the answer is checked, so it closes on cancel as
                     // well as on confirm.
@@ -573,7 +573,7 @@ public class ConsumablePanel : Grid
 
                 var cubePriceString = NumberFormatter.FormatOrDefault(totalPurchasePrice, 1, StringTable.GetString(23914));
 
-                AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText393, cubePriceString), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
+                AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText393, cubePriceString), SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText, confirmed =>
                 {
                     AppContext.Services.Navigation.ScheduleLaunchCheck();
 

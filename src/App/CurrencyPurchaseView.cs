@@ -114,7 +114,7 @@ public class CurrencyPurchaseView : Xamarin.Forms.AbsoluteLayout
                 HorizontalOptions = Xamarin.Forms.LayoutOptions.Start,
                 BorderColor = SkinColorPalette.GetSkinColor(Zennorio.Client.Enums.SkinColors.Primary1),
                 Content = new ThemedLabel {
-                    Text = SettingsStore.Instance.Text93,
+                    Text = SettingsStore.Instance.CancelText,
                     VerticalOptions = Xamarin.Forms.LayoutOptions.Center,
                     NamedFontSize = Xamarin.Forms.NamedSize.Medium,
                     HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Center,

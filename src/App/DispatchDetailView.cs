@@ -524,7 +524,7 @@ namespace App
                 this._commCenterVm.SelectedMessageCount.ToString()
             );
 
-            AppContext.Services.Navigation.SetContext(new ConfirmDialog(confirmMessage, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, this.OnBlockConfirmed));
+            AppContext.Services.Navigation.SetContext(new ConfirmDialog(confirmMessage, SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText, this.OnBlockConfirmed));
         }
 
         private void Flag()

@@ -873,8 +873,8 @@ namespace App
 
             AppContext.Services.Navigation.SetContext(new ConfirmDialog(
                 string.Format(SettingsStore.Instance.SettingText393, NumberFormatter.FormatOrDefault(cost, 1, StringTable.GetString(27177))),
-                SettingsStore.Instance.Text109,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.ConfirmText,
+                SettingsStore.Instance.CancelText,
                 purchase.OnPurchaseConfirmed));
         }
 
@@ -900,8 +900,8 @@ namespace App
 
             AppContext.Services.Navigation.SetContext(new ConfirmDialog(
                 string.Format(SettingsStore.Instance.SettingText393, NumberFormatter.FormatOrDefault(cost, 1, StringTable.GetString(27179))),
-                SettingsStore.Instance.Text109,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.ConfirmText,
+                SettingsStore.Instance.CancelText,
                 purchase.OnPurchaseConfirmed));
         }
 
@@ -931,8 +931,8 @@ namespace App
 
             AppContext.Services.Navigation.SetContext(new ConfirmDialog(
                 string.Format(SettingsStore.Instance.SettingText403, NumberFormatter.FormatOrDefault(cost, 1, StringTable.GetString(27181))),
-                SettingsStore.Instance.Text109,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.ConfirmText,
+                SettingsStore.Instance.CancelText,
                 purchase.OnPurchaseConfirmed));
         }
 

@@ -104,7 +104,7 @@ namespace App
             };
             // Star column 0 stays empty, pushing the button and its caption to the right edge.
             confirmGrid.Children.Add(confirmButton, 1, 0);
-            confirmGrid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text109, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Center), 1, 1);
+            confirmGrid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.ConfirmText, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Center), 1, 1);
             stackLayout1.Children.Add(confirmGrid);
             progressLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting64Text, NamedSize.Medium, SkinColors.Foreground1);
             progressLabel.HorizontalTextAlignment = TextAlignment.Center;

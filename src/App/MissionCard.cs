@@ -371,7 +371,7 @@ namespace App
 		/// </summary>
 		private void OnAbandonClicked()
 		{
-			AppContext.Services.Navigation.SetContext(new ConfirmDialog(SettingsStore.Instance.SettingText163, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, new Action<bool>(this.OnAbandonConfirmed)));
+			AppContext.Services.Navigation.SetContext(new ConfirmDialog(SettingsStore.Instance.SettingText163, SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText, new Action<bool>(this.OnAbandonConfirmed)));
 		}
 		
 		private void OnAbandonConfirmed(bool confirmed)

@@ -335,7 +335,7 @@ namespace App
                         // The dialog callback runs navigator.ScheduleLaunchCheck() before
                         // collecting, whether or not the player confirmed. A decline only skips
                         // CollectCurrentMission.
-                        AppContext.Services.Navigation.SetContext(new ConfirmDialog(SettingsStore.Instance.SettingText383, SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, confirmed =>
+                        AppContext.Services.Navigation.SetContext(new ConfirmDialog(SettingsStore.Instance.SettingText383, SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText, confirmed =>
                         {
                             INavigationService navigator = AppContext.Services.Navigation;
 

@@ -138,14 +138,14 @@ namespace App
 			var cancelButton = new ActionButton { BordersVisible = false, OverlayColor = SkinColorPalette.GetSkinColor(SkinColors.Transparent), Content = new CachedImageView(false) { ImageKind = ImageEnum.BTN_CANCEL }, WidthRequest = 50, HeightRequest = 50, ClickCommand = new RelayCommand(StringTable.GetString(5505), this.Cancel, null, null) };
 			this.actionGrid.Children.Add(cancelButton, 0, 0);
 
-			var cancelLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text93, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+			var cancelLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.CancelText, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
 			cancelLabel.HorizontalTextAlignment = TextAlignment.Center;
 			this.actionGrid.Children.Add(cancelLabel, 0, 1);
 
 			var confirmButton = new ActionButton { BordersVisible = false, OverlayColor = SkinColorPalette.GetSkinColor(SkinColors.Transparent), Content = new CachedImageView(false) { ImageKind = ImageEnum.BTN_CONFIRM }, WidthRequest = 50, HeightRequest = 50, ClickCommand = new RelayCommand(StringTable.GetString(5515), this.SendInvite, null, null) };
 			this.actionGrid.Children.Add(confirmButton, 2, 0);
 
-			var confirmLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text109, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
+			var confirmLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.ConfirmText, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
 			confirmLabel.HorizontalTextAlignment = TextAlignment.Center;
 			this.actionGrid.Children.Add(confirmLabel, 2, 1);
 

@@ -172,7 +172,7 @@ namespace App
             var shareBtn = new ActionButton()
             {
                 HeightRequest = 30,
-                Content = SettingsStore.Instance.Text109.ToUpper(),
+                Content = SettingsStore.Instance.ConfirmText.ToUpper(),
                 ClickCommand = new RelayCommand(StringTable.GetString(25092), CalbackShareCode, null, null)
             };
             _CodeActionsGrid.Children.Add(shareBtn, 1, 0);

@@ -183,7 +183,7 @@ namespace App
 			this.passwordEntry.IsPassword = true;
 			this.passwordEntry.SetBinding(Entry.TextProperty, PropertyNames.NameOf<RegistrationViewModel>(vm => vm.Password));
 			stackLayout2.Children.Add(entryGrid);
-			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text109.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
+			stackLayout2.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.ConfirmText.ToUpper(), NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start));
 			this.confirmValidationLabel = LabelFactory.CreateNamedLabel(string.Empty, NamedSize.Small, SkinColors.Alert1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
 			this.confirmValidationLabel.SetBinding(Label.TextProperty, PropertyNames.NameOf<RegistrationViewModel>(vm => vm.ConfirmValidation));
 			this.confirmValidationLabel.IsVisible = false;

@@ -1198,7 +1198,7 @@ namespace App
 			}
 		}
 
-		public string Text93
+		public string CancelText
 		{
 			get
 			{
@@ -1422,7 +1422,7 @@ namespace App
 			}
 		}
 
-		public string Text109
+		public string ConfirmText
 		{
 			get
 			{

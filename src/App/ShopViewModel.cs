@@ -821,8 +821,8 @@ namespace App
 
 			AppContext.Services.Navigation.SetContext(new ConfirmDialog(
 				message,
-				SettingsStore.Instance.Text109,
-				SettingsStore.Instance.Text93,
+				SettingsStore.Instance.ConfirmText,
+				SettingsStore.Instance.CancelText,
 				(confirmed) =>
 				{
 					AppContext.Services.Navigation.ScheduleLaunchCheck();

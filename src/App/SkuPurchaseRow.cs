@@ -165,7 +165,7 @@ namespace App
                 return;
             }
 
-            AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText393, context.Quantity), SettingsStore.Instance.Text109, SettingsStore.Instance.Text93, new System.Action<bool>(context.OnConfirmed)));
+            AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.SettingText393, context.Quantity), SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText, new System.Action<bool>(context.OnConfirmed)));
         }
 
         /// <summary>

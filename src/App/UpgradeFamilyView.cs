@@ -502,7 +502,7 @@ namespace App
             AppContext.Services.Navigation.SetContext(
                 new ConfirmDialog(
                     string.Format(SettingsStore.Instance.SettingText393, viewModel.CubePriceForNextUpgradeFormatted),
-                    SettingsStore.Instance.Text109, SettingsStore.Instance.Text93,
+                    SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText,
                     delegate(bool confirmed)
                     {
                         // The popup is closed before the answer is checked, so it closes for both
@@ -530,7 +530,7 @@ namespace App
                 AppContext.Services.Navigation.SetContext(
                     new ConfirmDialog(
                         string.Format(SettingsStore.Instance.Setting25Text3, viewModel.CoinPriceForNextUpgradeFormatted),
-                        SettingsStore.Instance.Text109, SettingsStore.Instance.Text93,
+                        SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText,
                         delegate(bool confirmed)
                         {
                             AppContext.Services.Navigation.ScheduleLaunchCheck();
@@ -557,7 +557,7 @@ namespace App
                 AppContext.Services.Navigation.SetContext(
                     new ConfirmDialog(
                         string.Format(SettingsStore.Instance.SettingText403, viewModel.QreditPriceForNextUpgradeFormatted),
-                        SettingsStore.Instance.Text109, SettingsStore.Instance.Text93,
+                        SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText,
                         delegate(bool confirmed)
                         {
                             AppContext.Services.Navigation.ScheduleLaunchCheck();

@@ -236,7 +236,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.CacheEntry43Text,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(1, 5),
                 false,
                 ShowIntroPage2,
@@ -248,7 +248,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.CacheEntry44Text,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(2, 5),
                 false,
                 ShowIntroPage3,
@@ -260,7 +260,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.Setting12Text,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(3, 5),
                 false,
                 ShowIntroPage4,
@@ -272,7 +272,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.Setting13Text,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(4, 5),
                 false,
                 ShowIntroPage5,
@@ -284,7 +284,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.Setting52Text,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(5, 5),
                 false,
                 ShowIntroSummary,
@@ -296,7 +296,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.Setting53Text + StringTable.GetString(1172509) + SettingsStore.Instance.ConfigValue582,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 null,
                 false,
                 ShowGuidePage1,
@@ -308,7 +308,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue582,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 null,
                 false,
                 ShowGuidePage1,
@@ -323,7 +323,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue44,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(1, 10),
                 false,
                 ShowGuidePage2,
@@ -335,7 +335,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue46,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(2, 10),
                 false,
                 ShowGuidePage3,
@@ -347,7 +347,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue47,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(3, 10),
                 false,
                 ShowGuidePage4,
@@ -359,7 +359,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue48,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(4, 10),
                 false,
                 ShowGuidePage5,
@@ -371,7 +371,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue49,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(5, 10),
                 false,
                 ShowGuidePage6,
@@ -383,7 +383,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue50,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(6, 10),
                 false,
                 ShowGuidePage7,
@@ -395,7 +395,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue51,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(7, 10),
                 false,
                 ShowGuidePage8,
@@ -407,7 +407,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue52,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(8, 10),
                 false,
                 ShowGuidePage9,
@@ -419,7 +419,7 @@ namespace App
             AppContext.Services.Navigation.ShowConfirm(
                 SettingsStore.Instance.ConfigValue53,
                 SettingsStore.Instance.ConfigValue42,
-                SettingsStore.Instance.Text93,
+                SettingsStore.Instance.CancelText,
                 GetGenericMessage(9, 10),
                 false,
                 ShowHelpTip,

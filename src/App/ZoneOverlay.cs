@@ -149,7 +149,7 @@ namespace App
         ClickCommand = new RelayCommand(StringTable.GetString(5971), new Action(this.Close))
       };
       this.mainGrid.Children.Add(cancelButton, 0, 0);
-      this.mainGrid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text93, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start), 0, 1);
+      this.mainGrid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.CancelText, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start), 0, 1);
       ActionButton confirmButton = new ActionButton()
       {
         BordersVisible = false,
@@ -160,7 +160,7 @@ namespace App
         ClickCommand = new RelayCommand(StringTable.GetString(5977), new Action(this.OnRequestSupportClicked))
       };
       this.mainGrid.Children.Add(confirmButton, 2, 0);
-      this.mainGrid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text109, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start), 2, 1);
+      this.mainGrid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.ConfirmText, NamedSize.Small, SkinColors.Foreground2, SkinColors.Transparent, TextAlignment.Center, TextAlignment.Start), 2, 1);
       content.Children.Add(this.mainGrid);
 
       this.supportInfoLabel = LabelFactory.CreateNamedLabel(SettingsStore.Instance.Setting62Text, NamedSize.Medium, SkinColors.Foreground1, SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);

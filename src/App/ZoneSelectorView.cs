@@ -127,7 +127,7 @@ public class ZoneSelectorView : Xamarin.Forms.AbsoluteLayout
         // Cancel sits in column 1, row 5, with its caption directly below in row 6; confirm
         // mirrors this in column 3.
         grid.Children.Add(cancelButton, 1, 5);
-        grid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text93, Xamarin.Forms.NamedSize.Small, Zennorio.Client.Enums.SkinColors.Foreground2, Zennorio.Client.Enums.SkinColors.Transparent, Xamarin.Forms.TextAlignment.Center, Xamarin.Forms.TextAlignment.Start), 1, 6);
+        grid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.CancelText, Xamarin.Forms.NamedSize.Small, Zennorio.Client.Enums.SkinColors.Foreground2, Zennorio.Client.Enums.SkinColors.Transparent, Xamarin.Forms.TextAlignment.Center, Xamarin.Forms.TextAlignment.Start), 1, 6);
         confirmButton = new ActionButton {
                 BordersVisible = false,
                 OverlayColor = SkinColorPalette.GetSkinColor(Zennorio.Client.Enums.SkinColors.Transparent),
@@ -139,7 +139,7 @@ public class ZoneSelectorView : Xamarin.Forms.AbsoluteLayout
                 ClickCommand = new RelayCommand(StringTable.GetString(5905), new System.Action(this.ConfirmSelection), null, null),
             };
         grid.Children.Add(confirmButton, 3, 5);
-        grid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.Text109, Xamarin.Forms.NamedSize.Small, Zennorio.Client.Enums.SkinColors.Foreground2, Zennorio.Client.Enums.SkinColors.Transparent, Xamarin.Forms.TextAlignment.Center, Xamarin.Forms.TextAlignment.Start), 3, 6);
+        grid.Children.Add(LabelFactory.CreateNamedLabel(SettingsStore.Instance.ConfirmText, Xamarin.Forms.NamedSize.Small, Zennorio.Client.Enums.SkinColors.Foreground2, Zennorio.Client.Enums.SkinColors.Transparent, Xamarin.Forms.TextAlignment.Center, Xamarin.Forms.TextAlignment.Start), 3, 6);
     }
     
     /// <summary>
