@@ -855,7 +855,7 @@ namespace App
             // purchase and no dialog follow.
             if (launchState.SelectedToLaunch.HasEnoughBots)
             {
-                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.Owner, null);
+                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.EnoughBotsMessage, null);
                 return;
             }
 
@@ -887,7 +887,7 @@ namespace App
             // A recharge is refused with a message when the formation already has enough energy.
             if (launchState.SelectedToLaunch.HasEnoughEnergy)
             {
-                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.Text53, null);
+                AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.EnoughEnergyMessage, null);
                 return;
             }
 

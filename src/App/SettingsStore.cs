@@ -608,7 +608,7 @@ namespace App
 			}
 		}
 
-		public string Owner
+		public string EnoughBotsMessage
 		{
 			get
 			{
@@ -636,7 +636,7 @@ namespace App
 			}
 		}
 
-		public string Text53
+		public string EnoughEnergyMessage
 		{
 			get
 			{
