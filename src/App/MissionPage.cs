@@ -366,7 +366,7 @@ namespace App
             {
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Start,
-                Content = SettingsStore.Instance.ReadSetting.ToUpper(),
+                Content = SettingsStore.Instance.StartMissionText.ToUpper(),
                 BorderColor = SkinColorPalette.GetSkinColor(SkinColors.Secondary1),
                 BackgroundColor = SkinColorPalette.GetSkinColor(SkinColors.Secondary4),
                 ForegroundColor = SkinColorPalette.GetSkinColor(SkinColors.Foreground1),

@@ -550,7 +550,7 @@ namespace App
 			}
 		}
 
-		public string ReadSetting
+		public string StartMissionText
 		{
 			get
 			{
