@@ -8,7 +8,7 @@ namespace App
 {
     internal partial class AnimatedGrid : Xamarin.Forms.Grid
     {
-        public async System.Threading.Tasks.Task Xc  (ImageEnum image)
+        public async System.Threading.Tasks.Task CrossFadeBackdropAsync  (ImageEnum image)
         {
             // Fade fully out before swapping, so the image change is never visible.
             await backdrop.FadeTo(0,250);

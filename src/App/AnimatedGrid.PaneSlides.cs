@@ -104,7 +104,7 @@ namespace App
 			Task[] obj = new Task[2]
 			{
 				SlideOutAsync(firstSlotLabel, secondSlotLabel),
-				Xc(ImageEnum.IMG_ART_LEADERS)
+				CrossFadeBackdropAsync(ImageEnum.IMG_ART_LEADERS)
 			};
 			Task[] tasks = obj;
 			await Task.WhenAll(tasks);

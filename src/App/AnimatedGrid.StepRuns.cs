@@ -47,7 +47,7 @@ namespace App
         {
             await Task.WhenAll(
                 SlideInAsync(this.secondSlotLabel, this.bottomPane),
-                this.Xc(ImageEnum.IMG_ART_WELCOME));
+                this.CrossFadeBackdropAsync(ImageEnum.IMG_ART_WELCOME));
 
             this.isStepping = false;
         }
