@@ -3,25 +3,26 @@ namespace App
     public class ModeHolder
     {
         /// <summary>
-        /// Step values run 1 to 8, with 0 for none and 99 for anything outside the numbered steps.
+        /// The status of a settings load: Loading before the locale is applied, then Loaded, or
+        /// Failed if applying it throws. Step3 to Step8 are not used.
         /// </summary>
-        public enum Mode2
+        public enum LoadStatus
         {
             None = 0,
-            Step1 = 1,
-            Step2 = 2,
+            Loaded = 1,
+            Loading = 2,
             Step3 = 3,
             Step4 = 4,
             Step5 = 5,
             Step6 = 6,
             Step7 = 7,
             Step8 = 8,
-            Other = 99,
+            Failed = 99,
         }
 
-        private ModeHolder.Mode2 mode;
+        private ModeHolder.LoadStatus mode;
 
-        public ModeHolder.Mode2 Mode
+        public ModeHolder.LoadStatus Mode
         {
             get => this.mode;
             set => this.mode = value;

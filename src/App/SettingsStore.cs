@@ -342,20 +342,20 @@ namespace App
 			try
 			{
 				// The start status is reported before the locale is applied and the finished
-				// status after it. If SetLocale throws, the Other status is sent instead of the
+				// status after it. If SetLocale throws, the Failed status is sent instead of the
 				// finished one.
-				this.ReportStatus(ModeHolder.Mode2.Step2);
+				this.ReportStatus(ModeHolder.LoadStatus.Loading);
 				this.SetLocale(this.source.Endpoint);
-				this.ReportStatus(ModeHolder.Mode2.Step1);
+				this.ReportStatus(ModeHolder.LoadStatus.Loaded);
 			}
 			catch (Exception)
 			{
 				if (System.Diagnostics.Debugger.IsAttached) { System.Diagnostics.Debugger.Break(); }
-				this.ReportStatus(ModeHolder.Mode2.Other);
+				this.ReportStatus(ModeHolder.LoadStatus.Failed);
 			}
 		}
 
-		private void ReportStatus(ModeHolder.Mode2 mode)
+		private void ReportStatus(ModeHolder.LoadStatus mode)
 		{
 			this.Submit(new ModeHolder { Mode = mode });
 		}
