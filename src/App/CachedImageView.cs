@@ -190,7 +190,7 @@ namespace App
 
 						// A new UTC timestamp on every set gives a distinct address each time, so
 						// no cached copy matches while caching is off.
-						val = val + separator + csx.QOPARAM_IMGLASTWRITE + DateTime.UtcNow.ToString(csx.DATE_ZERO_TIME_OFFSET_FORMAT, CultureInfo.InvariantCulture);
+						val = val + separator + CachedImageViewTexts.QOPARAM_IMGLASTWRITE + DateTime.UtcNow.ToString(CachedImageViewTexts.DATE_ZERO_TIME_OFFSET_FORMAT, CultureInfo.InvariantCulture);
 					}
 
 					if (IsValidUri(val))
@@ -209,7 +209,7 @@ namespace App
 				}
 				catch (Exception ex)
 				{
-					TraceWriter.WriteTrace(ProgramTraceType.ImageSource, $"{csx.CS_ERR_IMG}{ex.Message}");
+					TraceWriter.WriteTrace(ProgramTraceType.ImageSource, $"{CachedImageViewTexts.CS_ERR_IMG}{ex.Message}");
 				}
 			}
 		}
@@ -227,7 +227,7 @@ namespace App
 			}
 			catch (Exception ex)
 			{
-				TraceWriter.WriteTrace(ProgramTraceType.OkToIgnore, $"{csx.CS_ERR_IMG}{ex.Message}");
+				TraceWriter.WriteTrace(ProgramTraceType.OkToIgnore, $"{CachedImageViewTexts.CS_ERR_IMG}{ex.Message}");
 
 				if (Debugger.IsAttached)
 				{
@@ -306,7 +306,7 @@ namespace App
 			}
 			catch (Exception ex)
 			{
-				TraceWriter.WriteTrace(ProgramTraceType.OkToIgnore, $"{csx.CS_ERR_IMG}{ex.Message}");
+				TraceWriter.WriteTrace(ProgramTraceType.OkToIgnore, $"{CachedImageViewTexts.CS_ERR_IMG}{ex.Message}");
 
 				if (Debugger.IsAttached)
 				{
@@ -415,7 +415,7 @@ namespace App
 			}
 			catch (Exception ex)
 			{
-				TraceWriter.WriteTrace(ProgramTraceType.OkToIgnore, $"{csx.CS_ERR_IMG}{ex.Message}");
+				TraceWriter.WriteTrace(ProgramTraceType.OkToIgnore, $"{CachedImageViewTexts.CS_ERR_IMG}{ex.Message}");
 
 				if (Debugger.IsAttached)
 				{

@@ -5,7 +5,7 @@ namespace App
 	/// uncached image address unique, and the prefix of its image error traces. The text is not in
 	/// the source, so each member returns its own name.
 	/// </summary>
-	internal static class csx
+	internal static class CachedImageViewTexts
 	{
 		public static string QOPARAM_IMGLASTWRITE => nameof(QOPARAM_IMGLASTWRITE);
 		public static string DATE_ZERO_TIME_OFFSET_FORMAT => nameof(DATE_ZERO_TIME_OFFSET_FORMAT);
