@@ -3,7 +3,7 @@ namespace App
     /// <summary>
     /// Markers written into wire message text.
     /// </summary>
-    internal static class ADU
+    internal static class WireMessageTags
     {
         /// <summary>
         /// Start of the zone tag that a message carries when a zone is attached; the zone id follows

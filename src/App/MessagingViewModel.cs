@@ -2800,7 +2800,7 @@ namespace App
         public int IncludeZoneIdOnMessage { get; set; }
         public string getZoneIdTag(int zoneId)
         {
-            return ADU.ZONE_ID_QUOTED_TEMPLATE + zoneId.ToString();
+            return WireMessageTags.ZONE_ID_QUOTED_TEMPLATE + zoneId.ToString();
         }
 
         public void sendWireMessage(string message)
