@@ -10,7 +10,7 @@ using AppContext = App.AppContext;
 namespace Zennorio.Tests.Account
 {
     /// <summary>
-    /// The account jobs (jobs.md §1 A and B) through the program as it is joined: the welcome
+    /// The account jobs through the program as it is joined: the welcome
     /// overlay a new device shows, its tour, the faction and registration pages, the sign-in page,
     /// the stored-credential sign-in when the app resumes, and the back key.
     /// </summary>

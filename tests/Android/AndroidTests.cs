@@ -15,7 +15,7 @@ using Zennorio.Tests.SyncLock;
 namespace Zennorio.Tests.AndroidSide
 {
     /// <summary>
-    /// Job M: the Android side. Push messages and tokens (Firebase), notifications and alarms, the
+    /// The Android side. Push messages and tokens (Firebase), notifications and alarms, the
     /// device's position, and crash and analytics reporting (App Center), through the stand-ins the
     /// device host drives.
     /// </summary>

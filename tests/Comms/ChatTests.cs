@@ -13,7 +13,7 @@ using AppContext = App.AppContext;
 namespace Zennorio.Tests.Comms
 {
     /// <summary>
-    /// The chat jobs (jobs.md §1 J): browsing rooms, joining one and its live messages over the
+    /// The chat jobs: browsing rooms, joining one and its live messages over the
     /// chat hub, sending, liking, flagging and muting, room invites and room info, the chat
     /// settings and the chat colours bought with coins, and the web chat pages, through the
     /// program as it is joined, against the game-server stand-in and its chat hub. The Comms tests

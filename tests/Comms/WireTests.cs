@@ -14,7 +14,7 @@ using AppContext = App.AppContext;
 namespace Zennorio.Tests.Comms
 {
     /// <summary>
-    /// The wire jobs (jobs.md §1 J): the Com Center, the wire inbox, reading, deleting, composing
+    /// The wire jobs: the Com Center, the wire inbox, reading, deleting, composing
     /// and sending a wire message, flagging an abusive one and appealing the report, through the
     /// program as it is joined, against the game-server stand-in. The Comms tests share one started
     /// app; each signs in a player of its own and leaves the map as it found it (Com Center closed).

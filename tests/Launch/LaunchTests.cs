@@ -11,7 +11,7 @@ using static Zennorio.Tests.Launch.LaunchSteps;
 namespace Zennorio.Tests.Launch
 {
     /// <summary>
-    /// The launch jobs (jobs.md §1 E) through the program as it is joined: a zone selected on the
+    /// The launch jobs through the program as it is joined: a zone selected on the
     /// map opens the launch page (LaunchPanel over LaunchState); its launch button sends the
     /// selected formation to the game server, which may first ask for the human check
     /// (LaunchVerificationView); the result view shows the battle and shares it on the web; the

@@ -10,7 +10,7 @@ using static Zennorio.Tests.Launch.LaunchSteps;
 namespace Zennorio.Tests.Launch
 {
     /// <summary>
-    /// The scope jobs (jobs.md §1 F) through the program as it is joined: the map's SCOPE button
+    /// The scope jobs through the program as it is joined: the map's SCOPE button
     /// opens the scope (UpgradeHudView over ShopViewModel), whose buttons open the upgrades
     /// (UpgradePage) and the consumable packs (PurchaseBannerView), bought from the game server's
     /// depot; and the scope-reset notice (HudOverlay) that a reset of the scope brings up.

@@ -10,7 +10,7 @@ using static Zennorio.Tests.Map.MapSteps;
 namespace Zennorio.Tests.Map
 {
     /// <summary>
-    /// The fort jobs (jobs.md §1 D) from the map page's bases button: the player's forts on the map,
+    /// The fort jobs from the map page's bases button: the player's forts on the map,
     /// building one in the zone the player stands in, harvesting, tearing it down, the HQ, zooming to
     /// all bases and jumping to a fort's zone. Each test starts back on the bare map with the
     /// player's forts set on the server.

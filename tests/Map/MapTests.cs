@@ -11,7 +11,7 @@ using static Zennorio.Tests.Map.MapSteps;
 namespace Zennorio.Tests.Map
 {
     /// <summary>
-    /// The map and zone jobs (jobs.md §1 C) on the map page a signed-in player sees: the zone pins,
+    /// The map and zone jobs on the map page a signed-in player sees: the zone pins,
     /// the player's own zone, the camera buttons, a tapped pin, the zone panel's tabs (list, search,
     /// recent, favourites), Atlantis, the zone leaderboards, the tactical view and a support request.
     /// Each test starts back on the bare map, centred on the player.

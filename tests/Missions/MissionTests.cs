@@ -141,7 +141,7 @@ namespace Zennorio.Tests.Missions
     }
 
     /// <summary>
-    /// Missions (jobs.md §1 H): view missions, start, collect and debrief, abandon, skip and
+    /// Missions: view missions, start, collect and debrief, abandon, skip and
     /// unlock. Each test starts from a fresh offer on the server (daily running, primary and
     /// secondary new); the first taps the menu's mission entry, the others run what it runs.
     /// </summary>

@@ -8,7 +8,7 @@ using Zennorio.Tests.Missions;
 namespace Zennorio.Tests.Profiles
 {
     /// <summary>
-    /// Profiles and social (jobs.md §1 I): the main slide-out menu, the own profile with its
+    /// Profiles and social: the main slide-out menu, the own profile with its
     /// achievements and ranks, the recruiter code entered later, the recruit link and QR page,
     /// player search, another player's profile, the memorial launch, blocking a player's
     /// messages, inviting a player to a chat room and the signed-on web pages. The seeded world

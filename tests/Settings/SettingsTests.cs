@@ -14,7 +14,7 @@ using Zennorio.Tests.Store;
 namespace Zennorio.Tests.Settings
 {
     /// <summary>
-    /// Settings and the rest (jobs §1 L): the settings page from the main menu and what it opens
+    /// Settings and the rest: the settings page from the main menu and what it opens
     /// (language, notifications, skins, account web pages, the hidden debug panel), device
     /// verification (Play Integrity refuses) and help.
     /// </summary>

@@ -8,7 +8,7 @@ using Zennorio.Tests.Store;
 namespace Zennorio.Tests.Settings
 {
     /// <summary>
-    /// Settings that need an app of their own (issue 20): the sound and music switches and a removed
+    /// Settings that need an app of their own: the sound and music switches and a removed
     /// skin, kept across a restart of the app with the same data folder, and the HUD's help right
     /// after sign-in, before any page has been closed.
     /// </summary>

@@ -6,7 +6,7 @@ using Zennorio.Device;
 namespace Zennorio.Tests.Start
 {
     /// <summary>
-    /// The start (issue 15): the device starts the program as Android would (MainApplication, then
+    /// The start: the device starts the program as Android would (MainApplication, then
     /// MainActivity's OnCreate, OnStart and OnResume) with the game-server stand-in on a free port and
     /// a data folder of its own, shows the first page App2 picks, and runs the app's lifecycle.
     /// </summary>

@@ -112,7 +112,7 @@ namespace Zennorio.Tests.Store
     }
 
     /// <summary>
-    /// The store (jobs §1 G): the bank opened from the main menu, the cube exchange, a real-money
+    /// The store: the bank opened from the main menu, the cube exchange, a real-money
     /// purchase (the billing stand-in never charges, so it ends at Play's refusal), a purchase Play
     /// already holds, the store diagnostics and the web depot.
     /// </summary>

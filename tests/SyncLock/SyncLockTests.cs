@@ -149,7 +149,7 @@ namespace Zennorio.Tests.SyncLock
     }
 
     /// <summary>
-    /// Job K: a SyncLock battle, opened from another player's profile (PlayerProfilePage's SyncLock
+    /// A SyncLock battle, opened from another player's profile (PlayerProfilePage's SyncLock
     /// button) or from a push message's dialog, over the game server's SyncLock hub.
     /// </summary>
     [Collection(SignedInDevice.Name)]
