@@ -146,7 +146,7 @@ namespace App
 				return;
 			}
 
-			// Pocet radar formacii je v aplikacii dynamicky
+			// The number of radar formations in the app is dynamic
 			itemAngle = (double)360 / (double)items.Count;
 			int ringInset = (int)(wheelSize * 0.0719014084507042);
 			int radius = (int)(wheelSize / 2 - ringInset);

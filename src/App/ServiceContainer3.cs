@@ -7,7 +7,7 @@ using Zennorio.Droid.Blue;
 namespace App;
 
 /// <summary>
-///     Stellt die platformabhängigen Dienste bereit.
+///     Provides the platform-specific services.
 /// </summary>
 internal class ServiceContainer3 : IAppServices
 {

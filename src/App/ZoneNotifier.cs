@@ -9,7 +9,7 @@ using System.Threading;
 namespace App;
 
 /// <summary>
-///     Implementation der IZoneLoader für die Android Plattform
+///     Implementation of IZoneLoader for the Android platform
 /// </summary>
 internal class ZoneNotifier : IZoneLoader
 {
