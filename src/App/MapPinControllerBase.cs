@@ -1482,8 +1482,9 @@ namespace App
 
                 AppContext.Services.PropertyNotifier.Notify<List<string>>(keys =>
                 {
-                    // These markers are taken off the map only. Their entries stay in fortPins, so
-                    // RedrawAllPins and GetAllForts still include those forts.
+                    // fortPins.TryGetValue removes the entry it finds, so RemoveFortPins drops each
+                    // stale fort from fortPins as well as taking its marker off the map; RedrawAllPins
+                    // and GetAllForts then no longer include those forts.
                     RemoveFortPins(staleKeys);
                     RedrawAllPins();
                 }, staleKeys, StringTable.GetString(1175640));
