@@ -295,7 +295,7 @@ namespace App
             if (latitude != 0d && longitude != 0d)
             {
                 pendingCenter = new LatLong { Latitude = latitude, Longitude = longitude };
-                pendingZoom = 12d;
+                pendingZoom = DefaultZoomLevel;
             }
 
             ApplyPendingCenter();
