@@ -13,10 +13,10 @@ namespace App {
 		/// The failure path reports under the endpoint label and passes the same empty
 		/// AtlantisResponse to the callback, so callers never get null.
 		/// </summary>
-		public void RequestAtlantis(ResultCallback<AtlantisResponse>callback){IResponseHandler handler=null;
-			var state=new AtlantisRequestState();state.Owner=this;state.Response=new AtlantisResponse();state.Endpoint=StringTable.GetString(1084691);ResultCallback<AtlantisResponse>target=callback;state.Callback=target;
-			var pending=this.SendRequest(StringTable.GetString(1084719),null,false,false,null);
-			handler=pending;base.CommunicationStatus.IsCommunicating=true;
+		public void RequestAtlantis(ResultCallback<AtlantisResponse>callback){
+			var state=new AtlantisRequestState();state.Owner=this;state.Response=new AtlantisResponse();state.Endpoint=StringTable.GetString(1084691);state.Callback=callback;
+			var handler=this.SendRequest(StringTable.GetString(1084719),null,false,false,null);
+			base.CommunicationStatus.IsCommunicating=true;
 			try{handler.Handle<AtlantisResponse>(new ResultCallback<ApiResponse<AtlantisResponse>>(state.OnResponse));
 			}catch(Exception ex){state.Owner.ReportFailure(state.Endpoint,ex,state.Response,null);state.Owner.InvokeCallback<AtlantisResponse>(state.Response,state.Callback);}}
 		/// <summary>

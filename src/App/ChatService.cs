@@ -12,12 +12,11 @@ namespace App {
 		/// </summary>
 		public void GetChatRooms(int codeName,int timestamp,ResultCallback<ChatRoomsResponse>callback) {
 			List<NamePair>list = null;
-			IResponseHandler handler = null;
 			var state=new ChatRoomsRequestState();state.Owner=this;state.Response=new ChatRoomsResponse();state.Endpoint=StringTable.GetString(1084813);state.Callback=callback;
 			// The pair order follows the list order, code name first, then timestamp.
 			list = new List<NamePair>() { new NamePair(StringTable.GetString(1084824),codeName.ToString()),new NamePair(StringTable.GetString(1084819),timestamp.ToString())};
-			var pending=this.SendRequest(StringTable.GetString(1084845),list,false,false,null);
-			handler=pending;CommunicationStatus.IsCommunicating=true;
+			var handler=this.SendRequest(StringTable.GetString(1084845),list,false,false,null);
+			CommunicationStatus.IsCommunicating=true;
 			try{handler.Handle<ChatRoomsResponse>(new ResultCallback<ApiResponse<ChatRoomsResponse>>(state.OnResponse));
 			}catch(Exception ex){state.Owner.ReportFailure(state.Endpoint,ex,state.Response,null);state.Owner.InvokeCallback<ChatRoomsResponse>(state.Response,state.Callback);}}
 		/// <summary>
@@ -26,11 +25,10 @@ namespace App {
 		/// </summary>
 		public void GetChatRoomInfo(string roomKey,ResultCallback<ChatRoomInfoResponse>callback) {
 			List<NamePair>list = null;
-			IResponseHandler handler = null;
 			var state=new ChatRoomInfoRequestState();state.Owner=this;state.Response=new ChatRoomInfoResponse();state.Endpoint=StringTable.GetString(1084876);state.Callback=callback;
 			list = new List<NamePair>() { new NamePair(StringTable.GetString(1084852), roomKey) };
-			var pending=this.SendRequest(StringTable.GetString(1084837),list,false,false,null);
-			handler=pending;CommunicationStatus.IsCommunicating=true;
+			var handler=this.SendRequest(StringTable.GetString(1084837),list,false,false,null);
+			CommunicationStatus.IsCommunicating=true;
 			try{handler.Handle<ChatRoomInfoResponse>(new ResultCallback<ApiResponse<ChatRoomInfoResponse>>(state.OnResponse));
 			}catch(Exception ex){state.Owner.ReportFailure(state.Endpoint,ex,state.Response,null);state.Owner.InvokeCallback<ChatRoomInfoResponse>(state.Response,state.Callback);}}
 		/// <summary>
@@ -39,14 +37,13 @@ namespace App {
 		/// </summary>
 		public void SendChatInviteAction(string roomKey,bool acceptInvite,ResultCallback<ResponseBase>callback) {
 			ChatInviteActionRequest request = null;
-			IResponseHandler handler = null;
 			var state=new ChatInviteActionRequestState();state.Owner=this;state.Response=new ResponseBase();state.Endpoint=StringTable.GetString(1084911);state.Callback=callback;
 			// The answer travels in the body as AcceptInvite with the room key, so accept and
 			// decline use one endpoint and differ only by the flag.
 			request=new ChatInviteActionRequest() { AcceptInvite=acceptInvite, RoomKey = roomKey };
 			// The query list is null here because all data is in the request object.
-			var pending=this.SendRequest(StringTable.GetString(1084888),null,true,false,request);
-			handler=pending;CommunicationStatus.IsCommunicating=true;
+			var handler=this.SendRequest(StringTable.GetString(1084888),null,true,false,request);
+			CommunicationStatus.IsCommunicating=true;
 			try{handler.Handle<ResponseBase>(new ResultCallback<ApiResponse<ResponseBase>>(state.OnResponse));
 			}catch(Exception ex){state.Owner.ReportFailure(state.Endpoint,ex,state.Response,null);state.Owner.InvokeCallback<ResponseBase>(state.Response,state.Callback);}}
 		/// <summary>
@@ -55,24 +52,23 @@ namespace App {
 		/// </summary>
 		public void SendChatInvite(ResultCallback<ResponseBase>callback,string fullRoomKey,string inviteCodename) {
 			ChatInviteRequest request = null;
-			IResponseHandler handler = null;
 			var state=new ChatInviteRequestState();state.Owner=this;state.Response=new ResponseBase();state.Endpoint=StringTable.GetString(1084926);state.Callback=callback;
 			// The full room key and the invitee code name go in the body; neither is checked
 			// before sending.
 			ChatInviteRequest invite=new ChatInviteRequest();
 			invite.InviteCodename=inviteCodename;invite.FullRoomKey=fullRoomKey;request=invite;
-			var pending=this.SendRequest(StringTable.GetString(1081857),null,true,false,request);
-			handler=pending;CommunicationStatus.IsCommunicating=true;
+			var handler=this.SendRequest(StringTable.GetString(1081857),null,true,false,request);
+			CommunicationStatus.IsCommunicating=true;
 			try{handler.Handle<ResponseBase>(new ResultCallback<ApiResponse<ResponseBase>>(state.OnResponse));
 			}catch(Exception ex){state.Owner.ReportFailure(state.Endpoint,ex,state.Response,null);state.Owner.InvokeCallback<ResponseBase>(state.Response,state.Callback);}}
 		/// <summary>
 		/// News is fetched through this service but follows the same flow as the chat calls: flag
 		/// set, handler attached, empty NewsResponse on exception.
 		/// </summary>
-		internal void GetNews(ResultCallback<NewsResponse>callback){IResponseHandler handler=null;
+		internal void GetNews(ResultCallback<NewsResponse>callback){
 			var state=new NewsRequestState();state.Owner=this;state.Response=new NewsResponse();state.Endpoint=StringTable.GetString(1081891);state.Callback=callback;
-			var pending=this.SendRequest(StringTable.GetString(1081876),null,false,false,null);
-			handler=pending;base.CommunicationStatus.IsCommunicating=true;
+			var handler=this.SendRequest(StringTable.GetString(1081876),null,false,false,null);
+			base.CommunicationStatus.IsCommunicating=true;
 			// The catch only covers exceptions thrown while attaching the handler; errors that
 			// arrive later are handled by ProcessResponse through OnResponse.
 			try{handler.Handle<NewsResponse>(new ResultCallback<ApiResponse<NewsResponse>>(state.OnResponse));

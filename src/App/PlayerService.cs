@@ -9,12 +9,12 @@ namespace App {
 		/// The player id is formatted into the request path, so a zero or negative id is sent as is
 		/// and any check is left to the server.
 		/// </summary>
-		public void GetAchievements(int playerId,ResultCallback<AchievementsResponse>callback){IResponseHandler handler=null;
+		public void GetAchievements(int playerId,ResultCallback<AchievementsResponse>callback){
 			var state=new AchievementsRequestState();state.Owner=this;state.Response=new AchievementsResponse();state.Endpoint=StringTable.GetString(1084723);state.Callback=callback;
-			var pending=this.SendRequest(string.Format(StringTable.GetString(1084739),(object)playerId),null,false,false,null);
+			var handler=this.SendRequest(string.Format(StringTable.GetString(1084739),(object)playerId),null,false,false,null);
 			// IsCommunicating is set before Handle runs and is never cleared here, so whatever
 			// resets it must also cover the exception path below.
-			handler=pending;base.CommunicationStatus.IsCommunicating=true;
+			base.CommunicationStatus.IsCommunicating=true;
 			// If Handle throws, the failure is reported first and the callback then gets the
 			// freshly built empty response, so callers must treat an empty response as failure.
 			try{handler.Handle<AchievementsResponse>(new ResultCallback<ApiResponse<AchievementsResponse>>(state.OnResponse));
@@ -23,10 +23,10 @@ namespace App {
 		/// Same flow as GetAchievements but with its own endpoint label and path template; keep the
 		/// two pairs matched when editing.
 		/// </summary>
-		public void GetPlayerRanks(int playerId,ResultCallback<PlayerRanksResponse>callback){IResponseHandler handler=null;
+		public void GetPlayerRanks(int playerId,ResultCallback<PlayerRanksResponse>callback){
 			var state=new PlayerRanksRequestState();state.Owner=this;state.Response=new PlayerRanksResponse();state.Endpoint=StringTable.GetString(1084783);state.Callback=callback;
-			var pending=this.SendRequest(string.Format(StringTable.GetString(1084774),(object)playerId),null,false,false,null);
-			handler=pending;base.CommunicationStatus.IsCommunicating=true;
+			var handler=this.SendRequest(string.Format(StringTable.GetString(1084774),(object)playerId),null,false,false,null);
+			base.CommunicationStatus.IsCommunicating=true;
 			try{handler.Handle<PlayerRanksResponse>(new ResultCallback<ApiResponse<PlayerRanksResponse>>(state.OnResponse));
 			}catch(Exception ex){state.Owner.ReportFailure(state.Endpoint,ex,state.Response,null);state.Owner.InvokeCallback<PlayerRanksResponse>(state.Response,state.Callback);}}
 		/// <summary>
