@@ -38,43 +38,43 @@ namespace App
             // Units are prepended smallest first, so the output reads days, hours, minutes;
             // seconds are dropped. Example: 1 day 2 hours 5 minutes gives "1 <ADay> 2 <Hours> 5
             // <Minutes> " with a trailing space.
-            if (Convert.ToInt32(ts.Minutes) > 0)
+            if (ts.Minutes > 0)
             {
-                if (Convert.ToInt32(ts.Minutes) == 1)
+                if (ts.Minutes == 1)
                 {
-                    string sTime = Convert.ToInt32(ts.Minutes).ToString() + " " + AMinute + " " + time;
+                    string sTime = ts.Minutes.ToString() + " " + AMinute + " " + time;
 
                     time = sTime;
                 }
                 else
-                    time = Convert.ToInt32(ts.Minutes).ToString() + " " + Minutes + " " + time;
+                    time = ts.Minutes.ToString() + " " + Minutes + " " + time;
             }
 
-            if (Convert.ToInt32(ts.Hours) > 0)
+            if (ts.Hours > 0)
             {
                 if (ts.Hours == 1)
                 {
-                    string sTime = Convert.ToInt32(ts.Hours).ToString() + " " + AnHour + " " + time;
+                    string sTime = ts.Hours.ToString() + " " + AnHour + " " + time;
 
                     time = sTime;
                 }
                 else
                 {
-                    string sTime = Convert.ToInt32(ts.Hours).ToString() + " " + Hours + " " + time;
+                    string sTime = ts.Hours.ToString() + " " + Hours + " " + time;
                     time = sTime;
                 }
             }
 
-            if (Convert.ToInt32(ts.Days) > 0)
+            if (ts.Days > 0)
             {
                 if (ts.Days == 1)
                 {
-                    string sTime = Convert.ToInt32(ts.Days).ToString() + " " + ADay + " " + time;
+                    string sTime = ts.Days.ToString() + " " + ADay + " " + time;
                     time = sTime;
                 }
                 else
                 {
-                    string sTime = Convert.ToInt32(ts.Days).ToString() + " " + Days + " " + time;
+                    string sTime = ts.Days.ToString() + " " + Days + " " + time;
                     time = sTime;
                 }
             }
