@@ -42,9 +42,7 @@ namespace App
             {
                 if (ts.Minutes == 1)
                 {
-                    string sTime = ts.Minutes.ToString() + " " + AMinute + " " + time;
-
-                    time = sTime;
+                    time = ts.Minutes.ToString() + " " + AMinute + " " + time;
                 }
                 else
                     time = ts.Minutes.ToString() + " " + Minutes + " " + time;
@@ -54,14 +52,11 @@ namespace App
             {
                 if (ts.Hours == 1)
                 {
-                    string sTime = ts.Hours.ToString() + " " + AnHour + " " + time;
-
-                    time = sTime;
+                    time = ts.Hours.ToString() + " " + AnHour + " " + time;
                 }
                 else
                 {
-                    string sTime = ts.Hours.ToString() + " " + Hours + " " + time;
-                    time = sTime;
+                    time = ts.Hours.ToString() + " " + Hours + " " + time;
                 }
             }
 
@@ -69,13 +64,11 @@ namespace App
             {
                 if (ts.Days == 1)
                 {
-                    string sTime = ts.Days.ToString() + " " + ADay + " " + time;
-                    time = sTime;
+                    time = ts.Days.ToString() + " " + ADay + " " + time;
                 }
                 else
                 {
-                    string sTime = ts.Days.ToString() + " " + Days + " " + time;
-                    time = sTime;
+                    time = ts.Days.ToString() + " " + Days + " " + time;
                 }
             }
 
