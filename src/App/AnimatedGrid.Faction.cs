@@ -160,13 +160,11 @@ namespace App
             this.mainGrid.IsVisible = false;
             this.actionGrid.IsVisible = false;
             this.contentScroll.IsVisible = false;
-            bool flag3 = this.contentGrid != null;
-            if (flag3)
+            if (this.contentGrid != null)
             {
                 this.contentGrid.IsVisible = false;
             }
-            bool flag2 = this.contentHost != null;
-            if (flag2)
+            if (this.contentHost != null)
             {
                 this.contentHost.IsVisible = false;
             }
@@ -178,8 +176,7 @@ namespace App
             this.primaryButton.IsVisible = true;
             this.secondaryButton.IsVisible = true;
             this.errorOverlay.IsVisible = true;
-            bool flag = this.contentStack != null;
-            if (flag)
+            if (this.contentStack != null)
             {
                 this.contentStack.IsVisible = true;
             }

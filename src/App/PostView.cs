@@ -366,8 +366,7 @@ namespace App
       }
       set
       {
-        bool flag = value;
-        if (flag)
+        if (value)
         {
           this.warningLabel.IsVisible = true;
         }
@@ -375,7 +374,7 @@ namespace App
         {
           this.warningLabel.IsVisible = false;
         }
-        this.SetValue(PostView.ShowWarningProperty, (object) value);
+        this.SetValue(PostView.ShowWarningProperty, value);
       }
     }
 
