@@ -11,7 +11,7 @@ namespace App {
 		/// </summary>
 		public void GetAchievements(int playerId,ResultCallback<AchievementsResponse>callback){
 			var state=new AchievementsRequestState();state.Owner=this;state.Response=new AchievementsResponse();state.Endpoint=StringTable.GetString(1084723);state.Callback=callback;
-			var handler=this.SendRequest(string.Format(StringTable.GetString(1084739),(object)playerId),null,false,false,null);
+			var handler=this.SendRequest(string.Format(StringTable.GetString(1084739),playerId),null,false,false,null);
 			// IsCommunicating is set before Handle runs and is never cleared here, so whatever
 			// resets it must also cover the exception path below.
 			base.CommunicationStatus.IsCommunicating=true;
@@ -25,7 +25,7 @@ namespace App {
 		/// </summary>
 		public void GetPlayerRanks(int playerId,ResultCallback<PlayerRanksResponse>callback){
 			var state=new PlayerRanksRequestState();state.Owner=this;state.Response=new PlayerRanksResponse();state.Endpoint=StringTable.GetString(1084783);state.Callback=callback;
-			var handler=this.SendRequest(string.Format(StringTable.GetString(1084774),(object)playerId),null,false,false,null);
+			var handler=this.SendRequest(string.Format(StringTable.GetString(1084774),playerId),null,false,false,null);
 			base.CommunicationStatus.IsCommunicating=true;
 			try{handler.Handle<PlayerRanksResponse>(new ResultCallback<ApiResponse<PlayerRanksResponse>>(state.OnResponse));
 			}catch(Exception ex){state.Owner.ReportFailure(state.Endpoint,ex,state.Response,null);state.Owner.InvokeCallback<PlayerRanksResponse>(state.Response,state.Callback);}}

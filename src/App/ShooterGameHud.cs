@@ -1314,7 +1314,7 @@ namespace App
         int num = stats.RequiredDistanceMeters - stats.ReportedDistanceMeters;
         // Requirements of 300 m or more use one format string and shorter ones another, with the
         // same shortfall number.
-        this.GoDistFailedReason = stats.RequiredDistanceMeters >= 300 ? SettingsStore.Instance.SettingText244 + StringTable.GetString(133) + string.Format(SettingsStore.Instance.Setting76Value3, (object) num) : SettingsStore.Instance.SettingText244 + StringTable.GetString(133) + string.Format(SettingsStore.Instance.SettingText0212, (object) num);
+        this.GoDistFailedReason = stats.RequiredDistanceMeters >= 300 ? SettingsStore.Instance.SettingText244 + StringTable.GetString(133) + string.Format(SettingsStore.Instance.Setting76Value3, num) : SettingsStore.Instance.SettingText244 + StringTable.GetString(133) + string.Format(SettingsStore.Instance.SettingText0212, num);
       }
       if (stats.PlayerStats != null)
       {
@@ -1790,7 +1790,7 @@ namespace App
       // value.
       this.PrecheckDistancePassed = response.AdditionalSeparationMetersAfterPenaltiesRequired <= 0;
       this.PrecheckDistanceCheckStatus = !this.PrecheckDistancePassed ? SettingsStore.Instance.Setting54Value3 : SettingsStore.Instance.Setting57Value3;
-      this.PrecheckSeparateByMetersText = SettingsStore.Instance.SettingText244 + StringTable.GetString(870) + string.Format(SettingsStore.Instance.Setting76Value3, (object) response.AdditionalSeparationMetersAfterPenaltiesRequired);
+      this.PrecheckSeparateByMetersText = SettingsStore.Instance.SettingText244 + StringTable.GetString(870) + string.Format(SettingsStore.Instance.Setting76Value3, response.AdditionalSeparationMetersAfterPenaltiesRequired);
       // Both players are matched by codename rather than id; an absent player keeps the previous
       // text.
       PlayerDistanceStats playerDistanceStats1 = response.PlayerStats.Where<PlayerDistanceStats>((Func<PlayerDistanceStats, bool>) (stats => stats.Codename == AppContext.GameState.Hud.Codename)).FirstOrDefault<PlayerDistanceStats>();
@@ -1798,14 +1798,14 @@ namespace App
       {
         this.PrecheckMyAccuracyText = ShooterGpsQualityConverter.GetText(ShooterGpsQualityConverter.GetEnum(playerDistanceStats1.GpsAccuracyStatusId));
         this.PrecheckMyLatencyText = ShooterGpsQualityConverter.GetText(ShooterGpsQualityConverter.GetEnum(playerDistanceStats1.GpsAgeStatusId));
-        this.PrecheckMyLatencySecText = string.Format(SettingsStore.Instance.SettingText254, (object) playerDistanceStats1.GpsAgeSeconds);
+        this.PrecheckMyLatencySecText = string.Format(SettingsStore.Instance.SettingText254, playerDistanceStats1.GpsAgeSeconds);
       }
       PlayerDistanceStats playerDistanceStats2 = response.PlayerStats.Where<PlayerDistanceStats>((Func<PlayerDistanceStats, bool>) (stats => stats.Codename == this.JoinGameCodename)).FirstOrDefault<PlayerDistanceStats>();
       if (playerDistanceStats2 != null)
       {
         this.PrecheckJoinAccuracyText = ShooterGpsQualityConverter.GetText(ShooterGpsQualityConverter.GetEnum(playerDistanceStats2.GpsAccuracyStatusId));
         this.PrecheckJoinLatencyText = ShooterGpsQualityConverter.GetText(ShooterGpsQualityConverter.GetEnum(playerDistanceStats2.GpsAgeStatusId));
-        this.PrecheckJoinLatencySecText = string.Format(SettingsStore.Instance.SettingText254, (object) playerDistanceStats2.GpsAgeSeconds);
+        this.PrecheckJoinLatencySecText = string.Format(SettingsStore.Instance.SettingText254, playerDistanceStats2.GpsAgeSeconds);
       }
       DateTime utcNow = AppContext.GameState.Hud.CurrentServerTimeUtc;
       // The deadline uses server time so it matches the server-time clock read in
