@@ -75,7 +75,7 @@ namespace App
             this.IsRotating = true;
             StartSpin();
     
-            AppContext.Services.Logger.Track((object) this);
+            AppContext.Services.Logger.Track(this);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace App
 
         ~AnimatedImageButton()
         {
-            AppContext.Services.Logger.Release((object) this);
+            AppContext.Services.Logger.Release(this);
         }
 
         internal void StartSpin()

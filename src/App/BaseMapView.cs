@@ -21,7 +21,7 @@ namespace App
       this.propertyBinder = new PropertyBinder(this.viewModel);
       // Set before BuildLayout so the bindings created there resolve against this view model at
       // once.
-      this.BindingContext = (object) this.viewModel;
+      this.BindingContext = this.viewModel;
       this.BuildLayout();
       // Runs after the bindings exist so the status text and button visibility it sets reach the
       // controls.

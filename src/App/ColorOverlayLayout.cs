@@ -33,7 +33,7 @@ namespace App
           foreach (BoxView box in this.borders)
             box.Color = value;
         }
-        this.SetValue(ColorOverlayLayout.BoxColorProperty, (object) value);
+        this.SetValue(ColorOverlayLayout.BoxColorProperty, value);
       }
     }
 
@@ -67,7 +67,7 @@ namespace App
           this.BackgroundColor = Color.Transparent;
           this.BoxColor = SkinColorPalette.GetSkinColor(SkinColors.Primary1);
         }
-        this.SetValue(ColorOverlayLayout.FactionProperty, (object) value);
+        this.SetValue(ColorOverlayLayout.FactionProperty, value);
       }
     }
 

@@ -317,7 +317,7 @@ namespace App
         // returns it.
         this.lastText = value;
         this.codenameLabel.Text = value;
-        this.SetValue(PostView.TextProperty, (object) value);
+        this.SetValue(PostView.TextProperty, value);
       }
     }
 
@@ -335,7 +335,7 @@ namespace App
         this.codenameLabel.TextColor = value;
         this.overrideLabel.TextColor = value;
         this.messageLabel.TextColor = value;
-        this.SetValue(PostView.TextColorProperty, (object) value);
+        this.SetValue(PostView.TextColorProperty, value);
       }
     }
 
@@ -351,7 +351,7 @@ namespace App
       set
       {
         this.warningLabel.Text = value;
-        this.SetValue(PostView.WarningTextProperty, (object) value);
+        this.SetValue(PostView.WarningTextProperty, value);
       }
     }
 
@@ -398,7 +398,7 @@ namespace App
           this.emptyLikeIcon.IsVisible = false;
           this.Margin = new Thickness(0.0);
         }
-        this.SetValue(PostView.ShowIconsProperty, (object) value);
+        this.SetValue(PostView.ShowIconsProperty, value);
       }
     }
 
@@ -416,7 +416,7 @@ namespace App
         // The tags are rendered before the value is stored, so a render failure is logged but the
         // new array is still stored.
         this.RenderTags(value);
-        this.SetValue(PostView.TagsProperty, (object) value);
+        this.SetValue(PostView.TagsProperty, value);
       }
     }
 

@@ -270,14 +270,14 @@ namespace App
 
 			try
 			{
-				if ((object)e != null)
+				if (e != null)
 				{
 					if (e.SelectedItem != null)
 					{
 						sIt = e.SelectedItem as LinkItem;
 						if (sIt != null)
 						{
-							if ((object)this._actionOnSelect != null)
+							if (this._actionOnSelect != null)
 							{
 								try
 								{

@@ -53,7 +53,7 @@ namespace App
         // RefreshDisplay therefore never sees a null ZoneInfo when reached through this setter.
         if (value != null)
         {
-          this.SetValue(ZoneSummaryGrid.ZoneProperty, (object) value);
+          this.SetValue(ZoneSummaryGrid.ZoneProperty, value);
           AppContext.Services.PropertyNotifier.Notify(new Action(this.RefreshDisplay), StringTable.GetString(23293));
         }
       }
