@@ -12,9 +12,9 @@ namespace App
         private CachedImageView pressImage;
         private CachedImageView innerImage;
         private bool rotationActive, spinActive = false;
-        public static readonly BindableProperty TappedProperty = BindableProperty.Create(StringTable.GetString(23341), typeof(Action), typeof(AnimatedImageButton), default(Action), BindingMode.OneWay, (BindableProperty.ValidateValueDelegate) null, (BindableProperty.BindingPropertyChangedDelegate) null, (BindableProperty.BindingPropertyChangingDelegate) null, (BindableProperty.CoerceValueDelegate) null, (BindableProperty.CreateDefaultValueDelegate) null);
+        public static readonly BindableProperty TappedProperty = BindableProperty.Create(StringTable.GetString(23341), typeof(Action), typeof(AnimatedImageButton), default(Action), BindingMode.OneWay, null, null, null, null, null);
         private Action tappedAction = default(Action);
-        public static readonly BindableProperty IsRotatingProperty = BindableProperty.Create(StringTable.GetString(23353), typeof(bool), typeof(AnimatedImageButton), default(bool), BindingMode.OneWay, (BindableProperty.ValidateValueDelegate) null, (BindableProperty.BindingPropertyChangedDelegate) null, (BindableProperty.BindingPropertyChangingDelegate) null, (BindableProperty.CoerceValueDelegate) null, (BindableProperty.CreateDefaultValueDelegate) null);
+        public static readonly BindableProperty IsRotatingProperty = BindableProperty.Create(StringTable.GetString(23353), typeof(bool), typeof(AnimatedImageButton), default(bool), BindingMode.OneWay, null, null, null, null, null);
         private double lastWidth = default(double);
         private double lastHeight = default(double);
         private ImageEnum outerImageKind = ImageEnum.BTN_OUTTER1;

@@ -10,8 +10,8 @@ namespace App
   /// </summary>
   public class ColorOverlayLayout : Xamarin.Forms.AbsoluteLayout
   {
-    public static readonly BindableProperty BoxColorProperty = BindableProperty.Create(StringTable.GetString(23296), typeof (Color), typeof (ColorOverlayLayout), (object) new Color(), BindingMode.OneWay, (BindableProperty.ValidateValueDelegate) null, (BindableProperty.BindingPropertyChangedDelegate) null, (BindableProperty.BindingPropertyChangingDelegate) null, (BindableProperty.CoerceValueDelegate) null, (BindableProperty.CreateDefaultValueDelegate) null);
-    public static readonly BindableProperty FactionProperty = BindableProperty.Create(StringTable.GetString(23324), typeof (FactionEnum), typeof (ColorOverlayLayout), (object) FactionEnum.Undetermined, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate) null, (BindableProperty.BindingPropertyChangedDelegate) null, (BindableProperty.BindingPropertyChangingDelegate) null, (BindableProperty.CoerceValueDelegate) null, (BindableProperty.CreateDefaultValueDelegate) null);
+    public static readonly BindableProperty BoxColorProperty = BindableProperty.Create(StringTable.GetString(23296), typeof (Color), typeof (ColorOverlayLayout), new Color(), BindingMode.OneWay, null, null, null, null, null);
+    public static readonly BindableProperty FactionProperty = BindableProperty.Create(StringTable.GetString(23324), typeof (FactionEnum), typeof (ColorOverlayLayout), FactionEnum.Undetermined, BindingMode.OneWay, null, null, null, null, null);
     private List<BoxView> borders;
 
     /// <summary>

@@ -733,12 +733,12 @@ namespace App
       // None of these properties registers a change callback, so a value that arrives through a
       // binding or a direct SetValue only updates the stored value. The labels and the rendered
       // tags change only when the CLR property setters run.
-      PostView.TextProperty = BindableProperty.Create(StringTable.GetString(22563), typeof (string), typeof (PostView), (object) null, BindingMode.OneWay, null, null, null, null, null);
-      PostView.TextColorProperty = BindableProperty.Create(StringTable.GetString(22612), typeof (Color), typeof (PostView), (object) default (Color), BindingMode.OneWay, null, null, null, null, null);
-      PostView.WarningTextProperty = BindableProperty.Create(StringTable.GetString(22600), typeof (string), typeof (PostView), (object) null, BindingMode.OneWay, null, null, null, null, null);
-      PostView.ShowWarningProperty = BindableProperty.Create(StringTable.GetString(22586), typeof (bool), typeof (PostView), (object) false, BindingMode.OneWay, null, null, null, null, null);
-      PostView.ShowIconsProperty = BindableProperty.Create(StringTable.GetString(22598), typeof (bool), typeof (PostView), (object) false, BindingMode.OneWay, null, null, null, null, null);
-      PostView.TagsProperty = BindableProperty.Create(StringTable.GetString(22638), typeof (string[]), typeof (PostView), (object) null, BindingMode.OneWay, null, null, null, null, null);
+      PostView.TextProperty = BindableProperty.Create(StringTable.GetString(22563), typeof (string), typeof (PostView), null, BindingMode.OneWay, null, null, null, null, null);
+      PostView.TextColorProperty = BindableProperty.Create(StringTable.GetString(22612), typeof (Color), typeof (PostView), default (Color), BindingMode.OneWay, null, null, null, null, null);
+      PostView.WarningTextProperty = BindableProperty.Create(StringTable.GetString(22600), typeof (string), typeof (PostView), null, BindingMode.OneWay, null, null, null, null, null);
+      PostView.ShowWarningProperty = BindableProperty.Create(StringTable.GetString(22586), typeof (bool), typeof (PostView), false, BindingMode.OneWay, null, null, null, null, null);
+      PostView.ShowIconsProperty = BindableProperty.Create(StringTable.GetString(22598), typeof (bool), typeof (PostView), false, BindingMode.OneWay, null, null, null, null, null);
+      PostView.TagsProperty = BindableProperty.Create(StringTable.GetString(22638), typeof (string[]), typeof (PostView), null, BindingMode.OneWay, null, null, null, null, null);
     }
 
     /// <summary>

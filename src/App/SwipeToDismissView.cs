@@ -91,37 +91,37 @@ namespace App
         /// <summary>
         /// ボタンの名前
         /// </summary>
-        public static readonly BindableProperty TextProperty = BindableProperty.Create(StringTable.GetString(21370), typeof(string), typeof(SwipeToDismissView), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)null, (BindableProperty.BindingPropertyChangingDelegate)null, (BindableProperty.CoerceValueDelegate)null, (BindableProperty.CreateDefaultValueDelegate)null);
+        public static readonly BindableProperty TextProperty = BindableProperty.Create(StringTable.GetString(21370), typeof(string), typeof(SwipeToDismissView), null, BindingMode.OneWay, null, null, null, null, null);
 
         /// <summary>
         /// 境界線と内容物の色
         /// </summary>
-        public static readonly BindableProperty AccentColorProperty = BindableProperty.Create(StringTable.GetString(21404), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)null, (BindableProperty.BindingPropertyChangingDelegate)null, (BindableProperty.CoerceValueDelegate)null, (BindableProperty.CreateDefaultValueDelegate)null);
+        public static readonly BindableProperty AccentColorProperty = BindableProperty.Create(StringTable.GetString(21404), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, null, null, null, null, null);
 
         /// <summary>
         /// ボタン自体の背景
         /// </summary>
-        public static readonly BindableProperty CanvasColorProperty = BindableProperty.Create(StringTable.GetString(21364), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)null, (BindableProperty.BindingPropertyChangingDelegate)null, (BindableProperty.CoerceValueDelegate)null, (BindableProperty.CreateDefaultValueDelegate)null);
+        public static readonly BindableProperty CanvasColorProperty = BindableProperty.Create(StringTable.GetString(21364), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, null, null, null, null, null);
 
         /// <summary>
         /// ラベルの文字色
         /// </summary>
-        public static readonly BindableProperty LabelColorProperty = BindableProperty.Create(StringTable.GetString(21412), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)null, (BindableProperty.BindingPropertyChangingDelegate)null, (BindableProperty.CoerceValueDelegate)null, (BindableProperty.CreateDefaultValueDelegate)null);
+        public static readonly BindableProperty LabelColorProperty = BindableProperty.Create(StringTable.GetString(21412), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, null, null, null, null, null);
 
         /// <summary>
         /// ボタン本体の背景
         /// </summary>
-        public static readonly BindableProperty ContentColorProperty = BindableProperty.Create(StringTable.GetString(21429), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)null, (BindableProperty.BindingPropertyChangingDelegate)null, (BindableProperty.CoerceValueDelegate)null, (BindableProperty.CreateDefaultValueDelegate)null);
+        public static readonly BindableProperty ContentColorProperty = BindableProperty.Create(StringTable.GetString(21429), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, null, null, null, null, null);
 
         /// <summary>
         /// オーバーレイの色
         /// </summary>
-        public static readonly BindableProperty OverlayColorProperty = BindableProperty.Create(StringTable.GetString(21377), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)null, (BindableProperty.BindingPropertyChangingDelegate)null, (BindableProperty.CoerceValueDelegate)null, (BindableProperty.CreateDefaultValueDelegate)null);
+        public static readonly BindableProperty OverlayColorProperty = BindableProperty.Create(StringTable.GetString(21377), typeof(Color), typeof(SwipeToDismissView), default(Color), BindingMode.OneWay, null, null, null, null, null);
 
         /// <summary>
         /// スワイプ完了時のアクション
         /// </summary>
-        public static readonly BindableProperty SwipeActionProperty = BindableProperty.Create(StringTable.GetString(21416), typeof(Action), typeof(SwipeToDismissView), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (b, o, n) => ((SwipeToDismissView)b).swipeAction = (Action)n, (BindableProperty.BindingPropertyChangingDelegate)null, (BindableProperty.CoerceValueDelegate)null, (BindableProperty.CreateDefaultValueDelegate)null);
+        public static readonly BindableProperty SwipeActionProperty = BindableProperty.Create(StringTable.GetString(21416), typeof(Action), typeof(SwipeToDismissView), null, BindingMode.OneWay, null, (b, o, n) => ((SwipeToDismissView)b).swipeAction = (Action)n, null, null, null);
 
         /// <summary>
         /// スライド先

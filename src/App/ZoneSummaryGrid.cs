@@ -20,7 +20,7 @@ namespace App
     /// stored Zone but does not refresh the display; only the ZoneInfo setter triggers
     /// RefreshDisplay.
     /// </summary>
-    public static readonly BindableProperty ZoneProperty = BindableProperty.Create(StringTable.GetString(23309), typeof (Zone), typeof (ZoneSummaryGrid), (object) null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate) null, (BindableProperty.BindingPropertyChangedDelegate) null, (BindableProperty.BindingPropertyChangingDelegate) null, (BindableProperty.CoerceValueDelegate) null, (BindableProperty.CreateDefaultValueDelegate) null);
+    public static readonly BindableProperty ZoneProperty = BindableProperty.Create(StringTable.GetString(23309), typeof (Zone), typeof (ZoneSummaryGrid), null, BindingMode.OneWay, null, null, null, null, null);
     private int zoneId;
     private CachedImageView backgroundImage;
     private List<BoxView> borderBoxes;
