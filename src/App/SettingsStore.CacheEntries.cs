@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 
 namespace App
 {
@@ -26,9 +25,8 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    // The exception is swallowed. Reading Debugger.IsAttached does not change
-                    // entry, which stays null and is caught by the check that follows.
-                    _ = Debugger.IsAttached;
+                    // The exception is swallowed. entry stays null and is caught by the check
+                    // that follows.
                 }
                 // An entry with a null Name counts as missing even if it has an amount. For
                 // example, a stored entry with amount 5.0 and a null Name is dropped, and the
@@ -75,7 +73,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -109,7 +106,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -142,7 +138,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -175,7 +170,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -209,7 +203,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -243,7 +236,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -277,7 +269,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -310,7 +301,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -343,7 +333,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -376,7 +365,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -410,7 +398,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -443,7 +430,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -476,7 +462,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -510,7 +495,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -543,7 +527,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -576,7 +559,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -610,7 +592,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -643,7 +624,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -676,7 +656,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -709,7 +688,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -742,7 +720,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -775,7 +752,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -808,7 +784,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -841,7 +816,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -874,7 +848,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -908,7 +881,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -941,7 +913,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -974,7 +945,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1007,7 +977,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1040,7 +1009,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1073,7 +1041,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1106,7 +1073,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1139,7 +1105,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1172,7 +1137,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1205,7 +1169,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1239,7 +1202,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1272,7 +1234,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1305,7 +1266,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1338,7 +1298,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1371,7 +1330,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1404,7 +1362,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1437,7 +1394,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1471,7 +1427,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1504,7 +1459,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1537,7 +1491,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1570,7 +1523,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1603,7 +1555,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1636,7 +1587,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1669,7 +1619,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1702,7 +1651,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1735,7 +1683,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1768,7 +1715,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1801,7 +1747,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1834,7 +1779,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1868,7 +1812,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1901,7 +1844,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1934,7 +1876,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -1967,7 +1908,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2000,7 +1940,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2033,7 +1972,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2066,7 +2004,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2099,7 +2036,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2132,7 +2068,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2165,7 +2100,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2198,7 +2132,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2231,7 +2164,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2264,7 +2196,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2297,7 +2228,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2330,7 +2260,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2364,7 +2293,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2397,7 +2325,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2430,7 +2357,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2463,7 +2389,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2496,7 +2421,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2529,7 +2453,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2562,7 +2485,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)
@@ -2595,7 +2517,6 @@ namespace App
                 }
                 catch (Exception)
                 {
-                    _ = Debugger.IsAttached;
                 }
                 bool flag = entry == null || entry.Name == null;
                 if (flag)

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 
 namespace App {
 #nullable disable
@@ -22,9 +21,6 @@ public partial class SettingsStore
         }
         catch (Exception)
         {
-            // The value is read and thrown away, so this line changes no state. It only gives the
-            // catch block a statement where a debugger can stop.
-            _ = Debugger.IsAttached;
         }
         // A null entry and an entry whose Name is null are both treated as misses. An empty Name
         // is not null, so that entry is returned as found.

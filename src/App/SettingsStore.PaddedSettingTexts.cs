@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 
 namespace App
 {
@@ -27,10 +26,8 @@ namespace App
 				}
 				catch (Exception)
 				{
-					// Reading Debugger.IsAttached and discarding it does not change the result.
-					// Every exception from the key fetch or from Lookup therefore stops here, and
+					// Every exception from the key fetch or from Lookup stops here, and
 					// the getter goes on to the fallback as if nothing had been found.
-					_ = Debugger.IsAttached;
 				}
 				// The fallback name is fetched outside the try, so an exception from
 				// StringTable.GetString here reaches the caller. Only Name is tested. An entry
@@ -64,7 +61,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(119951), 0.0)) : entry);
 				// Each getter builds its own result and keeps no state, so reads from different
@@ -91,7 +87,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(120011), 0.0)) : entry);
 				return result;
@@ -111,7 +106,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(120041), 0.0)) : entry);
 				return result;
@@ -131,7 +125,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(120065), 0.0)) : entry);
 				return result;
@@ -151,7 +144,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(120101), 0.0)) : entry);
 				return result;
@@ -171,7 +163,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(120145), 0.0)) : entry);
 				return result;
@@ -195,7 +186,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(120222), 0.0)) : entry);
 				return result;
@@ -215,7 +205,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(120298), 0.0)) : entry);
 				return result;
@@ -238,7 +227,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141855), 0.0)) : entry);
 				return result;
@@ -258,7 +246,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141872), 0.0)) : entry);
 				return result;
@@ -278,7 +265,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141890), 0.0)) : entry);
 				return result;
@@ -298,7 +284,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The key and the fallback name use the same table id, 141895. On a miss, the
 				// displayed name is the key text itself, so SettingText134 shows the key instead
@@ -321,7 +306,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141929), 0.0)) : entry);
 				return result;
@@ -341,7 +325,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141947), 0.0)) : entry);
 				return result;
@@ -361,7 +344,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142060), 0.0)) : entry);
 				return result;
@@ -381,7 +363,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142171), 0.0)) : entry);
 				return result;
@@ -401,7 +382,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142217), 0.0)) : entry);
 				return result;
@@ -421,7 +401,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The fallback id, 141320, lies far from the key id, 142305. This shows again that
 				// key and fallback ids are chosen per entry and not by a rule.
@@ -443,7 +422,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141467), 0.0)) : entry);
 				return result;
@@ -463,7 +441,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141630), 0.0)) : entry);
 				return result;
@@ -483,7 +460,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141806), 0.0)) : entry);
 				return result;
@@ -503,7 +479,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142977), 0.0)) : entry);
 				return result;
@@ -523,7 +498,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(143010), 0.0)) : entry);
 				return result;
@@ -543,7 +517,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The fallback id, 143042, is lower than the key id, 143051. No fixed offset links
 				// a key to its fallback, so neither id can be worked out from the other. Each pair
@@ -566,7 +539,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(143097), 0.0)) : entry);
 				return result;
@@ -586,7 +558,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(143144), 0.0)) : entry);
 				return result;
@@ -606,7 +577,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(143341), 0.0)) : entry);
 				return result;
@@ -626,7 +596,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The same table id, 143356, is used for both the key and the fallback. On a miss,
 				// the name shown by SettingText294 is the lookup key.
@@ -648,7 +617,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The key id, 143349, and the fallback id, 142338, lie in different ranges of the
 				// table. When copying this pattern, keep both ids exactly as given.
@@ -670,7 +638,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142369), 0.0)) : entry);
 				return result;
@@ -690,7 +657,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The key and fallback share id 142399, so a miss is visible only through the zero
 				// amount, not through a different name.
@@ -712,7 +678,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// Here the key and fallback share id 142391. A missing entry and a stored entry
 				// can carry the same name, so compare amounts or references to tell them apart.
@@ -734,7 +699,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142431), 0.0)) : entry);
 				return result;
@@ -754,7 +718,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The key and fallback share id 142447. On a miss, the name equals the key text.
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142447), 0.0)) : entry);
@@ -775,7 +738,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142453), 0.0)) : entry);
 				return result;
@@ -795,7 +757,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142471), 0.0)) : entry);
 				return result;
@@ -815,7 +776,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The key and fallback share id 142495. On a miss, the name equals the key text.
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142495), 0.0)) : entry);
@@ -836,7 +796,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142500), 0.0)) : entry);
 				return result;
@@ -856,7 +815,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142542), 0.0)) : entry);
 				return result;
@@ -876,7 +834,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The key and fallback share id 142553. On a miss, the name equals the key text.
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142553), 0.0)) : entry);
@@ -897,7 +854,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142567), 0.0)) : entry);
 				return result;
@@ -917,7 +873,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142620), 0.0)) : entry);
 				return result;
@@ -937,7 +892,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142654), 0.0)) : entry);
 				return result;
@@ -957,7 +911,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142672), 0.0)) : entry);
 				return result;
@@ -977,7 +930,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142729), 0.0)) : entry);
 				return result;
@@ -997,7 +949,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(142842), 0.0)) : entry);
 				return result;
@@ -1017,7 +968,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The key and fallback share id 139790. On a miss, the name equals the key text.
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(139790), 0.0)) : entry);
@@ -1038,7 +988,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(139796), 0.0)) : entry);
 				return result;
@@ -1058,7 +1007,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(139850), 0.0)) : entry);
 				return result;
@@ -1081,7 +1029,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(139346), 0.0)) : entry);
 				return result;
@@ -1101,7 +1048,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(139522), 0.0)) : entry);
 				return result;
@@ -1121,7 +1067,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(139602), 0.0)) : entry);
 				return result;
@@ -1141,7 +1086,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(139670), 0.0)) : entry);
 				return result;
@@ -1161,7 +1105,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(139754), 0.0)) : entry);
 				return result;
@@ -1181,7 +1124,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(140849), 0.0)) : entry);
 				return result;
@@ -1201,7 +1143,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(140923), 0.0)) : entry);
 				return result;
@@ -1221,7 +1162,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(140982), 0.0)) : entry);
 				return result;
@@ -1241,7 +1181,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141015), 0.0)) : entry);
 				return result;
@@ -1261,7 +1200,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141119), 0.0)) : entry);
 				return result;
@@ -1281,7 +1219,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141179), 0.0)) : entry);
 				return result;
@@ -1301,7 +1238,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141217), 0.0)) : entry);
 				return result;
@@ -1321,7 +1257,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(141292), 0.0)) : entry);
 				return result;
@@ -1344,7 +1279,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(146170), 0.0)) : entry);
 				return result;
@@ -1364,7 +1298,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The key and fallback share id 147092. On a miss, the name equals the key text.
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(147092), 0.0)) : entry);
@@ -1385,7 +1318,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(147124), 0.0)) : entry);
 				return result;
@@ -1405,7 +1337,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(147174), 0.0)) : entry);
 				return result;
@@ -1425,7 +1356,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(147219), 0.0)) : entry);
 				return result;
@@ -1445,7 +1375,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(147333), 0.0)) : entry);
 				return result;
@@ -1467,7 +1396,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(146712), 0.0)) : entry);
 				return result;
@@ -1487,7 +1415,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(146744), 0.0)) : entry);
 				return result;
@@ -1507,7 +1434,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(146764), 0.0)) : entry);
 				return result;
@@ -1527,7 +1453,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(146807), 0.0)) : entry);
 				return result;
@@ -1550,7 +1475,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(144010), 0.0)) : entry);
 				return result;
@@ -1570,7 +1494,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				// The key and fallback share id 144024. On a miss, the name equals the key text.
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(144024), 0.0)) : entry);
@@ -1591,7 +1514,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(144046), 0.0)) : entry);
 				return result;
@@ -1611,7 +1533,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(144072), 0.0)) : entry);
 				return result;
@@ -1631,7 +1552,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 				NamedAmount result = ((entry?.Name == null) ? (entry = new NamedAmount(StringTable.GetString(144098), 0.0)) : entry);
 				return result;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -32,9 +31,7 @@ namespace App
 				catch (Exception)
 				{
 					// Any exception from the lookup is swallowed here so that a bad or missing
-					// configuration never breaks the getter. Reading Debugger.IsAttached has no
-					// effect on the result. It only gives a place to stop in a debugger.
-					_ = Debugger.IsAttached;
+					// configuration never breaks the getter.
 				}
 
 				// The fallback applies both when the lookup throws and when it returns an entry
@@ -69,7 +66,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -94,7 +90,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -119,7 +114,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -144,7 +138,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -169,7 +162,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -194,7 +186,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -219,7 +210,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -244,7 +234,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -271,7 +260,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -298,7 +286,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -323,7 +310,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -348,7 +334,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -373,7 +358,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -398,7 +382,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -423,7 +406,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -448,7 +430,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -473,7 +454,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -498,7 +478,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -523,7 +502,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -548,7 +526,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -573,7 +550,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -598,7 +574,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -623,7 +598,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -650,7 +624,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -675,7 +648,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -700,7 +672,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -725,7 +696,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -752,7 +722,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -777,7 +746,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -802,7 +770,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -827,7 +794,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -852,7 +818,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -877,7 +842,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -902,7 +866,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
@@ -927,7 +890,6 @@ namespace App
 				}
 				catch (Exception)
 				{
-					_ = Debugger.IsAttached;
 				}
 
 				if (entry?.Name == null)
