@@ -31,8 +31,7 @@ namespace App
                 // An entry with a null Name counts as missing even if it has an amount. For
                 // example, a stored entry with amount 5.0 and a null Name is dropped, and the
                 // caller gets amount 0.0.
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     // This GetString call is outside the try, so if the string table throws here,
                     // the exception reaches the caller. On this path the amount is always 0.0, and
@@ -74,8 +73,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45278), 0.0);
                 }
@@ -107,8 +105,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45285), 0.0);
                 }
@@ -139,8 +136,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45341), 0.0);
                 }
@@ -171,8 +167,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45354), 0.0);
                 }
@@ -204,8 +199,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45367), 0.0);
                 }
@@ -237,8 +231,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45417), 0.0);
                 }
@@ -270,8 +263,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45410), 0.0);
                 }
@@ -302,8 +294,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45440), 0.0);
                 }
@@ -334,8 +325,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45500), 0.0);
                 }
@@ -366,8 +356,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45548), 0.0);
                 }
@@ -399,8 +388,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(45558), 0.0);
                 }
@@ -431,8 +419,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46639), 0.0);
                 }
@@ -463,8 +450,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46770), 0.0);
                 }
@@ -496,8 +482,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46787), 0.0);
                 }
@@ -528,8 +513,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46824), 0.0);
                 }
@@ -560,8 +544,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46840), 0.0);
                 }
@@ -593,8 +576,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46837), 0.0);
                 }
@@ -625,8 +607,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46870), 0.0);
                 }
@@ -657,8 +638,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46932), 0.0);
                 }
@@ -689,8 +669,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(47007), 0.0);
                 }
@@ -721,8 +700,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(47038), 0.0);
                 }
@@ -753,8 +731,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(47044), 0.0);
                 }
@@ -785,8 +762,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(47062), 0.0);
                 }
@@ -817,8 +793,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(47090), 0.0);
                 }
@@ -849,8 +824,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46119), 0.0);
                 }
@@ -882,8 +856,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46143), 0.0);
                 }
@@ -914,8 +887,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46148), 0.0);
                 }
@@ -946,8 +918,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46200), 0.0);
                 }
@@ -978,8 +949,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46211), 0.0);
                 }
@@ -1010,8 +980,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46232), 0.0);
                 }
@@ -1042,8 +1011,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46224), 0.0);
                 }
@@ -1074,8 +1042,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46264), 0.0);
                 }
@@ -1106,8 +1073,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46297), 0.0);
                 }
@@ -1138,8 +1104,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46309), 0.0);
                 }
@@ -1170,8 +1135,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46333), 0.0);
                 }
@@ -1203,8 +1167,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46324), 0.0);
                 }
@@ -1235,8 +1198,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46346), 0.0);
                 }
@@ -1267,8 +1229,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46339), 0.0);
                 }
@@ -1299,8 +1260,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46378), 0.0);
                 }
@@ -1331,8 +1291,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46416), 0.0);
                 }
@@ -1363,8 +1322,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46446), 0.0);
                 }
@@ -1395,8 +1353,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46457), 0.0);
                 }
@@ -1428,8 +1385,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(46455), 0.0);
                 }
@@ -1460,8 +1416,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35363), 0.0);
                 }
@@ -1492,8 +1447,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35631), 0.0);
                 }
@@ -1524,8 +1478,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35640), 0.0);
                 }
@@ -1556,8 +1509,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35635), 0.0);
                 }
@@ -1588,8 +1540,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35672), 0.0);
                 }
@@ -1620,8 +1571,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35034), 0.0);
                 }
@@ -1652,8 +1602,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35042), 0.0);
                 }
@@ -1684,8 +1633,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35068), 0.0);
                 }
@@ -1716,8 +1664,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35072), 0.0);
                 }
@@ -1748,8 +1695,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35103), 0.0);
                 }
@@ -1780,8 +1726,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35109), 0.0);
                 }
@@ -1813,8 +1758,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35141), 0.0);
                 }
@@ -1845,8 +1789,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35171), 0.0);
                 }
@@ -1877,8 +1820,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35204), 0.0);
                 }
@@ -1909,8 +1851,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35232), 0.0);
                 }
@@ -1941,8 +1882,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35255), 0.0);
                 }
@@ -1973,8 +1913,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35283), 0.0);
                 }
@@ -2005,8 +1944,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36569), 0.0);
                 }
@@ -2037,8 +1975,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36603), 0.0);
                 }
@@ -2069,8 +2006,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36615), 0.0);
                 }
@@ -2101,8 +2037,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36638), 0.0);
                 }
@@ -2133,8 +2068,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36651), 0.0);
                 }
@@ -2165,8 +2099,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36659), 0.0);
                 }
@@ -2197,8 +2130,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36712), 0.0);
                 }
@@ -2229,8 +2161,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36730), 0.0);
                 }
@@ -2261,8 +2192,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36749), 0.0);
                 }
@@ -2294,8 +2224,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36753), 0.0);
                 }
@@ -2326,8 +2255,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36797), 0.0);
                 }
@@ -2358,8 +2286,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(36843), 0.0);
                 }
@@ -2390,8 +2317,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35869), 0.0);
                 }
@@ -2422,8 +2348,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35871), 0.0);
                 }
@@ -2454,8 +2379,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35875), 0.0);
                 }
@@ -2486,8 +2410,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35906), 0.0);
                 }
@@ -2518,8 +2441,7 @@ namespace App
                 catch (Exception)
                 {
                 }
-                bool flag = entry == null || entry.Name == null;
-                if (flag)
+                if (entry == null || entry.Name == null)
                 {
                     entry = new NamedAmount(StringTable.GetString(35947), 0.0);
                 }
