@@ -72,7 +72,7 @@ public partial class WeaponPanel : Grid, IDisposable
         // The scale runs 250 * SpeedBoost ms, the drop runs half that and its continuation spends
         // the other half coming back, so both end together; with SpeedBoost 2, 500 ms scale, 250
         // ms down, 250 ms up.
-        await Task.WhenAll(new Task[] { this.badgeImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.bannerImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.badgeImage.TranslateTo(0.0, 30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(new Action<Task<bool>>(this.ResetBadgeOffset)), this.bannerImage.TranslateTo(0.0, 30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(new Action<Task<bool>>(this.ResetBannerOffset)) });
+        await Task.WhenAll(new Task[] { this.badgeImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.bannerImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.badgeImage.TranslateTo(0.0, 30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(this.ResetBadgeOffset), this.bannerImage.TranslateTo(0.0, 30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(this.ResetBannerOffset) });
         // Only after the bottom pair has shrunk do the laser and cannon glide back to their
         // resting X positions, leftTitleX and metric3.
         await Task.WhenAll(new Task<bool>[] { this.laserImage.TranslateTo(this.leftTitleX, 0.0, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), Easing.CubicInOut), this.cannonImage.TranslateTo(this.metric3, 0.0, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), Easing.CubicInOut) });
@@ -106,7 +106,7 @@ public partial class WeaponPanel : Grid, IDisposable
 
     private async Task AnimateTopPairOut()
     {
-        await Task.WhenAll(new Task[] { this.rightImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.leftImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.rightImage.TranslateTo(0.0, -30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(new Action<Task<bool>>(this.ResetRightOffset)), this.leftImage.TranslateTo(0.0, -30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(new Action<Task<bool>>(this.ResetLeftOffset)) });
+        await Task.WhenAll(new Task[] { this.rightImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.leftImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.rightImage.TranslateTo(0.0, -30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(this.ResetRightOffset), this.leftImage.TranslateTo(0.0, -30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(this.ResetLeftOffset) });
         await Task.WhenAll(new Task<bool>[] { this.laserImage.TranslateTo(this.leftTitleX, 0.0, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), Easing.CubicInOut), this.cannonImage.TranslateTo(this.metric3, 0.0, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), Easing.CubicInOut) });
         this.rightImage.IsVisible = false;
         this.leftImage.IsVisible = false;
@@ -128,7 +128,7 @@ public partial class WeaponPanel : Grid, IDisposable
         // This fallback runs when AnimateTopPairOut fails, yet it drives rightImage and leftImage
         // down by 30 and returns them through the badge and banner reset callbacks, so the badge
         // and banner are nudged to offset 0 while the top pair keeps its 30 offset.
-        await Task.WhenAll(new Task[] { this.rightImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.leftImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.rightImage.TranslateTo(0.0, 30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(new Action<Task<bool>>(this.ResetBadgeOffset)), this.leftImage.TranslateTo(0.0, 30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(new Action<Task<bool>>(this.ResetBannerOffset)) });
+        await Task.WhenAll(new Task[] { this.rightImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.leftImage.ScaleTo(0.5, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), null), this.rightImage.TranslateTo(0.0, 30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(this.ResetBadgeOffset), this.leftImage.TranslateTo(0.0, 30.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicOut).ContinueWith(this.ResetBannerOffset) });
         await Task.WhenAll(new Task<bool>[] { this.laserImage.TranslateTo(this.leftTitleX, 0.0, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), Easing.CubicInOut), this.cannonImage.TranslateTo(this.metric3, 0.0, Convert.ToUInt32(250.0 * this.anchor.SpeedBoost), Easing.CubicInOut) });
         this.rightImage.IsVisible = false;
         this.leftImage.IsVisible = false;
