@@ -6,15 +6,15 @@ namespace App
     {
         /// <summary>
         /// Haversine great-circle distance; X is latitude and Y is longitude, both in degrees.
-        /// Merge selects miles, every other mode kilometres.
+        /// Miles selects miles, every other unit kilometres.
         /// </summary>
-        public static double GetDistance(Vector2D firstLocation, Vector2D secondLocation, ImportMode unitson)
+        public static double GetDistance(Vector2D firstLocation, Vector2D secondLocation, DistanceUnit unit)
         {
             double lat1 = firstLocation.X, lon1 = firstLocation.Y, lat2 = secondLocation.X, lon2 = secondLocation.Y;
             double R;
-            switch (unitson)
+            switch (unit)
             {
-                case ImportMode.Merge: R = 3960; break; // Radius of the earth in Miles 
+                case DistanceUnit.Miles: R = 3960; break; // Radius of the earth in Miles 
                 default: R = 6371; break; // Radius of the earth in km  
             }
 

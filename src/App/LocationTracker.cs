@@ -445,7 +445,7 @@ namespace App
                     // Start publishes the position when a fix was awaited or when the player moved
                     // more than 0.1 between the old and new coordinates. Smaller moves update the
                     // fields without publishing.
-                    if (isWaitingForFix || GeoDistance.GetDistance(previousPosition, newPosition, ImportMode.Replace) > 0.1)
+                    if (isWaitingForFix || GeoDistance.GetDistance(previousPosition, newPosition, DistanceUnit.Kilometers) > 0.1)
                     {
                         Start();
                     }

@@ -639,7 +639,7 @@ namespace App
                                 Distance = GeoDistance.GetDistance(
                                     new Vector2D { X = (double)zone.Latitude, Y = (double)zone.Longitude },
                                     new Vector2D { X = lastCenterLatitude, Y = lastCenterLongitude },
-                                    ImportMode.Merge)
+                                    DistanceUnit.Miles)
                             }).ToList();
                             nearestZone = distances.OrderBy(item => item.Distance).First().Zone;
                         }
@@ -676,7 +676,7 @@ namespace App
                                 Distance = GeoDistance.GetDistance(
                                     new Vector2D { X = (double)fort.Latitude, Y = (double)fort.Longitude },
                                     new Vector2D { X = lastCenterLatitude, Y = lastCenterLongitude },
-                                    ImportMode.Merge)
+                                    DistanceUnit.Miles)
                             }).ToList();
                             var nearestFort = fortDistances.OrderBy(item => item.Distance).First();
                             OverlayView.SetActiveFort(nearestFort.Fort);

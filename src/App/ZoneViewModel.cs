@@ -108,10 +108,10 @@ namespace App
 		/// </summary>
 		public int GetDistance(bool useMetric)
 		{
-			ImportMode unit = ImportMode.Merge;
+			DistanceUnit unit = DistanceUnit.Miles;
 			if (useMetric)
 			{
-				unit = ImportMode.Replace;
+				unit = DistanceUnit.Kilometers;
 			}
 			double latitude = AppContext.Services.PlayerState.Volume;
 			double longitude = AppContext.Services.PlayerState.Pitch;

@@ -32,9 +32,9 @@ namespace Zennorio.Tests.BottomLayer
         {
             var origin = new Vector2D { X = 0, Y = 0 };
             var oneDegreeEast = new Vector2D { X = 0, Y = 1 };
-            Assert.Equal(111.19, GeoDistance.GetDistance(origin, oneDegreeEast, ImportMode.Replace), 2);
-            Assert.Equal(69.12, GeoDistance.GetDistance(origin, oneDegreeEast, ImportMode.Merge), 2);
-            Assert.Equal(0, GeoDistance.GetDistance(origin, origin, ImportMode.Merge));
+            Assert.Equal(111.19, GeoDistance.GetDistance(origin, oneDegreeEast, DistanceUnit.Kilometers), 2);
+            Assert.Equal(69.12, GeoDistance.GetDistance(origin, oneDegreeEast, DistanceUnit.Miles), 2);
+            Assert.Equal(0, GeoDistance.GetDistance(origin, origin, DistanceUnit.Miles));
         }
 
         [Fact]

@@ -260,7 +260,7 @@ namespace Zennorio.Tests.Map
             host.Tap(Down(host, "\"" + global::App.SettingsStore.Instance.Setting60Value3 + "\"", "ZoneListGrid"));
             var miles = Regex.Matches(Section(host, "ZoneListGrid"), "ThemedLabel \"[^\"]* From (.+) In (London|Surrey)\"")
                 .Select(m => Game.Zones.Values.Single(z => z.Name == m.Groups[1].Value))
-                .Select(z => Convert.ToInt32(global::App.GeoDistance.GetDistance(new global::App.Vector2D { X = z.Latitude, Y = z.Longitude }, new global::App.Vector2D { X = southwark.Latitude, Y = southwark.Longitude }, global::App.ImportMode.Merge)))
+                .Select(z => Convert.ToInt32(global::App.GeoDistance.GetDistance(new global::App.Vector2D { X = z.Latitude, Y = z.Longitude }, new global::App.Vector2D { X = southwark.Latitude, Y = southwark.Longitude }, global::App.DistanceUnit.Miles)))
                 .ToList();
             var pinned = Markers(host).Count;
 

@@ -284,7 +284,7 @@ namespace Zennorio.Client.Models.Svc
             };
             // The result is rounded to whole miles and negatives are clamped to 0 before it is
             // cached.
-            var miles = Convert.ToInt32(GeoDistance.GetDistance(from, to, ImportMode.Merge));
+            var miles = Convert.ToInt32(GeoDistance.GetDistance(from, to, DistanceUnit.Miles));
             if (miles < 0)
             {
                 miles = 0;
