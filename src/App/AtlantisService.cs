@@ -8,7 +8,7 @@ namespace App {
 	/// result or, on an exception, with the blank response object made before the request.
 	/// </summary>
 	internal class AtlantisService:ServiceHandlerBase{
-		internal AtlantisService(ApiClientBase apiClient,ICommunicationStatus communicationStatus,IErrorReporter errorReporter,IUserSession userSession,bool flag=false):base(apiClient,communicationStatus,errorReporter,userSession,flag){}
+		internal AtlantisService(ApiClientBase apiClient,ICommunicationStatus communicationStatus,IErrorReporter errorReporter,IUserSession userSession,bool runInline=false):base(apiClient,communicationStatus,errorReporter,userSession,runInline){}
 		/// <summary>
 		/// The failure path reports under the endpoint label and passes the same empty
 		/// AtlantisResponse to the callback, so callers never get null.

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace App {
 	internal class ChatService : ServiceHandlerBase {
-		internal ChatService(ApiClientBase apiClient, ICommunicationStatus communicationStatus, IErrorReporter errorReporter, IUserSession userSession, bool flag = false):base(apiClient, communicationStatus, errorReporter, userSession, flag) { }
+		internal ChatService(ApiClientBase apiClient, ICommunicationStatus communicationStatus, IErrorReporter errorReporter, IUserSession userSession, bool runInline = false):base(apiClient, communicationStatus, errorReporter, userSession, runInline) { }
 		/// <summary>
 		/// Both integers go as query name and value pairs made with ToString, so a timestamp of 0
 		/// is sent as "0" rather than left out.

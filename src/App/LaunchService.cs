@@ -14,8 +14,8 @@ namespace App
       ICommunicationStatus communicationStatus,
       IErrorReporter errorReporter,
       IUserSession userSession,
-      bool flag = false)
-      : base(apiClient, communicationStatus, errorReporter, userSession, flag)
+      bool runInline = false)
+      : base(apiClient, communicationStatus, errorReporter, userSession, runInline)
     {
     }
 

@@ -12,9 +12,9 @@ namespace App
 	internal class MessagingClient: ServiceHandlerBase
 	{
 		/// <summary>
-		/// The optional flag is passed unchanged to ServiceHandlerBase.
+		/// The optional runInline is passed unchanged to ServiceHandlerBase.
 		/// </summary>
-		internal MessagingClient(ApiClientBase apiClient, ICommunicationStatus communicationStatus, IErrorReporter errorReporter, IUserSession userSession, bool flag = false) : base(apiClient, communicationStatus, errorReporter, userSession, flag)
+		internal MessagingClient(ApiClientBase apiClient, ICommunicationStatus communicationStatus, IErrorReporter errorReporter, IUserSession userSession, bool runInline = false) : base(apiClient, communicationStatus, errorReporter, userSession, runInline)
 		{
 		}
 

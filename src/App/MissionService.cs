@@ -11,12 +11,12 @@ namespace App
     internal class MissionService : ServiceHandlerBase
     {
         internal MissionService(
-            ApiClientBase krvWebSocket,
+            ApiClientBase apiClient,
             ICommunicationStatus communicationStatus,
             IErrorReporter errorReporter,
             IUserSession userSession,
-            bool isQueuing = default)
-            : base(krvWebSocket, communicationStatus, errorReporter, userSession, isQueuing)
+            bool runInline = default)
+            : base(apiClient, communicationStatus, errorReporter, userSession, runInline)
         {
         }
 

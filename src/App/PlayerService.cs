@@ -4,7 +4,7 @@ using System;
 
 namespace App {
 	internal class PlayerService:ServiceHandlerBase{
-		internal PlayerService(ApiClientBase apiClient,ICommunicationStatus communicationStatus,IErrorReporter errorReporter,IUserSession userSession,bool flag=false):base(apiClient,communicationStatus,errorReporter,userSession,flag){}
+		internal PlayerService(ApiClientBase apiClient,ICommunicationStatus communicationStatus,IErrorReporter errorReporter,IUserSession userSession,bool runInline=false):base(apiClient,communicationStatus,errorReporter,userSession,runInline){}
 		/// <summary>
 		/// The player id is formatted into the request path, so a zero or negative id is sent as is
 		/// and any check is left to the server.

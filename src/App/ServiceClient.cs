@@ -32,8 +32,8 @@ namespace App
         /// The energy state supplies the volume and pitch values that are passed to StoreLocation
         /// before several requests.
         /// </summary>
-        internal ServiceClient(ApiClientBase apiClient, ICommunicationStatus communicationStatus, IEnergyState context, IErrorReporter errorReporter, IUserSession userSession, bool flag = false)
-            : base(apiClient, communicationStatus, errorReporter, userSession, flag)
+        internal ServiceClient(ApiClientBase apiClient, ICommunicationStatus communicationStatus, IEnergyState context, IErrorReporter errorReporter, IUserSession userSession, bool runInline = false)
+            : base(apiClient, communicationStatus, errorReporter, userSession, runInline)
         {
             Context = context;
         }

@@ -7,8 +7,8 @@ namespace App
 {
     internal class SkinService : ServiceHandlerBase
     {
-        internal SkinService(ApiClientBase apiClient, Zennorio.Client.Interfaces.ICommunicationStatus communicationStatus, IErrorReporter errorReporter, IUserSession userSession, bool flag = false) : base(apiClient,
-                    communicationStatus, errorReporter, userSession, flag)
+        internal SkinService(ApiClientBase apiClient, Zennorio.Client.Interfaces.ICommunicationStatus communicationStatus, IErrorReporter errorReporter, IUserSession userSession, bool runInline = false) : base(apiClient,
+                    communicationStatus, errorReporter, userSession, runInline)
         {
         }
 
