@@ -243,9 +243,9 @@ namespace App
         /// awaited and 10 seconds have passed. Each restart resets lastRestartTime through
         /// PlayAsync.
         /// </summary>
-        void CheckForStaleLocation(Location cql)
+        void CheckForStaleLocation(Location location)
         {
-            if (cql != null && CurrentTime.AddMinutes(-Index) <= GetTime(cql.Time))
+            if (location != null && CurrentTime.AddMinutes(-Index) <= GetTime(location.Time))
                 return;
 
             if (lastRestartTime.AddMinutes(10) < CurrentTime)
@@ -372,7 +372,7 @@ namespace App
             }
         }
 
-        void OnLocationReceived(Location cjq)
+        void OnLocationReceived(Location location)
         {
             bool isMockLocation = false;
             bool mockLocationDefault;
@@ -392,7 +392,7 @@ namespace App
                     // Only API 18 and up can report a mock provider per fix. Older versions, or a
                     // failure here, fall back to the device-wide mock setting read above.
                     if (Build.VERSION.SdkInt >= BuildVersionCodes.JellyBeanMr2)
-                        isMockLocation = cjq.IsFromMockProvider;
+                        isMockLocation = location.IsFromMockProvider;
                     else
                         isMockLocation = mockLocationDefault;
                 }
@@ -402,17 +402,17 @@ namespace App
                     isMockLocation = mockLocationDefault;
                 }
 
-                if (cjq != null && !isMockLocation)
+                if (location != null && !isMockLocation)
                 {
                     Vector2D previousPosition = new Vector2D { X = this.Volume, Y = this.Pitch };
-                    Vector2D newPosition = new Vector2D { X = cjq.Latitude, Y = cjq.Longitude };
+                    Vector2D newPosition = new Vector2D { X = location.Latitude, Y = location.Longitude };
 
                     // Fix times are Unix epoch milliseconds; a fix from any provider other than
                     // the one named here is moved back by the server lag, so all times compare on
                     // the server clock.
-                    DateTime locationTime = GetTime(cjq.Time);
+                    DateTime locationTime = GetTime(location.Time);
 
-                    if (cjq.Provider != StringTable.GetString(1164668))
+                    if (location.Provider != StringTable.GetString(1164668))
                         locationTime = locationTime.AddSeconds(-AppContext.GameState.Hud.ServerIsBehindBySeconds);
 
                     // Fixes older than Index minutes are dropped. With Index at 1 and server time
@@ -432,13 +432,13 @@ namespace App
                     // used.
                     IsMuted = false;
 
-                    Status = cjq.Provider;
-                    Volume = cjq.Latitude;
-                    Pitch = cjq.Longitude;
+                    Status = location.Provider;
+                    Volume = location.Latitude;
+                    Pitch = location.Longitude;
                     StartedAt = locationTime;
                     EndedAt = AppContext.GameState.Hud.CurrentServerTimeUtc;
-                    if (cjq.HasAccuracy)
-                        Speed = cjq.Accuracy;
+                    if (location.HasAccuracy)
+                        Speed = location.Accuracy;
                     else
                         Speed = 2000;
 
@@ -478,18 +478,18 @@ namespace App
             return new DateTime(1970, 01, 01, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(miliseconds);
         }
 
-        void OnLocationChanged(string cjs)
+        void OnLocationChanged(string provider)
         {
 
         }
-        void OnProviderDisabled(string cjt)
+        void OnProviderDisabled(string provider)
         {
             Debugger.Break();
         }
-        void OnStatusChanged(string cju, Android.Locations.Availability cjv, Android.OS.Bundle cjw)
+        void OnStatusChanged(string provider, Android.Locations.Availability status, Android.OS.Bundle extras)
         {
         }
-        void OnGpsStatusChanged(Android.Locations.GpsEvent cjx)
+        void OnGpsStatusChanged(Android.Locations.GpsEvent gpsEvent)
         {
         }
 
