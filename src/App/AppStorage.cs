@@ -257,7 +257,7 @@ namespace App
         /// Returns the stored cycles and level only if their stored SHA-1 fingerprint still
         /// matches; otherwise it hands back 0 and 10000.
         /// </summary>
-        public void ReadTotals(ref long die, ref int dif)
+        public void ReadTotals(ref long cycles, ref int level)
         {
             string fingerPrint = null;
             long cpuCycles = 0;
@@ -284,31 +284,31 @@ namespace App
             byte[] hashBytes = hash.ComputeHash(inputBytes);
             fingerPrint = Convert.ToBase64String(hashBytes);
 
-            die = cpuCycles;
-            dif = cpuLevel;
+            cycles = cpuCycles;
+            level = cpuLevel;
 
             // A mismatch, including a missing stored fingerprint, overrides the values already
-            // written into die and dif.
+            // written into cycles and level.
             if (fingerPrint != AppContext.Services.Profile.Settings.CPUFingerPrint)
             {
-                die = 0;
-                dif = 10000;
+                cycles = 0;
+                level = 10000;
                 return;
             }
         }
 
         /// <summary>
-        /// dia is read as Unix seconds. Only a time already in the past is kept; a future one is
+        /// cpuCycles is read as Unix seconds. Only a time already in the past is kept; a future one is
         /// stored as cycles 0 and level 10000.
         /// </summary>
-        public void UpdateTotals(long dia, int dib)
+        public void UpdateTotals(long cpuCycles, int cpuLevel)
         {
             long cycles = 0;
             int level = 10000;
-            if (DateTimeHelper.FromUnixSeconds(dia) < DateTime.UtcNow)
+            if (DateTimeHelper.FromUnixSeconds(cpuCycles) < DateTime.UtcNow)
             {
-                cycles = dia;
-                level = dib;
+                cycles = cpuCycles;
+                level = cpuLevel;
             }
             string carrier = AppContext.GameState.Hud.Codename;
             // Must match the source format in ReadTotals character for character, or the next read
