@@ -307,14 +307,14 @@ namespace App
             this.bodyLabel.HorizontalTextAlignment = TextAlignment.Start;
         }
 
-        private void OnFactionSelected(object ajk)
+        private void OnFactionSelected(object parameter)
         {
             // The recommended team is recorded as the selection before the follow-up action runs.
             this.faction.SelectedFaction = this.faction.RecommendedFactionId;
             this.SecondaryAction();
         }
 
-        private void OnCancelRequested(object ajl)
+        private void OnCancelRequested(object parameter)
         {
             this.TertiaryAction();
         }
@@ -380,7 +380,7 @@ namespace App
             this.isBusy = false;
         }
 
-        private void OnRefreshRequested(object ajm, EventArgs ajn)
+        private void OnRefreshRequested(object sender, EventArgs e)
         {
             this.UpdateStatusLabel();
         }

@@ -368,7 +368,7 @@ namespace App
             SafeTaskRunner.RunSafelyWithFallback(new Func<Task>(this.AnimateInPart2), new Func<Task>(this.PositionIn));
         }
 
-        private void OnTapped(object wa)
+        private void OnTapped(object parameter)
         {
             if (!this.isBusy)
             {

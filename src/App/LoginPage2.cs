@@ -31,8 +31,8 @@ namespace App {
     bool initialized;
     int versionTapCount;
     
-    internal LoginPage2 (Action aaz) {
-      this.onBack = aaz;
+    internal LoginPage2 (Action onBack) {
+      this.onBack = onBack;
       this.backRow = new ImageLabelRow {
         HeightRequest = 30,
         HorizontalOptions = LayoutOptions.Start,
@@ -93,7 +93,7 @@ namespace App {
     /// The navigator passes an int that is not used here; leaving the page always runs the same
     /// back action as the back row.
     /// </summary>
-    void OnNavigatedAway (int aba) {
+    void OnNavigatedAway (int result) {
       this.onBack ();
     }
     public bool IconVisible {
@@ -453,10 +453,10 @@ namespace App {
     /// Null or empty text is ignored, leaving whatever is currently shown, so clearing an error
     /// needs ShowLoginPanels rather than an empty string.
     /// </summary>
-    internal void ShowError (string abb) {
-      if (string.IsNullOrEmpty (abb))
+    internal void ShowError (string message) {
+      if (string.IsNullOrEmpty (message))
         return;
-      this.errorLabel.Text = abb;
+      this.errorLabel.Text = message;
       this.errorGrid.IsVisible = true;
       this.serverLabel.IsVisible = true;
       this.serverResetButton.IsVisible = true;
@@ -587,7 +587,7 @@ namespace App {
       return label;
     }
     
-    void OnCodenameCompleted (object abc, EventArgs abd) {
+    void OnCodenameCompleted (object sender, EventArgs e) {
       this.passwordEntry.Focus ();
     }
     

@@ -100,7 +100,7 @@ namespace App
         });
       }
 
-      internal void FadePanelOut(Task aib)
+      internal void FadePanelOut(Task task)
       {
         ViewExtensions.FadeTo(this.Panel.band7, 0.0, Convert.ToUInt32(1000.0 * this.Panel.anchor.SpeedBoost), null);
       }
@@ -131,12 +131,12 @@ namespace App
         await Task.WhenAll(tasks);
       }
 
-      internal void FadeOutSecondary(Task aic)
+      internal void FadeOutSecondary(Task task)
       {
         ViewExtensions.FadeTo(this.Panel.tile33, 0.0, Convert.ToUInt32(1000.0 * this.Panel.anchor.SpeedBoost), null);
       }
 
-      internal void FadeOutPrimaryDelayed(Task aid)
+      internal void FadeOutPrimaryDelayed(Task task)
       {
         ViewExtensions.FadeTo(this.Panel.band7, 0.0, Convert.ToUInt32(1000.0 * this.Panel.anchor.SpeedBoost), null);
       }
@@ -152,7 +152,7 @@ namespace App
         this.Panel.band7.Opacity = 0.0;
       }
 
-      internal void FadeOutPrimaryFinal(Task aie)
+      internal void FadeOutPrimaryFinal(Task task)
       {
         ViewExtensions.FadeTo(this.Panel.band7, 0.0, Convert.ToUInt32(1000.0 * this.Panel.anchor.SpeedBoost), null);
       }

@@ -81,14 +81,14 @@ public partial class WeaponPanel : Grid, IDisposable
         this.badgeImage.ImageKind = ImageEnum.None;
     }
 
-    private void ResetBadgeOffset(Task<bool> ahr)
+    private void ResetBadgeOffset(Task<bool> task)
     {
         // The continuation does not await this move, so the outer WhenAll can finish before the
         // image is back at offset 0.
         this.badgeImage.TranslateTo(0.0, 0.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicIn);
     }
 
-    private void ResetBannerOffset(Task<bool> ahs)
+    private void ResetBannerOffset(Task<bool> task)
     {
         this.bannerImage.TranslateTo(0.0, 0.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicIn);
     }
@@ -113,12 +113,12 @@ public partial class WeaponPanel : Grid, IDisposable
         this.rightImage.ImageKind = ImageEnum.None;
     }
 
-    private void ResetRightOffset(Task<bool> aht)
+    private void ResetRightOffset(Task<bool> task)
     {
         this.rightImage.TranslateTo(0.0, 0.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicIn);
     }
 
-    private void ResetLeftOffset(Task<bool> ahu)
+    private void ResetLeftOffset(Task<bool> task)
     {
         this.leftImage.TranslateTo(0.0, 0.0, Convert.ToUInt32(125.0 * this.anchor.SpeedBoost), Easing.CubicIn);
     }

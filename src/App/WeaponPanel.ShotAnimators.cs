@@ -238,7 +238,7 @@ namespace App
                 });
             }
 
-            internal void OnFadeDone(Task ahv)
+            internal void OnFadeDone(Task task)
             {
                 Owner.band9.FadeTo(0d, Convert.ToUInt32(1000d * Owner.anchor.SpeedBoost), null);
             }
@@ -262,7 +262,7 @@ namespace App
                 });
             }
 
-            internal void OnWeaponFadeDone(Task ahw)
+            internal void OnWeaponFadeDone(Task task)
             {
                 Owner.band9.FadeTo(0d, Convert.ToUInt32(1000d * Owner.anchor.SpeedBoost), null);
             }
