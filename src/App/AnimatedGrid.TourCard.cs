@@ -453,33 +453,33 @@ namespace App
             }
         }
 
-        void SlideOutPanel(ThemedLabel bhi, ThemedLabel bhj)
+        void SlideOutPanel(ThemedLabel previous, ThemedLabel next)
         {
-            if (bhj != null)
+            if (next != null)
             {
-                bhj.TranslationX = 0;
+                next.TranslationX = 0;
             }
 
-            if (bhi != null)
+            if (previous != null)
             {
                 // The outgoing label is moved one LayoutScale width to the left, and the incoming
                 // one returns to its resting position.
-                bhi.TranslationX = -App2.LayoutScale;
+                previous.TranslationX = -App2.LayoutScale;
             }
         }
 
-        void SlideInPanel(ThemedLabel bhm, ThemedLabel bhn)
+        void SlideInPanel(ThemedLabel previous, ThemedLabel next)
         {
-            if (bhn != null)
+            if (next != null)
             {
                 // The incoming label is placed one LayoutScale width to the right, and the current
                 // one is set to 0. Null labels are skipped.
-                bhn.TranslationX = App2.LayoutScale;
+                next.TranslationX = App2.LayoutScale;
             }
 
-            if (bhm != null)
+            if (previous != null)
             {
-                bhm.TranslationX = 0;
+                previous.TranslationX = 0;
             }
         }
     }
