@@ -34,10 +34,10 @@ namespace App
             else if (message is PlayerInventoryResponse pr) HandleMessage(pr);
             else if (message is PlayerScopeUpgradesResponse psr) HandleMessage(psr);
             else if (message is Zone zone) HandleMessage(zone);
-            else if (message is MapLayerState un) HandleMessage(un);
-            else if (message is Content cc)
+            else if (message is MapLayerState location) HandleMessage(location);
+            else if (message is Content content)
             {
-                AppContext.Services.Profile.CurrentContent = cc;
+                AppContext.Services.Profile.CurrentContent = content;
 
                 if (!AppContext.GameState.IsNewLaunchCreated) return;
 
@@ -147,7 +147,7 @@ namespace App
         private void HandleMessage(PlayerScopeUpgradesResponse upResponse)
         {
             // This is compared before the stored value is overwritten below.
-            bool isHandfert = AppContext.Services.Profile.ScopeUpgrades.MissileRangeBonusMiles != upResponse.MissileRangeBonusMiles;
+            bool missileRangeChanged = AppContext.Services.Profile.ScopeUpgrades.MissileRangeBonusMiles != upResponse.MissileRangeBonusMiles;
 
             AppContext.Services.Profile.ScopeUpgrades.Entries.Clear();
             AppContext.Services.Profile.ScopeUpgrades.Entries.AddRange(upResponse.Entries);
@@ -158,7 +158,7 @@ namespace App
             if (!AppContext.GameState.IsNewLaunchCreated) return;
 
             // Only one notification is sent. A range change takes priority over the upgrade list.
-            if (isHandfert)
+            if (missileRangeChanged)
                 AppContext.GameState.NewLaunch.OnMissileRangeChanged();
             else
                 AppContext.GameState.NewLaunch.OnUpgradeInventoryChanged(AppContext.Services.Profile.ScopeUpgrades.Entries, true);

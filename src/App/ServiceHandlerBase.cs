@@ -318,8 +318,8 @@ namespace App
 				}
 				catch (Exception e)
 				{
-					string xeetypeName = data.GetType().Name;
-					ReportFailure("processDetailRequestObject: " + xeetypeName + " exception: ", e, response, SettingsStore.Instance.SettingValue22);
+					string typeName = data.GetType().Name;
+					ReportFailure("processDetailRequestObject: " + typeName + " exception: ", e, response, SettingsStore.Instance.SettingValue22);
 				}
 			}
 		}
