@@ -97,7 +97,7 @@ namespace App
 		private string GetTypeNameOfObjectForm(object objectToInspect)
 			{
 			string stringToReturn = null;
-			string cut;
+			string typeName;
 
 			try
 				{
@@ -107,11 +107,11 @@ namespace App
 					{
 					string parentName = null;
 
-					cut = objectToInspect.GetType().FullName;
+					typeName = objectToInspect.GetType().FullName;
 
 					// The cast above yields null for non-visual objects, so reaching elem.Parent
 					// with one throws and the catch returns an empty string.
-					if (cut.IndexOf(StringTable.GetString(19299)) == -1 && cut.IndexOf(StringTable.GetString(19316)) == -1)
+					if (typeName.IndexOf(StringTable.GetString(19299)) == -1 && typeName.IndexOf(StringTable.GetString(19316)) == -1)
 						{
 						Element parentElt = elem.Parent;
 						// Walks up the Parent chain and stops at the first ancestor whose type
@@ -234,7 +234,7 @@ namespace App
 
 		public void Track (object objRef)
 			{
-			string cut;
+			string typeName;
 			string name;
 			int hash;
 
@@ -260,17 +260,17 @@ namespace App
 					}
 
 				// make a more user-friendly type name
-				cut = objRef.GetType().FullName;
+				typeName = objRef.GetType().FullName;
 
 				// Only generic type names go through this rewrite; if the split or substring
-				// fails, the ungeneric-cleaned prefix already in cut is kept.
-				if (cut.IndexOf (StringTable.GetString(18468)) > -1)
+				// fails, the ungeneric-cleaned prefix already in typeName is kept.
+				if (typeName.IndexOf (StringTable.GetString(18468)) > -1)
 					{
 					try
 						{
-						string[] fragments = cut.Split ('`');
+						string[] fragments = typeName.Split ('`');
 
-						cut = fragments [0].Replace (StringTable.GetString(18470), string.Empty);
+						typeName = fragments [0].Replace (StringTable.GetString(18470), string.Empty);
 						
 						int pos1 = fragments [1].IndexOf (StringTable.GetString(18502)) + 2;
 						int pos2 = fragments [1].IndexOf (StringTable.GetString(18484));
@@ -279,7 +279,7 @@ namespace App
 						// by the catch below.
 						string genericType = fragments [1].Substring (pos1, pos2 - pos1);
 
-						cut = cut + StringTable.GetString(18486)
+						typeName = typeName + StringTable.GetString(18486)
 							+ genericType.Replace (StringTable.GetString(18470), string.Empty).Replace(StringTable.GetString(18504), string.Empty) + StringTable.GetString(18500);
 						}
 					catch (Exception ex)
@@ -296,7 +296,7 @@ namespace App
 				// visual elements are walked here rather than in the background task.
 				TrackedObject entry = new TrackedObject
 					{
-					TypeName = cut,
+					TypeName = typeName,
 					Timestamp = DateTime.Now,
 					HashCode = hash,
 					OwnerLabel = name,
@@ -317,26 +317,26 @@ namespace App
 				}
 			}
 
-		private void InsertCreation(TrackedObject oj)
+		private void InsertCreation(TrackedObject trackedObject)
 			{
 			try
 				{
-				TraceWriter.WriteTrace (ProgramTraceType.ObjectTracker, StringTable.GetString(18543) + oj.HashCode.ToString());
+				TraceWriter.WriteTrace (ProgramTraceType.ObjectTracker, StringTable.GetString(18543) + trackedObject.HashCode.ToString());
 
 				// insert our completed data into the instance dictionary
-				mTypeInstanceDictionary.Store(oj.HashCode, oj);
+				mTypeInstanceDictionary.Store(trackedObject.HashCode, trackedObject);
 
 				// increment our counter dictionary
-				int newValue = mTypeCountDictionary.AddOrUpdate(oj.TypeName, 1, (a, b) => b + 1);
+				int newValue = mTypeCountDictionary.AddOrUpdate(trackedObject.TypeName, 1, (a, b) => b + 1);
 
 				// trace
 				TraceWriter.WriteTrace (ProgramTraceType.ObjectTracker, newValue.ToString() + 
-					StringTable.GetString(18554) + oj.TypeName + StringTable.GetString(18556));
+					StringTable.GetString(18554) + trackedObject.TypeName + StringTable.GetString(18556));
 				}
 			catch (Exception ex)
 				{
 				TraceWriter.WriteTrace (ProgramTraceType.OkToIgnore, StringTable.GetString(18568) + ex.Message);
-				TraceWriter.WriteTrace (ProgramTraceType.ObjectTracker, StringTable.GetString(18588) + oj.GetHashCode().ToString());
+				TraceWriter.WriteTrace (ProgramTraceType.ObjectTracker, StringTable.GetString(18588) + trackedObject.GetHashCode().ToString());
 				if (Debugger.IsAttached)
 					{
 					Debugger.Break();
@@ -365,11 +365,11 @@ namespace App
 
 			try
 				{
-				TrackedObject oj = null;
+				TrackedObject trackedObject = null;
 
 				// An unknown hash, for example when Release runs before its InsertCreation, is
 				// only traced and leaves the counts untouched.
-				if (!mTypeInstanceDictionary.TryGetValue (hash, out oj))
+				if (!mTypeInstanceDictionary.TryGetValue (hash, out trackedObject))
 					{
 					TraceWriter.WriteTrace (ProgramTraceType.ObjectTracker, StringTable.GetString(18592) + hash.ToString() 
 						+ StringTable.GetString(18633) + name);
@@ -379,9 +379,9 @@ namespace App
 					TraceWriter.WriteTrace (ProgramTraceType.ObjectTracker, StringTable.GetString(18628) + hash.ToString());
 
 					// decrement our counter dictionary
-					int oldValue = mTypeCountDictionary.AddOrUpdate(oj.TypeName, 0, (a, b) => b - 1);
+					int oldValue = mTypeCountDictionary.AddOrUpdate(trackedObject.TypeName, 0, (a, b) => b - 1);
 
-					removedType = oj.TypeName;
+					removedType = trackedObject.TypeName;
 					}
 				}
 			catch (Exception ex)
@@ -459,35 +459,35 @@ namespace App
 
 			try
 				{
-				MethodStats otsd = null;
+				MethodStats stats = null;
 
 				// The counters named Success and Failure record UI thread versus other-thread
 				// calls, not outcomes.
 				if (this.mMethodStats.Keys.Contains (caller) == true)
 					{
-					otsd = this.mMethodStats [caller];
+					stats = this.mMethodStats [caller];
 
 					// increment our total time running
-					otsd.TotalMilliseconds = otsd.TotalMilliseconds + timeTakenInMS;
+					stats.TotalMilliseconds = stats.TotalMilliseconds + timeTakenInMS;
 
 					// A first call seeds both Max and Min; because of the else, a call setting a
 					// new max is never checked against min.
-					if (timeTakenInMS > otsd.MaxMilliseconds)
+					if (timeTakenInMS > stats.MaxMilliseconds)
 						{
 						// update this value for future comparisons
-						otsd.MaxMilliseconds = timeTakenInMS;
+						stats.MaxMilliseconds = timeTakenInMS;
 						}
-					else if (timeTakenInMS < otsd.MinMilliseconds)
+					else if (timeTakenInMS < stats.MinMilliseconds)
 						{
-						otsd.MinMilliseconds = timeTakenInMS;
+						stats.MinMilliseconds = timeTakenInMS;
 						}
 
-					otsd.SuccessCount = otsd.SuccessCount + (isUIThread ? 1 : 0);
-					otsd.FailureCount = otsd.FailureCount + (isUIThread ? 0 : 1);
+					stats.SuccessCount = stats.SuccessCount + (isUIThread ? 1 : 0);
+					stats.FailureCount = stats.FailureCount + (isUIThread ? 0 : 1);
 					}
 				else
 					{
-					otsd = new MethodStats()
+					stats = new MethodStats()
 						{
 						MethodName = caller,
 						SuccessCount = isUIThread ? 1 : 0,
@@ -497,7 +497,7 @@ namespace App
 						MinMilliseconds = timeTakenInMS
 						};
 
-					mMethodStats.Add(caller, otsd);
+					mMethodStats.Add(caller, stats);
 					}
 
 				TraceWriter.WriteTrace(ProgramTraceType.Diagnostics, StringTable.GetString(18714) + caller + (isUIThread ? StringTable.GetString(18734) : StringTable.GetString(18706)) +
