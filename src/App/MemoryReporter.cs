@@ -61,15 +61,15 @@ internal class MemoryReporter : IDeviceInfo
         public long Uptime()
         {
             long mem = 0;
-            int [] Lastpid=null;
+            int [] pids=null;
             try
             {
-                var actmgr = (ActivityManager)Application.Context.GetSystemService(Android.Content.Context.ActivityService);
+                var activityManager = (ActivityManager)Application.Context.GetSystemService(Android.Content.Context.ActivityService);
                 var pid = Android.OS.Process.MyPid();
-                Lastpid = new int[] { pid };
-                Debug.MemoryInfo[] sami = actmgr.GetProcessMemoryInfo(Lastpid);
+                pids = new int[] { pid };
+                Debug.MemoryInfo[] memoryInfos = activityManager.GetProcessMemoryInfo(pids);
           
-                foreach (Debug.MemoryInfo si in sami)
+                foreach (Debug.MemoryInfo si in memoryInfos)
                 {
                     mem += si.TotalPss;
                 }
