@@ -6,9 +6,9 @@ namespace App;
 
 internal class MessageReportPage : ScrollView
 {
-    private MessagingViewModel commm;
+    private MessagingViewModel commCenter;
 
-    private PropertyBinder hubb;
+    private PropertyBinder binder;
 
     private Label messageBodyLabel;
 
@@ -40,14 +40,14 @@ internal class MessageReportPage : ScrollView
     {
         this.refDispatchId = refDispatchId;
         
-        commm = AppContext.GameState.CommCenter;
-        hubb = new PropertyBinder(commm);
+        commCenter = AppContext.GameState.CommCenter;
+        binder = new PropertyBinder(commCenter);
         
         InitializeLayout();
                 
         SetBindings();
 
-        commm.requestReferencedDispatch(refDispatchId);
+        commCenter.requestReferencedDispatch(refDispatchId);
     }
 
     private void InitializeLayout()
@@ -393,10 +393,10 @@ internal class MessageReportPage : ScrollView
 
     private void SetBindings()
     {
-        hubb.BindProperty(PropertyNames.NameOf<MessagingViewModel>(x => x.LastWireMessageAppealedUtc),
+        binder.BindProperty(PropertyNames.NameOf<MessagingViewModel>(x => x.LastWireMessageAppealedUtc),
             OnWireMessageAppealed, true);
 
-        hubb.BindProperty(PropertyNames.NameOf<MessagingViewModel>(x => x.ReferencedDispatch),
+        binder.BindProperty(PropertyNames.NameOf<MessagingViewModel>(x => x.ReferencedDispatch),
             OnReferencedDispatchRefresh, true);
     }
 
@@ -408,7 +408,7 @@ internal class MessageReportPage : ScrollView
 
         appealStatusLabel.IsVisible = true;
 
-        commm.appealWireMessage(refDispatchId);
+        commCenter.appealWireMessage(refDispatchId);
     }
 
     private void ToggleExpand()
@@ -443,7 +443,7 @@ internal class MessageReportPage : ScrollView
 
     private void OnReferencedDispatchRefresh()
     {
-        var referencedDispatch = commm.ReferencedDispatch;
+        var referencedDispatch = commCenter.ReferencedDispatch;
 
         if (referencedDispatch == null)
         {
