@@ -591,13 +591,13 @@ namespace App
         /// value. A null codename becomes an empty segment.
         /// </summary>
         public void NavigateTo(
-            NavPages mdp,
+            NavPages page,
             int id = 0,
             string extra = null)
         {
             try
             {
-                switch (mdp)
+                switch (page)
                 {
                     case NavPages.Forums:
                         OpenWebPage(ApiClientBase.FallbackHost + StringTable.GetString(17305) + (AppContext.GameState.Hud.Codename ?? string.Empty) + StringTable.GetString(17300) + WebUtility.UrlEncode(ApiClientBase.CurrentHostNormalized + StringTable.GetString(16468)));
@@ -671,7 +671,7 @@ namespace App
                     // ShowPage still runs for every page, including those that failed.
                     default:
                         throw new InvalidOperationException(
-                            StringTable.GetString(16508) + NavPageConverter.GetPageName(mdp));
+                            StringTable.GetString(16508) + NavPageConverter.GetPageName(page));
                 }
             }
             catch (Exception e)
@@ -679,7 +679,7 @@ namespace App
                 AppContext.Services.Errors.ReportError(StringTable.GetString(16541), e);
             }
 
-            ShowPage(mdp);
+            ShowPage(page);
         }
 
         /// <summary>

@@ -30,12 +30,12 @@ namespace App
         /// Returns true only when the screen has help entries; the overlay is called in either
         /// case.
         /// </summary>
-        public bool ShowPageOverlay(NavPages cdc)
+        public bool ShowPageOverlay(NavPages page)
         {
             // Stays null for screens without help; the overlay receives that null, and the return
             // value reports it.
             List<HelpInfo> list = null;
-            switch (cdc)
+            switch (page)
             {
                 case NavPages.AcceptRoomInvite:
                     // Each link is the normalized current host followed by a path read from the
@@ -316,7 +316,7 @@ namespace App
                     break;
             }
             // The overlay is called before the null check, so it must accept a null list.
-            AppContext.GameState.Overlay.LoadTutorial(cdc, list);
+            AppContext.GameState.Overlay.LoadTutorial(page, list);
             // A list from a case above is never null, and none of those lists is empty, so true
             // always means at least one link.
             if (list == null)
