@@ -78,11 +78,11 @@ namespace App
 
         public int UpdateImage()
         {
-            Zennorio.Client.Enums.ImageEnum bj = IMarkerIconProvider.GetImageNumberForServer(CurrentFort.IsHQ, CurrentFort.ZoneControlState, _highlighted);
+            Zennorio.Client.Enums.ImageEnum newImage = IMarkerIconProvider.GetImageNumberForServer(CurrentFort.IsHQ, CurrentFort.ZoneControlState, _highlighted);
             // Same ordering as above: comparing against the old Image before assigning the new one
             // is what lets callers redraw only markers that return 1.
-            Changed = (bj != Image);
-            Image = bj;
+            Changed = (newImage != Image);
+            Image = newImage;
             return Changed ? 1 : 0;
         }
 
@@ -200,11 +200,11 @@ namespace App
             // showing. Otherwise the image depends on control state, the three faction counts,
             // whether a tunnel zone id is positive, highlight, pin size, and whether this zone
             // matches the one held in Profile.CurrentZone. A null CurrentZone never matches.
-            Zennorio.Client.Enums.ImageEnum bk = (hidePin ? Zennorio.Client.Enums.ImageEnum.None : PinImages2.GetImageForState(_zone.ControlState, _zone.LegionCount, _zone.SwarmCount, _zone.FacelessCount, _zone.TunnelZoneId > 0, _highlighted, showingSmallPins, _zone.ZoneId == AppContext.Services.Profile.CurrentZone?.ZoneId));
+            Zennorio.Client.Enums.ImageEnum newZoneImage = (hidePin ? Zennorio.Client.Enums.ImageEnum.None : PinImages2.GetImageForState(_zone.ControlState, _zone.LegionCount, _zone.SwarmCount, _zone.FacelessCount, _zone.TunnelZoneId > 0, _highlighted, showingSmallPins, _zone.ZoneId == AppContext.Services.Profile.CurrentZone?.ZoneId));
             // Changed must be computed before Image is overwritten; swapping these two lines would
             // make it always false.
-            ZoneChanged = (bk != ZoneImage);
-            ZoneImage = bk;
+            ZoneChanged = (newZoneImage != ZoneImage);
+            ZoneImage = newZoneImage;
             return ZoneChanged ? 1 : 0;
         }
 
