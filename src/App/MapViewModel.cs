@@ -1374,9 +1374,9 @@ namespace App
 
                 if (result.PlayerForts != null)
                 {
-                    var frc = result.PlayerForts.Forts;
+                    var forts = result.PlayerForts.Forts;
 
-                    if ((frc != null ? frc.Count : 0) == 0)
+                    if ((forts != null ? forts.Count : 0) == 0)
                         AppContext.GameState.Overlay.ShowInfo(SettingsStore.Instance.SettingText413, null);
 
                     AppContext.Services.PropertyNotifier.ScheduleAction(1, 0, () => LoadPlayerForts(result.PlayerForts), StringTable.GetString(15551), false);

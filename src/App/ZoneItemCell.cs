@@ -86,17 +86,17 @@ namespace App
             base.OnBindingContextChanged();
 
             // A non-Zone binding context leaves the previous icon and name in place.
-            Zone zl = this.BindingContext as Zone;
-            if (zl != null)
+            Zone zone = this.BindingContext as Zone;
+            if (zone != null)
             {
                 // A new icon view is built for every binding change, replacing whatever
                 // iconWrapper held before.
-                CachedImageView icon = ImageFactory.CreateImage(PinImages.PinImageForZone(zl, false), false);
+                CachedImageView icon = ImageFactory.CreateImage(PinImages.PinImageForZone(zone, false), false);
                 icon.HorizontalOptions = LayoutOptions.Center;
                 icon.VerticalOptions = LayoutOptions.Center;
                 iconWrapper.Content = icon;
 
-                this.zoneListNameLbl.Text = zl.ZoneListDisplayName;
+                this.zoneListNameLbl.Text = zone.ZoneListDisplayName;
             }
         }
     }
@@ -274,27 +274,27 @@ namespace App
         /// </summary>
         public void ApplyZoneStyle()
         {
-            Zone zl = this.BindingContext as Zone;
+            Zone zone = this.BindingContext as Zone;
             // A null or non-Zone binding context leaves the cell showing whatever it last
             // displayed.
-            if (zl != null)
+            if (zone != null)
             {
                 Color zoneColor = SkinColorPalette.GetSkinColor(SkinColors.Primary1);
                 // The faction checks run in order swarm, legion, faceless. A zone that reports
                 // more than one takes the first match.
-                if (zl.IsSwarm)
+                if (zone.IsSwarm)
                 {
                     backgroundImg.ImageKind = ImageEnum.BG_SWARM_SM;
                     zoneColor = SkinColorPalette.GetSkinColor(SkinColors.Swarm1);
                     this.pinnedBtn.BackgroundColor = SkinColorPalette.GetSkinColor(SkinColors.Swarm2);
                 }
-                else if (zl.IsLegion)
+                else if (zone.IsLegion)
                 {
                     backgroundImg.ImageKind = ImageEnum.BG_LEGION_SM;
                     zoneColor = SkinColorPalette.GetSkinColor(SkinColors.Legion1);
                     this.pinnedBtn.BackgroundColor = SkinColorPalette.GetSkinColor(SkinColors.Legion2);
                 }
-                else if (zl.IsFaceless)
+                else if (zone.IsFaceless)
                 {
                     backgroundImg.ImageKind = ImageEnum.BG_FACELESS_SM;
                     zoneColor = SkinColorPalette.GetSkinColor(SkinColors.Faceless1);
@@ -317,9 +317,9 @@ namespace App
 
                 this.pinnedBtn.SetBinding(VisualElement.OpacityProperty, PropertyNames.NameOf<Zone>(x => x.Pinned), BindingMode.Default, new BoolToOpacityConverter(), null);
 
-                this.zoneIcon.ImageKind = PinImages.PinImageForZone(zl, false);
-                this.zoneName.Text = zl.ZoneFullName;
-                this.zoneNumber.Text = zl.ZoneIdText;
+                this.zoneIcon.ImageKind = PinImages.PinImageForZone(zone, false);
+                this.zoneName.Text = zone.ZoneFullName;
+                this.zoneNumber.Text = zone.ZoneIdText;
             }
         }
     }
