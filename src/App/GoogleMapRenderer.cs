@@ -208,9 +208,9 @@ internal class GoogleMapRenderer : MapPinControllerBase
     {
         AppContext.Services.Logger.BreakUnlessTracking();
 
-        var dm = marker as ZoneMarkerEntry;
+        var zoneMarker = marker as ZoneMarkerEntry;
 
-        if (dm == null)
+        if (zoneMarker == null)
         {
             if (Debugger.IsAttached)
             {
@@ -221,9 +221,9 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
         try
         {
-            if (dm.Marker != null)
+            if (zoneMarker.Marker != null)
             {
-                dm.Marker.Remove();
+                zoneMarker.Marker.Remove();
                 TraceWriter.WriteTrace(ProgramTraceType.Pins, $"{marker.ZoneLabel} marker removed.");
             }
         }
@@ -235,8 +235,8 @@ internal class GoogleMapRenderer : MapPinControllerBase
         {
             // The Java peer is disposed and the reference cleared even when Remove throws, so the
             // next refresh creates a fresh marker.
-            dm.Marker?.Dispose();
-            dm.Marker = null;
+            zoneMarker.Marker?.Dispose();
+            zoneMarker.Marker = null;
         }
     }
 
@@ -244,9 +244,9 @@ internal class GoogleMapRenderer : MapPinControllerBase
     {
         AppContext.Services.Logger.BreakUnlessTracking();
 
-        var dm = marker as ZoneMarkerEntry;
+        var zoneMarker = marker as ZoneMarkerEntry;
 
-        if (dm == null)
+        if (zoneMarker == null)
         {
             if (Debugger.IsAttached)
             {
@@ -257,31 +257,31 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
         try
         {
-            if (dm.Marker == null)
+            if (zoneMarker.Marker == null)
             {
-                BitmapDescriptor bitmapDescriptor = _defaultMarkerFactory.GetPinImagePath(dm.ZoneImage);
+                BitmapDescriptor bitmapDescriptor = _defaultMarkerFactory.GetPinImagePath(zoneMarker.ZoneImage);
 
                 MarkerOptions b = new MarkerOptions();
                 b.SetIcon(bitmapDescriptor);
 
-                b.SetPosition(new LatLng((double)dm.Zone.Latitude, (double)dm.Zone.Longitude));
+                b.SetPosition(new LatLng((double)zoneMarker.Zone.Latitude, (double)zoneMarker.Zone.Longitude));
                 // Centres the icon on the zone coordinate instead of the default bottom-centre
                 // anchor.
                 b.Anchor(0.5f, 0.5f);
                 // The snippet is the key that onMarkerClick passes to ProcessMapTarget, so it must
                 // identify the zone.
-                b.SetSnippet(dm.ZoneLabel);
+                b.SetSnippet(zoneMarker.ZoneLabel);
 
                 Marker newMarker = _map!.AddMarker(b);
 
-                dm.Marker = newMarker;
+                zoneMarker.Marker = newMarker;
                 Log.Info("FORTS", "Done...................");
             }
             else
             {
-                TraceWriter.WriteTrace(ProgramTraceType.Pins, "Creating Pin Marker :" + dm.Zone.ZoneFullName);
-                Marker marker1 = dm.Marker;
-                var bitmap = _defaultMarkerFactory.GetPinImagePath(dm.ZoneImage);
+                TraceWriter.WriteTrace(ProgramTraceType.Pins, "Creating Pin Marker :" + zoneMarker.Zone.ZoneFullName);
+                Marker marker1 = zoneMarker.Marker;
+                var bitmap = _defaultMarkerFactory.GetPinImagePath(zoneMarker.ZoneImage);
                 // Only the icon is refreshed here. Position and snippet stay as they were when the
                 // marker was created.
                 marker1.SetIcon(bitmap);
@@ -300,9 +300,9 @@ internal class GoogleMapRenderer : MapPinControllerBase
     {
         AppContext.Services.Logger.BreakUnlessTracking();
 
-        var dm = marker as FortMarkerEntry;
+        var fortMarker = marker as FortMarkerEntry;
 
-        if (dm == null)
+        if (fortMarker == null)
         {
             if (Debugger.IsAttached)
             {
@@ -313,7 +313,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
         try
         {
-            dm.Marker?.Remove();
+            fortMarker.Marker?.Remove();
         }
         catch (Exception ex)
         {
@@ -321,8 +321,8 @@ internal class GoogleMapRenderer : MapPinControllerBase
         }
         finally
         {
-            dm.Marker?.Dispose();
-            dm.Marker = null;
+            fortMarker.Marker?.Dispose();
+            fortMarker.Marker = null;
         }
     }
 
@@ -330,9 +330,9 @@ internal class GoogleMapRenderer : MapPinControllerBase
     {
         AppContext.Services.Logger.BreakUnlessTracking();
 
-        var dm = marker as FortMarkerEntry;
+        var fortMarker = marker as FortMarkerEntry;
 
-        if (dm == null)
+        if (fortMarker == null)
         {
             if (Debugger.IsAttached)
             {
@@ -343,19 +343,19 @@ internal class GoogleMapRenderer : MapPinControllerBase
 
         try
         {
-            if (dm.Marker == null)
+            if (fortMarker.Marker == null)
             {
                 MarkerOptions bitmapDescriptor = new();
-                bitmapDescriptor.SetIcon(_blueMarkerFactory.GetMarkerIcon(dm.Image));
-                bitmapDescriptor.SetPosition(new LatLng((double)dm.Fort.Latitude, (double)dm.Fort.Longitude));
+                bitmapDescriptor.SetIcon(_blueMarkerFactory.GetMarkerIcon(fortMarker.Image));
+                bitmapDescriptor.SetPosition(new LatLng((double)fortMarker.Fort.Latitude, (double)fortMarker.Fort.Longitude));
                 bitmapDescriptor.Anchor(0.5f, 0.5f);
                 // As with zones, the snippet is the click key for ProcessMapTarget.
-                bitmapDescriptor.SetSnippet(dm.Label);
-                dm.Marker = _map!.AddMarker(bitmapDescriptor);
+                bitmapDescriptor.SetSnippet(fortMarker.Label);
+                fortMarker.Marker = _map!.AddMarker(bitmapDescriptor);
             }
             else
             {
-                dm.Marker.SetIcon(_blueMarkerFactory.GetMarkerIcon(dm.Image));
+                fortMarker.Marker.SetIcon(_blueMarkerFactory.GetMarkerIcon(fortMarker.Image));
             }
         }
         catch (Exception e)
