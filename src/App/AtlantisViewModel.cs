@@ -183,7 +183,7 @@ namespace App
 
         #region Zones
         /// <summary>
-        /// Starts as an empty list, but ApplyResponse copies mdl.Zones as is, so this can become
+        /// Starts as an empty list, but ApplyResponse copies response.Zones as is, so this can become
         /// null. Readers here guard against that.
         /// </summary>
         public List<Zone> Zones
@@ -725,68 +725,68 @@ namespace App
         #endregion
 
         #region ApplyResponse
-        public void ApplyResponse(AtlantisResponse mdl)
+        public void ApplyResponse(AtlantisResponse response)
         {
             // Next-tournament fields, type and day counts come first. The AtlantisStatus setter
             // below rebuilds texts that read them, and assigning them later would leave stale
             // text.
-            NextAtlantisStackingStartDateUtc = DateParser.ParseDateOrNull(mdl.NextStackStartDateUtc);
-            NextAtlantisTournamentType = TournamentTypeConverter.GetTournamentType(mdl.NextTournamentTypeId);
-            tournamentType = TournamentTypeConverter.GetTournamentType(mdl.TournamentTypeId);
-            stackDays = mdl.StackDays;
-            battleDays = mdl.BattleDays;
+            NextAtlantisStackingStartDateUtc = DateParser.ParseDateOrNull(response.NextStackStartDateUtc);
+            NextAtlantisTournamentType = TournamentTypeConverter.GetTournamentType(response.NextTournamentTypeId);
+            tournamentType = TournamentTypeConverter.GetTournamentType(response.TournamentTypeId);
+            stackDays = response.StackDays;
+            battleDays = response.BattleDays;
 
             // When the server gives no cache time, the local receive time is used, so the "last
             // calculated" text shows about zero.
-            LastCachedUtc = DateParser.ParseDateOrNull(mdl.LastCachedUtc) ?? DateTime.UtcNow;
+            LastCachedUtc = DateParser.ParseDateOrNull(response.LastCachedUtc) ?? DateTime.UtcNow;
             RaisePropertyChanged(() => LastCachedUtcText);
             RaisePropertyChanged(() => LeadersLastCalculatedText);
-            DiscoveryDateUtc = DateParser.ParseDateOrNull(mdl.DiscoveryDateUtc);
+            DiscoveryDateUtc = DateParser.ParseDateOrNull(response.DiscoveryDateUtc);
             // StackingStartDateUtc must be set before AtlantisStatus, because the NotFound branch
             // formats it.
-            StackingStartDateUtc = DateParser.ParseDateOrNull(mdl.StackStartDateUtc);
-            BattleStartDateUtc = DateParser.ParseDateOrNull(mdl.BattleStartDateUtc);
-            BattleEndDateUtc = DateParser.ParseDateOrNull(mdl.BattleEndDateUtc);
-            WinningFactionId = mdl.WinningFactionId;
-            AtlantisStatus = AtlantisStatusConverter.GetEnum(mdl.AtlantisStatus);
-            FirstDiscoveredBy = mdl.FirstDiscoverdBy;
+            StackingStartDateUtc = DateParser.ParseDateOrNull(response.StackStartDateUtc);
+            BattleStartDateUtc = DateParser.ParseDateOrNull(response.BattleStartDateUtc);
+            BattleEndDateUtc = DateParser.ParseDateOrNull(response.BattleEndDateUtc);
+            WinningFactionId = response.WinningFactionId;
+            AtlantisStatus = AtlantisStatusConverter.GetEnum(response.AtlantisStatus);
+            FirstDiscoveredBy = response.FirstDiscoverdBy;
             RaisePropertyChanged(() => ShowDiscoveredBy);
             // Nulls are replaced in the response object itself, so the Count checks and sorts
             // below can run without guards.
-            if (mdl.LegionTop3 == null)
-                mdl.LegionTop3 = new List<Leaderboard>();
-            if (mdl.SwarmTop3 == null)
-                mdl.SwarmTop3 = new List<Leaderboard>();
-            if (mdl.FacelessTop3 == null)
-                mdl.FacelessTop3 = new List<Leaderboard>();
+            if (response.LegionTop3 == null)
+                response.LegionTop3 = new List<Leaderboard>();
+            if (response.SwarmTop3 == null)
+                response.SwarmTop3 = new List<Leaderboard>();
+            if (response.FacelessTop3 == null)
+                response.FacelessTop3 = new List<Leaderboard>();
             // New lists on each response keep rows from a previous reply from piling up.
             AllLegion = new List<Leaderboard>();
             AllSwarm = new List<Leaderboard>();
             AllFaceless = new List<Leaderboard>();
 
             // Highest LeaderValue first, so Legion1 is the leader.
-            LegionTop3 = mdl.LegionTop3.OrderByDescending(p => p.LeaderValue).ToList();
-            if (mdl.LegionTop3.Count > 0)
+            LegionTop3 = response.LegionTop3.OrderByDescending(p => p.LeaderValue).ToList();
+            if (response.LegionTop3.Count > 0)
                 RaisePropertyChanged(() => Legion1);
-            if (mdl.LegionTop3.Count > 1)
+            if (response.LegionTop3.Count > 1)
                 RaisePropertyChanged(() => Legion2);
-            if (mdl.LegionTop3.Count > 2)
+            if (response.LegionTop3.Count > 2)
                 RaisePropertyChanged(() => Legion3);
 
-            SwarmTop3 = mdl.SwarmTop3.OrderByDescending(p => p.LeaderValue).ToList();
-            if (mdl.SwarmTop3.Count > 0)
+            SwarmTop3 = response.SwarmTop3.OrderByDescending(p => p.LeaderValue).ToList();
+            if (response.SwarmTop3.Count > 0)
                 RaisePropertyChanged(() => Swarm1);
-            if (mdl.SwarmTop3.Count > 1)
+            if (response.SwarmTop3.Count > 1)
                 RaisePropertyChanged(() => Swarm2);
-            if (mdl.SwarmTop3.Count > 2)
+            if (response.SwarmTop3.Count > 2)
                 RaisePropertyChanged(() => Swarm3);
 
-            FacelessTop3 = mdl.FacelessTop3.OrderByDescending(p => p.LeaderValue).ToList();
-            if (mdl.FacelessTop3.Count > 0)
+            FacelessTop3 = response.FacelessTop3.OrderByDescending(p => p.LeaderValue).ToList();
+            if (response.FacelessTop3.Count > 0)
                 RaisePropertyChanged(() => Faceless1);
-            if (mdl.FacelessTop3.Count > 1)
+            if (response.FacelessTop3.Count > 1)
                 RaisePropertyChanged(() => Faceless2);
-            if (mdl.FacelessTop3.Count > 2)
+            if (response.FacelessTop3.Count > 2)
                 RaisePropertyChanged(() => Faceless3);
 
             // Each All list starts with the sorted top three, followed by the rest in their own
@@ -795,24 +795,24 @@ namespace App
             AllSwarm.AddRange(SwarmTop3);
             AllFaceless.AddRange(FacelessTop3);
 
-            if (mdl.AllLegion != null)
-                AllLegion.AddRange(mdl.AllLegion.OrderByDescending(p => p.LeaderValue).ToList());
-            if (mdl.AllSwarm != null)
-                AllSwarm.AddRange(mdl.AllSwarm.OrderByDescending(p => p.LeaderValue).ToList());
-            if (mdl.AllFaceless != null)
-                AllFaceless.AddRange(mdl.AllFaceless.OrderByDescending(p => p.LeaderValue).ToList());
+            if (response.AllLegion != null)
+                AllLegion.AddRange(response.AllLegion.OrderByDescending(p => p.LeaderValue).ToList());
+            if (response.AllSwarm != null)
+                AllSwarm.AddRange(response.AllSwarm.OrderByDescending(p => p.LeaderValue).ToList());
+            if (response.AllFaceless != null)
+                AllFaceless.AddRange(response.AllFaceless.OrderByDescending(p => p.LeaderValue).ToList());
 
             // Zones has no notifying setter, so Zones and the counts derived from it are raised by
             // hand below.
-            Zones = mdl.Zones;
+            Zones = response.Zones;
 
             RaisePropertyChanged(() => LegionZoneCount);
             RaisePropertyChanged(() => SwarmZoneCount);
             RaisePropertyChanged(() => FacelessZoneCount);
             RaisePropertyChanged(() => Zones);
-            PublicHint1 = mdl.PublicHint1;
-            PublicHint2 = mdl.PublicHint2;
-            PublicHint3 = mdl.PublicHint3;
+            PublicHint1 = response.PublicHint1;
+            PublicHint2 = response.PublicHint2;
+            PublicHint3 = response.PublicHint3;
             RaisePropertyChanged(() => PublicHint1);
             RaisePropertyChanged(() => PublicHint2);
             RaisePropertyChanged(() => PublicHint3);
@@ -857,17 +857,17 @@ namespace App
             UpdateStatusDisplay();
         }
 
-        void OnAtlantisResponse(AtlantisResponse mdl)
+        void OnAtlantisResponse(AtlantisResponse response)
         {
             // On failure the request time is moved ten minutes back. That is beyond the two-minute
             // window, so the next tick on this page retries.
-            if (mdl.Success)
-                ApplyResponse(mdl);
+            if (response.Success)
+                ApplyResponse(response);
             else
                 lastRequestUtc = DateTime.UtcNow.AddMinutes(-10);
             // Runs on both success and failure, so server status messages reach the overlay either
             // way.
-            AppContext.GameState.Overlay.DisplayResults(mdl.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(response.ResponseStatuses);
         }
         #endregion
     }
