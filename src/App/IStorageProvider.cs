@@ -24,9 +24,9 @@ namespace App
         /// Unlike the other saves, this returns a Content value.
         /// </summary>
         Task<Content> SaveContentAsync(Content newContent);
-        Task SaveErrorQueueAsync(ErrorQueue er);
-        Task SaveZoneHistoryAsync(ZoneHistoryState zsh);
-        Task SaveMutedPlayersAsync(MutedPlayersState mp);
+        Task SaveErrorQueueAsync(ErrorQueue errorQueue);
+        Task SaveZoneHistoryAsync(ZoneHistoryState zoneHistory);
+        Task SaveMutedPlayersAsync(MutedPlayersState mutedPlayers);
         Task SaveValueAsync(string key, string value);
         void UpdateTotals(long total, int count);
         /// <summary>

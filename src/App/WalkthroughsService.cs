@@ -19,7 +19,7 @@ namespace App
         void Reset();
         bool IsComplete();
         bool HasPending();
-        void MarkStepDone(WalkthroughEnum wlk);
+        void MarkStepDone(WalkthroughEnum step);
         void Skip();
         void Finish();
     }
