@@ -22,7 +22,7 @@ namespace App
 
             // The two star rows split leftover height equally, centring the auto-sized middle row
             // between the two 1-unit divider lines.
-            var bnav = new Grid
+            var bar = new Grid
             {
                 VerticalOptions = LayoutOptions.Center,
                 RowSpacing = 0.00,
@@ -40,9 +40,9 @@ namespace App
                 },
             };
 
-            bnav.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1) }, 0, 1);
+            bar.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1) }, 0, 1);
 
-            bnav.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1) }, 0, 3);
+            bar.Children.Add(new BoxView { Color = SkinColorPalette.GetSkinColor(SkinColors.Primary1) }, 0, 3);
 
 
             mcontent = new StackLayout();
@@ -71,15 +71,15 @@ namespace App
 
             this.mcontent.Children.Add(content);
 
-            bnav.Children.Add(mcontent, 0, 2);
+            bar.Children.Add(mcontent, 0, 2);
 
             var close = new CloseButtonView { ClickCommand = new RelayCommand(StringTable.GetString(27780), Close, null, null) };
 
             // The close button shares cell (0, 2) with the content, so it is drawn over it.
-            bnav.Children.Add(close, 0, 2);
+            bar.Children.Add(close, 0, 2);
 
             // Proportional bounds (0, 0, 1, 1) make the grid fill the whole overlay.
-            this.Children.Add(bnav, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
+            this.Children.Add(bar, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
         }
 
         private void Close()

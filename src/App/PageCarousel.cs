@@ -121,13 +121,13 @@ namespace App
 
             this.Children.Add(grid, 0, 0);
 
-            var divi = new CachedImageView(false)
+            var divider = new CachedImageView(false)
             {
                 ImageKind = ImageEnum.DIVIDER1,
                 Aspect = Aspect.AspectFill
             };
 
-            this.Children.Add(divi, 0, 1);
+            this.Children.Add(divider, 0, 1);
         }
 
         private void OnSizeChanged(object sender, EventArgs e)
