@@ -542,19 +542,19 @@ namespace App
                 // column 1 stays empty.
                 if (this.prize.ImageEnum != ImageEnum.None)
                 {
-                    CachedImageView iimg = new CachedImageView(false) { ImageKind = this.prize.ImageEnum, WidthRequest = 100, HeightRequest = 100, VerticalOptions = LayoutOptions.Start };
+                    CachedImageView prizeImage = new CachedImageView(false) { ImageKind = this.prize.ImageEnum, WidthRequest = 100, HeightRequest = 100, VerticalOptions = LayoutOptions.Start };
 
-                    layout.Children.Add(iimg, 1, 7);
+                    layout.Children.Add(prizeImage, 1, 7);
                 }
 
                 else if (!string.IsNullOrEmpty(this.prize.ImageUrl))
                 {
-                    CachedImageView iimg = ImageFactory.CreateNamedImage(this.prize.ImageUrl, true);
-                    iimg.WidthRequest = 100;
-                    iimg.HeightRequest = 100;
-                    iimg.VerticalOptions = LayoutOptions.Start;
+                    CachedImageView prizeImage = ImageFactory.CreateNamedImage(this.prize.ImageUrl, true);
+                    prizeImage.WidthRequest = 100;
+                    prizeImage.HeightRequest = 100;
+                    prizeImage.VerticalOptions = LayoutOptions.Start;
 
-                    layout.Children.Add(iimg, 1, 7);
+                    layout.Children.Add(prizeImage, 1, 7);
                 }
 
                 StackLayout rightContent = new StackLayout { Padding = new Thickness(0, 10, 0, 0) };
@@ -619,12 +619,12 @@ namespace App
 
                 else if (!string.IsNullOrEmpty(this.botBannerHeading))
                 {
-                    CachedImageView iimg = ImageFactory.CreateNamedImage(this.botBannerHeading, true);
-                    iimg.WidthRequest = 100;
-                    iimg.HeightRequest = 100;
-                    iimg.VerticalOptions = LayoutOptions.Start;
+                    CachedImageView captureIcon = ImageFactory.CreateNamedImage(this.botBannerHeading, true);
+                    captureIcon.WidthRequest = 100;
+                    captureIcon.HeightRequest = 100;
+                    captureIcon.VerticalOptions = LayoutOptions.Start;
 
-                    rightContent.Children.Add(iimg, 0, 1, 0, 2);
+                    rightContent.Children.Add(captureIcon, 0, 1, 0, 2);
                 }
 
 
