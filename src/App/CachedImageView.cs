@@ -155,9 +155,9 @@ namespace App
 
 		public static float[][] HexToColorMatrix(string knockoutcolorHexStr)
 		{
-			var w1 = Color.FromHex(knockoutcolorHexStr);
+			var color = Color.FromHex(knockoutcolorHexStr);
 
-			return FFImageLoading.Forms.ColorExtensions.ColorToMatrix(w1, null);
+			return FFImageLoading.Forms.ColorExtensions.ColorToMatrix(color, null);
 		}
 
 		public static string GetImageFileName(ImageEnum img)
