@@ -207,15 +207,15 @@ namespace App
         {
             // The flag is captured before the action is cleared. The ShowInterstitial() call then
             // runs only when this call actually stopped a live countdown.
-            bool flag = countdownAction != null;
-            if (flag)
+            bool countdownWasRunning = countdownAction != null;
+            if (countdownWasRunning)
             {
                 countdownAction.Cancel();
                 countdownAction = null;
             }
             AppContext.Services.Navigation.OpenPanel(this.GetHashCode());
             this.Collapse(0);
-            if (flag)
+            if (countdownWasRunning)
             {
                 AppContext.Services.Navigation.ShowInterstitial();
             }

@@ -171,7 +171,7 @@ namespace App
         /// </summary>
         private void UpdateFortPanel()
         {
-            bool flag = false;
+            bool panelFilled = false;
             bool showingForts = this.viewModel.ShowingForts;
             // Returns early when not in fort mode and the panel is already hidden, since there is
             // nothing to show or fade out.
@@ -186,7 +186,7 @@ namespace App
             this.arrowButton2.Opacity = this.viewModel.ActiveFort != null ? 1 : 0;
             if (this.viewModel.ShowingForts && this.viewModel.ActiveFort != null)
             {
-                flag = true;
+                panelFilled = true;
                 this.detailLabel.Text = this.viewModel.ActiveFort.ZoneName.ToUpper();
                 this.fortPercentLabel.Text = this.viewModel.ActiveFort.PercentFullSummaryText;
                 this.fortCollectionRateLabel.Text = this.viewModel.ActiveFort.CollectionRate;
@@ -198,7 +198,7 @@ namespace App
             {
                 if (this.viewModel.ActiveZone != null && this.viewModel.ActiveZone.ZoneId != 0)
                 {
-                    flag = true;
+                    panelFilled = true;
                     this.detailLabel.Text = this.viewModel.ActiveZone.ZoneName.ToUpper();
                     this.fortPercentLabel.Text = SettingsStore.Instance.Setting30Value3;
                     this.fortCollectionRateLabel.Text = string.Empty;
@@ -209,7 +209,7 @@ namespace App
 
             // Same fade pattern as the zone panel: show and fade in when filled and not fully
             // opaque, otherwise fade out only if still visible.
-            if (flag)
+            if (panelFilled)
             {
                 this.bottomRightPanel.IsVisible = true;
                 this.bottomLeftPanel.IsVisible = true;
