@@ -8,15 +8,15 @@ namespace App
     /// </summary>
     public interface IEnergyState
     {
-        bool IsMuted { get; set; }
-        double Volume { get; }
-        double Pitch { get; }
-        double Speed { get; }
-        DateTime StartedAt { get; }
+        bool AcceptOlderFixOnce { get; set; }
+        double Latitude { get; }
+        double Longitude { get; }
+        double AccuracyMeters { get; }
+        DateTime LastFixUtc { get; }
         DateTime EndedAt { get; }
-        bool IsPaused { get; }
-        bool IsRunning { get; }
-        string Status { get; }
+        bool AreLocationProvidersOff { get; }
+        bool HasFreshFix { get; }
+        string Provider { get; }
         bool IsComplete { get; }
         void Start();
         /// <summary>
@@ -27,7 +27,7 @@ namespace App
         bool IsLoading { get; }
         void Resume();
         Task PlayAsync();
-        int Index { get; }
+        int MaxFixAgeMinutes { get; }
         int Count { get; }
         bool IsEnabled { get; set; }
         /// <summary>

@@ -273,7 +273,7 @@ namespace App
 		}
 
 		/// <summary>
-		/// The location fix counts as current for Index minutes after its time, which is on the
+		/// The location fix counts as current for MaxFixAgeMinutes after its time, which is on the
 		/// server clock. The result is on the device clock, which FormationViewModel compares with.
 		/// </summary>
 		private DateTime GpsCurrentUntil
@@ -281,7 +281,7 @@ namespace App
 			get
 			{
 				IEnergyState location = AppContext.Services.PlayerState;
-				TimeSpan left = location.StartedAt.AddMinutes(location.Index) - AppContext.GameState.Hud.CurrentServerTimeUtc;
+				TimeSpan left = location.LastFixUtc.AddMinutes(location.MaxFixAgeMinutes) - AppContext.GameState.Hud.CurrentServerTimeUtc;
 				return left > TimeSpan.Zero ? DateTime.UtcNow.Add(left) : DateTime.UtcNow;
 			}
 		}

@@ -37,7 +37,7 @@ namespace App
 
         #region Properties
 
-        public int Index
+        public int MaxFixAgeMinutes
         {
             get
             {
@@ -45,7 +45,7 @@ namespace App
             }
             set
             {
-                // Values of 1 or less are ignored, so Index and Count stay at least 1. Index is
+                // Values of 1 or less are ignored, so MaxFixAgeMinutes and Count stay at least 1. MaxFixAgeMinutes is
                 // the freshness window in minutes.
                 if (value > 1)
                     index = value;
@@ -65,25 +65,25 @@ namespace App
             }
         }
 
-        public double Volume
+        public double Latitude
         {
             get;
             private set;
         }
 
-        public double Pitch
+        public double Longitude
         {
             get;
             private set;
         }
 
-        public double Speed
+        public double AccuracyMeters
         {
             get;
             private set;
         }
 
-        public DateTime StartedAt
+        public DateTime LastFixUtc
         {
             get;
             private set;
@@ -107,13 +107,13 @@ namespace App
             private set;
         }
 
-        public string Status
+        public string Provider
         {
             get;
             private set;
         }
 
-        public bool IsMuted
+        public bool AcceptOlderFixOnce
         {
             get;
             set;
@@ -194,7 +194,7 @@ namespace App
             // With both providers off, or permission not yet granted, nothing is registered. The
             // permission dialog answers asynchronously, so a later Resume is needed to start
             // listening.
-            if (IsPaused || !RequestLocationPermissions())
+            if (AreLocationProvidersOff || !RequestLocationPermissions())
             {
                 IsLoading = false;
                 return;
@@ -212,7 +212,7 @@ namespace App
         }
 
         /// <summary>
-        /// The preferred provider's last fix is used unless it is missing or older than Index
+        /// The preferred provider's last fix is used unless it is missing or older than MaxFixAgeMinutes
         /// minutes; then the other provider is tried. The result goes through the stale check even
         /// when it is null.
         /// </summary>
@@ -222,13 +222,13 @@ namespace App
             if (IsComplete)
             {
                 location = GetGpsLocation();
-                if (location == null || CurrentTime.AddMinutes(-Index) > GetTime(location.Time))
+                if (location == null || CurrentTime.AddMinutes(-MaxFixAgeMinutes) > GetTime(location.Time))
                     location = GetNetworkLocation();
             }
             else
             {
                 location = GetNetworkLocation();
-                if (location == null || CurrentTime.AddMinutes(-Index) > GetTime(location.Time))
+                if (location == null || CurrentTime.AddMinutes(-MaxFixAgeMinutes) > GetTime(location.Time))
                     location = GetGpsLocation();
             }
 
@@ -238,14 +238,14 @@ namespace App
         }
 
         /// <summary>
-        /// A fix counts as fresh while it is no older than Index minutes. When it is stale,
+        /// A fix counts as fresh while it is no older than MaxFixAgeMinutes. When it is stale,
         /// listening is restarted if the last restart was over 10 minutes ago, or if a fix is
         /// awaited and 10 seconds have passed. Each restart resets lastRestartTime through
         /// PlayAsync.
         /// </summary>
         void CheckForStaleLocation(Location location)
         {
-            if (location != null && CurrentTime.AddMinutes(-Index) <= GetTime(location.Time))
+            if (location != null && CurrentTime.AddMinutes(-MaxFixAgeMinutes) <= GetTime(location.Time))
                 return;
 
             if (lastRestartTime.AddMinutes(10) < CurrentTime)
@@ -306,7 +306,7 @@ namespace App
             IsLoading = false;
         }
 
-        public bool IsPaused
+        public bool AreLocationProvidersOff
         {
             get
             {
@@ -322,17 +322,17 @@ namespace App
         /// <summary>
         /// Tries to refresh from the last known fixes before reporting not running.
         /// </summary>
-        public bool IsRunning
+        public bool HasFreshFix
         {
             get
             {
-                if (StartedAt > CurrentTime.AddMinutes(-Index))
+                if (LastFixUtc > CurrentTime.AddMinutes(-MaxFixAgeMinutes))
                 {
                     return true;
                 }
 
                 CheckLastKnownLocation();
-                return StartedAt > CurrentTime.AddMinutes(-Index);
+                return LastFixUtc > CurrentTime.AddMinutes(-MaxFixAgeMinutes);
             }
         }
 
@@ -347,7 +347,7 @@ namespace App
         /// </summary>
         public void Start()
         {
-            if (StartedAt > CurrentTime.AddMinutes(-Index))
+            if (LastFixUtc > CurrentTime.AddMinutes(-MaxFixAgeMinutes))
             {
                 isWaitingForFix = false;
                 if (AppContext.Services == null)
@@ -358,9 +358,9 @@ namespace App
                 messageBus.Publish(new MapLayerState
                 {
                     IsVisible = true,
-                    Opacity = Volume,
-                    Scale = Pitch,
-                    Rotation = Speed
+                    Opacity = Latitude,
+                    Scale = Longitude,
+                    Rotation = AccuracyMeters
                 });
                 return;
             }
@@ -404,7 +404,7 @@ namespace App
 
                 if (location != null && !isMockLocation)
                 {
-                    Vector2D previousPosition = new Vector2D { X = this.Volume, Y = this.Pitch };
+                    Vector2D previousPosition = new Vector2D { X = this.Latitude, Y = this.Longitude };
                     Vector2D newPosition = new Vector2D { X = location.Latitude, Y = location.Longitude };
 
                     // Fix times are Unix epoch milliseconds; a fix from any provider other than
@@ -415,32 +415,32 @@ namespace App
                     if (location.Provider != StringTable.GetString(1164668))
                         locationTime = locationTime.AddSeconds(-AppContext.GameState.Hud.ServerIsBehindBySeconds);
 
-                    // Fixes older than Index minutes are dropped. With Index at 1 and server time
+                    // Fixes older than MaxFixAgeMinutes are dropped. With MaxFixAgeMinutes at 1 and server time
                     // 12:00:00, a fix at 11:58:59 is rejected and one at 11:59:30 is kept.
-                    if (locationTime < CurrentTime.AddMinutes(-Index))
+                    if (locationTime < CurrentTime.AddMinutes(-MaxFixAgeMinutes))
                         return;
 
-                    // A fix dated ahead of server time is clamped to now, so StartedAt never runs
+                    // A fix dated ahead of server time is clamped to now, so LastFixUtc never runs
                     // past CurrentTime. One older than the last accepted fix is dropped unless
-                    // IsMuted is set.
+                    // AcceptOlderFixOnce is set.
                     if (locationTime > CurrentTime)
                         locationTime = CurrentTime;
-                    else if (locationTime < StartedAt && !IsMuted)
+                    else if (locationTime < LastFixUtc && !AcceptOlderFixOnce)
                         return;
 
-                    // IsMuted lets exactly one older fix through and is cleared once it has been
+                    // AcceptOlderFixOnce lets exactly one older fix through and is cleared once it has been
                     // used.
-                    IsMuted = false;
+                    AcceptOlderFixOnce = false;
 
-                    Status = location.Provider;
-                    Volume = location.Latitude;
-                    Pitch = location.Longitude;
-                    StartedAt = locationTime;
+                    Provider = location.Provider;
+                    Latitude = location.Latitude;
+                    Longitude = location.Longitude;
+                    LastFixUtc = locationTime;
                     EndedAt = AppContext.GameState.Hud.CurrentServerTimeUtc;
                     if (location.HasAccuracy)
-                        Speed = location.Accuracy;
+                        AccuracyMeters = location.Accuracy;
                     else
-                        Speed = 2000;
+                        AccuracyMeters = 2000;
 
                     // Start publishes the position when a fix was awaited or when the player moved
                     // more than 0.1 between the old and new coordinates. Smaller moves update the

@@ -189,13 +189,13 @@ namespace App
         {
             DateTime start = DateTime.UtcNow;
             IEnergyState defaults = AppContext.Services.PlayerState;
-            // When defaults are running, their Volume and Pitch are used as the centre at zoom 12
+            // When defaults have a fresh fix, their Latitude and Longitude are used as the centre at zoom 12
             // and win over the saved session.
-            if (defaults.IsRunning)
+            if (defaults.HasFreshFix)
             {
                 sessionRestored = true;
-                SetManualCenter(new LatLong { Latitude = defaults.Volume, Longitude = defaults.Pitch });
-                CenterMap(new LatLong { Latitude = defaults.Volume, Longitude = defaults.Pitch }, DefaultZoomLevel);
+                SetManualCenter(new LatLong { Latitude = defaults.Latitude, Longitude = defaults.Longitude });
+                CenterMap(new LatLong { Latitude = defaults.Latitude, Longitude = defaults.Longitude }, DefaultZoomLevel);
             }
             else
             {
@@ -788,7 +788,7 @@ namespace App
             {
                 // If location is no longer paused when the delayed call runs, it returns without
                 // setting the flag, so a later pause can still schedule the warning.
-                if (!AppContext.Services.PlayerState.IsPaused)
+                if (!AppContext.Services.PlayerState.AreLocationProvidersOff)
                 {
                     return;
                 }
@@ -810,14 +810,14 @@ namespace App
             IEnergyState defaults = AppContext.Services.PlayerState;
             // The warning is scheduled again on every check until ShowLocationWarning sets
             // locationWarningScheduled. It is shown at most once per controller.
-            if (!locationWarningScheduled && defaults.IsPaused)
+            if (!locationWarningScheduled && defaults.AreLocationProvidersOff)
             {
                 AppContext.Services.PropertyNotifier.ScheduleAction(15, 0, new Action(ShowLocationWarning), StringTable.GetString(1178950), true);
             }
 
             // A mismatch means the running state and the shown error disagree: running with an
             // error shown, or not running with no error. Either forces an immediate re-evaluation.
-            bool stateMismatch = defaults.IsRunning != string.IsNullOrEmpty(AppContext.GameState.MapOverlay.CurrentLocationUnknownError);
+            bool stateMismatch = defaults.HasFreshFix != string.IsNullOrEmpty(AppContext.GameState.MapOverlay.CurrentLocationUnknownError);
             DateTime start = DateTime.UtcNow;
             // Rechecks happen hourly while the location is known, every minute while it is
             // unknown, and 10 seconds after the last unknown stamp until it has ever been known.
@@ -831,13 +831,13 @@ namespace App
             if (stateMismatch | knownExpired | unknownExpired | firstCheckDue)
             {
                 locationKnown = false;
-                if (defaults.IsRunning)
+                if (defaults.HasFreshFix)
                 {
                     locationEverKnown = true;
                     AppContext.GameState.MapOverlay.CurrentLocationUnknownError = null;
                     locationKnown = true;
                 }
-                else if (defaults.IsPaused)
+                else if (defaults.AreLocationProvidersOff)
                 {
                     AppContext.GameState.MapOverlay.CurrentLocationUnknownError = SettingsStore.Strings.LocationPermissionDenied;
                 }

@@ -236,8 +236,8 @@ namespace App
 
                 if (ZoneCheckSuccess)
                 {
-                    var nowLatitude = Math.Round(AppContext.Services.PlayerState.Volume, 3);
-                    var nowLongitude = Math.Round(AppContext.Services.PlayerState.Pitch, 3);
+                    var nowLatitude = Math.Round(AppContext.Services.PlayerState.Latitude, 3);
+                    var nowLongitude = Math.Round(AppContext.Services.PlayerState.Longitude, 3);
 
                     // Positions are compared after rounding to 3 decimals, about 110 m of
                     // latitude. Smaller movements do not trigger a new zone lookup.
@@ -268,8 +268,8 @@ namespace App
 
             // The position is stored before the request so that CheckZone can later tell whether
             // the device has moved since this lookup.
-            CurrentLatitude = Math.Round(AppContext.Services.PlayerState.Volume, 3);
-            CurrentLongitude = Math.Round(AppContext.Services.PlayerState.Pitch, 3);
+            CurrentLatitude = Math.Round(AppContext.Services.PlayerState.Latitude, 3);
+            CurrentLongitude = Math.Round(AppContext.Services.PlayerState.Longitude, 3);
 
 
             AppContext.Api.ProfileClient.GetCurrentZoneState(

@@ -128,7 +128,7 @@ namespace App
                 });
                 // The current volume and pitch are stored before the request goes out. A failed
                 // login later resets them to zero.
-                StoreLocation(Context.Volume, Context.Pitch);
+                StoreLocation(Context.Latitude, Context.Longitude);
                 CommunicationStatus.IsCommunicating = true;
 
                 ApiResponse<LoginResponse> result = await handler.Handle<LoginResponse>();
@@ -202,7 +202,7 @@ namespace App
                     AccountId = accountId,
                     LastContentSynchDateTime = lastContentSync.ToString(StringTable.GetString(1085112), CultureInfo.InvariantCulture)
                 });
-                StoreLocation(Context.Volume, Context.Pitch);
+                StoreLocation(Context.Latitude, Context.Longitude);
                 CommunicationStatus.IsCommunicating = true;
                 handler.Handle<LoginResponse>(result =>
                 {
@@ -381,7 +381,7 @@ namespace App
                     new NamePair(StringTable.GetString(1085182), lastContentSync.ToString(StringTable.GetString(1085209), CultureInfo.InvariantCulture))
                 };
                 IResponseHandler handler = SendRequest(StringTable.GetString(1085167), parameters, false, false, null);
-                StoreLocation(Context.Volume, Context.Pitch);
+                StoreLocation(Context.Latitude, Context.Longitude);
                 CommunicationStatus.IsCommunicating = true;
                 handler.Handle<Content>(result =>
                 {

@@ -988,14 +988,14 @@ namespace App
             global::App.IEnergyState state = global::App.AppContext.Services.PlayerState;
             state.Start();
             this.loadingLabel.Text = global::App.StringTable.GetString(24859) + (state.IsLoading ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
-            this.pausedLabel.Text = global::App.StringTable.GetString(24876) + (state.IsPaused ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
+            this.pausedLabel.Text = global::App.StringTable.GetString(24876) + (state.AreLocationProvidersOff ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
             this.completeLabel.Text = global::App.StringTable.GetString(24893) + (state.IsComplete ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
-            this.runningLabel.Text = global::App.StringTable.GetString(24897) + (state.IsRunning ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
-            this.startedAtLabel.Text = global::App.StringTable.GetString(24939) + state.StartedAt.ToString(global::App.StringTable.GetString(24953), global::System.Globalization.CultureInfo.InvariantCulture);
-            this.volumeLabel.Text = global::App.StringTable.GetString(24960) + state.Volume.ToString();
-            this.pitchLabel.Text = global::App.StringTable.GetString(24955) + state.Pitch.ToString();
-            this.speedLabel.Text = global::App.StringTable.GetString(24951) + state.Speed.ToString();
-            this.statusLabel.Text = global::App.StringTable.GetString(24912) + state.Status;
+            this.runningLabel.Text = global::App.StringTable.GetString(24897) + (state.HasFreshFix ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
+            this.startedAtLabel.Text = global::App.StringTable.GetString(24939) + state.LastFixUtc.ToString(global::App.StringTable.GetString(24953), global::System.Globalization.CultureInfo.InvariantCulture);
+            this.volumeLabel.Text = global::App.StringTable.GetString(24960) + state.Latitude.ToString();
+            this.pitchLabel.Text = global::App.StringTable.GetString(24955) + state.Longitude.ToString();
+            this.speedLabel.Text = global::App.StringTable.GetString(24951) + state.AccuracyMeters.ToString();
+            this.statusLabel.Text = global::App.StringTable.GetString(24912) + state.Provider;
         }
 
         /// <summary>

@@ -100,10 +100,10 @@ public class ShooterGameClient : ShooterGameHandler
 			return false;
 		}
 		request.DeviceId = userSession.RefreshToken;
-		request.Latitude = playerState.Volume;
-		request.Longitude = playerState.Pitch;
-		request.AccuracyM = (int)playerState.Speed;
-		request.Timestamp = DateTimeHelper.ToUnixSeconds(playerState.StartedAt);
+		request.Latitude = playerState.Latitude;
+		request.Longitude = playerState.Longitude;
+		request.AccuracyM = (int)playerState.AccuracyMeters;
+		request.Timestamp = DateTimeHelper.ToUnixSeconds(playerState.LastFixUtc);
 		try
 		{
 			await hubConnection.InvokeAsync(methodName, request, default(System.Threading.CancellationToken));

@@ -601,7 +601,7 @@ namespace App
     {
       get
       {
-        return "GPS Time is behind server by " + ((int) AppContext.GameState.Hud.CurrentServerTimeUtc.Subtract(AppContext.Services.PlayerState.StartedAt).TotalSeconds).ToString() + " seconds";
+        return "GPS Time is behind server by " + ((int) AppContext.GameState.Hud.CurrentServerTimeUtc.Subtract(AppContext.Services.PlayerState.LastFixUtc).TotalSeconds).ToString() + " seconds";
       }
     }
 
@@ -1838,10 +1838,10 @@ namespace App
       IEnergyState gps = AppContext.Services.PlayerState;
       // Each threshold is an exclusive upper bound checked from best to worst; a value equal to a
       // bound falls into the next lower grade.
-      this.GpsAccuracyM = (int) gps.Speed;
-      this.GpsLatitude = gps.Volume;
-      this.GpsLongitude = gps.Pitch;
-      this.GpsTimeStamp = gps.StartedAt;
+      this.GpsAccuracyM = (int) gps.AccuracyMeters;
+      this.GpsLatitude = gps.Latitude;
+      this.GpsLongitude = gps.Longitude;
+      this.GpsTimeStamp = gps.LastFixUtc;
       if (this.GpsAccuracyM < ShooterGpsQualityConverter.GetMaxMetersForQuality(ShooterGpsQualityEnum.Excellent))
         this.GpsAccuracyScore = SettingsStore.Instance.Setting55Value3 + StringTable.GetString(880) + SettingsStore.Instance.Setting53Value3;
       else if (this.GpsAccuracyM < ShooterGpsQualityConverter.GetMaxMetersForQuality(ShooterGpsQualityEnum.Good))

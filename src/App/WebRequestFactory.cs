@@ -34,17 +34,17 @@ internal class WebRequestFactory : ApiClientBase
             // if a later step of this call throws.
             System.Net.HttpWebRequest httpWebRequest = this.CreateRequest(path, parameters, signRequest, skipCredentials, text);
             isFirstRequest = false;
-            // With no Config, volume and pitch are 0 and speed is 2000; the 0s keep the position
+            // With no Config, latitude and longitude are 0 and accuracy is 2000; the 0s keep the position
             // headers off in ApplyAuthHeaders, but the 2000 still goes into the signal log.
-            double volume = base.Config?.Volume ?? 0.0;
-            double pitch = base.Config?.Pitch ?? 0.0;
-            double speed = base.Config?.Speed ?? 2000.0;
+            double latitude = base.Config?.Latitude ?? 0.0;
+            double longitude = base.Config?.Longitude ?? 0.0;
+            double accuracy = base.Config?.AccuracyMeters ?? 2000.0;
             if (!string.IsNullOrEmpty(this.systemSignature))
             {
                 httpWebRequest.Headers[ApiClientBase.ConstantString21] = Uri.EscapeDataString(this.systemSignature);
             }
 
-            this.ApplyAuthHeaders(parameters, skipCredentials, httpWebRequest, volume, pitch, speed);
+            this.ApplyAuthHeaders(parameters, skipCredentials, httpWebRequest, latitude, longitude, accuracy);
             // A signed request always gets a RequestBase body, so the signal log and thumbprint
             // fields are filled even when the caller passed none.
             if (request == null && signRequest)
@@ -69,7 +69,7 @@ internal class WebRequestFactory : ApiClientBase
                 request.SystemSignature = this.systemSignature;
                 // Channel and Size must be set before this call and the thumbprint, because both
                 // signatures read them.
-                request.NetworkSignalLog = this.ComputeSignalLog(request.Size, request.Channel, volume, pitch, speed, clientToken);
+                request.NetworkSignalLog = this.ComputeSignalLog(request.Size, request.Channel, latitude, longitude, accuracy, clientToken);
                 request.SystemThumbprint = this.ComputeThumbprint(request.Channel, this.systemSignature);
             }
 
@@ -158,9 +158,9 @@ internal class WebRequestFactory : ApiClientBase
         List<NamePair> parameters,
         bool skipCredentials,
         System.Net.HttpWebRequest request,
-        double volume,
-        double pitch,
-        double speed
+        double latitude,
+        double longitude,
+        double accuracy
     )
     {
         string text = this.GetPrimaryParameter(parameters);
@@ -217,16 +217,16 @@ internal class WebRequestFactory : ApiClientBase
             }
         }
 
-        // Position headers are sent only when volume and pitch are both nonzero; a zero in either
-        // counts as no position, and speed is then left out too.
+        // Position headers are sent only when latitude and longitude are both nonzero; a zero in either
+        // counts as no position, and accuracy is then left out too.
         if (!(
-            volume == 0.0
-            || pitch == 0.0
+            latitude == 0.0
+            || longitude == 0.0
         ))
         {
-            request.Headers[ApiClientBase.ConstantString09] = ApiClientBase.FormatNumber(volume);
-            request.Headers[ApiClientBase.ConstantString10] = ApiClientBase.FormatNumber(pitch);
-            request.Headers[ApiClientBase.ConstantString11] = ApiClientBase.FormatNumber(speed);
+            request.Headers[ApiClientBase.ConstantString09] = ApiClientBase.FormatNumber(latitude);
+            request.Headers[ApiClientBase.ConstantString10] = ApiClientBase.FormatNumber(longitude);
+            request.Headers[ApiClientBase.ConstantString11] = ApiClientBase.FormatNumber(accuracy);
         }
 
     }
@@ -365,10 +365,10 @@ internal class WebRequestFactory : ApiClientBase
 
     /// <summary>
     /// Builds six fields, swaps two as in ComputeThumbprint and hashes them with the device id.
-    /// Volume and pitch use a fixed culture and format so the text does not change with the phone's
+    /// Latitude and longitude use a fixed culture and format so the text does not change with the phone's
     /// locale.
     /// </summary>
-    private string ComputeSignalLog(int size, int channel, double volume, double pitch, double speed, string clientToken)
+    private string ComputeSignalLog(int size, int channel, double latitude, double longitude, double accuracy, string clientToken)
     {
         // The first field is always the name of the Saturday enum value, not the current day.
         string name = Enum.GetName(typeof(DayOfWeek), DayOfWeek.Saturday);
@@ -377,9 +377,9 @@ internal class WebRequestFactory : ApiClientBase
         {
         name,
         size.ToString(),
-        volume.ToString(StringTable.GetString(1167821), culture),
-        pitch.ToString(StringTable.GetString(1167821), culture),
-        Convert.ToInt32(speed).ToString(),
+        latitude.ToString(StringTable.GetString(1167821), culture),
+        longitude.ToString(StringTable.GetString(1167821), culture),
+        Convert.ToInt32(accuracy).ToString(),
         UserAgent + (clientToken ?? string.Empty)
         };
         int num;

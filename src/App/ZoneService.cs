@@ -159,13 +159,13 @@ new NamePair(StringTable.GetString(1082943), ApiClientBase.FormatNumber(maxLongi
             string text = StringTable.GetString(1083009);
             try
             {
-                // The connection check runs only when the stored location differs from the Volume
-                // and Pitch values on Config. The new values are stored before the request is
+                // The connection check runs only when the stored location differs from the Latitude
+                // and Longitude values on Config. The new values are stored before the request is
                 // sent, so a second call with the same values returns early even while the first
                 // request is still in flight.
-                if (ServiceHandlerBase.HasLocationChanged(Config.Volume, Config.Pitch))
+                if (ServiceHandlerBase.HasLocationChanged(Config.Latitude, Config.Longitude))
                 {
-                    ServiceHandlerBase.StoreLocation(Config.Volume, Config.Pitch);
+                    ServiceHandlerBase.StoreLocation(Config.Latitude, Config.Longitude);
                 }
                 else
                 {

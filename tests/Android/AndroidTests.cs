@@ -207,17 +207,17 @@ namespace Zennorio.Tests.AndroidSide
         {
             var tracker = host.OnMain(() => global::App.AppContext.Services.PlayerState);
             host.Gps(51.5307, -0.0796);
-            Assert.True(host.WaitUntil(() => tracker.Volume == 51.5307 && tracker.Pitch == -0.0796, 3000));
+            Assert.True(host.WaitUntil(() => tracker.Latitude == 51.5307 && tracker.Longitude == -0.0796, 3000));
 
             // In the background the tracker stops listening (App2.OnSleep).
             host.Sleep();
             host.Gps(51.4707, -0.1696);
             host.Wait(300);
-            Assert.Equal(51.5307, tracker.Volume);
+            Assert.Equal(51.5307, tracker.Latitude);
 
             // Back on the screen it takes the device's last known position.
             host.Resume();
-            Assert.True(host.WaitUntil(() => tracker.Volume == 51.4707 && tracker.Pitch == -0.1696, 3000));
+            Assert.True(host.WaitUntil(() => tracker.Latitude == 51.4707 && tracker.Longitude == -0.1696, 3000));
         }
 
         [Fact]

@@ -262,13 +262,13 @@ namespace Zennorio.Client.Models.Svc
         /// </summary>
         private int GetDistance()
         {
-            var deviceLatitude = AppContext.Services.PlayerState.Volume;
-            var deviceLongitude = AppContext.Services.PlayerState.Pitch;
+            var deviceLatitude = AppContext.Services.PlayerState.Latitude;
+            var deviceLongitude = AppContext.Services.PlayerState.Longitude;
             if (deviceLatitude == 0 && deviceLongitude == 0)
             {
                 return 999999;
             }
-            if (!AppContext.Services.PlayerState.IsRunning)
+            if (!AppContext.Services.PlayerState.HasFreshFix)
             {
                 return 999999;
             }
