@@ -63,7 +63,7 @@ namespace App
 
         internal const int OptionThree = 3;
 
-        private IEnergyState config;
+        private ILocationTracker config;
 
         private StoredSession context;
 
@@ -111,7 +111,7 @@ namespace App
             set => context = value;
         }
 
-        internal IEnergyState Config
+        internal ILocationTracker Config
         {
             get => config;
             set => config = value;

@@ -12,7 +12,7 @@ namespace App
     using Android;
     using Android.Content.PM;
 
-    class LocationTracker : IEnergyState
+    class LocationTracker : ILocationTracker
     {
         readonly int permissionRequestCode = 60;
 

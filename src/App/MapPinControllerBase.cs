@@ -188,7 +188,7 @@ namespace App
         private void RestoreFromSessionOrDefaults()
         {
             DateTime start = DateTime.UtcNow;
-            IEnergyState defaults = AppContext.Services.PlayerState;
+            ILocationTracker defaults = AppContext.Services.PlayerState;
             // When defaults have a fresh fix, their Latitude and Longitude are used as the centre at zoom 12
             // and win over the saved session.
             if (defaults.HasFreshFix)
@@ -807,7 +807,7 @@ namespace App
         private bool UpdateLocationState()
         {
             AppContext.GameState.MapOverlay.Reset();
-            IEnergyState defaults = AppContext.Services.PlayerState;
+            ILocationTracker defaults = AppContext.Services.PlayerState;
             // The warning is scheduled again on every check until ShowLocationWarning sets
             // locationWarningScheduled. It is shown at most once per controller.
             if (!locationWarningScheduled && defaults.AreLocationProvidersOff)

@@ -32,13 +32,13 @@ namespace App
         /// The energy state supplies the volume and pitch values that are passed to StoreLocation
         /// before several requests.
         /// </summary>
-        internal ServiceClient(ApiClientBase apiClient, ICommunicationStatus communicationStatus, IEnergyState context, IErrorReporter errorReporter, IUserSession userSession, bool runInline = false)
+        internal ServiceClient(ApiClientBase apiClient, ICommunicationStatus communicationStatus, ILocationTracker context, IErrorReporter errorReporter, IUserSession userSession, bool runInline = false)
             : base(apiClient, communicationStatus, errorReporter, userSession, runInline)
         {
             Context = context;
         }
 
-        protected IEnergyState Context { get; private set; }
+        protected ILocationTracker Context { get; private set; }
 
         /// <summary>
         /// The request is created before the try, so an exception from SendRequest reaches the

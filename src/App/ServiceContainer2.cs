@@ -49,7 +49,7 @@ namespace App
         /// <summary>
         /// With no connection the handler is dropped silently and is not stored for later.
         /// </summary>
-        internal void SetHandler(IEnergyState messageQueueSvc)
+        internal void SetHandler(ILocationTracker messageQueueSvc)
         {
             if ((this.Connection != null))
             {

@@ -20,7 +20,7 @@ internal class ServiceContainer3 : IAppServices
     /// This field is static, so one tracker is shared by all containers and survives when a
     /// container is recreated.
     /// </summary>
-    private static IEnergyState _playerState;
+    private static ILocationTracker _playerState;
     private ITelemetrySink _storage;
     private IPlayerProfile2 _profile;
     private ILogger _logger;
@@ -112,7 +112,7 @@ internal class ServiceContainer3 : IAppServices
     /// Lazy getters call one another, so creation order follows dependencies; for example, Storage
     /// builds Session, then DeviceInfo, then Logger, then Ads.
     /// </summary>
-    public IEnergyState PlayerState
+    public ILocationTracker PlayerState
     {
         get
         {

@@ -985,7 +985,7 @@ namespace App
         {
             // Start is called before every read, so each refresh may change the state it then
             // reports.
-            global::App.IEnergyState state = global::App.AppContext.Services.PlayerState;
+            global::App.ILocationTracker state = global::App.AppContext.Services.PlayerState;
             state.Start();
             this.loadingLabel.Text = global::App.StringTable.GetString(24859) + (state.IsLoading ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
             this.pausedLabel.Text = global::App.StringTable.GetString(24876) + (state.AreLocationProvidersOff ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));

@@ -17,11 +17,11 @@ public class ShooterGameClient : ShooterGameHandler
 {
 	private IUserSession userSession;
 
-	private IEnergyState playerState;
+	private ILocationTracker playerState;
 
 	private HubConnection hubConnection;
 
-	internal ShooterGameClient(IUserSession session, IEnergyState playerState)
+	internal ShooterGameClient(IUserSession session, ILocationTracker playerState)
 	{
 		userSession = session;
 		this.playerState = playerState;

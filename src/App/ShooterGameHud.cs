@@ -1835,7 +1835,7 @@ namespace App
 
     public void RefreshGpsStatus()
     {
-      IEnergyState gps = AppContext.Services.PlayerState;
+      ILocationTracker gps = AppContext.Services.PlayerState;
       // Each threshold is an exclusive upper bound checked from best to worst; a value equal to a
       // bound falls into the next lower grade.
       this.GpsAccuracyM = (int) gps.AccuracyMeters;

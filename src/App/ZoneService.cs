@@ -18,17 +18,17 @@ namespace App
     {
         public string LastRequestKey;
 
-        private IEnergyState config;
+        private ILocationTracker config;
 
         private bool isBusy;
 
-        protected IEnergyState Config
+        protected ILocationTracker Config
         {
             get => config;
             private set => config = value;
         }
 
-        internal ZoneService(ApiClientBase apiClient, ICommunicationStatus communicationStatus, IEnergyState energyState, IErrorReporter errorReporter, IUserSession userSession, bool option = false)
+        internal ZoneService(ApiClientBase apiClient, ICommunicationStatus communicationStatus, ILocationTracker energyState, IErrorReporter errorReporter, IUserSession userSession, bool option = false)
             : base(apiClient, communicationStatus, errorReporter, userSession, option)
         {
             Config = energyState;

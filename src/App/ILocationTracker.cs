@@ -4,9 +4,9 @@ using System.Threading.Tasks;
 namespace App
 {
     /// <summary>
-    /// State contract with playback-style controls and timing.
+    /// The device location tracker: the last accepted fix, its freshness, and listening controls.
     /// </summary>
-    public interface IEnergyState
+    public interface ILocationTracker
     {
         bool AcceptOlderFixOnce { get; set; }
         double Latitude { get; }
