@@ -47,7 +47,7 @@ namespace Zennorio.Tests
             {
                 field.SetValue(null, null);
             }
-            typeof(ServiceContainer3).GetField("_playerState", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(ServiceContainer3).GetField("_location", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Host.Start();
         }
 

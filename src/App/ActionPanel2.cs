@@ -161,13 +161,13 @@ namespace App
 
         void UpdateStatus()
         {
-            if (AppContext.Services.PlayerState.HasFreshFix)
+            if (AppContext.Services.Location.HasFreshFix)
             {
                 statusLabel.Text = SettingsStore.Instance.SettingText533.ToUpper();
                 detailLabel.Text = string.Empty;
                 startButton.IsVisible = false;
             }
-            else if (AppContext.Services.PlayerState.AreLocationProvidersOff)
+            else if (AppContext.Services.Location.AreLocationProvidersOff)
             {
                 statusLabel.Text = SettingsStore.Instance.Setting44Value.ToUpper();
                 detailLabel.Text = SettingsStore.Instance.SettingValue71.ToUpper();
@@ -186,7 +186,7 @@ namespace App
             // press cannot start the activity twice while the first call is in progress.
             messageLabel.IsVisible = true;
             startButton.IsVisible = false;
-            AppContext.Services.PlayerState.Start();
+            AppContext.Services.Location.Start();
             // The counter is reset before scheduling, so a second press of start gets a fresh set
             // of polls instead of ending at once.
             pollCount = 0;
@@ -201,7 +201,7 @@ namespace App
             // the first. With pollCount reset to 0 in HandleStart, the ticks that return early see
             // pollCount 0 through 4, so the sixth tick always reaches the teardown below even if
             // the activity never started.
-            if (!AppContext.Services.PlayerState.HasFreshFix && pollCount < 5)
+            if (!AppContext.Services.Location.HasFreshFix && pollCount < 5)
             {
                 pollCount++;
                 return;
@@ -210,7 +210,7 @@ namespace App
             messageLabel.IsVisible = false;
             // The start button comes back only when the activity did not reach the running state,
             // so the user can try again after the polls run out.
-            startButton.IsVisible = !AppContext.Services.PlayerState.HasFreshFix;
+            startButton.IsVisible = !AppContext.Services.Location.HasFreshFix;
             // Cancelling here stops the repeat. Both exits above pass through UpdateStatus first,
             // so the labels always reflect the last observed state.
             pollAction.Cancel();

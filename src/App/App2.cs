@@ -126,7 +126,7 @@ namespace App
       TraceWriter.WriteTrace(ProgramTraceType.AppState, StringTable.GetString(7420));
       AppContext.Services.Animations.Dim();
       AppContext.Services.Animations.Glow();
-      AppContext.Services.PlayerState.Pause();
+      AppContext.Services.Location.Pause();
       // The flush is not awaited, so sleep handling continues without waiting for it; it is passed
       // Warning as its log severity.
       SafeTaskRunner.FireAndForget(new Func<Task>(AppContext.Services.Profile.SaveAsync), StringTable.GetString(7412), LogSeverityEnum.Warning);
@@ -145,7 +145,7 @@ namespace App
     protected override void OnResume()
     {
       AppContext.Services.Logger.RecordSample(1, StringTable.GetString(7449));
-      AppContext.Services.PlayerState.Resume();
+      AppContext.Services.Location.Resume();
       base.OnResume();
       this.RestoreMainPage();
       AppContext.Services.Logger.RecordSample(2, StringTable.GetString(7449));

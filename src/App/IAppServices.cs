@@ -19,7 +19,7 @@ namespace App
         ITelemetrySink Storage { get; }
         IPlayerProfile2 Profile { get; }
         ILogger Logger { get; }
-        ILocationTracker PlayerState { get; }
+        ILocationTracker Location { get; }
         IErrorReporter Errors { get; }
         INavigationService Navigation { get; }
         IUserSession Session { get; }

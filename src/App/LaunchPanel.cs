@@ -1453,7 +1453,7 @@ namespace App
             // then starts the player state again.
             this.messageLabel.Text = SettingsStore.Instance.SettingText077;
 
-            AppContext.Services.PlayerState.Start();
+            AppContext.Services.Location.Start();
         }
 
         /// <summary>

@@ -280,7 +280,7 @@ namespace App
 		{
 			get
 			{
-				ILocationTracker location = AppContext.Services.PlayerState;
+				ILocationTracker location = AppContext.Services.Location;
 				TimeSpan left = location.LastFixUtc.AddMinutes(location.MaxFixAgeMinutes) - AppContext.GameState.Hud.CurrentServerTimeUtc;
 				return left > TimeSpan.Zero ? DateTime.UtcNow.Add(left) : DateTime.UtcNow;
 			}

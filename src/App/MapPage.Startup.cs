@@ -132,6 +132,6 @@ public partial class MapPage : Xamarin.Forms.ContentPage, IPopupHost
 			ApiClientBase.TlsLevel = serverTarget;
 		}
 		// Runs after the override so the API is configured with the final level.
-		AppContext.Api.SetHandler(AppContext.Services.PlayerState);
+		AppContext.Api.SetHandler(AppContext.Services.Location);
 	}
 }

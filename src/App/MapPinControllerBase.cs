@@ -188,7 +188,7 @@ namespace App
         private void RestoreFromSessionOrDefaults()
         {
             DateTime start = DateTime.UtcNow;
-            ILocationTracker defaults = AppContext.Services.PlayerState;
+            ILocationTracker defaults = AppContext.Services.Location;
             // When defaults have a fresh fix, their Latitude and Longitude are used as the centre at zoom 12
             // and win over the saved session.
             if (defaults.HasFreshFix)
@@ -788,7 +788,7 @@ namespace App
             {
                 // If location is no longer paused when the delayed call runs, it returns without
                 // setting the flag, so a later pause can still schedule the warning.
-                if (!AppContext.Services.PlayerState.AreLocationProvidersOff)
+                if (!AppContext.Services.Location.AreLocationProvidersOff)
                 {
                     return;
                 }
@@ -800,14 +800,14 @@ namespace App
 
         public void DelayReset()
         {
-            AppContext.Services.PlayerState.IsEnabled = true;
+            AppContext.Services.Location.IsEnabled = true;
             energyResetUtc = DateTime.UtcNow.AddMinutes(5d);
         }
 
         private bool UpdateLocationState()
         {
             AppContext.GameState.MapOverlay.Reset();
-            ILocationTracker defaults = AppContext.Services.PlayerState;
+            ILocationTracker defaults = AppContext.Services.Location;
             // The warning is scheduled again on every check until ShowLocationWarning sets
             // locationWarningScheduled. It is shown at most once per controller.
             if (!locationWarningScheduled && defaults.AreLocationProvidersOff)
@@ -859,7 +859,7 @@ namespace App
                 && energyResetUtc < DateTime.UtcNow
                 && !AppContext.GameState.IsShooterCreated)
             {
-                AppContext.Services.PlayerState.IsEnabled = false;
+                AppContext.Services.Location.IsEnabled = false;
                 energyResetUtc = DateTime.MinValue;
             }
 

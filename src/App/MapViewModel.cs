@@ -278,7 +278,7 @@ namespace App
         /// </summary>
         public bool TryClearLocationError()
         {
-            if (AppContext.Services.PlayerState.HasFreshFix)
+            if (AppContext.Services.Location.HasFreshFix)
             {
                 CurrentLocationUnknownError = null;
                 RaisePropertyChanged(() => CurrentLocationUnknownError);
@@ -1297,7 +1297,7 @@ namespace App
                 // A non-forced refresh is skipped while the device reports the same formatted
                 // position as last time. Passing forceCheck bypasses this, and the check is also
                 // delayed from 1 ms to 1000 ms.
-                if (!forceCheck && !CheckLocationDuplicated(AppContext.Services.PlayerState.Latitude, AppContext.Services.PlayerState.Longitude))
+                if (!forceCheck && !CheckLocationDuplicated(AppContext.Services.Location.Latitude, AppContext.Services.Location.Longitude))
                 {
                     return;
                 }

@@ -712,7 +712,7 @@ namespace App
                 // The tutorial flag is set once, on the first HUD received after construction.
                 if (ServerTimeIsSynced == false)
                 {
-                    AppContext.Services.PlayerState.AcceptOlderFixOnce = true;
+                    AppContext.Services.Location.AcceptOlderFixOnce = true;
                     ServerTimeIsSynced = true;
                 }
 

@@ -222,9 +222,9 @@ namespace App
             {
                 // Without location permission, the permission check is started, and the zone is
                 // still fetched once so that a codename can be suggested.
-                if (!AppContext.Services.PlayerState.HasLocationPermissions())
+                if (!AppContext.Services.Location.HasLocationPermissions())
                 {
-                    AppContext.Services.PlayerState.RequestLocationPermissions();
+                    AppContext.Services.Location.RequestLocationPermissions();
 
                     if (string.IsNullOrEmpty(SuggestedCodename))
                     {
@@ -236,8 +236,8 @@ namespace App
 
                 if (ZoneCheckSuccess)
                 {
-                    var nowLatitude = Math.Round(AppContext.Services.PlayerState.Latitude, 3);
-                    var nowLongitude = Math.Round(AppContext.Services.PlayerState.Longitude, 3);
+                    var nowLatitude = Math.Round(AppContext.Services.Location.Latitude, 3);
+                    var nowLongitude = Math.Round(AppContext.Services.Location.Longitude, 3);
 
                     // Positions are compared after rounding to 3 decimals, about 110 m of
                     // latitude. Smaller movements do not trigger a new zone lookup.
@@ -268,8 +268,8 @@ namespace App
 
             // The position is stored before the request so that CheckZone can later tell whether
             // the device has moved since this lookup.
-            CurrentLatitude = Math.Round(AppContext.Services.PlayerState.Latitude, 3);
-            CurrentLongitude = Math.Round(AppContext.Services.PlayerState.Longitude, 3);
+            CurrentLatitude = Math.Round(AppContext.Services.Location.Latitude, 3);
+            CurrentLongitude = Math.Round(AppContext.Services.Location.Longitude, 3);
 
 
             AppContext.Api.ProfileClient.GetCurrentZoneState(

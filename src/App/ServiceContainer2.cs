@@ -49,11 +49,11 @@ namespace App
         /// <summary>
         /// With no connection the handler is dropped silently and is not stored for later.
         /// </summary>
-        internal void SetHandler(ILocationTracker messageQueueSvc)
+        internal void SetHandler(ILocationTracker location)
         {
             if ((this.Connection != null))
             {
-                this.Connection.Config = messageQueueSvc;
+                this.Connection.Config = location;
             }
         }
 
@@ -75,7 +75,7 @@ namespace App
             {
                 if ((sessionClient == null))
                 {
-                    sessionClient = new ZoneService(this.Connection, AppContext.GameState.Communication, AppContext.Services.PlayerState, AppContext.Services.Errors, AppContext.Services.Session, false);
+                    sessionClient = new ZoneService(this.Connection, AppContext.GameState.Communication, AppContext.Services.Location, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return sessionClient;
             }
@@ -99,7 +99,7 @@ namespace App
             {
                 if ((profileClient == null))
                 {
-                    profileClient = new ServiceClient(this.Connection, AppContext.GameState.Communication, AppContext.Services.PlayerState, AppContext.Services.Errors, AppContext.Services.Session, false);
+                    profileClient = new ServiceClient(this.Connection, AppContext.GameState.Communication, AppContext.Services.Location, AppContext.Services.Errors, AppContext.Services.Session, false);
                 }
                 return profileClient;
             }

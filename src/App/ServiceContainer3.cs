@@ -20,7 +20,7 @@ internal class ServiceContainer3 : IAppServices
     /// This field is static, so one tracker is shared by all containers and survives when a
     /// container is recreated.
     /// </summary>
-    private static ILocationTracker _playerState;
+    private static ILocationTracker _location;
     private ITelemetrySink _storage;
     private IPlayerProfile2 _profile;
     private ILogger _logger;
@@ -52,7 +52,7 @@ internal class ServiceContainer3 : IAppServices
         _mainActivity = mainActivity;
         // The tracker is static, so one left by an earlier container means the activity was
         // recreated in a running process rather than started fresh.
-        _isResuming = _playerState != null;
+        _isResuming = _location != null;
     }
 
     public void Initialize(Context context,
@@ -69,9 +69,9 @@ internal class ServiceContainer3 : IAppServices
 
     public void ShutdownServices()
     {
-        if (_playerState != null)
+        if (_location != null)
         {
-            _playerState.Pause();
+            _location.Pause();
         }
 
         // Accessing Storage creates the reporter if it does not exist yet, just so it can be
@@ -88,43 +88,43 @@ internal class ServiceContainer3 : IAppServices
     public bool IsResuming => _isResuming;
 
     /// <summary>
-    /// Resumes an existing tracker; otherwise the PlayerState getter creates and resumes one, so
+    /// Resumes an existing tracker; otherwise the Location getter creates and resumes one, so
     /// Resume is never called twice on a new tracker.
     /// </summary>
     public void Initialize()
     {
-        if (_playerState != null)
+        if (_location != null)
         {
-            _playerState.Resume();
+            _location.Resume();
             return;
         }
 
-        _ = PlayerState;
+        _ = Location;
     }
 
     public void Shutdown()
     {
         // Calling Shutdown before any tracker exists creates one and resumes it before pausing it.
-        PlayerState.Pause();
+        Location.Pause();
     }
 
     /// <summary>
     /// Lazy getters call one another, so creation order follows dependencies; for example, Storage
     /// builds Session, then DeviceInfo, then Logger, then Ads.
     /// </summary>
-    public ILocationTracker PlayerState
+    public ILocationTracker Location
     {
         get
         {
-            if (_playerState == null)
+            if (_location == null)
             {
                 // _locationManager is passed as it is at this moment, so if this runs before
                 // Initialize(Context, …) the tracker receives null.
-                _playerState = new LocationTracker(_locationManager, _mainActivity);
-                _playerState.Resume();
+                _location = new LocationTracker(_locationManager, _mainActivity);
+                _location.Resume();
             }
 
-            return _playerState;
+            return _location;
         }
     }
 
@@ -351,7 +351,7 @@ internal class ServiceContainer3 : IAppServices
         {
             if (_social == null)
             {
-                _social = new ShooterGameClient(Session, PlayerState);
+                _social = new ShooterGameClient(Session, Location);
             }
 
             return _social;

@@ -985,7 +985,7 @@ namespace App
         {
             // Start is called before every read, so each refresh may change the state it then
             // reports.
-            global::App.ILocationTracker state = global::App.AppContext.Services.PlayerState;
+            global::App.ILocationTracker state = global::App.AppContext.Services.Location;
             state.Start();
             this.loadingLabel.Text = global::App.StringTable.GetString(24859) + (state.IsLoading ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
             this.pausedLabel.Text = global::App.StringTable.GetString(24876) + (state.AreLocationProvidersOff ? global::App.StringTable.GetString(24872) : global::App.StringTable.GetString(24855));
@@ -1116,7 +1116,7 @@ namespace App
             {
                 this.settings.UseRealGPS = this.realGpsSwitch.IsToggled;
                 global::App.AppContext.Services.Profile.ClearFormations();
-                global::App.AppContext.Services.PlayerState.Resume();
+                global::App.AppContext.Services.Location.Resume();
             }
             // This line sits outside the guard, so the note's visibility follows the switch even
             // during initialisation.
@@ -1129,7 +1129,7 @@ namespace App
             {
                 this.settings.DisableGPSByUser = !this.gpsEnabledSwitch.IsToggled;
                 global::App.AppContext.Services.Profile.ClearFormations();
-                global::App.AppContext.Services.PlayerState.Resume();
+                global::App.AppContext.Services.Location.Resume();
             }
         }
 

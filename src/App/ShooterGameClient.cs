@@ -17,14 +17,14 @@ public class ShooterGameClient : ShooterGameHandler
 {
 	private IUserSession userSession;
 
-	private ILocationTracker playerState;
+	private ILocationTracker location;
 
 	private HubConnection hubConnection;
 
-	internal ShooterGameClient(IUserSession session, ILocationTracker playerState)
+	internal ShooterGameClient(IUserSession session, ILocationTracker location)
 	{
 		userSession = session;
-		this.playerState = playerState;
+		this.location = location;
 	}
 
 	public override async Task<bool> LeaveGame()
@@ -100,10 +100,10 @@ public class ShooterGameClient : ShooterGameHandler
 			return false;
 		}
 		request.DeviceId = userSession.RefreshToken;
-		request.Latitude = playerState.Latitude;
-		request.Longitude = playerState.Longitude;
-		request.AccuracyM = (int)playerState.AccuracyMeters;
-		request.Timestamp = DateTimeHelper.ToUnixSeconds(playerState.LastFixUtc);
+		request.Latitude = location.Latitude;
+		request.Longitude = location.Longitude;
+		request.AccuracyM = (int)location.AccuracyMeters;
+		request.Timestamp = DateTimeHelper.ToUnixSeconds(location.LastFixUtc);
 		try
 		{
 			await hubConnection.InvokeAsync(methodName, request, default(System.Threading.CancellationToken));

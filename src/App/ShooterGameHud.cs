@@ -601,7 +601,7 @@ namespace App
     {
       get
       {
-        return "GPS Time is behind server by " + ((int) AppContext.GameState.Hud.CurrentServerTimeUtc.Subtract(AppContext.Services.PlayerState.LastFixUtc).TotalSeconds).ToString() + " seconds";
+        return "GPS Time is behind server by " + ((int) AppContext.GameState.Hud.CurrentServerTimeUtc.Subtract(AppContext.Services.Location.LastFixUtc).TotalSeconds).ToString() + " seconds";
       }
     }
 
@@ -609,7 +609,7 @@ namespace App
     {
       get
       {
-        return "Since last move " + ((int) AppContext.GameState.Hud.CurrentServerTimeUtc.Subtract(AppContext.Services.PlayerState.EndedAt).TotalSeconds).ToString() + " seconds ago";
+        return "Since last move " + ((int) AppContext.GameState.Hud.CurrentServerTimeUtc.Subtract(AppContext.Services.Location.EndedAt).TotalSeconds).ToString() + " seconds ago";
       }
     }
 
@@ -1835,7 +1835,7 @@ namespace App
 
     public void RefreshGpsStatus()
     {
-      ILocationTracker gps = AppContext.Services.PlayerState;
+      ILocationTracker gps = AppContext.Services.Location;
       // Each threshold is an exclusive upper bound checked from best to worst; a value equal to a
       // bound falls into the next lower grade.
       this.GpsAccuracyM = (int) gps.AccuracyMeters;

@@ -350,7 +350,7 @@ namespace Zennorio.Droid.Blue
             // and result arrays are not consulted.
             if (AndroidX.Core.Content.ContextCompat.CheckSelfPermission(Android.App.Application.Context, StringTable.GetString(1175972)) == Android.Content.PM.Permission.Granted)
             {
-                AppContext.Services.PlayerState.Resume();
+                AppContext.Services.Location.Resume();
             }
         }
 

@@ -113,8 +113,8 @@ namespace App
 			{
 				unit = DistanceUnit.Kilometers;
 			}
-			double latitude = AppContext.Services.PlayerState.Latitude;
-			double longitude = AppContext.Services.PlayerState.Longitude;
+			double latitude = AppContext.Services.Location.Latitude;
+			double longitude = AppContext.Services.Location.Longitude;
 			// A negative zone id returns 0, which sorts first under the Nearest sort.
 			if (ZoneId < 0)
 				return 0;
@@ -127,7 +127,7 @@ namespace App
 					return 999999;
 				}
 			}
-			if (!AppContext.Services.PlayerState.HasFreshFix)
+			if (!AppContext.Services.Location.HasFreshFix)
 			{
 				return 999999;
 			}
@@ -774,7 +774,7 @@ namespace App
 		{
 			get
 			{
-				return this.ZoneId == 0 && AppContext.Services.PlayerState.HasFreshFix;
+				return this.ZoneId == 0 && AppContext.Services.Location.HasFreshFix;
 			}
 		}
 		

@@ -205,7 +205,7 @@ namespace Zennorio.Tests.AndroidSide
         [Fact]
         public void The_position_follows_the_device_only_while_the_app_is_on_the_screen()
         {
-            var tracker = host.OnMain(() => global::App.AppContext.Services.PlayerState);
+            var tracker = host.OnMain(() => global::App.AppContext.Services.Location);
             host.Gps(51.5307, -0.0796);
             Assert.True(host.WaitUntil(() => tracker.Latitude == 51.5307 && tracker.Longitude == -0.0796, 3000));
 

@@ -181,7 +181,7 @@ namespace Zennorio.Tests.Map
                 host.WaitUntil(() => Covering(host) != before || OnMap(host), 3000);
             }
             Assert.True(OnMap(host), host.Screen);
-            var (latitude, longitude) = host.OnMain(() => (AppContext.Services.PlayerState.Latitude, AppContext.Services.PlayerState.Longitude));
+            var (latitude, longitude) = host.OnMain(() => (AppContext.Services.Location.Latitude, AppContext.Services.Location.Longitude));
             var here = Game.ZoneAt(latitude, longitude);
             if ((Camera(host).Latitude, Camera(host).Longitude) != (latitude, longitude) || host.OnMain(() => AppContext.GameState.MapOverlay.ActiveZone?.ZoneId) != here.ZoneId)
             {

@@ -52,16 +52,16 @@ namespace Zennorio.Tests.Start
             host.Resume();
             Assert.Equal(AppState.Resumed, host.State);
             // App2.OnResume resumed the location tracking and restored the main page (marking the time).
-            Assert.True(host.WaitUntil(() => global::App.AppContext.Services.PlayerState.IsLoading, 10000));
+            Assert.True(host.WaitUntil(() => global::App.AppContext.Services.Location.IsLoading, 10000));
             Assert.True(App2.LastActiveTime >= slept);
             Assert.IsType<MapPage>(host.Page);
 
             host.Sleep();
             // App2.OnSleep paused the location tracking.
-            Assert.True(host.WaitUntil(() => !global::App.AppContext.Services.PlayerState.IsLoading, 0));
+            Assert.True(host.WaitUntil(() => !global::App.AppContext.Services.Location.IsLoading, 0));
 
             host.Resume();
-            Assert.True(host.WaitUntil(() => global::App.AppContext.Services.PlayerState.IsLoading, 10000));
+            Assert.True(host.WaitUntil(() => global::App.AppContext.Services.Location.IsLoading, 10000));
 
             // Closing the app destroys the activity, which ends the app's process (MainActivity.OnDestroy).
             host.Stop();

@@ -262,13 +262,13 @@ namespace Zennorio.Client.Models.Svc
         /// </summary>
         private int GetDistance()
         {
-            var deviceLatitude = AppContext.Services.PlayerState.Latitude;
-            var deviceLongitude = AppContext.Services.PlayerState.Longitude;
+            var deviceLatitude = AppContext.Services.Location.Latitude;
+            var deviceLongitude = AppContext.Services.Location.Longitude;
             if (deviceLatitude == 0 && deviceLongitude == 0)
             {
                 return 999999;
             }
-            if (!AppContext.Services.PlayerState.HasFreshFix)
+            if (!AppContext.Services.Location.HasFreshFix)
             {
                 return 999999;
             }
