@@ -342,7 +342,7 @@ namespace App
         }
 
         /// <summary>
-        /// With a fresh fix, the position, scale and rotation are published and waiting ends.
+        /// With a fresh fix, the latitude, longitude and accuracy are published and waiting ends.
         /// Otherwise it waits for a fix and checks the cached ones.
         /// </summary>
         public void Start()
@@ -358,9 +358,9 @@ namespace App
                 messageBus.Publish(new MapLayerState
                 {
                     IsVisible = true,
-                    Opacity = Latitude,
-                    Scale = Longitude,
-                    Rotation = AccuracyMeters
+                    Latitude = Latitude,
+                    Longitude = Longitude,
+                    AccuracyMeters = AccuracyMeters
                 });
                 return;
             }

@@ -3,17 +3,17 @@ using System;
 namespace App
 {
     /// <summary>
-    /// Display flags and transform values for one map layer. All numbers start at zero and both
-    /// flags start false.
+    /// Flags and the latitude, longitude and accuracy of one location fix. All numbers start at
+    /// zero and both flags start false.
     /// </summary>
     public class MapLayerState
     {
         Boolean isVisible;
         Boolean isHighlighted;
         
-        double opacity;
-        Double scale;
-        Double rotation;
+        double latitude;
+        Double longitude;
+        Double accuracyMeters;
         
         public MapLayerState()
         {
@@ -55,42 +55,42 @@ namespace App
             }
         }
 
-        public Double Opacity
+        public Double Latitude
         {
             get
             {
-                return this.opacity;
+                return this.latitude;
             }
 
             set
             {
-                this.opacity = value;
+                this.latitude = value;
             }
         }
 
-        public Double Scale
+        public Double Longitude
         {
             get
             {
-                return this.scale;
+                return this.longitude;
             }
 
             set
             {
-                this.scale = value;
+                this.longitude = value;
             }
         }
 
-        public Double Rotation
+        public Double AccuracyMeters
         {
             get
             {
-                return this.rotation;
+                return this.accuracyMeters;
             }
 
             set
             {
-                this.rotation = value;
+                this.accuracyMeters = value;
             }
         }
     }

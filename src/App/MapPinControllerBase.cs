@@ -153,11 +153,11 @@ namespace App
                     lastLocationUnknownUtc = DateTime.UtcNow.AddDays(-1d);
                 }
 
-                // After the first restore, visibility uses the state's Opacity and Scale as the
+                // After the first restore, visibility uses the state's Latitude and Longitude as the
                 // manual centre's latitude and longitude.
                 if (sessionRestored)
                 {
-                    SetManualCenter(new LatLong { Latitude = state.Opacity, Longitude = state.Scale });
+                    SetManualCenter(new LatLong { Latitude = state.Latitude, Longitude = state.Longitude });
                 }
                 else
                 {

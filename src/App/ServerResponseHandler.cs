@@ -216,9 +216,8 @@ namespace App
             if (AppContext.GameState.IsMapOverlayCreated && AppContext.GameState.MapOverlay.ActiveZone != null)
                 AppContext.Services.PropertyNotifier.Notify(AppContext.GameState.MapOverlay.ActiveZone.RaiseDistanceChanged, StringTable.GetString(1109292));
 
-            // Opacity and Scale are passed as latitude and longitude. The location is set before
-            // the accuracy rescan below.
-            AppContext.Services.Storage.SetLocation(new LatLong() { Latitude = message.Opacity, Longitude = message.Scale });
+            // The location is set before the accuracy rescan below.
+            AppContext.Services.Storage.SetLocation(new LatLong() { Latitude = message.Latitude, Longitude = message.Longitude });
 
             if (AppContext.GameState.IsNewLaunchCreated)
                 AppContext.Services.PropertyNotifier.Notify(AppContext.GameState.NewLaunch.Action_AccuracyRefresh, StringTable.GetString(1109292));
