@@ -89,7 +89,7 @@ namespace App
                 return deviceId;
             }
         }
-        public bool IsSuspended
+        public bool IsMockLocationEnabled
         {
             get
             {

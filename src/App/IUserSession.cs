@@ -15,7 +15,7 @@ namespace App
         bool IsLinked { get; }
         string DisplayName { get; }
         bool IsVerified { get; }
-        bool IsSuspended { get; }
+        bool IsMockLocationEnabled { get; }
         double Latitude { get; }
         double Longitude { get; }
         bool IsRegistered { get; }

@@ -378,7 +378,7 @@ namespace App
             bool mockLocationDefault;
             try
             {
-                mockLocationDefault = AppContext.Services.Session.IsSuspended;
+                mockLocationDefault = AppContext.Services.Session.IsMockLocationEnabled;
             }
             catch (Exception)
             {
