@@ -28,10 +28,10 @@ namespace App
             private set => config = value;
         }
 
-        internal ZoneService(ApiClientBase apiClient, ICommunicationStatus communicationStatus, ILocationTracker energyState, IErrorReporter errorReporter, IUserSession userSession, bool option = false)
+        internal ZoneService(ApiClientBase apiClient, ICommunicationStatus communicationStatus, ILocationTracker location, IErrorReporter errorReporter, IUserSession userSession, bool option = false)
             : base(apiClient, communicationStatus, errorReporter, userSession, option)
         {
-            Config = energyState;
+            Config = location;
         }
 
         public void FetchZonesInBounds(double minLatitude, double minLongitude, double maxLatitude, double maxLongitude, ResultCallback<ZoneListResponse> callback = null)
