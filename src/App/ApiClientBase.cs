@@ -29,33 +29,33 @@ namespace App
 
         protected static readonly string ConstantString20;
 
-        protected static readonly string ConstantString21;
+        protected static readonly string SystemSignatureHeader;
 
-        protected static readonly string ConstantString22;
+        protected static readonly string ClientTokenHeader;
 
-        protected static readonly string ConstantString23;
+        protected static readonly string IdiomHeader;
 
-        protected static readonly string ConstantString01;
+        protected static readonly string CultureHeader;
 
-        protected static readonly string ConstantString02;
+        protected static readonly string DeviceIdHeader;
 
-        protected static readonly string ConstantString03;
+        protected static readonly string AppVersionHeader;
 
-        protected static readonly string ConstantString04;
+        protected static readonly string RetryCountHeader;
 
-        protected static readonly string ConstantString05;
+        protected static readonly string TimestampHashHeader;
 
-        protected static readonly string ConstantString06;
+        protected static readonly string PlatformAccountHeader;
 
-        protected static readonly string ConstantString07;
+        protected static readonly string CodenameHeader;
 
-        protected static readonly string ConstantString08;
+        protected static readonly string PasswordHeader;
 
-        protected static readonly string ConstantString09;
+        protected static readonly string LatitudeHeader;
 
-        protected static readonly string ConstantString10;
+        protected static readonly string LongitudeHeader;
 
-        protected static readonly string ConstantString11;
+        protected static readonly string AccuracyHeader;
 
         internal const int OptionOne = 1;
 
@@ -79,17 +79,17 @@ namespace App
 
         static ApiClientBase()
         {
-            ConstantString01 = StringTable.GetString(1089215);
-            ConstantString02 = StringTable.GetString(1089450);
-            ConstantString03 = StringTable.GetString(1089302);
-            ConstantString04 = StringTable.GetString(1089288);
-            ConstantString05 = StringTable.GetString(1089231);
-            ConstantString06 = StringTable.GetString(1089344);
-            ConstantString07 = StringTable.GetString(1089406);
-            ConstantString08 = StringTable.GetString(1089311);
-            ConstantString09 = StringTable.GetString(1089251);
-            ConstantString10 = StringTable.GetString(1089380);
-            ConstantString11 = StringTable.GetString(1089233);
+            CultureHeader = StringTable.GetString(1089215);
+            DeviceIdHeader = StringTable.GetString(1089450);
+            AppVersionHeader = StringTable.GetString(1089302);
+            RetryCountHeader = StringTable.GetString(1089288);
+            TimestampHashHeader = StringTable.GetString(1089231);
+            PlatformAccountHeader = StringTable.GetString(1089344);
+            CodenameHeader = StringTable.GetString(1089406);
+            PasswordHeader = StringTable.GetString(1089311);
+            LatitudeHeader = StringTable.GetString(1089251);
+            LongitudeHeader = StringTable.GetString(1089380);
+            AccuracyHeader = StringTable.GetString(1089233);
             ConstantString12 = StringTable.GetString(1089285);
             ConstantString13 = StringTable.GetString(1089373);
             ConstantString14 = StringTable.GetString(1089337);
@@ -99,9 +99,9 @@ namespace App
             ConstantString18 = StringTable.GetString(1089431);
             ConstantString19 = StringTable.GetString(1089364);
             ConstantString20 = StringTable.GetString(1089410);
-            ConstantString21 = StringTable.GetString(1089328);
-            ConstantString22 = StringTable.GetString(1089445);
-            ConstantString23 = StringTable.GetString(1089274);
+            SystemSignatureHeader = StringTable.GetString(1089328);
+            ClientTokenHeader = StringTable.GetString(1089445);
+            IdiomHeader = StringTable.GetString(1089274);
             tlsLevel = -1;
         }
 

@@ -41,7 +41,7 @@ internal class WebRequestFactory : ApiClientBase
             double accuracy = base.Config?.AccuracyMeters ?? 2000.0;
             if (!string.IsNullOrEmpty(this.systemSignature))
             {
-                httpWebRequest.Headers[ApiClientBase.ConstantString21] = Uri.EscapeDataString(this.systemSignature);
+                httpWebRequest.Headers[ApiClientBase.SystemSignatureHeader] = Uri.EscapeDataString(this.systemSignature);
             }
 
             this.ApplyAuthHeaders(parameters, skipCredentials, httpWebRequest, latitude, longitude, accuracy);
@@ -57,10 +57,10 @@ internal class WebRequestFactory : ApiClientBase
                 string clientToken = global::App.AppContext.Services.Session.RefreshToken;
                 if (!string.IsNullOrEmpty(clientToken))
                 {
-                    httpWebRequest.Headers[ApiClientBase.ConstantString22] = clientToken;
+                    httpWebRequest.Headers[ApiClientBase.ClientTokenHeader] = clientToken;
                 }
 
-                httpWebRequest.Headers[ApiClientBase.ConstantString23] = ((int)global::Xamarin.Forms.Device.Idiom).ToString();
+                httpWebRequest.Headers[ApiClientBase.IdiomHeader] = ((int)global::Xamarin.Forms.Device.Idiom).ToString();
                 request.Channel = ApiClientBase.RequestCount;
                 // Size is the method count of the RootDetector type, taken by reflection; adding
                 // or removing a method on that type changes this value and the signal log built
@@ -77,24 +77,24 @@ internal class WebRequestFactory : ApiClientBase
             string selectedCulture = global::App.AppContext.Services.Profile.Settings.SelectedCulture;
             if (!string.IsNullOrEmpty(selectedCulture))
             {
-                httpWebRequest.Headers[ApiClientBase.ConstantString01] = selectedCulture;
+                httpWebRequest.Headers[ApiClientBase.CultureHeader] = selectedCulture;
             }
 
-            httpWebRequest.Headers[ApiClientBase.ConstantString02] = DeviceId;
-            httpWebRequest.Headers[ApiClientBase.ConstantString03] = AppVersion;
-            httpWebRequest.Headers[ApiClientBase.ConstantString04] = global::App.AppContext.Services.Session.RetryCount.ToString();
+            httpWebRequest.Headers[ApiClientBase.DeviceIdHeader] = DeviceId;
+            httpWebRequest.Headers[ApiClientBase.AppVersionHeader] = AppVersion;
+            httpWebRequest.Headers[ApiClientBase.RetryCountHeader] = global::App.AppContext.Services.Session.RetryCount.ToString();
             // The same timestamp string given to CreateRequest is hashed here, so the two must not
             // be read separately.
             string text2 = this.ComputeTimestampHash(text);
             if (!string.IsNullOrEmpty(text2))
             {
-                httpWebRequest.Headers[ApiClientBase.ConstantString05] = Uri.EscapeDataString(text2);
+                httpWebRequest.Headers[ApiClientBase.TimestampHashHeader] = Uri.EscapeDataString(text2);
             }
 
             string platformAccountId = global::App.AppContext.Services.Profile.Settings.PlatformAccountId;
             if (!string.IsNullOrEmpty(platformAccountId))
             {
-                httpWebRequest.Headers[ApiClientBase.ConstantString06] = Uri.EscapeDataString(platformAccountId);
+                httpWebRequest.Headers[ApiClientBase.PlatformAccountHeader] = Uri.EscapeDataString(platformAccountId);
             }
 
             // Every exception above is traced and rethrown unchanged, so the caller still sees the
@@ -169,7 +169,7 @@ internal class WebRequestFactory : ApiClientBase
         {
             if (!string.IsNullOrEmpty(text))
             {
-                request.Headers[ApiClientBase.ConstantString07] = text;
+                request.Headers[ApiClientBase.CodenameHeader] = text;
             }
         }
         else
@@ -183,7 +183,7 @@ internal class WebRequestFactory : ApiClientBase
                 && !string.IsNullOrEmpty(text2)
             )
             {
-                request.Headers[ApiClientBase.ConstantString07] = text;
+                request.Headers[ApiClientBase.CodenameHeader] = text;
                 // With a usable token the bearer header replaces the secondary parameter; without
                 // one the secondary parameter is sent instead.
                 if (flag)
@@ -196,7 +196,7 @@ internal class WebRequestFactory : ApiClientBase
                 }
                 else
                 {
-                    request.Headers[ApiClientBase.ConstantString08] = text2;
+                    request.Headers[ApiClientBase.PasswordHeader] = text2;
                 }
             }
             else if (
@@ -204,8 +204,8 @@ internal class WebRequestFactory : ApiClientBase
                 && base.Context.RefreshToken != null
             )
             {
-                request.Headers[ApiClientBase.ConstantString07] = base.Context.Token;
-                request.Headers[ApiClientBase.ConstantString08] = base.Context.RefreshToken;
+                request.Headers[ApiClientBase.CodenameHeader] = base.Context.Token;
+                request.Headers[ApiClientBase.PasswordHeader] = base.Context.RefreshToken;
                 if (flag)
                 {
                     request.PreAuthenticate = true;
@@ -224,9 +224,9 @@ internal class WebRequestFactory : ApiClientBase
             || longitude == 0.0
         ))
         {
-            request.Headers[ApiClientBase.ConstantString09] = ApiClientBase.FormatNumber(latitude);
-            request.Headers[ApiClientBase.ConstantString10] = ApiClientBase.FormatNumber(longitude);
-            request.Headers[ApiClientBase.ConstantString11] = ApiClientBase.FormatNumber(accuracy);
+            request.Headers[ApiClientBase.LatitudeHeader] = ApiClientBase.FormatNumber(latitude);
+            request.Headers[ApiClientBase.LongitudeHeader] = ApiClientBase.FormatNumber(longitude);
+            request.Headers[ApiClientBase.AccuracyHeader] = ApiClientBase.FormatNumber(accuracy);
         }
 
     }

@@ -36,10 +36,10 @@ namespace Zennorio.Server
         /// <summary>Between a name and its value.</summary>
         internal static string NameValueSeparator => Of(1089133);
 
-        /// <summary>WebRequestFactory.ApplyAuthHeaders: codename (ApiClientBase.ConstantString07).</summary>
+        /// <summary>WebRequestFactory.ApplyAuthHeaders: codename (ApiClientBase.CodenameHeader).</summary>
         internal static string CodenameHeader => Of(1089406);
 
-        /// <summary>WebRequestFactory.ApplyAuthHeaders: password (ApiClientBase.ConstantString08).</summary>
+        /// <summary>WebRequestFactory.ApplyAuthHeaders: password (ApiClientBase.PasswordHeader).</summary>
         internal static string PasswordHeader => Of(1089311);
 
         /// <summary>WebRequestFactory.ApplyAuthHeaders: the bearer header's name and value prefix.</summary>
@@ -47,12 +47,12 @@ namespace Zennorio.Server
 
         internal static string BearerPrefix => Of(1167807);
 
-        /// <summary>Position headers (ConstantString09, 10), sent when a position is known.</summary>
+        /// <summary>Position headers (ApiClientBase.LatitudeHeader, LongitudeHeader), sent when a position is known.</summary>
         internal static string LatitudeHeader => Of(1089251);
 
         internal static string LongitudeHeader => Of(1089380);
 
-        /// <summary>Device id header (ConstantString02).</summary>
+        /// <summary>Device id header (ApiClientBase.DeviceIdHeader).</summary>
         internal static string DeviceIdHeader => Of(1089450);
 
         /// <summary>HttpRequestHandler: a response whose content type holds this is read as BSON.</summary>
