@@ -38,7 +38,7 @@ namespace App
         IPlatformUserProvider PlatformUser { get; }
         ISkuCatalog Catalog { get; }
         bool IsDebug { get; }
-        IRepositoryFactory Ads { get; }
+        IRepositoryFactory Collections { get; }
         SkinManager Tutorial { get; }
     }
 }

@@ -73,9 +73,9 @@ namespace App
             energyResetUtc = DateTime.MinValue;
             AppContext.Services.Logger.BreakUnlessTracking();
 
-            zonePins = AppContext.Services.Ads.CreateStore<string, ZoneMarkerBase>();
-            fortPins = AppContext.Services.Ads.CreateStore<string, FortMarkerBase>();
-            pendingZones = AppContext.Services.Ads.CreateCollection<Zone>();
+            zonePins = AppContext.Services.Collections.CreateStore<string, ZoneMarkerBase>();
+            fortPins = AppContext.Services.Collections.CreateStore<string, FortMarkerBase>();
+            pendingZones = AppContext.Services.Collections.CreateCollection<Zone>();
             LastZoneRequestUtc = new DateTime(2010, 1, 1);
             ViewportSouthWest = new LatLong();
             ViewportNorthEast = new LatLong();

@@ -41,7 +41,7 @@ internal class ServiceContainer3 : IAppServices
     private ShooterGameHandler _social;
     private PlatformUserStateProvider _platformUser;
     private BillingManager _catalog;
-    private IRepositoryFactory _ads;
+    private IRepositoryFactory _collections;
     /// <summary>
     /// Default zone used until Initialize supplies one.
     /// </summary>
@@ -110,7 +110,7 @@ internal class ServiceContainer3 : IAppServices
 
     /// <summary>
     /// Lazy getters call one another, so creation order follows dependencies; for example, Storage
-    /// builds Session, then DeviceInfo, then Logger, then Ads.
+    /// builds Session, then DeviceInfo, then Logger, then Collections.
     /// </summary>
     public ILocationTracker Location
     {
@@ -160,7 +160,7 @@ internal class ServiceContainer3 : IAppServices
         {
             if (_logger == null)
             {
-                _logger = new MainThreadChecker(Ads);
+                _logger = new MainThreadChecker(Collections);
             }
 
             return _logger;
@@ -173,7 +173,7 @@ internal class ServiceContainer3 : IAppServices
         {
             if (_errors == null)
             {
-                _errors = new RouteService(Storage, Persistence, Ads);
+                _errors = new RouteService(Storage, Persistence, Collections);
             }
 
             return _errors;
@@ -389,16 +389,16 @@ internal class ServiceContainer3 : IAppServices
     /// </summary>
     public bool IsDebug => _catalog != null;
 
-    public IRepositoryFactory Ads
+    public IRepositoryFactory Collections
     {
         get
         {
-            if (_ads == null)
+            if (_collections == null)
             {
-                _ads = new CacheFactory();
+                _collections = new CacheFactory();
             }
 
-            return _ads;
+            return _collections;
         }
     }
 
