@@ -143,7 +143,7 @@ namespace App
                 return;
             }
             global::App.AppContext.Services.Rewards.SetSessionInfo(deviceId, expiresAt.Value);
-            global::App.AppContext.Services.Social.SetSession(deviceId, expiresAt.Value);
+            global::App.AppContext.Services.SyncLock.SetSession(deviceId, expiresAt.Value);
             Context.DeviceId = deviceId;
             Context.ExpiresAt = expiresAt.Value;
         }

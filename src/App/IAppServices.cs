@@ -34,7 +34,7 @@ namespace App
         MapPinControllerBase Theme { get; set; }
         bool IsReady { get; }
         ChatServiceBase Rewards { get; }
-        ShooterGameHandler Social { get; }
+        ShooterGameHandler SyncLock { get; }
         IPlatformUserProvider PlatformUser { get; }
         ISkuCatalog Catalog { get; }
         bool IsDebug { get; }

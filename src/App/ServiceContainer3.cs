@@ -38,7 +38,7 @@ internal class ServiceContainer3 : IAppServices
     private SkinManager _tutorial;
     private MapPinControllerBase _theme;
     private ChatServiceBase _rewards;
-    private ShooterGameHandler _social;
+    private ShooterGameHandler _syncLock;
     private PlatformUserStateProvider _platformUser;
     private BillingManager _catalog;
     private IRepositoryFactory _collections;
@@ -345,16 +345,16 @@ internal class ServiceContainer3 : IAppServices
         }
     }
 
-    public ShooterGameHandler Social
+    public ShooterGameHandler SyncLock
     {
         get
         {
-            if (_social == null)
+            if (_syncLock == null)
             {
-                _social = new ShooterGameClient(Session, Location);
+                _syncLock = new ShooterGameClient(Session, Location);
             }
 
-            return _social;
+            return _syncLock;
         }
     }
 

@@ -1397,7 +1397,7 @@ namespace App
       // The timer stops before the disconnect is awaited, so no ping is sent on a connection that
       // is being closed.
       this.StopPongTimer();
-      await AppContext.Services.Social.Disconnect();
+      await AppContext.Services.SyncLock.Disconnect();
       this.CurrentGameStatus = GameStatusEnum.None;
       this.RaiseStatusProperties();
     }
@@ -1709,7 +1709,7 @@ namespace App
       };
       // The join is tagged so its reply measures round-trip time like a ping.
       this.TagRequestForPing(sr);
-      bool ok = await AppContext.Services.Social.JoinGame(sr);
+      bool ok = await AppContext.Services.SyncLock.JoinGame(sr);
       if (ok)
       {
         this.startRequestedAt = DateTime.UtcNow;
@@ -1900,7 +1900,7 @@ namespace App
         Version = AppContext.Services.Session.UserId
       };
       this.TagRequestForPing(sr);
-      await AppContext.Services.Social.SendRequest(sr);
+      await AppContext.Services.SyncLock.SendRequest(sr);
     }
 
     private void SelectWeapon(ShooterWeaponEnum weapon)
@@ -1932,7 +1932,7 @@ namespace App
         Version = AppContext.Services.Session.UserId
       };
       this.TagRequestForPing((ShooterRequestBase) weaponRequest);
-      await AppContext.Services.Social.SendWeaponRequest(weaponRequest);
+      await AppContext.Services.SyncLock.SendWeaponRequest(weaponRequest);
     }
 
     public void SelectShieldCannon()
@@ -2004,7 +2004,7 @@ namespace App
         Version = AppContext.Services.Session.UserId
       };
       this.TagRequestForPing(sr);
-      await AppContext.Services.Social.SendMoveRequest(sr);
+      await AppContext.Services.SyncLock.SendMoveRequest(sr);
     }
 
     public void AbortGame()
@@ -2021,7 +2021,7 @@ namespace App
         Version = AppContext.Services.Session.UserId
       };
       this.TagRequestForPing(shooterRequestBase);
-      await AppContext.Services.Social.SendActionRequest(shooterRequestBase);
+      await AppContext.Services.SyncLock.SendActionRequest(shooterRequestBase);
     }
   }
 }

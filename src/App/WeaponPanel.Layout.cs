@@ -35,7 +35,7 @@ namespace App
 			BindingContext = anchor;
 			anchor.StartGameConnection();
 			AppContext.Services.Theme.DelayReset();
-			AppContext.Services.Social.Disconnect();
+			AppContext.Services.SyncLock.Disconnect();
 
 			// The three column fractions add up to 1.0, so the columns fill LayoutScale exactly.
 			// With LayoutScale 360 they are 118.8, 122.4 and 118.8.
