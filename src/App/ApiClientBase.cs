@@ -142,7 +142,7 @@ namespace App
             {
                 return;
             }
-            global::App.AppContext.Services.Rewards.SetSessionInfo(deviceId, expiresAt.Value);
+            global::App.AppContext.Services.Chat.SetSessionInfo(deviceId, expiresAt.Value);
             global::App.AppContext.Services.SyncLock.SetSession(deviceId, expiresAt.Value);
             Context.DeviceId = deviceId;
             Context.ExpiresAt = expiresAt.Value;

@@ -204,7 +204,7 @@ namespace  App {
                         if (!string.IsNullOrEmpty(px.MessageReverseTimestampKey)) {
                             // The like is recorded under the local player's HUD codename, not the
                             // message author's.
-                            AppContext.Services.Rewards.UpdateMemberAsync(px.FullRoomKey, AppContext.GameState.Hud.Codename, px.MessageReverseTimestampKey);
+                            AppContext.Services.Chat.UpdateMemberAsync(px.FullRoomKey, AppContext.GameState.Hud.Codename, px.MessageReverseTimestampKey);
                         }
                     }
                 }

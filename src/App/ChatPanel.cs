@@ -279,7 +279,7 @@ namespace App
 
         private void LikeMessage()
         {
-            AppContext.Services.Rewards.UpdateMemberAsync(comms.SelectedChatMessage.FullRoomKey, AppContext.GameState.Hud.Codename, comms.SelectedChatMessage.MessageReverseTimestampKey);
+            AppContext.Services.Chat.UpdateMemberAsync(comms.SelectedChatMessage.FullRoomKey, AppContext.GameState.Hud.Codename, comms.SelectedChatMessage.MessageReverseTimestampKey);
             CloseMenu();
         }
 
@@ -294,7 +294,7 @@ namespace App
         private void FlagMessage()
         {
             if (comms.SelectedChatMessage != null)
-                AppContext.Services.Rewards.RemoveMemberAsync(comms.SelectedChatMessage.FullRoomKey, AppContext.GameState.Hud.Codename, comms.SelectedChatMessage.MessageReverseTimestampKey);
+                AppContext.Services.Chat.RemoveMemberAsync(comms.SelectedChatMessage.FullRoomKey, AppContext.GameState.Hud.Codename, comms.SelectedChatMessage.MessageReverseTimestampKey);
             CloseMenu();
         }
 

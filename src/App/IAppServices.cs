@@ -33,7 +33,7 @@ namespace App
         IDeviceInfo DeviceInfo { get; }
         MapPinControllerBase Theme { get; set; }
         bool IsReady { get; }
-        ChatServiceBase Rewards { get; }
+        ChatServiceBase Chat { get; }
         ShooterGameHandler SyncLock { get; }
         IPlatformUserProvider PlatformUser { get; }
         ISkuCatalog Catalog { get; }

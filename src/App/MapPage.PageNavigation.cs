@@ -374,7 +374,7 @@ namespace App {
             AppContext.Services.Navigation.ClearHistory();
             AppContext.Services.Restart();
             SafeTaskRunner.RunSafelyWithCallback(SlideInState, ShowContentLayout);
-            SafeTaskRunner.FireAndForget(AppContext.Services.Rewards.InitializeAsync, StringTable.GetString(29158), Zennorio.Client.Enums.LogSeverityEnum.Warning);
+            SafeTaskRunner.FireAndForget(AppContext.Services.Chat.InitializeAsync, StringTable.GetString(29158), Zennorio.Client.Enums.LogSeverityEnum.Warning);
         }
         
         private void ApplySafeAreaInsets() {

@@ -1418,7 +1418,7 @@ namespace App
 
         private async Task JoinCurrentRoomAsync()
         {
-            await AppContext.Services.Rewards.ChangeRoomStatusAsync(CurrentFullRoomKey, null);
+            await AppContext.Services.Chat.ChangeRoomStatusAsync(CurrentFullRoomKey, null);
         }
 
         public ChatConnectionStatusEnum ChatHubConnectionStatus
@@ -1518,7 +1518,7 @@ namespace App
             }
             // The selected colour getters never return null because they fall back to built-in
             // defaults. Every message therefore carries a foreground and a background colour.
-            AppContext.Services.Rewards.RegisterRoomAsync(CurrentFullRoomKey, AppContext.GameState.Hud.Codename, chatMessage, 
+            AppContext.Services.Chat.RegisterRoomAsync(CurrentFullRoomKey, AppContext.GameState.Hud.Codename, chatMessage, 
                 this.SelectedForegroundColor.Value, this.SelectedBackgroundColor.Value);
         }
 
@@ -1956,7 +1956,7 @@ namespace App
                 LastChatRoomListChangeUtc = DateTime.UtcNow;
                 SafeTaskRunner.FireAndForget(async () => 
                 {
-                    await AppContext.Services.Rewards.CheckConnectionAsync();
+                    await AppContext.Services.Chat.CheckConnectionAsync();
                 }, "ChatRoomListResult", LogSeverityEnum.Warning);
 
                 updateRoomStatusText();

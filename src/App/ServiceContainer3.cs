@@ -37,7 +37,7 @@ internal class ServiceContainer3 : IAppServices
     private IDeviceInfo _deviceInfo;
     private SkinManager _tutorial;
     private MapPinControllerBase _theme;
-    private ChatServiceBase _rewards;
+    private ChatServiceBase _chat;
     private ShooterGameHandler _syncLock;
     private PlatformUserStateProvider _platformUser;
     private BillingManager _catalog;
@@ -332,16 +332,16 @@ internal class ServiceContainer3 : IAppServices
     /// </summary>
     public bool IsReady => Theme != null;
 
-    public ChatServiceBase Rewards
+    public ChatServiceBase Chat
     {
         get
         {
-            if (_rewards == null)
+            if (_chat == null)
             {
-                _rewards = new ChatHubClient(Session);
+                _chat = new ChatHubClient(Session);
             }
 
-            return _rewards;
+            return _chat;
         }
     }
 

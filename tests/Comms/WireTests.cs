@@ -353,7 +353,7 @@ namespace Zennorio.Tests.Comms
             {
                 CloseComCenter(host);
             }
-            host.OnMain(() => AppContext.Services.Rewards.InitializeAsync());
+            host.OnMain(() => AppContext.Services.Chat.InitializeAsync());
             Assert.True(host.WaitUntil(() => CommCenter.ChatHubConnectionStatus == ChatConnectionStatusEnum.Disconnected, 5000));
             LoginResponse login = null;
             host.OnMain(() => AppContext.Api.ProfileClient.LoginJwtAsync(player.Codename, AccountSteps.Password, DateTime.UtcNow, null, null, null, response => login = response));
