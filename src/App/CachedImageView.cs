@@ -85,7 +85,7 @@ namespace App
 					try
 					{
 						string fileName = ImageFileNames.GetFileName(img);
-						string colorTint = AppContext.Services.Tutorial.GetImage(fileName, "ColorTint");
+						string colorTint = AppContext.Services.Skins.GetImage(fileName, "ColorTint");
 
 						if (!string.IsNullOrEmpty(colorTint))
 						{
@@ -93,16 +93,16 @@ namespace App
 							// only when none is set and the file is not excluded from tinting.
 							SetTransformations(colorTint);
 						}
-						else if (!AppContext.Services.Tutorial.IsImageUnset(fileName, "NoTint"))
+						else if (!AppContext.Services.Skins.IsImageUnset(fileName, "NoTint"))
 						{
-							string globalTint = AppContext.Services.Tutorial.SkinDefinition?.GlobalColorTint;
+							string globalTint = AppContext.Services.Skins.SkinDefinition?.GlobalColorTint;
 							if (!string.IsNullOrEmpty(globalTint))
 							{
 								SetTransformations(globalTint);
 							}
 						}
 
-						var buff = await AppContext.Services.Tutorial.GetImageBytesAsync(fileName);
+						var buff = await AppContext.Services.Skins.GetImageBytesAsync(fileName);
 						if (buff != null && buff.Length != 0)
 						{
 							Source = ImageSource.FromStream(() => new MemoryStream(buff));

@@ -117,7 +117,7 @@ namespace App
 
 		private void HandleCombatHud()
 		{
-			hasWheelImage = AppContext.Services.Tutorial.IsImageUnset(ImageFileNames.GetFileName(ImageEnum.ICN_LAUNCH_WHEEL), StringTable.GetString(23579));
+			hasWheelImage = AppContext.Services.Skins.IsImageUnset(ImageFileNames.GetFileName(ImageEnum.ICN_LAUNCH_WHEEL), StringTable.GetString(23579));
 			HandleLaunchWheelCenter();
 			Children.Add(wheelCenterImage, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
 			// Vypocet rozmeru a pozicie

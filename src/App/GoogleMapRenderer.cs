@@ -383,7 +383,7 @@ internal class GoogleMapRenderer : MapPinControllerBase
     {
         try
         {
-            var associatedStyle = await AppContext.Services.Tutorial.GetMapStyleUrlAsync();
+            var associatedStyle = await AppContext.Services.Skins.GetMapStyleUrlAsync();
             string style = associatedStyle;
             // With no stored style, a built-in style is used unless the custom map is disabled.
             // "[]" is an empty style array, which gives the default map look.

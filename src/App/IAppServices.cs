@@ -39,6 +39,6 @@ namespace App
         ISkuCatalog Catalog { get; }
         bool IsDebug { get; }
         IRepositoryFactory Collections { get; }
-        SkinManager Tutorial { get; }
+        SkinManager Skins { get; }
     }
 }

@@ -176,7 +176,7 @@ namespace App
         {
             string textureName = GetImageResourceName(imageEnum);
 
-            return AppContext.Services.Tutorial.LoadCachedBytes(textureName);
+            return AppContext.Services.Skins.LoadCachedBytes(textureName);
         }
     }
 }

@@ -86,7 +86,7 @@ public partial class MapPage : Xamarin.Forms.ContentPage, IPopupHost
 		SettingsStore.SetDefault(settings);
 		if (AppContext.Services.Profile.Settings.SelectedSkin != null)
 		{
-			await AppContext.Services.Tutorial.ApplySkinAsync(AppContext.Services.Profile.Settings.SelectedSkin);
+			await AppContext.Services.Skins.ApplySkinAsync(AppContext.Services.Profile.Settings.SelectedSkin);
 		}
 		AppContext.Services.Logger.RecordSample(3, StringTable.GetString(29910));
 		// A failure building the placeholder is only traced, so startup still goes on to refresh

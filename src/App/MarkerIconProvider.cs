@@ -56,7 +56,7 @@ internal partial class MarkerIconProvider : IMarkerIconProvider
             // Scaling and colour conversion run before caching, so every later lookup returns the
             // already processed bitmap.
             bitmap = BitmapCache.ScaleBitmap(bitmap);
-            var imagePath = AppContext.Services.Tutorial.GetImage(CachedImageView.GetImageFileName(imageEnum), StringTable.GetString(1169143));
+            var imagePath = AppContext.Services.Skins.GetImage(CachedImageView.GetImageFileName(imageEnum), StringTable.GetString(1169143));
             if (!string.IsNullOrEmpty(imagePath))
             {
                 bitmap = BitmapCache.ConvertToColorSpace(bitmap, imagePath);

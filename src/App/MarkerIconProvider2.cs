@@ -101,7 +101,7 @@ namespace App
 
                 // The colour setting is keyed by the image path, so every marker type that shares
                 // a path also shares its configured colour.
-                htmlColor = AppContext.Services.Tutorial.GetImage(imagePath, StringTable.GetString(1169285));
+                htmlColor = AppContext.Services.Skins.GetImage(imagePath, StringTable.GetString(1169285));
                 if (!string.IsNullOrEmpty(htmlColor))
                 {
                     // If color provided, replace default with designated.

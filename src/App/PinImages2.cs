@@ -323,12 +323,12 @@ namespace App
         {
             // The second argument is a fixed value from the string table, so every file name is
             // resolved against the same value.
-            return AppContext.Services.Tutorial.GetImage(fileName, StringTable.GetString(1178293));
+            return AppContext.Services.Skins.GetImage(fileName, StringTable.GetString(1178293));
         }
 
         internal Byte[] GetFileBytes(String fileName)
         {
-            return AppContext.Services.Tutorial.LoadCachedBytes(fileName);
+            return AppContext.Services.Skins.LoadCachedBytes(fileName);
         }
     }
 }

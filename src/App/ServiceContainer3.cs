@@ -35,7 +35,7 @@ internal class ServiceContainer3 : IAppServices
     private ITelemetrySink _analytics;
     private IMessageBus _messages;
     private IDeviceInfo _deviceInfo;
-    private SkinManager _tutorial;
+    private SkinManager _skins;
     private MapPinControllerBase _theme;
     private ChatServiceBase _chat;
     private ShooterGameHandler _syncLock;
@@ -308,16 +308,16 @@ internal class ServiceContainer3 : IAppServices
         }
     }
 
-    public SkinManager Tutorial
+    public SkinManager Skins
     {
         get
         {
-            if (_tutorial == null)
+            if (_skins == null)
             {
-                _tutorial = new SkinManager();
+                _skins = new SkinManager();
             }
 
-            return _tutorial;
+            return _skins;
         }
     }
 

@@ -1344,7 +1344,7 @@ namespace App
                 {
                     await global::App.AppContext.Services.Navigation.CheckLaunchAsync();
                     global::App.AppContext.GameState.ResetSession(global::App.StringTable.GetString(26293), actionId);
-                    global::App.AppContext.Services.Tutorial.ResetSkinStateAsync();
+                    global::App.AppContext.Services.Skins.ResetSkinStateAsync();
                     global::App.NavigationManager.CurrentSession.Restart(true);
                 }), global::App.StringTable.GetString(25082));
             }

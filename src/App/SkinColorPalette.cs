@@ -43,7 +43,7 @@ namespace App
 		{
 			// A skin value takes precedence; an empty or null value goes straight to the built-in
 			// default.
-			string hex = AppContext.Services.Tutorial.GetSkinColor(skinColor);
+			string hex = AppContext.Services.Skins.GetSkinColor(skinColor);
 			if (!string.IsNullOrEmpty(hex))
 			{
 				try

@@ -33,15 +33,15 @@ public class SkinDownloadViewModel : DateParser {
 
 	public string CurrentSkinNameAndAuthor {
 		get {
-			if (AppContext.Services.Tutorial.SkinDefinition != null) {
-				return string.Format(SettingsStore.Instance.SettingTwoText, AppContext.Services.Tutorial.SkinDefinition.Name, AppContext.Services.Tutorial.SkinDefinition.Author);
+			if (AppContext.Services.Skins.SkinDefinition != null) {
+				return string.Format(SettingsStore.Instance.SettingTwoText, AppContext.Services.Skins.SkinDefinition.Name, AppContext.Services.Skins.SkinDefinition.Author);
 			}
 
 			return null;
 		}
 	}
 
-	public bool HasCurrentSkin => AppContext.Services.Tutorial.SkinDefinition != null;
+	public bool HasCurrentSkin => AppContext.Services.Skins.SkinDefinition != null;
 
 	internal void StartDownload() {
 		if (string.IsNullOrEmpty(SkinNameToDownload)) {
@@ -63,7 +63,7 @@ public class SkinDownloadViewModel : DateParser {
 	}
 
 	private async Task ResetSkinAsync() {
-		await AppContext.Services.Tutorial.ResetSkinStateAsync();
+		await AppContext.Services.Skins.ResetSkinStateAsync();
 		DownloadStatus = SettingsStore.Instance.SettingOneText;
 		RaisePropertyChanged(() => CurrentSkinNameAndAuthor);
 		RaisePropertyChanged(() => HasCurrentSkin);
@@ -72,7 +72,7 @@ public class SkinDownloadViewModel : DateParser {
 	private async Task DownloadSkinByNameAsync(string skinName) {
 		try {
 			DownloadStatus = SettingsStore.Instance.Setting11Value3;
-			SkinDefinitionResponse response = await AppContext.Services.Tutorial.FetchSkinDefinitionAsync(skinName);
+			SkinDefinitionResponse response = await AppContext.Services.Skins.FetchSkinDefinitionAsync(skinName);
 			if (response.Success) {
 				// A successful response with no config leaves the status at its in-progress text
 				// and saves nothing.
@@ -99,7 +99,7 @@ public class SkinDownloadViewModel : DateParser {
 	}
 
 	private async Task DownloadImagesAsync(SkinDefinitionDto config) {
-		SkinManager skins = AppContext.Services.Tutorial;
+		SkinManager skins = AppContext.Services.Skins;
 		List<string> downloaded = new List<string>();
 		if (config?.Images != null) {
 			int failures = 0;
@@ -149,7 +149,7 @@ public class SkinDownloadViewModel : DateParser {
 
 	private async Task DownloadMapStyleAsync(SkinDefinitionDto config) {
 		if (!string.IsNullOrEmpty(config.MapStyleUrl)) {
-			await AppContext.Services.Tutorial.DownloadSkinAsync(config.MapStyleUrl, AppContext.Services.Tutorial.BuildApiUrl(config.Name));
+			await AppContext.Services.Skins.DownloadSkinAsync(config.MapStyleUrl, AppContext.Services.Skins.BuildApiUrl(config.Name));
 		}
 	}
 }

@@ -170,17 +170,17 @@ namespace App
 
         public async Task ResetSkinStateAsync()
         {
-            if (AppContext.Services.Tutorial.SkinDefinition != null)
+            if (AppContext.Services.Skins.SkinDefinition != null)
             {
                 // Shared loader and map state is cleared only when a definition was loaded. Cached
                 // files are deleted either way.
-                AppContext.Services.Tutorial.SkinDefinition = null;
+                AppContext.Services.Skins.SkinDefinition = null;
                 AppContext.Services.Profile.Settings.SelectedSkin = null;
 
                 AppContext.Services.Profile.ClearFormations();
             }
 
-            await AppContext.Services.Tutorial.ClearCachedSkinsAsync();
+            await AppContext.Services.Skins.ClearCachedSkinsAsync();
         }
 
         public async Task WriteCachedBytesAsync(string skinNameHash, byte[] data)

@@ -141,12 +141,12 @@ namespace Zennorio.Tests.Settings
                 Host.Type(Host.Find("LimitedEntry"), "Sunset");
                 app.TapAfter("SkinPage", Quoted(Text.Setting06Value3));
                 Assert.True(Host.WaitUntil(() => app.Overlays.Contains("\"Unknown skin.\""), 5000));
-                Assert.Null(app.OnMain(() => global::App.AppContext.Services.Tutorial.SkinDefinition));
+                Assert.Null(app.OnMain(() => global::App.AppContext.Services.Skins.SkinDefinition));
 
                 Host.Type(Host.Find("LimitedEntry"), "Night");
                 app.TapAfter("SkinPage", Quoted(Text.Setting06Value3));
                 Assert.True(Host.WaitUntil(() => Settings.SelectedSkin == "Night", 5000));
-                Assert.Equal("Zennorio", app.OnMain(() => global::App.AppContext.Services.Tutorial.SkinDefinition.Author));
+                Assert.Equal("Zennorio", app.OnMain(() => global::App.AppContext.Services.Skins.SkinDefinition.Author));
                 Assert.Single(Directory.GetFiles(documents));
                 Host.Wait(300);
                 var page = app.Overlays.Substring(app.Overlays.IndexOf("SkinPage", StringComparison.Ordinal));

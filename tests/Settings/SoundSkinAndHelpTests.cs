@@ -77,14 +77,14 @@ namespace Zennorio.Tests.Settings
 
             // Remove skin: the skin is gone, the rest of the stored settings stay.
             app.TapAfter("SkinPage", Quoted(Text.ConfigValue222));
-            Assert.True(app.Host.WaitUntil(() => app.OnMain(() => global::App.AppContext.Services.Tutorial.SkinDefinition) == null, 5000));
+            Assert.True(app.Host.WaitUntil(() => app.OnMain(() => global::App.AppContext.Services.Skins.SkinDefinition) == null, 5000));
 
             // The next start signs the player in with the stored account, without a skin.
             app.App.Restart();
             Assert.True(app.Host.WaitUntil(() => global::App.AppContext.GameState.Hud.IsAuthenticated, 10000));
             Assert.Equal(app.Codename, app.OnMain(() => global::App.AppContext.GameState.Hud.Codename));
             Assert.Null(Stored(app).SelectedSkin);
-            Assert.Null(app.OnMain(() => global::App.AppContext.Services.Tutorial.SkinDefinition));
+            Assert.Null(app.OnMain(() => global::App.AppContext.Services.Skins.SkinDefinition));
             Assert.Empty(app.Host.Crashes);
         }
 
