@@ -133,12 +133,12 @@ namespace App
 
     public void RefreshMapPosition()
     {
-      MapPinControllerBase navigation = AppContext.Services.Theme;
+      MapPinControllerBase navigation = AppContext.Services.MapPins;
       if (navigation != null)
       {
         // Only taken when navigation exists; the map state is saved either way.
-        AppContext.Services.Profile.Session.MapLatLon = AppContext.Services.Theme.MapCenter;
-        AppContext.Services.Profile.Session.MapZoom = AppContext.Services.Theme.MapZoom;
+        AppContext.Services.Profile.Session.MapLatLon = AppContext.Services.MapPins.MapCenter;
+        AppContext.Services.Profile.Session.MapZoom = AppContext.Services.MapPins.MapZoom;
       }
       AppContext.Services.Profile.ApplyChanges();
     }

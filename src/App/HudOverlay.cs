@@ -219,7 +219,7 @@ namespace App
             {
                 AppContext.Services.Navigation.ShowInterstitial();
             }
-            AppContext.Services.Theme.JitterCenter();
+            AppContext.Services.MapPins.JitterCenter();
         }
 
         private void OnProfileSwiped()

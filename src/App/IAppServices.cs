@@ -31,7 +31,7 @@ namespace App
         ITelemetrySink Analytics { get; }
         IMessageBus Messages { get; }
         IDeviceInfo DeviceInfo { get; }
-        MapPinControllerBase Theme { get; set; }
+        MapPinControllerBase MapPins { get; set; }
         bool IsReady { get; }
         ChatServiceBase Chat { get; }
         ShooterGameHandler SyncLock { get; }

@@ -368,7 +368,7 @@ namespace App
 
         private void OnCheckmarkTapped(object parameter)
         {
-            AppContext.Services.Theme.ScheduleForts();
+            AppContext.Services.MapPins.ScheduleForts();
         }
 
         private void OnMapTapped()

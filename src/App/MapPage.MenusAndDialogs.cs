@@ -159,12 +159,12 @@ namespace App
             // Navigation history is cleared here, so after login Back cannot return to screens
             // shown before it.
             AppContext.Services.Navigation.ClearHistory();
-            AppContext.Services.Theme.MarkStaleIfOld();
+            AppContext.Services.MapPins.MarkStaleIfOld();
             this.addPinButton.Text = SettingsStore.Instance.Setting36Text3.ToUpper();
             // When TlsLevel is 1 the button label set just above is replaced with an empty string.
             if (ApiClientBase.TlsLevel == 1)
                 this.addPinButton.Text = string.Empty;
-            AppContext.Services.Theme.ResetViewport();
+            AppContext.Services.MapPins.ResetViewport();
         }
 
         private void ToggleOverlayPanel()

@@ -148,7 +148,7 @@ namespace App {
         
         private void ResumeMapFlow() {
             if (AppContext.Services.IsReady) {
-                AppContext.Services.Theme.QueueRestoreOnce();
+                AppContext.Services.MapPins.QueueRestoreOnce();
                 AppContext.Services.Navigation.CloseTopPopup();
             }
         }
@@ -160,7 +160,7 @@ namespace App {
         }
         
         private void CancelSelection() {
-            AppContext.Services.Theme.ToggleSmallPins();
+            AppContext.Services.MapPins.ToggleSmallPins();
         }
         
         private void UpdateMapToggles() {
@@ -173,14 +173,14 @@ namespace App {
                 // Map calls are made only when Services is ready. The walkthrough step and the
                 // panel updates run regardless.
                 if (AppContext.Services.IsReady == true) {
-                    AppContext.Services.Theme.SetPendingViewport(0, 0, false);
+                    AppContext.Services.MapPins.SetPendingViewport(0, 0, false);
                 }
                 AppContext.Tutorial.Walkthrough.MarkStepDone(Zennorio.Client.Enums.WalkthroughEnum.CreateBaseBackToMap);
             }
             else {
                 UpdateNavVisibility();
                 if (AppContext.Services.IsReady == true) {
-                    AppContext.Services.Theme.RefreshFortsOnTimer();
+                    AppContext.Services.MapPins.RefreshFortsOnTimer();
                 }
                 AppContext.Tutorial.Walkthrough.MarkStepDone(Zennorio.Client.Enums.WalkthroughEnum.CreateBaseToggleMap);
             }
@@ -260,14 +260,14 @@ namespace App {
         
         private void ToggleMapFollow() {
             if (AppContext.Services.IsReady) {
-                AppContext.Services.Theme.ShowLayer();
+                AppContext.Services.MapPins.ShowLayer();
                 AppContext.Services.Navigation.CloseTopPopup();
             }
         }
         
         private void ToggleMapRotation() {
             if (AppContext.Services.IsReady) {
-                AppContext.Services.Theme.HideLayer();
+                AppContext.Services.MapPins.HideLayer();
                 AppContext.Services.Navigation.CloseTopPopup();
             }
         }

@@ -66,7 +66,7 @@ namespace App
                 this.OverlayView.IsSimplifiedLaunch = global::App.AppContext.Services.Profile.Settings.UseSimplifiedLaunch;
             }
 
-            global::App.AppContext.Services.Theme.ResetViewport();
+            global::App.AppContext.Services.MapPins.ResetViewport();
         }
 
         /// <summary>

@@ -342,7 +342,7 @@ namespace App
             }
 
             if (AppContext.Services.IsReady)
-                AppContext.Services.Theme.ResetViewport();
+                AppContext.Services.MapPins.ResetViewport();
 
             this.RunStartupChecks();
             AppContext.Services.Storage.Open(App2.Current, true);

@@ -1300,7 +1300,7 @@ namespace App
 
         public void JitterCenter()
         {
-            LatLong center = AppContext.Services.Theme.GetCurrentLocation();
+            LatLong center = AppContext.Services.MapPins.GetCurrentLocation();
             DateTime now = DateTime.UtcNow;
             // The seed is the current millisecond, so calls made within the same millisecond of
             // the second give the same shift.
@@ -1310,7 +1310,7 @@ namespace App
             center.Longitude = center.Longitude + random.Next(100) / 100d * 0.4 - 0.2;
 
             // A coordinate pushed past the limit is pulled back by 1 degree. This changes the
-            // location object that Theme returned.
+            // location object that MapPins returned.
             if (center.Longitude > 180d)
             {
                 center.Longitude = center.Longitude - 1d;

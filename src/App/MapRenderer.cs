@@ -43,13 +43,13 @@ namespace App
         {
             // A controller already set means a second map became ready; it is still replaced
             // below, the break only flags it under a debugger.
-            if (AppContext.Services.Theme != null && Debugger.IsAttached)
+            if (AppContext.Services.MapPins != null && Debugger.IsAttached)
             {
                 Debugger.Break();
             }
             this.googleMap = map;
             GoogleMapRenderer mapController = new GoogleMapRenderer(this.googleMap);
-            AppContext.Services.Theme = mapController;
+            AppContext.Services.MapPins = mapController;
         }
     }
 }

@@ -1122,7 +1122,7 @@ namespace App
 
             if (response.Forts is object)
             {
-                AppContext.Services.Theme.SyncForts(response.Forts.ToList());
+                AppContext.Services.MapPins.SyncForts(response.Forts.ToList());
             }
         }
 

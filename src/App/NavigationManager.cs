@@ -170,7 +170,7 @@ namespace App
                 {
                     ShowPage(NavPages.MapBattle);
                     AppContext.Services.PropertyNotifier.Dispatch(
-                        () => AppContext.Services.Theme.MarkStaleIfOld(),
+                        () => AppContext.Services.MapPins.MarkStaleIfOld(),
                         StringTable.GetString(17179));
                     if (AppContext.Services.IsDebug)
                     {
@@ -356,7 +356,7 @@ namespace App
                     ActivePage = NavPages.MapBattle;
                     ShowPage(NavPages.MapBattle);
                     AppContext.Services.PropertyNotifier.Dispatch(
-                        () => AppContext.Services.Theme.MarkStaleIfOld(),
+                        () => AppContext.Services.MapPins.MarkStaleIfOld(),
                         StringTable.GetString(18121));
                     if (AppContext.Services.IsDebug)
                     {
@@ -864,7 +864,7 @@ namespace App
             SafeTaskRunner.FireAndForget(async () =>
             {
                 await ProcessBackStackAsync();
-                AppContext.Services.Theme.SetPendingViewport((double)zone.Latitude, (double)zone.Longitude, false);
+                AppContext.Services.MapPins.SetPendingViewport((double)zone.Latitude, (double)zone.Longitude, false);
                 AppContext.GameState.MapOverlay.TriggerJumpToZoneUtc = DateTime.UtcNow;
                 if (keepOpen)
                 {

@@ -188,8 +188,8 @@ namespace App
             if (AppContext.GameState.IsNewLaunchCreated && AppContext.GameState.NewLaunch.TargetZone.ZoneId == message.ZoneId)
                 AppContext.GameState.NewLaunch.SetZone(message);
 
-            if (AppContext.Services.Theme != null)
-                AppContext.Services.Theme.ApplyZoneUpdate(message);
+            if (AppContext.Services.MapPins != null)
+                AppContext.Services.MapPins.ApplyZoneUpdate(message);
 
             if (AppContext.GameState.IsZoneListCreated)
                 AppContext.GameState.ZoneList.ToggleZonePinned(message);
@@ -211,7 +211,7 @@ namespace App
                 AppContext.GameState.Shooter.RefreshGpsStatus();
 
             if (AppContext.Services.IsReady)
-                AppContext.Services.Theme.RestoreSession(message);
+                AppContext.Services.MapPins.RestoreSession(message);
 
             if (AppContext.GameState.IsMapOverlayCreated && AppContext.GameState.MapOverlay.ActiveZone != null)
                 AppContext.Services.PropertyNotifier.Notify(AppContext.GameState.MapOverlay.ActiveZone.RaiseDistanceChanged, StringTable.GetString(1109292));

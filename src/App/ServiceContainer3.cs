@@ -36,7 +36,7 @@ internal class ServiceContainer3 : IAppServices
     private IMessageBus _messages;
     private IDeviceInfo _deviceInfo;
     private SkinManager _skins;
-    private MapPinControllerBase _theme;
+    private MapPinControllerBase _mapPins;
     private ChatServiceBase _chat;
     private ShooterGameHandler _syncLock;
     private PlatformUserStateProvider _platformUser;
@@ -321,16 +321,16 @@ internal class ServiceContainer3 : IAppServices
         }
     }
 
-    public MapPinControllerBase Theme
+    public MapPinControllerBase MapPins
     {
-        get => _theme;
-        set => _theme = value;
+        get => _mapPins;
+        set => _mapPins = value;
     }
 
     /// <summary>
-    /// Ready only after Theme has been assigned from outside.
+    /// Ready only after MapPins has been assigned from outside.
     /// </summary>
-    public bool IsReady => Theme != null;
+    public bool IsReady => MapPins != null;
 
     public ChatServiceBase Chat
     {

@@ -34,7 +34,7 @@ namespace App
 			controller = new PropertyBinder(anchor);
 			BindingContext = anchor;
 			anchor.StartGameConnection();
-			AppContext.Services.Theme.DelayReset();
+			AppContext.Services.MapPins.DelayReset();
 			AppContext.Services.SyncLock.Disconnect();
 
 			// The three column fractions add up to 1.0, so the columns fill LayoutScale exactly.

@@ -420,7 +420,7 @@ namespace App {
         private MapPinControllerBase mapControl;
 
         private MapPinControllerBase MapControl {
-            get => mapControl ??= AppContext.Services.Theme;
+            get => mapControl ??= AppContext.Services.MapPins;
         }
 
         /// <summary>

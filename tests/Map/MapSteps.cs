@@ -144,7 +144,7 @@ namespace Zennorio.Tests.Map
         /// <summary>The server's zones in the box the map asked for last (the view and a margin around it).</summary>
         internal static List<WorldZone> ZonesInView(DeviceHost host)
         {
-            var (corner1, corner2) = host.OnMain(() => (AppContext.Services.Theme.ViewportSouthWest, AppContext.Services.Theme.ViewportNorthEast));
+            var (corner1, corner2) = host.OnMain(() => (AppContext.Services.MapPins.ViewportSouthWest, AppContext.Services.MapPins.ViewportNorthEast));
             return Game.Zones.Values
                 .Where(z => z.Latitude <= Math.Max(corner1.Latitude, corner2.Latitude) && z.Latitude >= Math.Min(corner1.Latitude, corner2.Latitude))
                 .Where(z => z.Longitude <= Math.Max(corner1.Longitude, corner2.Longitude) && z.Longitude >= Math.Min(corner1.Longitude, corner2.Longitude))

@@ -124,7 +124,7 @@ namespace Zennorio.Tests.Map
             // A zone opened (its pin's selection records the visit; the pin test taps one) is listed
             // first under recent zones; the pin button on its row keeps it as a favourite on the
             // server, and the favourites tab lists it.
-            host.OnMain(() => AppContext.GameState.ZoneList.RecordZoneHistory(AppContext.Services.Theme.GetZoneById(city.ZoneId)));
+            host.OnMain(() => AppContext.GameState.ZoneList.RecordZoneHistory(AppContext.Services.MapPins.GetZoneById(city.ZoneId)));
             host.Tap(Down(host, "image=btn_zones"));
             host.Tap(Up(host, "image=icn_recents", "ZonePanel"));
             Assert.Equal(cityRow, Regex.Matches(Section(host, "ZoneHistoryView"), "\"[^\"]+ In [^\"]+\"").First().Value);
