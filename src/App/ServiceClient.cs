@@ -29,7 +29,7 @@ namespace App
         private int refreshAttempts;
 
         /// <summary>
-        /// The energy state supplies the volume and pitch values that are passed to StoreLocation
+        /// The location tracker supplies the latitude and longitude that are passed to StoreLocation
         /// before several requests.
         /// </summary>
         internal ServiceClient(ApiClientBase apiClient, ICommunicationStatus communicationStatus, ILocationTracker context, IErrorReporter errorReporter, IUserSession userSession, bool runInline = false)
