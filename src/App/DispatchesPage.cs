@@ -251,7 +251,7 @@ namespace App {
                 AppContext.GameState.Overlay.ShowError(SettingsStore.Instance.Setting34Text2, null);
             } else {
                 // The selected count is passed to the dialog text as a string.
-                AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.Setting37Text2, (object)this.viewModel.SelectedMessageCount.ToString()), SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText, new Action<bool>(this.OnDeleteConfirmed)));
+                AppContext.Services.Navigation.SetContext(new ConfirmDialog(string.Format(SettingsStore.Instance.Setting37Text2, this.viewModel.SelectedMessageCount.ToString()), SettingsStore.Instance.ConfirmText, SettingsStore.Instance.CancelText, new Action<bool>(this.OnDeleteConfirmed)));
             }
         }
 
