@@ -13,7 +13,6 @@ namespace App
         private CachedImageView innerImage;
         private bool rotationActive, spinActive = false;
         public static readonly BindableProperty TappedProperty = BindableProperty.Create(StringTable.GetString(23341), typeof(Action), typeof(AnimatedImageButton), default(Action), BindingMode.OneWay, null, null, null, null, null);
-        private Action tappedAction = default(Action);
         public static readonly BindableProperty IsRotatingProperty = BindableProperty.Create(StringTable.GetString(23353), typeof(bool), typeof(AnimatedImageButton), default(bool), BindingMode.OneWay, null, null, null, null, null);
         private double lastWidth = default(double);
         private double lastHeight = default(double);
@@ -141,9 +140,8 @@ namespace App
             }
             set
             {
-                // The action is also kept in a field; OnTapped reads the bindable property, so a
-                // value set through a binding is invoked as well.
-                tappedAction = value;
+                // OnTapped reads the bindable property, so a value set through a binding is invoked
+                // as well.
                 SetValue(TappedProperty, value);
             }
         }

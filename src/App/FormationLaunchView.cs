@@ -81,7 +81,6 @@ namespace App
         public FormationGrid2 observer;
 
         private Action closeAction;
-        private int lastFamily;
         private object lastFormation;
         private int botRefreshPrice;
         private int energyRechargePrice;
@@ -1008,7 +1007,6 @@ namespace App
                 return;
             }
             this.lastFormation = formation;
-            this.lastFamily = formation.Family;
 
             formationIcon.ImageKind = FormationIcons2.GetIcon(formation.FormationFamily, FormationIconStatusEnum.Ready);
             formationNameLabel.Text = formation.DisplayName;

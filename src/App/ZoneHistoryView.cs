@@ -12,7 +12,6 @@ namespace App
 	internal class ZoneHistoryView : AbsoluteLayout
 	{
 		private ZoneListViewModel ZoneList;
-		private PropertyBinder emptyListHelper;
 		private ListView listView;
 		private ContentView emptyList;
 		private bool loaded;
@@ -40,9 +39,8 @@ namespace App
 		private void AttachModel()
 		{
 			ZoneList = AppContext.GameState.ZoneList;
-			// No BindingContext is set here. The overlay is driven by the property callback, not
-			// by a binding.
-			emptyListHelper = new PropertyBinder(ZoneList);
+			// No BindingContext is set here. The overlay is driven by the history collection's
+			// changes, not by a binding.
 		}
 
 		private void AttachView()
