@@ -181,7 +181,7 @@ namespace App
                     if (storedRemaining > 0)
                     {
                         int chunk = Math.Min(count, storedRemaining);
-                        reader.ReadRaw(buffer, offset, chunk);
+                        chunk = reader.ReadRaw(buffer, offset, chunk);
                         // Stored bytes also go into the window, because later compressed blocks
                         // may refer back into them.
                         window.Write(buffer, offset, chunk);
@@ -509,12 +509,13 @@ namespace App
                 bitBuffer = 0u;
             }
 
-            internal void ReadRaw(byte[] buffer, int offset, int count)
+            internal int ReadRaw(byte[] buffer, int offset, int count)
             {
                 int read = stream.Read(buffer, offset, count);
                 // A short read is not retried. position advances only by the bytes actually read,
-                // multiplied by 8 to count bits.
+                // multiplied by 8 to count bits, and the caller counts only those bytes.
                 position += read << 3;
+                return read;
             }
         }
 
