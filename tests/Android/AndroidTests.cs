@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using App;
@@ -244,6 +245,29 @@ namespace Zennorio.Tests.AndroidSide
             var attachments = Microsoft.AppCenter.Crashes.Crashes.GetErrorAttachments(null).ToArray();
             Assert.Equal(3, attachments.Length);
             Assert.Contains(attachments, a => a.Text == fixture.Me.Codename || a.FileName == fixture.Me.Codename);
+        }
+
+        [Fact]
+        public void Music_paused_by_a_lost_audio_focus_plays_again_when_the_focus_comes_back()
+        {
+            var audio = host.OnMain(() => (AudioPlayer)global::App.AppContext.Services.Animations);
+            var music = typeof(AudioPlayer).GetField("musicPlayer", BindingFlags.NonPublic | BindingFlags.Instance);
+            bool Playing() => host.OnMain(() => ((Android.Media.MediaPlayer)music.GetValue(audio))?.IsPlaying == true);
+            var volume = host.OnMain(() => audio.Speed);
+            var listener = new Zennorio.Droid.Blue.Helpers.ZennorioAudioListener(null);
+            try
+            {
+                host.OnMain(() => audio.Speed = 1);
+                Assert.True(Playing());
+                host.OnMain(() => listener.OnAudioFocusChange(Android.Media.AudioFocus.LossTransient));
+                Assert.False(Playing());
+                host.OnMain(() => listener.OnAudioFocusChange(Android.Media.AudioFocus.Gain));
+                Assert.True(Playing());
+            }
+            finally
+            {
+                host.OnMain(() => audio.Speed = volume);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -21,12 +21,11 @@ namespace Zennorio.Droid.Blue.Helpers
                 case AudioFocus.GainTransientExclusive:
                 case AudioFocus.GainTransientMayDuck:
                     return;
-                // On a full gain with music volume above zero the music is paused, not resumed;
-                // resuming is left to other callers.
+                // On a full gain with music volume above zero the music is resumed.
                 case AudioFocus.Gain:
                     if (global::App.AppContext.Services.Animations.Speed > 0)
                     {
-                        global::App.AppContext.Services.Animations.Dim();
+                        global::App.AppContext.Services.Animations.Blink();
                     }
                     break;
                 // Any loss, including duckable loss, pauses the music rather than lowering it.
