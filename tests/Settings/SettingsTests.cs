@@ -65,6 +65,7 @@ namespace Zennorio.Tests.Settings
             app.TapAfter(Quoted(Text.CacheEntry62Text), "Switch");
             Assert.True(app.OnMain(() => Settings.UseKilometersUOM));
             Assert.True(Host.WaitUntil(() => DistanceDisplay.UseMetric, 3000));
+            Assert.Equal(SettingsStore.Strings.STR_KILOMETERS, DistanceDisplay.DistanceUnit);
             var saved = Host.OnMain(() => new AppStorage(Android.App.Application.Context).LoadSettingsAsync()).GetAwaiter().GetResult();
             Assert.True(saved.UseKilometersUOM);
 
