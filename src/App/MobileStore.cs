@@ -300,6 +300,7 @@ namespace App
             // UpdateExchangeRate runs.
             CubesToCreditsExchangeRate curcre = AppContext.Services.Profile.ExchangeRate;
             int curcub = AppContext.GameState.Hud.Cubes;
+            QreditsPerCubeExchangeRate = curcre?.ExchangeRate ?? 0;
             // Add the cube exchange items.
             MobileStoreSkuList.Add(new Sku { IsQreditsExchange = true, CubeCost = 1, ExchangeRate = curcre?.ExchangeRate ?? 0, HasEnoughCubesForExchange = (1 <= curcub) });
             MobileStoreSkuList.Add(new Sku { IsQreditsExchange = true, CubeCost = 5, ExchangeRate = curcre?.ExchangeRate ?? 0, HasEnoughCubesForExchange = (5 <= curcub) });

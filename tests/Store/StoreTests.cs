@@ -201,6 +201,28 @@ namespace Zennorio.Tests.Store
         }
 
         [Fact]
+        public void A_store_list_built_with_the_rate_fetched_today_exchanges_at_that_rate()
+        {
+            // SetCubes fetches the rate, so the store list below is built without fetching it again.
+            SetCubes(5);
+            Assert.True(Host.WaitUntil(() => global::App.AppContext.Services.Profile.ExchangeRate.ExchangeRate == 1000, 5000));
+            var qredits = app.Server(p => p.Qredits);
+            var store = Host.OnMain(() =>
+            {
+                var built = new MobileStore();
+                built.ApplyStoreContent(new SkuCatalog { Skus = new System.Collections.Generic.List<Zennorio.Client.Models.Svc.Sku> { new Zennorio.Client.Models.Svc.Sku() } });
+                built.ExchangeCubesForQredits(1);
+                return built;
+            });
+
+            Assert.True(Host.WaitUntil(() => !store.IsBusy, 5000));
+            Assert.Equal(4, app.Server(p => p.Cubes));
+            Assert.Equal(qredits + 1000, app.Server(p => p.Qredits));
+            Assert.Equal(1000, app.OnMain(() => store.QreditsPerCubeExchangeRate));
+            Assert.Empty(Host.Crashes);
+        }
+
+        [Fact]
         public void Buying_cubes_with_money_ends_at_plays_refusal_and_the_server_credits_nothing()
         {
             var cubes = app.Server(p => p.Cubes);
