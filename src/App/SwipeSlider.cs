@@ -440,11 +440,11 @@ namespace App
             // right of the thumb at rest.
             if (this.lastWidth != this.Width)
             {
-                this.lastWidth = this.Width;
-                // A zero thumb width, before layout or before an image has loaded, is skipped so
-                // that the spacer column does not collapse.
+                // A zero thumb width, before layout or before an image has loaded, is skipped and
+                // the width is not recorded, so the thumb's next size sets the spacer column.
                 if (this.thumb.Width > 0)
                 {
+                    this.lastWidth = this.Width;
                     ((ColumnDefinition)this.chevronGrid.ColumnDefinitions.First()).Width = (GridLength)this.thumb.Width;
                 }
             }
