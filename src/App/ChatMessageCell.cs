@@ -88,9 +88,12 @@ namespace  App {
             });
             layoutGrid.Children.Add(likedStar, 1, 0);
             // Both stars share one grid cell. Their visibility bindings decide which star shows,
-            // and only the filled star accepts a like tap.
+            // and either star accepts a like tap.
             this.emptyStar = new CachedImageView(false) { ImageKind = Zennorio.Client.Enums.ImageEnum.ICN_COM_STAR_UNFILLED, WidthRequest = 15, HeightRequest = 15 };
             emptyStar.SetBinding(VisualElement.IsVisibleProperty, PropertyNames.NameOf<ChatMessage>(m => m.ShowEmptyLikeImage));
+            emptyStar.GestureRecognizers.Add(new TapGestureRecognizer() {
+                Command = new RelayCommand(StringTable.GetString(22279), LikeMessage, null, null)
+            });
             layoutGrid.Children.Add(emptyStar, 1, 0);
 
             likedCountLabel = LabelFactory.CreateNamedLabel(string.Empty, NamedSize.Small, Zennorio.Client.Enums.SkinColors.Primary1, Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);

@@ -172,6 +172,37 @@ namespace Zennorio.Tests.Comms
         }
 
         [Fact]
+        public void A_message_cell_gives_the_first_like_from_its_empty_star()
+        {
+            var me = CommsSteps.SignIn(host, 1);
+            var peer = CommsSteps.NewPlayer(1);
+            var legion = World.FindRoomByFullKey(ChatRoom.BuildRoomKey((int)ChatRoomTypeEnum.Public, "legion"));
+            ChatRoomMessageDto boast;
+            lock (World.Sync)
+            {
+                boast = World.PostChat(legion, peer, "Bridge held all night");
+            }
+            CommsSteps.OpenComCenter(host);
+            host.Tap(CommsSteps.Row(host, "\"Legion\""));
+            Assert.True(host.WaitUntil(() => CommsSteps.CommCenter.CurrentRoomMessagesCollection.Any(m => m.PlayerId == peer.PlayerId), 5000));
+
+            // With no likes the cell shows the empty star; a tap on it likes the message.
+            host.OnMain(() =>
+            {
+                var star = ((Xamarin.Forms.Grid)new ChatMessageCell { BindingContext = Message(peer) }.View).Children.OfType<CachedImageView>()
+                    .Single(image => image.ImageKind == ImageEnum.ICN_COM_STAR_UNFILLED && image.IsVisible);
+                foreach (var tap in star.GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>())
+                {
+                    tap.SendTapped(star);
+                }
+            });
+            Assert.True(host.WaitUntil(() => Message(peer).LikedCount == 1, 5000));
+            Assert.Equal(me.Codename, CommsSteps.Locked(() => boast.LikedBy));
+            LeaveRoom();
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
         public void Room_invites_are_declined_or_accepted_and_the_room_info_shows_the_room()
         {
             var me = CommsSteps.SignIn(host, 1);
