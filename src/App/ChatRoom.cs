@@ -217,13 +217,18 @@ namespace App
             if (fullRoomKey.IndexOf(PublicKind, StringComparison.CurrentCultureIgnoreCase) == 0)
                 return (int)ChatRoomTypeEnum.Public;
 
-            // A "personal" prefix maps to Invite here, while BuildRoomKey writes that prefix for
-            // Personal, and every other key maps to Personal, so this does not reverse
-            // BuildRoomKey.
+            // Each prefix maps back to the type BuildRoomKey writes it for; any other key has the
+            // "room" prefix of its default, which invite rooms get.
             if (fullRoomKey.IndexOf(PersonalKind, StringComparison.CurrentCultureIgnoreCase) == 0)
-                return (int)ChatRoomTypeEnum.Invite;
+                return (int)ChatRoomTypeEnum.Personal;
 
-            return (int)ChatRoomTypeEnum.Personal;
+            if (fullRoomKey.IndexOf(CountryKind, StringComparison.CurrentCultureIgnoreCase) == 0)
+                return (int)ChatRoomTypeEnum.Country;
+
+            if (fullRoomKey.IndexOf(RegionKind, StringComparison.CurrentCultureIgnoreCase) == 0)
+                return (int)ChatRoomTypeEnum.Region;
+
+            return (int)ChatRoomTypeEnum.Invite;
         }
 
         /// <summary>

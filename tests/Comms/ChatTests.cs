@@ -65,6 +65,15 @@ namespace Zennorio.Tests.Comms
         }
 
         [Fact]
+        public void A_full_room_key_is_classified_as_the_type_it_was_built_for()
+        {
+            foreach (var type in new[] { ChatRoomTypeEnum.Public, ChatRoomTypeEnum.Personal, ChatRoomTypeEnum.Region, ChatRoomTypeEnum.Country, ChatRoomTypeEnum.Invite })
+            {
+                Assert.Equal((int)type, ChatRoom.ClassifyRoomKey(ChatRoom.BuildRoomKey((int)type, "ops-7")));
+            }
+        }
+
+        [Fact]
         public void A_joined_room_shows_its_history_newest_first_and_live_messages()
         {
             var me = CommsSteps.SignIn(host, 1);
