@@ -444,14 +444,16 @@ namespace  App {
             if (iconRow != null) {
                 messagePanel.Children.Add(iconRow);
             }
-            // Relayout runs only when the panel height differs from the last bind. Re-measuring
+            // The panel is measured with its new children at its width; relayout and a new cell
+            // size are asked for only when that height differs from the last bind's. Relaying out
             // every bound cell would be costly in a scrolling list, and a cell whose height is
             // unchanged needs no new size.
-            if (lastPanelHeight != messagePanel.Height) {
+            double panelHeight = messagePanel.Measure(messagePanel.Width, double.PositiveInfinity).Request.Height;
+            if (lastPanelHeight != panelHeight) {
                 messagePanel.ForceLayout();
                 ForceUpdateSize();
             }
-            lastPanelHeight = messagePanel.Height;
+            lastPanelHeight = panelHeight;
         }
     }
 }

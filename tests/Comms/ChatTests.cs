@@ -212,6 +212,43 @@ namespace Zennorio.Tests.Comms
         }
 
         [Fact]
+        public void A_reused_message_cell_asks_for_a_new_size_only_when_its_message_height_changes()
+        {
+            // A cell of a list with uneven rows, measured as a shown view is, bound in turn to
+            // messages of 1, 1, 4 and 4 lines and laid out after each bind, as the list does.
+            var resized = 0;
+            void Shown(Xamarin.Forms.Element element)
+            {
+                ((Xamarin.Forms.VisualElement)element).IsPlatformEnabled = true;
+                foreach (var child in ((Xamarin.Forms.IElementController)element).LogicalChildren)
+                {
+                    Shown(child);
+                }
+            }
+            var cell = host.OnMain(() => new ChatMessageCell { Parent = new Xamarin.Forms.ListView { HasUnevenRows = true, Parent = Xamarin.Forms.Application.Current } });
+            host.OnMain(() =>
+            {
+                Shown(cell.View);
+                cell.ForceUpdateSizeRequested += (sender, e) => resized++;
+            });
+            var asked = new[] { 1, 1, 4, 4 }.Select(lines =>
+            {
+                resized = 0;
+                host.OnMain(() =>
+                {
+                    cell.BindingContext = new ChatMessage { Codename = "Vex", Foreground = GameItem.WhiteHex, Background = GameItem.BlackHex, Broken = Enumerable.Repeat("Hold the bridge", lines).ToArray() };
+                    cell.View.Layout(new Xamarin.Forms.Rectangle(0, 0, 360, cell.View.Measure(360, double.PositiveInfinity).Request.Height));
+                });
+                host.Wait(100);
+                return resized;
+            }).ToArray();
+
+            // The first bind has no width to measure at; after it, a new size is asked for exactly
+            // when the message's height differs from the one before.
+            Assert.Equal(new[] { 1, 0 }, asked.Skip(2));
+        }
+
+        [Fact]
         public void Room_invites_are_declined_or_accepted_and_the_room_info_shows_the_room()
         {
             var me = CommsSteps.SignIn(host, 1);
