@@ -213,7 +213,7 @@ namespace App
         }
 
         /// <summary>
-        /// Index 0 reports ZoneList_Search and index 1 reports ZoneList. Recent and pinned report
+        /// Index 0 reports ZoneList and index 1 reports ZoneList_Search. Recent and pinned report
         /// nothing.
         /// </summary>
         private void TrackNavigation()
@@ -221,11 +221,11 @@ namespace App
             int navbarTabIndex = carousel.SelectedIndex;
             if (navbarTabIndex == 0)
             {
-                AppContext.Services.Navigation.ShowPage(NavPages.ZoneList_Search);
+                AppContext.Services.Navigation.ShowPage(NavPages.ZoneList);
             }
             else if (navbarTabIndex == 1)
             {
-                AppContext.Services.Navigation.ShowPage(NavPages.ZoneList);
+                AppContext.Services.Navigation.ShowPage(NavPages.ZoneList_Search);
             }
             else if (navbarTabIndex == 4)
             {

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using Zennorio.Client.Events;
 using Zennorio.Device;
 using Zennorio.Server;
 using AppContext = App.AppContext;
+using NavigationManager = App.NavigationManager;
 using static Zennorio.Tests.Map.MapSteps;
 
 namespace Zennorio.Tests.Map
@@ -93,11 +95,13 @@ namespace Zennorio.Tests.Map
             // number up as a zone id anywhere.
             host.Tap(Down(host, "image=btn_zones"));
             host.Tap(Up(host, "image=icn_menu_searchs", "ZonePanel"));
+            Assert.Equal(NavPages.ZoneList_Search, host.OnMain(() => ((NavigationManager)AppContext.Services.Navigation).PreviousPage));
             Search("amd", "Camden In London");
             Search("1010", "Richmond In Surrey");
 
             // The list tab: the zones pinned on the map, in name order.
             host.Tap(Up(host, "image=icn_zonelists", "ZonePanel"));
+            Assert.Equal(NavPages.ZoneList, host.OnMain(() => ((NavigationManager)AppContext.Services.Navigation).PreviousPage));
             var names = Regex.Matches(Section(host, "ZoneListGrid"), "ThemedLabel \"(.+) In (London|Surrey)\"").Select(m => m.Groups[1].Value).ToList();
             var pinned = Markers(host).Select(m => Game.Zones.Values.Single(z => ZoneKey(z.ZoneId) == m.Key).Name);
             Assert.Equal(pinned.OrderBy(n => n, StringComparer.Ordinal), names);
