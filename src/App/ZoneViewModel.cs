@@ -1534,7 +1534,7 @@ namespace App
 		
 		/// <summary>
 		/// Ignores failed responses and responses for a zone other than the current one. In both
-		/// cases IsLoading stays true.
+		/// cases IsLoading is still set back to false.
 		/// </summary>
 		private void OnZoneLoaded(global::Zennorio.Client.Models.Svc.Zone zone)
 		{
@@ -1543,9 +1543,9 @@ namespace App
 				if (this.ZoneId == zone.ZoneId)
 				{
 					this.ApplyZone(zone);
-					this.IsLoading = false;
 				}
 			}
+			this.IsLoading = false;
 		}
 
 		#endregion

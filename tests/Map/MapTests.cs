@@ -115,6 +115,15 @@ namespace Zennorio.Tests.Map
         }
 
         [Fact]
+        public void A_zone_the_server_does_not_know_ends_its_loading_state()
+        {
+            var zone = host.OnMain(() => new global::App.ZoneViewModel { ZoneId = 99999 });
+            host.OnMain(() => zone.LoadZone());
+            Eventually(host, () => !zone.IsLoading, "The failed load ends the loading state.");
+            Assert.Empty(host.Crashes.Skip(crashes));
+        }
+
+        [Fact]
         public void Visited_zones_are_listed_as_recent_and_pinned_zones_are_kept_as_favourites_on_the_server()
         {
             var player = Player(map.Codename);
