@@ -240,7 +240,7 @@ namespace App
 
         private void OnZoneReceived(Zone zone)
         {
-            if (zone.Success)
+            if (zone != null && zone.Success)
             {
                 if (zone != null)
                 {
@@ -252,7 +252,7 @@ namespace App
             // Recorded whether or not the lookup succeeded; the statuses are always shown to the
             // user.
             LastSearchUtc = DateTime.UtcNow;
-            AppContext.GameState.Overlay.DisplayResults(zone.ResponseStatuses);
+            AppContext.GameState.Overlay.DisplayResults(zone?.ResponseStatuses);
         }
 
         private void OnZonesReceived(ZoneListResponse response)
