@@ -132,17 +132,16 @@ namespace App
         // Nonce is copied before the null check so the callback's response always has one; with no
         // payload it stays 0.
         this.Response.Nonce = response.Data != null ? response.Data.Nonce : 0L;
-        // With no payload, nothing is processed, dispatched or called back here, so the caller's
-        // callback never fires for this response.
+        // LeveledUp and RankedUp are passed as extra result codes so that these outcomes go
+        // through ProcessResponse along with the launch result. A reply with no payload goes
+        // through it too, so the callback gets the failure.
+        this.Owner.ProcessResponse<LaunchResponse>(response, this.Response, this.AuthToken, this.Callback, true, new List<ResultCodes>()
+        {
+          ResultCodes.LeveledUp,
+          ResultCodes.RankedUp
+        });
         if (response.Data != null)
         {
-          // LeveledUp and RankedUp are passed as extra result codes so that these outcomes go
-          // through ProcessResponse along with the launch result.
-          this.Owner.ProcessResponse<LaunchResponse>(response, this.Response, this.AuthToken, this.Callback, true, new List<ResultCodes>()
-          {
-            ResultCodes.LeveledUp,
-            ResultCodes.RankedUp
-          });
           if (response.Data.Zone != null)
             this.Owner.DispatchResponse<Zone>(response.Data.Zone, response.Data);
           if (response.Data.PlayerInventory != null)

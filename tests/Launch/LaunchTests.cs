@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using App;
 using Xunit;
 using Zennorio.Client.Enums;
@@ -207,7 +209,21 @@ namespace Zennorio.Tests.Launch
             host.Tap(Number(host, "ConsumablePanel", "ActionButton"));
             Assert.True(host.WaitUntil(() => player.Inventory.TryGetValue((int)ConsumableEnum.Absorber, out var count) && count == 1, 5000));
             Assert.Equal(qredits - Zennorio.Server.World.Consumables.Single(c => c.Id == ConsumableEnum.Absorber).Qredits, player.Qredits);
+
+            // The server goes away: the launch gets no reply, and the page says it failed.
+            StopServer();
+            TapLaunch(host);
+            Assert.True(host.WaitUntil(() => Section(host.Screen, "OverlayHost").Contains("\"" + Text(host, s => s.SettingValue17) + "\""), 5000));
             Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>Stops the game-server stand-in the host started: nothing answers the app after.</summary>
+        private void StopServer()
+        {
+            var field = typeof(DeviceHost).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance);
+            var server = (IAsyncDisposable)field.GetValue(host);
+            field.SetValue(host, null);
+            Task.Run(() => server.DisposeAsync().AsTask()).GetAwaiter().GetResult();
         }
 
         private static void EmptyBots(Zennorio.Server.Account player)
