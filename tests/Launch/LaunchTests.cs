@@ -87,6 +87,13 @@ namespace Zennorio.Tests.Launch
             Assert.EndsWith(player.SsoToken, page);
             // The capture's path (NavigationManager.SendSocialMessage), then the zone.
             Assert.Contains(Uri.EscapeDataString("s-16589" + EmptyZone), page);
+
+            // The page's first formation, the Assault, launched at Harrow's Lambeth destroys a hundred
+            // of his bots: the result (his card's loss label) counts them as bots destroyed.
+            SelectZone(host, 1007);
+            TapLaunch(host);
+            Assert.True(host.WaitUntil(() => Section(host.Screen, "LaunchResultView").Contains("\"Harrow\""), 5000));
+            Assert.Equal(100, host.OnMain(() => launch.LaunchResult.Enemies.Single().BotsInZone.Single().BotsDestroyed));
             Assert.Empty(host.Crashes);
         }
 

@@ -181,10 +181,10 @@ namespace Zennorio.Client.Models.Svc
         public string EndingBotsText => NumberFormatter.FormatOrDefault(EndingBots, 0);
 
         /// <summary>
-        /// EndingBots minus StartingBots, so a formation that lost bots gives a negative value,
-        /// such as 10 minus 40 giving -30. EnemyBotsDestroyed subtracts the other way.
+        /// StartingBots minus EndingBots, so a formation that lost bots gives a positive value,
+        /// such as 40 minus 10 giving 30, as EnemyBotsDestroyed counts them.
         /// </summary>
-        public int BotsDestroyed => EndingBots - StartingBots;
+        public int BotsDestroyed => StartingBots - EndingBots;
         public string BotsDestroyedText => NumberFormatter.FormatOrDefault(BotsDestroyed, 0);
     }
 
