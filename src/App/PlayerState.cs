@@ -41,8 +41,10 @@ namespace App
         }
 
         /// <summary>
-        /// Creates the polling action once and reuses it. Later calls only reschedule UpdateBots,
-        /// and only while the action has not been cancelled.
+        /// Creates the polling action, and a new one in place of one whose timer still runs with a
+        /// StopPolling cancel pending (IsCancelled marks a running timer, IsExpired the pending
+        /// cancel): that timer stops at its next tick whatever is scheduled on it. Later calls only
+        /// reschedule UpdateBots, and only while the action's timer is not running.
         /// </summary>
         public void StartPolling()
         {
@@ -50,7 +52,7 @@ namespace App
             if (dispatcher == null)
                 return;
 
-            if (pollingAction == null)
+            if (pollingAction == null || (pollingAction.IsCancelled && pollingAction.IsExpired))
                 pollingAction = AppContext.Services.PropertyNotifier.CreateAction(1, 0, StringTable.GetString(9799));
 
             if (pollingAction != null && !pollingAction.IsCancelled)

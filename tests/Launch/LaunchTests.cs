@@ -114,11 +114,21 @@ namespace Zennorio.Tests.Launch
             Assert.Equal(World.BotCapacity(player), (int)World.CurrentBots(player));
             Assert.Contains("image=btn_launchs", Section(host.Screen, "LaunchPanel"));
 
-            // Short again with none left: the page says so, and the formation's info sells one.
+            // The tanks stay full for a minute: a HUD then stops the count's polling, and the next
+            // one starts it and stops it again, the stop still pending when the bots run out.
+            OnServer(() => player.LastDeployUtc = DateTime.UtcNow.AddMinutes(-1));
+            Hud();
+            host.Wait(1500);
+            Hud();
+
+            // Short again with none left: the page says so, the count regenerates from there, and
+            // the formation's info sells one.
             OnServer(() => EmptyBots(player));
             host.OnMain(() => AppContext.Api.ProfileClient.GetRootHud());
             Assert.True(host.WaitUntil(() => launch.SelectedFormationReadyState == FormationReadyStatusEnum.NeedBots, 5000));
             Assert.Contains("\"" + Text(host, s => s.Text147) + "\"", Section(host.Screen, "LaunchPanel"));
+            var bots = host.OnMain(() => AppContext.GameState.Hud.CurrentBotCount);
+            Assert.True(host.WaitUntil(() => AppContext.GameState.Hud.CurrentBotCount > bots, 3000));
             var qredits = player.Qredits;
             host.Tap(Number(host, "FormationLaunchView", "image=btn_tab_info"));
             host.Tap(Number(host, "FormationLaunchView", "image=icn_ord_bots"));
@@ -231,6 +241,14 @@ namespace Zennorio.Tests.Launch
             var server = (IAsyncDisposable)field.GetValue(host);
             field.SetValue(host, null);
             Task.Run(() => server.DisposeAsync().AsTask()).GetAwaiter().GetResult();
+        }
+
+        /// <summary>Asks the server for the HUD and waits until the app has applied it.</summary>
+        private void Hud()
+        {
+            Zennorio.Client.Models.Svc.RootHudNode reply = null;
+            host.OnMain(() => AppContext.Api.ProfileClient.GetRootHud(hud => reply = hud));
+            Assert.True(host.WaitUntil(() => reply != null, 5000));
         }
 
         private static void EmptyBots(Zennorio.Server.Account player)
