@@ -966,7 +966,7 @@ namespace App
 
         public void EndActiveExecution()
         {
-            this.activeExecutionTime.Add(DateTime.UtcNow - this.activeSegmentStartUtc);
+            this.activeExecutionTime = this.activeExecutionTime.Add(DateTime.UtcNow - this.activeSegmentStartUtc);
         }
 
         public int TotalRunTimeSeconds
