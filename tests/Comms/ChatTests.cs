@@ -142,14 +142,7 @@ namespace Zennorio.Tests.Comms
             var me = CommsSteps.SignIn(host, 1);
             var peer = CommsSteps.NewPlayer(1);
             var legion = World.FindRoomByFullKey(ChatRoom.BuildRoomKey((int)ChatRoomTypeEnum.Public, "legion"));
-            ChatRoomMessageDto boast;
-            lock (World.Sync)
-            {
-                boast = World.PostChat(legion, peer, "Best shot of the day");
-            }
-            CommsSteps.OpenComCenter(host);
-            host.Tap(CommsSteps.Row(host, "\"Legion\""));
-            Assert.True(host.WaitUntil(() => CommsSteps.CommCenter.CurrentRoomMessagesCollection.Any(m => m.PlayerId == peer.PlayerId), 5000));
+            var boast = ShowPosted(legion, peer, "Best shot of the day");
 
             // Liked: the server counts it and the room hears of it (the star's count).
             MessagePanel(peer);
@@ -185,15 +178,7 @@ namespace Zennorio.Tests.Comms
         {
             var me = CommsSteps.SignIn(host, 1);
             var peer = CommsSteps.NewPlayer(1);
-            var legion = World.FindRoomByFullKey(ChatRoom.BuildRoomKey((int)ChatRoomTypeEnum.Public, "legion"));
-            ChatRoomMessageDto boast;
-            lock (World.Sync)
-            {
-                boast = World.PostChat(legion, peer, "Bridge held all night");
-            }
-            CommsSteps.OpenComCenter(host);
-            host.Tap(CommsSteps.Row(host, "\"Legion\""));
-            Assert.True(host.WaitUntil(() => CommsSteps.CommCenter.CurrentRoomMessagesCollection.Any(m => m.PlayerId == peer.PlayerId), 5000));
+            var boast = ShowPosted(World.FindRoomByFullKey(ChatRoom.BuildRoomKey((int)ChatRoomTypeEnum.Public, "legion")), peer, "Bridge held all night");
 
             // With no likes the cell shows the empty star; a tap on it likes the message.
             host.OnMain(() =>
@@ -387,6 +372,20 @@ namespace Zennorio.Tests.Comms
                 World.Rooms.Add(room);
             }
             return room;
+        }
+
+        /// <summary>Posts the author's message in Legion on the server, then opens Legion until the message shows.</summary>
+        private ChatRoomMessageDto ShowPosted(Room legion, Zennorio.Server.Account author, string text)
+        {
+            ChatRoomMessageDto posted;
+            lock (World.Sync)
+            {
+                posted = World.PostChat(legion, author, text);
+            }
+            CommsSteps.OpenComCenter(host);
+            host.Tap(CommsSteps.Row(host, "\"Legion\""));
+            Assert.True(host.WaitUntil(() => CommsSteps.CommCenter.CurrentRoomMessagesCollection.Any(m => m.PlayerId == author.PlayerId), 5000));
+            return posted;
         }
 
         /// <summary>The message of the player in the room shown (read on the main thread).</summary>
