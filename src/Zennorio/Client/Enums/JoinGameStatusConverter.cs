@@ -4,7 +4,7 @@ namespace Zennorio.Client.Enums
 
 {
     /// <summary>
-    /// Converts join status ids. An undefined id maps to Success, not to an error value.
+    /// Converts join status ids. An undefined id maps to UnexpectedFailure, an error value.
     /// </summary>
     public static class JoinGameStatusConverter
     {
@@ -14,8 +14,8 @@ namespace Zennorio.Client.Enums
         }
 
         /// <summary>
-        /// Because of that fallback, a caller cannot tell a genuine Success from an id the enum
-        /// does not know.
+        /// Every nonzero id is a failure, so an id the enum does not know is reported as a failure,
+        /// never as Success.
         /// </summary>
         public static JoinGameStatusEnum GetEnum(int val)
         {
@@ -25,7 +25,7 @@ namespace Zennorio.Client.Enums
                 return gameStatus;
             }
 
-            return JoinGameStatusEnum.Success;
+            return JoinGameStatusEnum.UnexpectedFailure;
         }
 
         public static bool IsLegalEnum(JoinGameStatusEnum val)
