@@ -2,7 +2,7 @@ namespace Zennorio.Client.Enums
 {
     /// <summary>
     /// Values are grouped by hundreds: 1xx for Assault through EMP, 2xx for Deflection through
-    /// Seekers, 3xx for Boosters through Weaken. Keep new members inside the matching block.
+    /// Seekers, 3xx for Boosters through Neutralize. Keep new members inside the matching block.
     /// </summary>
     public enum FormationFamilyEnum
     {
