@@ -887,7 +887,7 @@ namespace App
         private DateTime lastScopeResetUtc;
         private int scopeRequestCount;
         private DateTime runStartUtc;
-        private DateTime activeSegmentStartUtc;
+        private DateTime? activeSegmentStartUtc;
         private TimeSpan activeExecutionTime;
 
         /// <summary>
@@ -966,7 +966,8 @@ namespace App
 
         public void EndActiveExecution()
         {
-            this.activeExecutionTime = this.activeExecutionTime.Add(DateTime.UtcNow - this.activeSegmentStartUtc);
+            this.activeExecutionTime = this.activeExecutionTime.Add((DateTime.UtcNow - this.activeSegmentStartUtc) ?? TimeSpan.Zero);
+            this.activeSegmentStartUtc = null;
         }
 
         public int TotalRunTimeSeconds
@@ -981,9 +982,9 @@ namespace App
         {
             get
                 {
-                    // This adds the accumulated time to the segment currently open since the last
-                    // BeginActiveExecution or reset.
-                    return Convert.ToInt32(activeExecutionTime.TotalSeconds) + Convert.ToInt32((DateTime.UtcNow - activeSegmentStartUtc).TotalSeconds);
+                    // This adds the accumulated time to the segment open since the last
+                    // BeginActiveExecution or reset, if EndActiveExecution has not closed it.
+                    return Convert.ToInt32(activeExecutionTime.TotalSeconds) + Convert.ToInt32((DateTime.UtcNow - activeSegmentStartUtc)?.TotalSeconds ?? 0);
                 }
         }
         
