@@ -282,11 +282,10 @@ namespace  App {
             }
         }
         /// <summary>
-        /// Regex.IsMatch throws on a null string, so a null color surfaces as an exception that the
-        /// binding handlers catch and log.
+        /// A null or empty color is not valid (Regex.IsMatch would throw on null).
         /// </summary>
         public bool IsValidColor(string cl) {
-            return Regex.IsMatch(cl, StringTable.GetString(22349));
+            return !string.IsNullOrEmpty(cl) && Regex.IsMatch(cl, StringTable.GetString(22349));
         }
         void RenderMessage(ChatMessage d) {
             StackLayout iconRow = null;

@@ -231,6 +231,18 @@ namespace Zennorio.Tests.Comms
             // The first bind has no width to measure at; after it, a new size is asked for exactly
             // when the message's height differs from the one before.
             Assert.Equal(new[] { 1, 0 }, asked.Skip(2));
+
+            // A message with no foreground colour (its text overridden) is bound in turn: the cell
+            // renders it and shows its timestamp, in place of the previous message's lines.
+            var shown = host.OnMain(() =>
+            {
+                cell.BindingContext = new ChatMessage { Codename = "Orrin", Background = GameItem.BlackHex, OverrideMessage = "Fall back", ShowTimestamp = true, EntryTimeStampUtc = DateTime.UtcNow };
+                var grid = (Xamarin.Forms.Grid)cell.View;
+                var timestamp = grid.Children.OfType<Xamarin.Forms.Label>().Last();
+                return (grid.Children.OfType<Xamarin.Forms.StackLayout>().Single().Children.OfType<Xamarin.Forms.Label>().Select(label => label.Text).ToArray(), timestamp.IsVisible);
+            });
+            Assert.Equal(new[] { "Fall back" }, shown.Item1);
+            Assert.True(shown.Item2);
         }
 
         [Fact]
