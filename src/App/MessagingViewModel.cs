@@ -1970,8 +1970,7 @@ namespace App
                 SelectedChatRoom.Topic = response.Topic;
                 SelectedChatRoom.Rating = response.Rating;
 
-                // Members are appended without clearing first, so calling this repeatedly on the
-                // same room adds duplicates.
+                SelectedChatRoom.Members.Clear();
                 foreach (var member in response.Members)
                 {
                     SelectedChatRoom.Members.Add(new RoomMember()

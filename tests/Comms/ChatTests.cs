@@ -280,6 +280,10 @@ namespace Zennorio.Tests.Comms
             host.Tap(CommsSteps.Row(host, "\"" + accepted.Name + "\""));
             host.Tap(CommsSteps.Number(host, "ChatPage #", "HelpIconButton"));
             Assert.True(host.WaitUntil(() => CommsSteps.CommCenter.SelectedChatRoom.Members.Count == 2, 5000));
+            // Its refresh button asks the server again; each member is still listed once.
+            var updated = host.OnMain(() => CommsSteps.CommCenter.SelectedRoomLastUpdatedUtc);
+            host.Tap(CommsSteps.Number(host, "ChatRoomInfoView", "image=btn_refresh"));
+            Assert.True(host.WaitUntil(() => CommsSteps.CommCenter.SelectedRoomLastUpdatedUtc > updated, 5000));
             var info = CommsSteps.Section(host.Screen, "ChatRoomInfoView");
             Assert.Contains("\"" + accepted.Description + "\"", info);
             Assert.Contains("\"" + accepted.Topic + "\"", info);
