@@ -416,25 +416,33 @@ namespace  App {
                         if (int.TryParse(amountText, out amount)) {
                             var before = LabelFactory.CreateNamedLabel(line.Substring(0, priceIndex), NamedSize.Default, Zennorio.Client.Enums.SkinColors.Foreground1, Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
                             before.LineBreakMode = LineBreakMode.WordWrap;
-                            before.TextColor = Color.FromHex(d.Foreground);
+                            if (IsValidColor(d.Foreground)) {
+                                before.TextColor = Color.FromHex(d.Foreground);
+                            }
                             messagePanel.Children.Add(before);
                             // The price is styled as tappable but gets no tap action.
                             var price = LabelFactory.CreateTappableLabel(line.Substring(priceIndex, amountText.Length + 1), NamedSize.Default, Zennorio.Client.Enums.SkinColors.Primary1, null, true, false);
                             messagePanel.Children.Add(price);
                             var after = LabelFactory.CreateNamedLabel(line.Substring(priceIndex + (amountText.Length + 1)), NamedSize.Default, Zennorio.Client.Enums.SkinColors.Foreground1, Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
                             after.LineBreakMode = LineBreakMode.WordWrap;
-                            after.TextColor = Color.FromHex(d.Foreground);
+                            if (IsValidColor(d.Foreground)) {
+                                after.TextColor = Color.FromHex(d.Foreground);
+                            }
                             messagePanel.Children.Add(after);
                         } else {
                             var text = LabelFactory.CreateNamedLabel(line, NamedSize.Default, Zennorio.Client.Enums.SkinColors.Foreground1, Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
                             text.LineBreakMode = LineBreakMode.WordWrap;
-                            text.TextColor = Color.FromHex(d.Foreground);
+                            if (IsValidColor(d.Foreground)) {
+                                text.TextColor = Color.FromHex(d.Foreground);
+                            }
                             messagePanel.Children.Add(text);
                         }
                     } else {
                         var text = LabelFactory.CreateNamedLabel(line, NamedSize.Default, Zennorio.Client.Enums.SkinColors.Foreground1, Zennorio.Client.Enums.SkinColors.Transparent, TextAlignment.Start, TextAlignment.Start);
                         text.LineBreakMode = LineBreakMode.WordWrap;
-                        text.TextColor = Color.FromHex(d.Foreground);
+                        if (IsValidColor(d.Foreground)) {
+                            text.TextColor = Color.FromHex(d.Foreground);
+                        }
                         messagePanel.Children.Add(text);
                     }
                 }

@@ -232,11 +232,11 @@ namespace Zennorio.Tests.Comms
             // when the message's height differs from the one before.
             Assert.Equal(new[] { 1, 0 }, asked.Skip(2));
 
-            // A message with no foreground colour (its text overridden) is bound in turn: the cell
-            // renders it and shows its timestamp, in place of the previous message's lines.
+            // A message with no foreground colour is bound in turn: the cell renders its line and
+            // shows its timestamp, in place of the previous message's lines.
             var shown = host.OnMain(() =>
             {
-                cell.BindingContext = new ChatMessage { Codename = "Orrin", Background = GameItem.BlackHex, OverrideMessage = "Fall back", ShowTimestamp = true, EntryTimeStampUtc = DateTime.UtcNow };
+                cell.BindingContext = new ChatMessage { Codename = "Orrin", Background = GameItem.BlackHex, Broken = new[] { "Fall back" }, ShowTimestamp = true, EntryTimeStampUtc = DateTime.UtcNow };
                 var grid = (Xamarin.Forms.Grid)cell.View;
                 var timestamp = grid.Children.OfType<Xamarin.Forms.Label>().Last();
                 return (grid.Children.OfType<Xamarin.Forms.StackLayout>().Single().Children.OfType<Xamarin.Forms.Label>().Select(label => label.Text).ToArray(), timestamp.IsVisible);
