@@ -237,9 +237,8 @@ namespace App
 
         private bool IsValidColor(string code)
         {
-            // Regex.IsMatch throws ArgumentNullException on a null input, so a colour field must
-            // never be null.
-            return Regex.IsMatch(code, StringTable.GetString(5712));
+            // A null or empty colour is not valid (Regex.IsMatch would throw on null).
+            return !string.IsNullOrEmpty(code) && Regex.IsMatch(code, StringTable.GetString(5712));
         }
 
         /// <summary>
