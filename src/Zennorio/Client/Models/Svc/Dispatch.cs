@@ -132,7 +132,7 @@ namespace Zennorio.Client.Models.Svc
                 var date = dt.ToString("d/M/yyyy h:mm", 
                     CultureInfo.InvariantCulture);
 
-                return date.Substring(0, date.Length - 4);
+                return date.Split(' ')[0];
             }
         }
 
