@@ -292,9 +292,9 @@ namespace Zennorio.Tests.SyncLock
             Assert.Equal(mine.StarsCount.ToString(), shooter.GoMeShield);
             Assert.Equal(stats.SyncProtectionPassed, shooter.SyncProtectionPassed);
             Assert.True(mine.BossDamagePct > 0);
-            screen = host.Screen;
-            Assert.DoesNotContain("GameDetailsGrid [hidden]", screen);
-            Assert.Contains("\"" + mine.Level + "\"", screen);
+            // The labels follow the change events, which reach the UI thread after the values are set.
+            Assert.True(host.WaitUntil(() => host.Screen.Contains("\"" + mine.Level + "\""), 5000), host.Screen);
+            Assert.DoesNotContain("GameDetailsGrid [hidden]", host.Screen);
 
             // Back closes the panel, then the profile under it.
             Close();
